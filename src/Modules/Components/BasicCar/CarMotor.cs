@@ -1,0 +1,83 @@
+using KinematicCharacterController;
+using RoR2;
+using UnityEngine;
+
+namespace TanksMod.Modules.Components.BasicCar
+{
+    public class CarMotor : CharacterMotor
+    {
+        private CarController controller;
+        private ChildLocator cLocator;
+        private ModelLocator mLocator;
+        private Transform root;
+        private Transform model;
+        private Vector2 desiredMovement;
+        private Vector3 currentVelocity;
+        private float currentSpeed;
+        private float currentYaw = 0f;
+        private float steerAngle = 0f;
+        void Awake()
+        {
+            Motor = GetComponent<KinematicCharacterMotor>();
+            mLocator = GetComponent<ModelLocator>();
+
+            model = mLocator.modelTransform;
+            cLocator = model.GetComponent<ChildLocator>();
+
+            root = cLocator.FindChild("ROOT");
+
+            model.transform.localEulerAngles = Vector3.zero;
+            root.transform.localEulerAngles = Vector3.zero;
+        }
+
+        void Start()
+        {
+            Motor = GetComponent<KinematicCharacterMotor>();
+            controller = GetComponent<CarController>();
+
+            var modelLocator = GetComponent<ModelLocator>();
+            cLocator = modelLocator.modelTransform.GetComponent<ChildLocator>();            
+        }
+
+        void Update()
+        {
+            velocity = GetComponent<Rigidbody>().velocity;
+        }
+
+        public override void BeforeCharacterUpdate(float deltaTime)
+        {
+            if (rootMotion != Vector3.zero)
+            {
+                Vector3 appliedRootMotion = rootMotion;
+                rootMotion = Vector3.zero;
+                Motor.MoveCharacter(transform.position + appliedRootMotion);
+            }
+            PreMove(deltaTime);
+        }
+
+        private void PreMove(float deltaTime)
+        {
+            if (hasEffectiveAuthority)
+            {
+                float num = acceleration;
+                if (isAirControlForced || !isGrounded)
+                {
+                    num *= disableAirControlUntilCollision ? 0 : airControl;
+                }
+                var val3 = currentVelocity;
+                velocity = Vector3.MoveTowards(velocity, val3, num * deltaTime);
+                if (useGravity)
+                {
+                    ref float y = ref velocity.y;
+                    float num2 = Physics.gravity.y * deltaTime;
+                    ModifyGravity(ref y, ref num2, deltaTime);
+                    y += num2;
+                    if (isGrounded)
+                    {
+                        y = Mathf.Max(y, 0f);
+                    }
+                }
+            }
+        }
+    }
+}

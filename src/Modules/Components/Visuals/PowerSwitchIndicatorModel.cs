@@ -1,0 +1,9 @@
+using RoR2;
+using UnityEngine;
+
+namespace TanksMod.Modules.Components.Visuals
+{
+    public class PowerSwitchIndicatorModel : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,47 @@
+using R2API.Networking.Interfaces;
+using RoR2;
+using UnityEngine;
+
+namespace TanksMod.Modules.Networking
+{
+    class SyncRootRotationNetworkRequest : INetMessage
+    {
+        UnityEngine.Networking.NetworkInstanceId charId;
+        Quaternion angle;
+
+        public SyncRootRotationNetworkRequest()
+        {
+        }
+
+        public SyncRootRotationNetworkRequest(UnityEngine.Networking.NetworkInstanceId charId, Quaternion angle)
+        {
+            this.charId = charId;
+            this.angle = angle;
+        }
+
+        public void Serialize(UnityEngine.Networking.NetworkWriter writer)
+        {
+            writer.Write(charId);
+            writer.Write(angle);
+        }
+
+        public void Deserialize(UnityEngine.Networking.NetworkReader reader)
+        {
+            charId = reader.ReadNetworkId();
+            angle = reader.ReadQuaternion();
+        }
+
+        public void OnReceived()
+        {
+            GameObject obj = Util.FindNetworkObject(charId);
+            if ((bool)obj)
+            {
+                Components.BasicTank.TankNetwork tankNetwork = obj.GetComponent<Components.BasicTank.TankNetwork>();
+                if((bool)tankNetwork && !tankNetwork.hasAuthority)
+                {
+                    tankNetwork.rootRot = angle;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using RoR2;
+
+namespace TanksMod.Modules.Components.BasicTank
+{
+    public class TankModelLocator : ModelLocator
+    {
+        public TankModelLocator()
+        {
+        }
+    }
+}

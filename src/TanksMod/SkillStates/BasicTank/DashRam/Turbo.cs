@@ -1,0 +1,166 @@
+using EntityStates;
+using RoR2;
+using System.Collections.Generic;
+using System;
+using UnityEngine;
+using TanksMod.Modules;
+using RoR2.Orbs;
+using UnityEngine.Networking;
+using R2API.Networking;
+using R2API.Networking.Interfaces;
+using TanksMod.Modules.Controllers;
+using RoR2.Navigation;
+using RoR2.Projectile;
+using RoR2.Audio;
+using TanksMod.Modules.Components.BasicTank;
+using TanksMod.SkillStates.BasicTank._BASE;
+
+namespace TanksMod.SkillStates.BasicTank.DashRam
+{
+    internal class Turbo : BasicSkillBase
+    {
+        public static float speedMultiplier = 2.5f;
+
+        public static float suspendedTime = 0.25f;
+
+        private OverlapAttack ramAttack;
+        public Vector3 previousDirection;
+
+        public uint thrusterLoop;
+
+        public float currentSuspendedTime;
+
+        public override void OnEnter()
+        {
+	    VisualRuntime VisualRuntime = base.characterBody.GetComponent<VisualRuntime>();
+            base.OnEnter();
+            GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
+            previousDirection = Vector3.Cross(gameObject.transform.right, Vector3.up);
+            if (controller.CurrentFuel() > 0f)
+            {
+                Util.PlaySound("Play_ThrusterSound", base.gameObject);
+                thrusterLoop = Util.PlaySound("Play_ThrusterLoopSound", base.gameObject);
+                VisualRuntime.GroundThrusterEffects(true, true);
+                SetupRamAttackHitbox();
+                if (isAuthority)
+                {
+                    EffectManager.SimpleEffect(Assets.smokeRingVertical, base.gameObject.transform.position, FindModelChild("ROOT").transform.rotation, true);
+                }
+            }
+        }
+
+        public void SetupRamAttackHitbox()
+        {
+            HitBoxGroup hitBoxGroup = null;
+            Transform modelTransform = GetModelTransform();
+            bool flag = modelTransform;
+            if (flag)
+            {
+                hitBoxGroup = Array.Find(modelTransform.GetComponents<HitBoxGroup>(), (HitBoxGroup element) => element.groupName == "DashRam");
+            }
+            ramAttack = new OverlapAttack();
+            ramAttack.damageType = DamageType.Generic;
+            ramAttack.attacker = gameObject;
+            ramAttack.inflictor = gameObject;
+            ramAttack.teamIndex = GetTeam();
+            ramAttack.damage = 3.5f * damageStat * (moveSpeedStat * 0.1f);
+            ramAttack.procCoefficient = 1f;
+            ramAttack.hitEffectPrefab = Assets.aaGunFireEffect;
+            ramAttack.forceVector = Vector3.up * 100f;
+            ramAttack.pushAwayForce = 1000f;
+            ramAttack.hitBoxGroup = hitBoxGroup;
+            ramAttack.isCrit = RollCrit();
+            ramAttack.impactSound = Sounds.dashRamImpactEvent.index;
+            ramAttack.damageType.damageSource = DamageSource.Utility;
+        }
+
+        private List<HurtBox> victimsStruck = new List<HurtBox>();
+
+        public override void FixedUpdate()
+        {
+            base.FixedUpdate();
+            GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
+            bool flag = isAuthority;
+            if (flag)
+            {
+                if (controller.CurrentFuel() > 0f)
+                {
+                    currentSuspendedTime -= Time.deltaTime;
+                    if (IsKeyDownAuthority())
+                    {
+                        bool flag2 = base.characterMotor.isGrounded && controller.IsNotInFlight();
+                        if (flag2)
+                        {
+                            previousDirection = Vector3.Lerp(previousDirection, Vector3.Cross(gameObject.transform.right, Vector3.up), 4f * Time.deltaTime);
+                            base.characterMotor.velocity = previousDirection * moveSpeedStat * speedMultiplier + new Vector3(0f, base.characterMotor.velocity.y, 0f);
+                        }
+                        else
+                        {
+                            base.characterMotor.velocity += gameObject.transform.forward * moveSpeedStat * 0.025f * Mathf.Clamp(controller.weightRatio, 0, 1.01f);
+                        }
+
+                        controller.CurrentFuel() -= Time.deltaTime * 30f;
+                    }
+                    else
+                    {
+                        outer.SetNextStateToMain();
+                    }
+                }
+                else
+                {
+                    outer.SetNextStateToMain();
+                }
+
+                if (controller.CurrentFuel() > 0f && currentSuspendedTime <= 0f)
+                {
+                    RamAttack();
+                }
+
+                currentSuspendedTime = Mathf.Clamp(currentSuspendedTime, 0f, suspendedTime);
+
+                ramAttack?.ResetIgnoredHealthComponents();
+
+            }
+        }
+
+        private void RamAttack()
+        {
+            bool flag = ramAttack.Fire(this.victimsStruck);
+            if (flag)
+            {
+                GetModelAnimator().Play("Ram Impact");
+                AddRecoil(-1f, -1f, -1f, 1f);
+                for (int i = 0; i < this.victimsStruck.Count; i++)
+                {
+                    HurtBox hurtBox = this.victimsStruck[i];
+                    bool flag2 = hurtBox.healthComponent;
+                    if (flag2)
+                    {
+                        CharacterMotor characterMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
+                        bool flag4 = characterMotor;
+                        if (flag4)
+                        {
+                            controller.AddFuel(20f);
+                            new TanksMod.Modules.Networking.PerformRamForceNetworkRequest(base.characterBody.netId, hurtBox.healthComponent.gameObject, Vector3.zero, 15f).Send(NetworkDestination.Clients);
+                        }
+                    }
+                }
+                victimsStruck.Clear();
+                currentSuspendedTime = suspendedTime;
+            }
+        }
+
+        public override void OnExit()
+        {
+            base.OnExit();
+            AkSoundEngine.StopPlayingID(thrusterLoop);
+            StopThrusterLoop();
+        }
+
+        private void StopThrusterLoop()
+        {
+	    VisualRuntime VisualRuntime = base.characterBody.GetComponent<VisualRuntime>();
+            VisualRuntime.GroundThrusterEffects(false, false);
+        }
+    }
+}

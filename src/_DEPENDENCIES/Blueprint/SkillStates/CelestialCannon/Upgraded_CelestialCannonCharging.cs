@@ -1,0 +1,61 @@
+using EntityStates;
+using RoR2;
+using TanksMod.SkillStates.BasicTank._BASE;
+using UnityEngine;
+
+namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.CelestialCannon
+{
+    internal class Upgraded_CelestialCannonCharging : BasicSkillBase
+    {
+        protected float baseChargeTime = 2f;
+
+        public float chargeTime;
+
+        public uint chargeSound;
+
+        private Upgraded_CelestialCannonFiring firing;
+
+        public override void OnEnter()
+        {
+            base.OnEnter();
+            firing = new Upgraded_CelestialCannonFiring();
+        }
+
+        public override void FixedUpdate()
+        {
+            base.FixedUpdate();
+            if (base.fixedAge > 0.2f && chargeSound == 0U) chargeSound = AkSoundEngine.PostEvent("Play_CelestialCannonCharging", gameObject);
+            if (isAuthority)
+            {
+                if (base.fixedAge > 0.2f)
+                {
+                    if (!controller.HasSufficientFuel(100f)) outer.SetNextStateToMain();
+
+                    AkSoundEngine.SetRTPCValueByPlayingID("CelestialCannonChargePitch", 0.5f, chargeSound);
+
+                    chargeTime += Time.deltaTime * attackSpeedStat;
+
+                    if (chargeTime >= baseChargeTime) outer.SetNextState(firing);
+                    else
+                        if (isAuthority && !inputBank.skill2.down) outer.SetNextStateToMain();
+
+                    var v = 1f - chargeTime / baseChargeTime;
+                    v = Mathf.Clamp(v, 0.5f, 1f);
+
+                    characterMotor.walkSpeedPenaltyCoefficient = v;
+                }
+
+                if (!inputBank.skill2.down) outer.SetNextStateToMain();
+                controller.celestialCharge = Mathf.Clamp(chargeTime / baseChargeTime, 0f, 1f);
+            }
+        }
+
+        public override void OnExit()
+        {
+            base.OnExit();
+            characterMotor.walkSpeedPenaltyCoefficient = 1f;
+            controller.celestialCharge = 0;
+            AkSoundEngine.StopPlayingID(chargeSound);
+        }
+    }
+}
