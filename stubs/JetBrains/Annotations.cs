@@ -1,0 +1,9 @@
+// Stand-in for JetBrains.Annotations: the code-analysis attributes the mod marks its members with.
+using System;
+
+namespace JetBrains.Annotations
+{
+    [AttributeUsage(AttributeTargets.All)] public sealed class CanBeNullAttribute : Attribute { }
+    [AttributeUsage(AttributeTargets.All)] public sealed class NotNullAttribute : Attribute { }
+    [AttributeUsage(AttributeTargets.All)] public sealed class UsedImplicitlyAttribute : Attribute { }
+}
