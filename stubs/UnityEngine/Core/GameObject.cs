@@ -1,0 +1,103 @@
+// Stand-in for UnityEngine's GameObject: components, hierarchy activity, tags, layers and Find.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal static readonly List<GameObject> all = new List<GameObject>();
+        internal readonly List<Component> components = new List<Component>();
+        internal bool prefab;
+        internal bool activeSelfField = true;
+        Transform tr;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, typeof(Transform), true) { }
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+        internal GameObject(string name, Type transformType, bool _)
+        {
+            this.name = name;
+            tr = (Transform)Activator.CreateInstance(transformType, true);
+            tr.go = this; this.components.Add(tr);
+            all.Add(this);
+        }
+
+        public GameObject gameObject => this;
+        public Transform transform => tr;
+        public int layer { get; set; }
+        public string tag { get; set; } = "Untagged";
+        public bool CompareTag(string t) => tag == t;
+        public bool isStatic { get; set; }
+        public Scene scene => default;
+        internal bool IsLive => !destroyed && !tr.root.gameObject.prefab;
+
+        public bool activeSelf { get => activeSelfField; internal set => activeSelfField = value; }
+        public bool activeInHierarchy => activeSelfField && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
+        public void SetActive(bool value)
+        {
+            if (value == activeSelfField) return;
+            bool was = activeInHierarchy;
+            activeSelfField = value;
+            if (was != activeInHierarchy && IsLive) Lifecycle.ActiveChanged(this, value);
+        }
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type type)
+        {
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                if (type.IsInstanceOfType(tr)) return tr;
+                var nt = (Transform)Activator.CreateInstance(type, true);
+                nt.go = this; nt.CopyFrom(tr);
+                components[components.IndexOf(tr)] = nt; tr.destroyed = true; tr = nt;
+                return nt;
+            }
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.go = this; components.Add(c);
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                    if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+            if (IsLive && activeInHierarchy) Lifecycle.Awaken(c);
+            return c;
+        }
+
+        public T GetComponent<T>() => tr.GetComponent<T>();
+        public Component GetComponent(Type type) => tr.GetComponent(type);
+        public Component GetComponent(string type) => tr.GetComponent(type);
+        public bool TryGetComponent<T>(out T component) => tr.TryGetComponent(out component);
+        public bool TryGetComponent(Type type, out Component component) => tr.TryGetComponent(type, out component);
+        public T[] GetComponents<T>() => tr.GetComponents<T>();
+        public Component[] GetComponents(Type type) => tr.GetComponents(type);
+        public void GetComponents<T>(List<T> results) => tr.GetComponents(results);
+        public T GetComponentInChildren<T>(bool includeInactive = false) => tr.GetComponentInChildren<T>(includeInactive);
+        public Component GetComponentInChildren(Type type, bool includeInactive = false) => tr.GetComponentInChildren(type, includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => tr.GetComponentsInChildren<T>(includeInactive);
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => tr.GetComponentsInChildren(includeInactive, results);
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => tr.GetComponentsInChildren(type, includeInactive);
+        public T GetComponentInParent<T>() => tr.GetComponentInParent<T>();
+        public T GetComponentInParent<T>(bool includeInactive) => tr.GetComponentInParent<T>();
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) => tr.GetComponentsInParent<T>(includeInactive);
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => tr.SendMessage(methodName, value, options);
+
+        public static GameObject Find(string name)
+        {
+            foreach (var go in all.ToArray())
+                if (go.IsLive && go.activeInHierarchy && (go.name == name || (name.Contains("/") && go.tr.parent == null && go.tr.Find(name.Substring(name.IndexOf('/') + 1)) != null && name.StartsWith(go.name + "/"))))
+                    return go.name == name ? go : go.tr.Find(name.Substring(name.IndexOf('/') + 1)).gameObject;
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) => all.FirstOrDefault(g => g.IsLive && g.activeInHierarchy && g.tag == tag);
+        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
+        public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => g.IsLive && g.activeInHierarchy && g.tag == tag).ToArray();
+        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
+    }
+
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public struct Scene { public string name => ""; public bool IsValid() => true; }
+}
