@@ -33,7 +33,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public bool CompareTag(string t) => tag == t;
         public bool isStatic { get; set; }
-        public Scene scene => default;
         internal bool IsLive => !destroyed && !tr.root.gameObject.prefab;
 
         public bool activeSelf { get => activeSelfField; internal set => activeSelfField = value; }
@@ -99,5 +98,4 @@ namespace UnityEngine
 
     public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public struct Scene { public string name => ""; public bool IsValid() => true; }
 }

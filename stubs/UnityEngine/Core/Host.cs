@@ -21,6 +21,8 @@ namespace UnityEngine
             Time.time += deltaTime; Time.fixedTime = Time.time; Time.unscaledTime = Time.time; Time.realtimeSinceStartup = Time.time; Time.timeSinceLevelLoad = Time.time;
             phase = 0; foreach (var b in Behaviours()) Lifecycle.EnsureStarted(b);
             phase = 1; foreach (var b in Behaviours()) Run(b, "FixedUpdate");
+            foreach (var go in GameObject.all.ToArray())
+                if (go.IsLive && go.activeInHierarchy) foreach (var c in go.components.ToArray()) if (c is Rigidbody rb) rb.Simulate(deltaTime);
             RunCoroutines();
             phase = 2; foreach (var b in Behaviours()) Run(b, "Update");
             foreach (var m in invokers.ToArray()) { if (Object.IsNull(m) || m.invokes.Count == 0) invokers.Remove(m); else if (m.isActiveAndEnabled) m.RunInvokes(); }

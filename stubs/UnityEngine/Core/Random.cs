@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine's Random: a seedable generator.
+using System;
+
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random rng = new System.Random(0);
+        public static void InitState(int seed) => rng = new System.Random(seed);
+        public static float value => (float)rng.NextDouble();
+        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+        public static Vector3 onUnitSphere
+        {
+            get { float z = Range(-1f, 1f), a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z); return new Vector3(r * Mathf.Cos(a), r * Mathf.Sin(a), z); }
+        }
+        public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
+        public static Vector2 insideUnitCircle { get { float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(r * Mathf.Cos(a), r * Mathf.Sin(a)); } }
+        public static Quaternion rotation => rotationUniform;
+        public static Quaternion rotationUniform => Quaternion.AngleAxis(Range(0f, 360f), onUnitSphere);
+        public static Color ColorHSV() => Color.HSVToRGB(value, value, value);
+        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin = 0f, float saturationMax = 1f, float valueMin = 0f, float valueMax = 1f) => Color.HSVToRGB(Range(hueMin, hueMax), Range(saturationMin, saturationMax), Range(valueMin, valueMax));
+    }
+}
