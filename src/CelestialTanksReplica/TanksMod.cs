@@ -123,7 +123,7 @@ namespace TanksMod
             StaticTextures.Init();
 
             // Configure states/buffs/projectiles
-            States.RegisterStates();
+            State.RegisterStates();
             Buffs.RegisterBuffs();
             Projectiles.RegisterProjectiles();
 

@@ -37,7 +37,7 @@ using TanksMod.States.Tank.XTRA;
 
 namespace TanksMod.Modules
 {
-    public static class States
+    public static class State
     {
         internal static void RegisterStates()
         {

@@ -3,6 +3,7 @@ using TanksMod.SkillStates.Projectile.AAProjectile;
 
 namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter
 {
+    using Content = TanksMod.Modules.Content;
     public static class States
     {
         internal static void RegisterStates()

@@ -29,7 +29,7 @@ using TanksMod.States.Tank;
 using TanksMod.States.Tank.XTRA;
 using UnityEngine;
 using UnityEngine.Rendering;
-using static TanksMod.Main;
+using static TanksMod.TanksPlugin;
 using static TanksMod.Modules.Components.StaticColors;
 
 namespace TanksMod.Modules.Survivors

@@ -23,7 +23,7 @@ namespace TanksMod.Modules
         {
             CharacterSpawnCard characterSpawnCard = ScriptableObject.CreateInstance<CharacterSpawnCard>();
             characterSpawnCard.name = "cscTankSpawnCard";
-            characterSpawnCard.prefab = Content.Characters.Monsters.BasicTankMonster.masterPrefab;
+            characterSpawnCard.prefab = TanksMod.Content.Characters.Monsters.BasicTankMonster.masterPrefab;
             characterSpawnCard.sendOverNetwork = true;
             characterSpawnCard.hullSize = HullClassification.Human;
             characterSpawnCard.nodeGraphType = RoR2.Navigation.MapNodeGroup.GraphType.Ground;

@@ -1,0 +1,22 @@
+// The mod's own records of skill defs by tank, filled as the loadout rows are built.
+using RoR2.Skills;
+using System.Collections.Generic;
+
+namespace TanksMod.Modules
+{
+    internal static class Catalog
+    {
+        internal static class Skills
+        {
+            internal static class XTRA
+            {
+                public static List<SkillDef> hullVariants = new List<SkillDef>();
+
+                public static void AddHullVariant(SkillDef skillDef)
+                {
+                    if (!hullVariants.Contains(skillDef)) hullVariants.Add(skillDef);
+                }
+            }
+        }
+    }
+}
