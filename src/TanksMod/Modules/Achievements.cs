@@ -17,7 +17,7 @@ namespace TanksMod.Modules.Achievements
         public string AchievementNameToken => prefix + "_ACHIEVEMENT_NAME";
         public string AchievementDescToken => prefix + "_ACHIEVEMENT_DESC";
         public string UnlockableNameToken => prefix + "_UNLOCKABLE_NAME";
-        public Sprite Sprite => Assets.mainAssetBundle ? Assets.mainAssetBundle.LoadAsset<Sprite>("Passive") : null;
+        public Sprite Sprite => Assets.mainAssetBundle ? Assets.mainAssetBundle.LoadAsset<Sprite>("Tank_DLC_icon") : null;
 
         public Func<string> GetHowToUnlock => () => Language.GetStringFormatted("UNLOCK_VIA_ACHIEVEMENT_FORMAT", Language.GetString(AchievementNameToken), Language.GetString(AchievementDescToken));
         public Func<string> GetUnlocked => () => Language.GetStringFormatted("UNLOCKED_FORMAT", Language.GetString(AchievementNameToken), Language.GetString(AchievementDescToken));

@@ -1,4 +1,4 @@
-// The Basic Tank's unlockables, each earned by the achievement its tokens describe (see Achievements).
+// The Basic Tank's unlockables, each earned by the achievement its tokens describe (see Achievements); UnlockableAPI hands them to the game.
 using R2API;
 using RoR2;
 using RoR2.Skills;
@@ -28,7 +28,6 @@ namespace TanksMod.Modules
         private static UnlockableDef Register(UnlockableDef unlockableDef, string unlockedSkillKey)
         {
             if (unlockedSkillKey != null) unlockedSkillKeys[unlockableDef] = unlockedSkillKey;
-            Content.AddUnlockableDef(unlockableDef);
             return unlockableDef;
         }
 
