@@ -2,7 +2,6 @@
 using BepInEx.Configuration;
 using RiskOfOptions;
 using RiskOfOptions.Options;
-using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -65,15 +64,13 @@ namespace TanksMod.Modules
         // Pressed this frame, with its modifiers held.
         public static bool GetKeyInput(ConfigEntry<KeyboardShortcut> entry)
         {
-            KeyboardShortcut shortcut = entry.Value;
-            return shortcut.MainKey != KeyCode.None && Input.GetKeyDown(shortcut.MainKey) && shortcut.Modifiers.All(Input.GetKey);
+            return entry.Value.IsDown();
         }
 
         // Held, with its modifiers held.
         public static bool GetKeyHoldInput(ConfigEntry<KeyboardShortcut> entry)
         {
-            KeyboardShortcut shortcut = entry.Value;
-            return shortcut.MainKey != KeyCode.None && Input.GetKey(shortcut.MainKey) && shortcut.Modifiers.All(Input.GetKey);
+            return entry.Value.IsPressed();
         }
     }
 }
