@@ -54,8 +54,7 @@ namespace TanksMod.Modules
             skillFamily.variants[skillFamily.variants.Length - 1] = new SkillFamily.Variant
             {
                 skillDef = skillDef,
-                unlockableDef = unlockableDef,
-                viewableNode = new ViewablesCatalog.Node(skillDef.skillNameToken, false, null)
+                unlockableDef = unlockableDef
             };
         }
 
