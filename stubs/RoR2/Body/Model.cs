@@ -1,0 +1,238 @@
+// Stand-in for RoR2's model parts: ModelLocator, ChildLocator, CharacterModel, hurt boxes, hit boxes, camera params, aim animator and layer indices.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Rendering;
+
+namespace RoR2
+{
+    public class ModelLocator : MonoBehaviour
+    {
+        [SerializeField] private Transform _modelTransform;
+        public Transform modelBaseTransform;
+        public ChildLocator modelChildLocator;
+        public bool autoUpdateModelTransform = true, dontDetatchFromParent, noCorpse, dontReleaseModelOnDeath, preserveModel, forceCulled, normalizeToFloor;
+        public float normalSmoothdampTime = 0.1f, normalMaxAngleDelta = 90f;
+        public Vector3 currentNormal = Vector3.up, targetNormal = Vector3.up;
+        private Vector3 normalSmoothdampVelocity;
+        public event Action<Transform> onModelChanged;
+
+        public Transform modelTransform
+        {
+            get => _modelTransform;
+            set { _modelTransform = value; modelChildLocator = value ? value.GetComponent<ChildLocator>() : null; onModelChanged?.Invoke(value); }
+        }
+        public Transform modelParentTransform => modelBaseTransform ? modelBaseTransform : transform;
+
+        public void Awake() { if (_modelTransform && !modelChildLocator) modelChildLocator = _modelTransform.GetComponent<ChildLocator>(); }
+
+        public void UpdateTargetNormal()
+        {
+            targetNormal = Vector3.up;
+            if (normalizeToFloor && Physics.Raycast(new Ray(transform.position + Vector3.up, Vector3.down), out RaycastHit hit, 4f)) targetNormal = hit.normal;
+        }
+
+        public void SmoothNormals(float deltaTime)
+        {
+            currentNormal = Vector3.SmoothDamp(currentNormal, targetNormal, ref normalSmoothdampVelocity, normalSmoothdampTime, float.PositiveInfinity, deltaTime);
+            if (currentNormal == Vector3.zero) currentNormal = Vector3.up;
+        }
+
+        public void LateUpdate()
+        {
+            if (!autoUpdateModelTransform || !_modelTransform || !modelBaseTransform || dontDetatchFromParent) return;
+            _modelTransform.SetPositionAndRotation(modelBaseTransform.position, modelBaseTransform.rotation);
+        }
+    }
+
+    public class ChildLocator : MonoBehaviour
+    {
+        [Serializable]
+        public struct NameTransformPair { public string name; public Transform transform; }
+
+        public NameTransformPair[] transformPairs = new NameTransformPair[0];
+        public int Count => transformPairs.Length;
+
+        public int FindChildIndex(string childName) => Array.FindIndex(transformPairs, p => p.name == childName);
+        public int FindChildIndex(Transform childTransform) => Array.FindIndex(transformPairs, p => p.transform == childTransform);
+        public Transform FindChild(string childName) => FindChild(FindChildIndex(childName));
+        public Transform FindChild(int childIndex) => childIndex >= 0 && childIndex < transformPairs.Length ? transformPairs[childIndex].transform : null;
+        public GameObject FindChildGameObject(string childName) { var t = FindChild(childName); return t ? t.gameObject : null; }
+        public GameObject FindChildGameObject(int childIndex) { var t = FindChild(childIndex); return t ? t.gameObject : null; }
+        public T FindChildComponent<T>(string childName) { var t = FindChild(childName); return t ? t.GetComponent<T>() : default; }
+        public string FindChildName(int childIndex) => childIndex >= 0 && childIndex < transformPairs.Length ? transformPairs[childIndex].name : null;
+    }
+
+    public class CharacterModel : MonoBehaviour
+    {
+        [Serializable]
+        public struct RendererInfo
+        {
+            public Renderer renderer;
+            public Material defaultMaterial;
+            public ShadowCastingMode defaultShadowCastingMode;
+            public bool ignoreOverlays, hideOnDeath, ignoresMaterialOverrides;
+        }
+
+        [Serializable]
+        public struct LightInfo { public Light light; public Color defaultColor; }
+
+        public CharacterBody body;
+        public RendererInfo[] baseRendererInfos = new RendererInfo[0];
+        public LightInfo[] baseLightInfos = new LightInfo[0];
+        public bool autoPopulateLightInfos = true, forceUpdate, isGhost, isDoppelganger;
+        public ItemDisplayRuleSet itemDisplayRuleSet;
+        public SkinnedMeshRenderer mainSkinnedMeshRenderer;
+        public int invisibilityCount;
+        public GameObject gameObjectActivationTransforms;
+
+        public void Start() { if (!body) body = GetComponentInParent<CharacterBody>(); }
+
+        public void UpdateMaterials()
+        {
+            foreach (var info in baseRendererInfos)
+                if (info.renderer && info.defaultMaterial && !info.ignoresMaterialOverrides) info.renderer.sharedMaterial = info.defaultMaterial;
+            forceUpdate = false;
+        }
+    }
+
+    public class HurtBox : MonoBehaviour
+    {
+        public enum DamageModifier { Normal, SniperTarget, Weak, Barrier }
+
+        public HealthComponent healthComponent;
+        public HurtBoxGroup hurtBoxGroup;
+        public bool isBullseye, isSniperTarget;
+        public DamageModifier damageModifier;
+        public short indexInGroup = -1;
+        public Collider collider;
+        public TeamIndex teamIndex => healthComponent && healthComponent.body && healthComponent.body.teamComponent ? healthComponent.body.teamComponent.teamIndex : TeamIndex.None;
+        public Vector3 randomVolumePoint => transform.position;
+
+        public void Awake() { if (!collider) collider = GetComponent<Collider>(); }
+    }
+
+    public class HurtBoxGroup : MonoBehaviour
+    {
+        public HurtBox[] hurtBoxes = new HurtBox[0];
+        public HurtBox mainHurtBox;
+        public int bullseyeCount;
+        public int hurtBoxesDeactivatorCounter;
+        public void SetHurtboxesActive(bool active) { foreach (var h in hurtBoxes) if (h) h.gameObject.SetActive(active); }
+    }
+
+    public class HitBox : MonoBehaviour { }
+
+    public class HitBoxGroup : MonoBehaviour
+    {
+        public string groupName;
+        public HitBox[] hitBoxes = new HitBox[0];
+    }
+
+    public class AimAnimator : MonoBehaviour
+    {
+        public enum AimType { Direct, Smart }
+        public InputBankTest inputBank;
+        public CharacterDirection directionComponent;
+        public float pitchRangeMin = -70f, pitchRangeMax = 70f, yawRangeMin = -135f, yawRangeMax = 135f, pitchGiveupRange, yawGiveupRange, giveupDuration, raisedApproachSpeed = 720f, loweredApproachSpeed = 360f, smoothTime = 0.1f;
+        public bool fullYaw;
+        public AimType aimType;
+        public bool enableAimWeight;
+        public void AimImmediate() { }
+    }
+
+    public struct BlendableFloat
+    {
+        public float value, alpha;
+        public static implicit operator BlendableFloat(float value) => new BlendableFloat { value = value, alpha = 1f };
+    }
+
+    public struct BlendableVector3
+    {
+        public Vector3 value;
+        public float alpha;
+        public static implicit operator BlendableVector3(Vector3 value) => new BlendableVector3 { value = value, alpha = 1f };
+    }
+
+    [Serializable]
+    public struct CharacterCameraParamsData
+    {
+        public BlendableFloat minPitch, maxPitch, pivotVerticalOffset, wallCushion, fov;
+        public BlendableVector3 idealLocalCameraPos;
+        public BlendableFloat overrideFirstPersonFadeDuration;
+        public static CharacterCameraParamsData basic = new CharacterCameraParamsData { minPitch = -70f, maxPitch = 70f, pivotVerticalOffset = 1.6f, idealLocalCameraPos = new Vector3(0f, 0f, -12f), wallCushion = 0.1f, fov = 60f };
+    }
+
+    public class CharacterCameraParams : ScriptableObject
+    {
+        public CharacterCameraParamsData data = CharacterCameraParamsData.basic;
+    }
+
+    public class CameraTargetParams : MonoBehaviour
+    {
+        public enum AimType { Standard, FirstPerson, Aura, Sprinting, OverTheShoulder }
+
+        public struct CameraParamsOverrideHandle
+        {
+            public CameraParamsOverride target;
+            public bool isValid => target != null;
+        }
+
+        public struct CameraParamsOverrideRequest
+        {
+            public CharacterCameraParamsData cameraParamsData;
+            public float priority;
+        }
+
+        public class CameraParamsOverride
+        {
+            public CharacterCameraParamsData cameraParamsData;
+            public float priority, enterTransitionDuration, exitTransitionDuration;
+        }
+
+        public CharacterCameraParams cameraParams;
+        public Transform cameraPivotTransform;
+        public float fovOverride = -1f;
+        public bool dontRaycastToPivot;
+        public AimType currentAimType;
+        public CharacterCameraParamsData currentCameraParamsData = CharacterCameraParamsData.basic;
+        public readonly List<CameraParamsOverride> cameraParamsOverrides = new List<CameraParamsOverride>();
+
+        public CameraParamsOverrideHandle AddParamsOverride(CameraParamsOverrideRequest request, float transitionDuration = 0.2f)
+        {
+            var o = new CameraParamsOverride { cameraParamsData = request.cameraParamsData, priority = request.priority, enterTransitionDuration = transitionDuration };
+            cameraParamsOverrides.Add(o);
+            return new CameraParamsOverrideHandle { target = o };
+        }
+
+        public CameraParamsOverrideHandle RemoveParamsOverride(CameraParamsOverrideHandle handle, float transitionDuration = 0.2f)
+        {
+            if (handle.target != null) cameraParamsOverrides.Remove(handle.target);
+            return default;
+        }
+
+        public void RequestAimType(AimType aimType) => currentAimType = aimType;
+    }
+
+    public struct LayerIndex
+    {
+        public int intVal;
+        public LayerIndex(int intVal) { this.intVal = intVal; }
+        public LayerMask mask => intVal >= 0 ? 1 << intVal : 0;
+        public LayerMask collisionMask => mask;
+
+        public static readonly LayerIndex invalidLayer = new LayerIndex(-1), defaultLayer = new LayerIndex(0), transparentFX = new LayerIndex(1), ignoreRaycast = new LayerIndex(2),
+            water = new LayerIndex(4), ui = new LayerIndex(5), fakeActor = new LayerIndex(8), noCollision = new LayerIndex(10), world = new LayerIndex(11), debris = new LayerIndex(13),
+            projectile = new LayerIndex(14), pickups = new LayerIndex(15), ragdoll = new LayerIndex(16), collideWithCharacterHullOnly = new LayerIndex(17), playerBody = new LayerIndex(18),
+            enemyBody = new LayerIndex(19), entityPrecise = new LayerIndex(22), triggerZone = new LayerIndex(23), projectileWorldOnly = new LayerIndex(24), uiWorldSpace = new LayerIndex(26);
+
+        public static class CommonMasks
+        {
+            public static readonly LayerMask bullet = world.mask.value | entityPrecise.mask.value;
+            public static readonly LayerMask characterBodiesOrDefault = defaultLayer.mask.value | playerBody.mask.value | enemyBody.mask.value;
+            public static readonly LayerMask laser = world.mask.value;
+            public static readonly LayerMask interactable = defaultLayer.mask.value | world.mask.value | pickups.mask.value;
+            public static readonly LayerMask fakeActorLayers = world.mask.value | fakeActor.mask.value;
+        }
+    }
+}
