@@ -7,7 +7,6 @@ using UnityEngine.Networking;
 namespace RoR2
 {
     public enum BodyIndex { None = -1 }
-    public enum HullClassification { Human, Golem, BeetleQueen, Count }
 
     public class CharacterBody : NetworkBehaviour
     {
@@ -201,7 +200,7 @@ namespace RoR2
         internal static BuffDef Make(string name) { var d = ScriptableObject.CreateInstance<BuffDef>(); d.name = name; return d; }
     }
 
-    public static class JunkContent
+    public static partial class JunkContent
     {
         public static class Buffs
         {

@@ -69,6 +69,12 @@ namespace RoR2
         public void OnBodyDeath(CharacterBody body) => onBodyDeath?.Invoke();
     }
 
+    public class MinionOwnership : NetworkBehaviour
+    {
+        public CharacterMaster ownerMaster;
+        public void SetOwner(CharacterMaster newOwner) => ownerMaster = newOwner;
+    }
+
     public class Inventory : NetworkBehaviour
     {
         private readonly Dictionary<ItemDef, int> items = new Dictionary<ItemDef, int>();
@@ -125,30 +131,4 @@ namespace RoR2
         public Loadout Clone() { var l = new Loadout(); Copy(l); return l; }
     }
 
-    public class SerializableLoadout
-    {
-        public bool isEmpty => true;
-        public void Apply(Loadout loadout) { }
-    }
-}
-
-namespace RoR2.Stats
-{
-    public class PerBodyStatDef
-    {
-        public string prefix;
-        public static readonly PerBodyStatDef totalTimeAlive = new PerBodyStatDef { prefix = "totalTimeAlive" };
-    }
-
-    public class StatSheet
-    {
-        private readonly Dictionary<string, double> values = new Dictionary<string, double>();
-        public double GetStatValueDouble(PerBodyStatDef def, string bodyName) => values.TryGetValue(def.prefix + "." + bodyName, out double v) ? v : 0d;
-        public void PushStatValue(PerBodyStatDef def, string bodyName, double value) => values[def.prefix + "." + bodyName] = GetStatValueDouble(def, bodyName) + value;
-    }
-
-    public class PlayerStatsComponent : MonoBehaviour
-    {
-        public StatSheet currentStats = new StatSheet();
-    }
 }

@@ -45,24 +45,6 @@ namespace RoR2
         }
     }
 
-    public class ChildLocator : MonoBehaviour
-    {
-        [Serializable]
-        public struct NameTransformPair { public string name; public Transform transform; }
-
-        public NameTransformPair[] transformPairs = new NameTransformPair[0];
-        public int Count => transformPairs.Length;
-
-        public int FindChildIndex(string childName) => Array.FindIndex(transformPairs, p => p.name == childName);
-        public int FindChildIndex(Transform childTransform) => Array.FindIndex(transformPairs, p => p.transform == childTransform);
-        public Transform FindChild(string childName) => FindChild(FindChildIndex(childName));
-        public Transform FindChild(int childIndex) => childIndex >= 0 && childIndex < transformPairs.Length ? transformPairs[childIndex].transform : null;
-        public GameObject FindChildGameObject(string childName) { var t = FindChild(childName); return t ? t.gameObject : null; }
-        public GameObject FindChildGameObject(int childIndex) { var t = FindChild(childIndex); return t ? t.gameObject : null; }
-        public T FindChildComponent<T>(string childName) { var t = FindChild(childName); return t ? t.GetComponent<T>() : default; }
-        public string FindChildName(int childIndex) => childIndex >= 0 && childIndex < transformPairs.Length ? transformPairs[childIndex].name : null;
-    }
-
     public class CharacterModel : MonoBehaviour
     {
         [Serializable]
@@ -235,4 +217,22 @@ namespace RoR2
             public static readonly LayerMask fakeActorLayers = world.mask.value | fakeActor.mask.value;
         }
     }
+}
+
+public class ChildLocator : MonoBehaviour
+{
+    [Serializable]
+    public struct NameTransformPair { public string name; public Transform transform; }
+
+    public NameTransformPair[] transformPairs = new NameTransformPair[0];
+    public int Count => transformPairs.Length;
+
+    public int FindChildIndex(string childName) => Array.FindIndex(transformPairs, p => p.name == childName);
+    public int FindChildIndex(Transform childTransform) => Array.FindIndex(transformPairs, p => p.transform == childTransform);
+    public Transform FindChild(string childName) => FindChild(FindChildIndex(childName));
+    public Transform FindChild(int childIndex) => childIndex >= 0 && childIndex < transformPairs.Length ? transformPairs[childIndex].transform : null;
+    public GameObject FindChildGameObject(string childName) { var t = FindChild(childName); return t ? t.gameObject : null; }
+    public GameObject FindChildGameObject(int childIndex) { var t = FindChild(childIndex); return t ? t.gameObject : null; }
+    public T FindChildComponent<T>(string childName) { var t = FindChild(childName); return t ? t.GetComponent<T>() : default; }
+    public string FindChildName(int childIndex) => childIndex >= 0 && childIndex < transformPairs.Length ? transformPairs[childIndex].name : null;
 }

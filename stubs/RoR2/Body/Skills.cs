@@ -266,6 +266,11 @@ namespace RoR2.Skills
         }
     }
 
+    public class PassiveItemSkillDef : SkillDef
+    {
+        public ItemDef passiveItem;
+    }
+
     public class SkillFamily : ScriptableObject
     {
         [Serializable]
