@@ -54,7 +54,7 @@ namespace RoR2
         public CharacterMaster master;
 
         private bool _isSprinting;
-        private readonly Dictionary<BuffIndex, int> buffs = new Dictionary<BuffIndex, int>();
+        private Dictionary<BuffIndex, int> buffs = new Dictionary<BuffIndex, int>();
         private readonly List<KeyValuePair<BuffIndex, float>> timedBuffs = new List<KeyValuePair<BuffIndex, float>>();
 
         public GameObject defaultCrosshairPrefab { get => _defaultCrosshairPrefab; set => _defaultCrosshairPrefab = value; }
@@ -80,6 +80,7 @@ namespace RoR2
 
         public void Awake()
         {
+            buffs = new Dictionary<BuffIndex, int>();
             characterMotor = characterMotor ? characterMotor : GetComponent<CharacterMotor>();
             characterDirection = characterDirection ? characterDirection : GetComponent<CharacterDirection>();
             healthComponent = GetComponent<HealthComponent>();

@@ -26,6 +26,7 @@ namespace RoR2
 
         public void Awake()
         {
+            loadout = loadout != null ? loadout.Clone() : new Loadout();
             if (!inventory) inventory = GetComponent<Inventory>();
             if (!inventory) inventory = gameObject.AddComponent<Inventory>();
         }
@@ -77,8 +78,10 @@ namespace RoR2
 
     public class Inventory : NetworkBehaviour
     {
-        private readonly Dictionary<ItemDef, int> items = new Dictionary<ItemDef, int>();
+        private Dictionary<ItemDef, int> items = new Dictionary<ItemDef, int>();
         public event Action onInventoryChanged;
+
+        public void Awake() => items = new Dictionary<ItemDef, int>(items);
 
         public int GetItemCount(ItemDef itemDef) => itemDef && items.TryGetValue(itemDef, out int n) ? n : 0;
         public int GetItemCount(ItemIndex itemIndex)

@@ -135,6 +135,7 @@ namespace RoR2
             var best = (SkillOverridePriority)(-1);
             foreach (var o in overrides) if (o.priority >= best) { best = o.priority; next = o.skillDef; }
             if (next == _skillDef) return;
+            bool first = !_skillDef;
             if (_skillDef) _skillDef.OnUnassigned(this);
             _skillDef = next;
             skillInstanceData = null;
@@ -143,7 +144,7 @@ namespace RoR2
             {
                 skillInstanceData = _skillDef.OnAssigned(this);
                 stateMachine = EntityStateMachine.FindByCustomName(gameObject, _skillDef.activationStateMachineName);
-                if (_skillDef.fullRestockOnAssign || _stock > maxStock) { _stock = maxStock; rechargeStopwatch = 0f; }
+                if (first || _skillDef.fullRestockOnAssign || _stock > maxStock) { _stock = maxStock; rechargeStopwatch = 0f; }
             }
             onSkillChanged?.Invoke(this);
         }
