@@ -1,0 +1,50 @@
+// Stand-in for UNet's NetworkIdentity: a unique net id given on Awake; the hosting player has authority.
+using System.Collections.Generic;
+
+namespace UnityEngine.Networking
+{
+    public sealed class NetworkIdentity : MonoBehaviour
+    {
+        private static uint nextId = 1;
+        internal static readonly Dictionary<uint, NetworkIdentity> live = new Dictionary<uint, NetworkIdentity>();
+
+        private NetworkInstanceId m_NetId;
+        public bool localPlayerAuthority;
+        public bool serverOnly;
+        public NetworkHash128 assetId;
+
+        public NetworkInstanceId netId => m_NetId;
+        public bool isServer => NetworkServer.active;
+        public bool isClient => NetworkClient.active;
+        public bool hasAuthority => true;
+        public bool isLocalPlayer => true;
+        public NetworkConnection clientAuthorityOwner => NetworkServer.localConnection;
+        public NetworkConnection connectionToClient => NetworkServer.localConnection;
+        public NetworkConnection connectionToServer => NetworkServer.localConnection;
+
+        private void Awake()
+        {
+            m_NetId = new NetworkInstanceId(nextId++);
+            live[m_NetId.Value] = this;
+        }
+
+        private void OnDestroy() { live.Remove(m_NetId.Value); }
+
+        internal static GameObject Find(NetworkInstanceId id)
+        {
+            if (live.TryGetValue(id.Value, out var identity))
+            {
+                if (identity && identity.netId == id) return identity.gameObject;
+                live.Remove(id.Value);
+            }
+            return null;
+        }
+
+        internal static NetworkIdentity Of(GameObject go)
+        {
+            if (!go) return null;
+            var identity = go.GetComponent<NetworkIdentity>();
+            return identity ? identity : go.AddComponent<NetworkIdentity>();
+        }
+    }
+}
