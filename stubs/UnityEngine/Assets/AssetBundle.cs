@@ -155,10 +155,10 @@ namespace UnityEngine
                 return o;
             }
             if (value == "null") return null;
-            if (value.StartsWith("\"") && value.EndsWith("\"") && value.Length >= 2) value = value.Substring(1, value.Length - 2);
-            else if (value.StartsWith("@"))
+            value = Unquote(value);
+            if (value.StartsWith("@") && type != typeof(string))
             {
-                var go = ObjectAt(root, value.Substring(1), false) ?? throw new FormatException("no object at " + value);
+                var go = ObjectAt(root, Unquote(value.Substring(1)), false) ?? throw new FormatException("no object at " + value);
                 if (type == typeof(GameObject) || type == typeof(Object) || type == typeof(object)) return go;
                 if (typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type) ?? throw new FormatException("no " + type.Name + " at " + value);
                 throw new FormatException("cannot refer to " + type.Name);
