@@ -1,0 +1,73 @@
+// Stand-in for RoR2's EffectManager, EffectData, EffectComponent, EffectDef and VFXAttributes: no effect is shown, each request is recorded.
+using System.Collections.Generic;
+using RoR2.Audio;
+using UnityEngine;
+
+namespace RoR2
+{
+    public enum EffectIndex { Invalid = -1 }
+
+    public class EffectData
+    {
+        public Vector3 origin, start;
+        public Quaternion rotation = Quaternion.identity;
+        public float scale = 1f, genericFloat;
+        public uint genericUInt;
+        public Color32 color;
+        public GameObject rootObject;
+        public HurtBox hurtBox;
+        public void SetHurtBoxReference(HurtBox hurtBox) { this.hurtBox = hurtBox; rootObject = hurtBox ? hurtBox.gameObject : null; }
+        public void SetHurtBoxReference(GameObject gameObject) { rootObject = gameObject; }
+        public void SetNetworkedObjectReference(GameObject networkedObject) { rootObject = networkedObject; }
+    }
+
+    public static class EffectManager
+    {
+        public static readonly List<string> requested = new List<string>();
+
+        public static void SpawnEffect(GameObject effectPrefab, EffectData effectData, bool transmit) => requested.Add(effectPrefab ? effectPrefab.name : "null");
+        public static void SpawnEffect(EffectIndex effectIndex, EffectData effectData, bool transmit) => requested.Add("effect#" + (int)effectIndex);
+        public static void SimpleEffect(GameObject effectPrefab, Vector3 position, Quaternion rotation, bool transmit) =>
+            SpawnEffect(effectPrefab, new EffectData { origin = position, rotation = rotation }, transmit);
+        public static void SimpleImpactEffect(GameObject effectPrefab, Vector3 hitPos, Vector3 normal, bool transmit) =>
+            SpawnEffect(effectPrefab, new EffectData { origin = hitPos, rotation = normal == Vector3.zero ? Quaternion.identity : Quaternion.LookRotation(normal) }, transmit);
+        public static void SimpleMuzzleFlash(GameObject effectPrefab, GameObject obj, string muzzleName, bool transmit) =>
+            SpawnEffect(effectPrefab, new EffectData { origin = obj ? obj.transform.position : Vector3.zero }, transmit);
+        public static void SimpleSoundEffect(NetworkSoundEventIndex soundEventIndex, Vector3 position, bool transmit) => requested.Add("sound#" + (int)soundEventIndex);
+    }
+
+    public class EffectComponent : MonoBehaviour
+    {
+        public EffectIndex effectIndex = EffectIndex.Invalid;
+        public EffectData effectData;
+        public bool positionAtReferencedTransform, parentToReferencedTransform, applyScale, disregardZScale;
+        public string soundName;
+    }
+
+    public class VFXAttributes : MonoBehaviour
+    {
+        public enum VFXPriority { Low, Medium, Always }
+        public enum VFXIntensity { Low, Medium, High }
+        public VFXPriority vfxPriority;
+        public VFXIntensity vfxIntensity;
+    }
+
+    public class EffectDef
+    {
+        public EffectDef() { }
+        public EffectDef(GameObject prefab) { this.prefab = prefab; }
+        public GameObject prefab;
+        public EffectIndex index = EffectIndex.Invalid;
+        public string prefabName, spawnSoundEventName;
+        public EffectComponent prefabEffectComponent;
+        public VFXAttributes prefabVfxAttributes;
+    }
+
+    public class DestroyOnTimer : MonoBehaviour
+    {
+        public float duration;
+        public bool resetAgeOnDisable;
+        float age;
+        void FixedUpdate() { age += Time.fixedDeltaTime; if (age >= duration) Destroy(gameObject); }
+    }
+}

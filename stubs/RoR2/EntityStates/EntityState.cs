@@ -1,0 +1,116 @@
+// Stand-in for RoR2's EntityState, BaseState and BaseSkillState: the state objects an EntityStateMachine runs.
+using System;
+using RoR2;
+using RoR2.Projectile;
+using UnityEngine;
+using UnityEngine.Networking;
+
+namespace EntityStates
+{
+    public enum InterruptPriority { Any, Skill, PrioritySkill, Pain, Stun, Frozen, Vehicle, Death }
+
+    public class EntityState
+    {
+        public EntityStateMachine outer;
+        public float fixedAge { get; protected set; }
+        public float age { get; protected set; }
+
+        public GameObject gameObject => outer ? outer.gameObject : null;
+        public Transform transform => outer ? outer.transform : null;
+        protected bool isAuthority => true;
+        protected bool isServer => NetworkServer.active;
+        protected bool isClient => true;
+
+        T Get<T>() where T : Component => outer ? outer.GetComponent<T>() : null;
+        protected CharacterBody characterBody => Get<CharacterBody>();
+        protected CharacterMotor characterMotor => Get<CharacterMotor>();
+        protected CharacterDirection characterDirection => Get<CharacterDirection>();
+        protected InputBankTest inputBank => Get<InputBankTest>();
+        protected HealthComponent healthComponent => Get<HealthComponent>();
+        protected SkillLocator skillLocator => Get<SkillLocator>();
+        protected ModelLocator modelLocator => Get<ModelLocator>();
+        protected TeamComponent teamComponent => Get<TeamComponent>();
+        protected CameraTargetParams cameraTargetParams => Get<CameraTargetParams>();
+        protected RailMotor railMotor => Get<RailMotor>();
+        protected Rigidbody rigidbody => Get<Rigidbody>();
+        protected ProjectileController projectileController => Get<ProjectileController>();
+
+        public virtual void OnEnter() { }
+        public virtual void OnExit() { }
+        public virtual void FixedUpdate() { fixedAge += Time.fixedDeltaTime; }
+        public virtual void Update() { age += Time.deltaTime; }
+        public virtual InterruptPriority GetMinimumInterruptPriority() => InterruptPriority.Any;
+        public virtual void OnSerialize(NetworkWriter writer) { }
+        public virtual void OnDeserialize(NetworkReader reader) { }
+        public virtual void ModifyNextState(EntityState nextState) { }
+
+        protected T GetComponent<T>() where T : Component => Get<T>();
+        protected Component GetComponent(Type type) => outer ? outer.GetComponent(type) : null;
+        public static void Destroy(UnityEngine.Object obj) => UnityEngine.Object.Destroy(obj);
+
+        protected Transform GetModelTransform() { var ml = modelLocator; return ml ? ml.modelTransform : null; }
+        protected Animator GetModelAnimator() { var t = GetModelTransform(); return t ? t.GetComponent<Animator>() : null; }
+        protected ChildLocator GetModelChildLocator() { var t = GetModelTransform(); return t ? t.GetComponent<ChildLocator>() : null; }
+        protected Transform FindModelChild(string childName) { var cl = GetModelChildLocator(); return cl ? cl.FindChild(childName) : null; }
+        protected TeamIndex GetTeam() { var tc = teamComponent; return tc ? tc.teamIndex : TeamIndex.None; }
+
+        protected void PlayAnimation(string layerName, string animationStateName) { var a = GetModelAnimator(); if (a) a.Play(animationStateName); }
+        protected void PlayAnimation(string layerName, string animationStateName, string playbackRateParam, float duration) => PlayAnimation(layerName, animationStateName);
+        protected void PlayCrossfade(string layerName, string animationStateName, float crossfadeDuration) => PlayAnimation(layerName, animationStateName);
+        protected void PlayCrossfade(string layerName, string animationStateName, string playbackRateParam, float duration, float crossfadeDuration) => PlayAnimation(layerName, animationStateName);
+        protected void StartAimMode(float duration = 2f, bool snap = false) { var b = characterBody; if (b) b.SetAimTimer(duration); }
+        protected void StartAimMode(Ray aimRay, float duration = 2f, bool snap = false) => StartAimMode(duration, snap);
+    }
+
+    public class BaseState : EntityState
+    {
+        protected float attackSpeedStat = 1f, damageStat, critStat, moveSpeedStat;
+        protected bool isGrounded => characterMotor && characterMotor.isGrounded;
+
+        public override void OnEnter()
+        {
+            base.OnEnter();
+            var b = characterBody;
+            if (b) { attackSpeedStat = b.attackSpeed; damageStat = b.damage; critStat = b.crit; moveSpeedStat = b.moveSpeed; }
+        }
+
+        protected Ray GetAimRay()
+        {
+            var ib = inputBank;
+            if (ib) return new Ray(ib.aimOrigin, ib.aimDirection);
+            return new Ray(transform.position, transform.forward);
+        }
+
+        protected bool RollCrit() { var b = characterBody; return b && Util.CheckRoll(critStat, b.master); }
+        protected void AddRecoil(float verticalMin, float verticalMax, float horizontalMin, float horizontalMax) { }
+        protected void AttemptToStartSprint() { var b = characterBody; if (b) b.isSprinting = true; }
+        protected void SmallHop(CharacterMotor motor, float verticalVelocity)
+        {
+            if (!motor) return;
+            motor.Motor.ForceUnground();
+            motor.velocity = new Vector3(motor.velocity.x, Mathf.Max(motor.velocity.y, verticalVelocity), motor.velocity.z);
+        }
+    }
+
+    public class BaseSkillState : BaseState, ISkillState
+    {
+        public GenericSkill activatorSkillSlot { get; set; }
+
+        public bool IsKeyDownAuthority()
+        {
+            var ib = inputBank; var sl = skillLocator;
+            if (!ib || !sl || activatorSkillSlot == null) return false;
+            if (activatorSkillSlot == sl.primary) return ib.skill1.down;
+            if (activatorSkillSlot == sl.secondary) return ib.skill2.down;
+            if (activatorSkillSlot == sl.utility) return ib.skill3.down;
+            if (activatorSkillSlot == sl.special) return ib.skill4.down;
+            return false;
+        }
+    }
+
+    public interface ISkillState { GenericSkill activatorSkillSlot { get; set; } }
+
+    public class Idle : EntityState { }
+
+    public class Uninitialized : EntityState { }
+}
