@@ -1,12 +1,10 @@
-// Stand-in for RoR2's EffectManager, EffectData, EffectComponent, EffectDef and VFXAttributes: no effect is shown, each request is recorded.
+// Stand-in for RoR2's EffectManager, EffectData, EffectComponent, VFXAttributes and DestroyOnTimer: no effect is shown, each request is recorded.
 using System.Collections.Generic;
 using RoR2.Audio;
 using UnityEngine;
 
 namespace RoR2
 {
-    public enum EffectIndex { Invalid = -1 }
-
     public class EffectData
     {
         public Vector3 origin, start;
@@ -50,17 +48,6 @@ namespace RoR2
         public enum VFXIntensity { Low, Medium, High }
         public VFXPriority vfxPriority;
         public VFXIntensity vfxIntensity;
-    }
-
-    public class EffectDef
-    {
-        public EffectDef() { }
-        public EffectDef(GameObject prefab) { this.prefab = prefab; }
-        public GameObject prefab;
-        public EffectIndex index = EffectIndex.Invalid;
-        public string prefabName, spawnSoundEventName;
-        public EffectComponent prefabEffectComponent;
-        public VFXAttributes prefabVfxAttributes;
     }
 
     public class DestroyOnTimer : MonoBehaviour
