@@ -1,0 +1,130 @@
+// Stand-in for RoR2's run, users and profiles: one local player, hosting.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace RoR2
+{
+    public enum DifficultyIndex { Invalid = -1, Easy, Normal, Hard, Eclipse1, Eclipse2, Eclipse3, Eclipse4, Eclipse5, Eclipse6, Eclipse7, Eclipse8, Count }
+
+    public class Run : MonoBehaviour
+    {
+        public static Run instance { get; private set; }
+        public static event Action<Run> onRunStartGlobal;
+        public static event Action<Run> onRunDestroyGlobal;
+        public int stageClearCount;
+        public DifficultyIndex selectedDifficulty = DifficultyIndex.Normal;
+        public float time => Time.time;
+
+        protected void OnEnable() { instance = this; onRunStartGlobal?.Invoke(this); }
+        protected void OnDisable() { if (instance == this) { instance = null; onRunDestroyGlobal?.Invoke(this); } }
+    }
+
+    public class Stage : MonoBehaviour
+    {
+        public static Stage instance { get; private set; }
+        public SceneDef sceneDef;
+        protected void OnEnable() => instance = this;
+        protected void OnDisable() { if (instance == this) instance = null; }
+    }
+
+    public class SceneDef : ScriptableObject
+    {
+        public string baseSceneNameOverride;
+        public string nameToken;
+        public string cachedName => string.IsNullOrEmpty(baseSceneNameOverride) ? name : baseSceneNameOverride;
+        public string baseSceneName => cachedName;
+    }
+
+    public class UserProfile
+    {
+        public string name = "Player";
+        public Loadout loadout = new Loadout();
+        readonly HashSet<string> unlockables = new HashSet<string>();
+        readonly HashSet<string> achievements = new HashSet<string>();
+        public event Action onUnlockableGranted;
+
+        public void SetLoadout(Loadout newLoadout) => newLoadout.Copy(loadout);
+        public bool HasUnlockable(UnlockableDef unlockableDef) => !unlockableDef || unlockables.Contains(unlockableDef.cachedName);
+        public bool HasUnlockable(string unlockableName) => string.IsNullOrEmpty(unlockableName) || unlockables.Contains(unlockableName);
+        public void GrantUnlockable(UnlockableDef unlockableDef) { if (unlockableDef && unlockables.Add(unlockableDef.cachedName)) onUnlockableGranted?.Invoke(); }
+        public void GrantUnlockable(string unlockableName) { if (unlockableName != null && unlockables.Add(unlockableName)) onUnlockableGranted?.Invoke(); }
+        public bool HasAchievement(string achievementName) => achievements.Contains(achievementName);
+        public void AddAchievement(string achievementName, bool isExternal) => achievements.Add(achievementName);
+    }
+
+    public class LocalUser
+    {
+        public UserProfile userProfile = new UserProfile();
+        public NetworkUser currentNetworkUser;
+        public CharacterMaster cachedMaster => currentNetworkUser ? currentNetworkUser.master : null;
+        public CharacterBody cachedBody => cachedMaster ? cachedMaster.GetBody() : null;
+        public GameObject cachedBodyObject => cachedBody ? cachedBody.gameObject : null;
+        public static event Action<CharacterBody> onBodyChanged;
+    }
+
+    public static class LocalUserManager
+    {
+        public static readonly List<LocalUser> readOnlyLocalUsersList = new List<LocalUser> { new LocalUser() };
+        public static LocalUser GetFirstLocalUser() => readOnlyLocalUsersList.Count > 0 ? readOnlyLocalUsersList[0] : null;
+    }
+
+    public class NetworkUser : MonoBehaviour
+    {
+        public static readonly List<NetworkUser> readOnlyInstancesList = new List<NetworkUser>();
+        public static readonly List<NetworkUser> readOnlyLocalPlayersList = new List<NetworkUser>();
+        public LocalUser localUser;
+        public CharacterMaster master;
+        public BodyIndex bodyIndexPreference = BodyIndex.None;
+        public string userName = "Player";
+        public bool isLocalPlayer => localUser != null;
+        public CharacterBody GetCurrentBody() => master ? master.GetBody() : null;
+
+        protected void OnEnable() { readOnlyInstancesList.Add(this); if (localUser != null) readOnlyLocalPlayersList.Add(this); }
+        protected void OnDisable() { readOnlyInstancesList.Remove(this); readOnlyLocalPlayersList.Remove(this); }
+    }
+
+    public class PlayerCharacterMasterController : MonoBehaviour
+    {
+        public static readonly List<PlayerCharacterMasterController> instances = new List<PlayerCharacterMasterController>();
+        public NetworkUser networkUser;
+        public CharacterMaster master => GetComponent<CharacterMaster>();
+        public CharacterBody body => master ? master.GetBody() : null;
+        protected void OnEnable() => instances.Add(this);
+        protected void OnDisable() => instances.Remove(this);
+    }
+}
+
+namespace RoR2.Networking
+{
+    public class NetworkManagerConfiguration : MonoBehaviour
+    {
+        public GameObject PlayerPrefab;
+    }
+}
+
+namespace RoR2.Stats
+{
+    public class StatDef { public readonly string name; public StatDef(string name) { this.name = name; } }
+
+    public class PerBodyStatDef
+    {
+        public static readonly PerBodyStatDef totalTimeAlive = new PerBodyStatDef("totalTimeAlive");
+        public static readonly PerBodyStatDef totalWins = new PerBodyStatDef("totalWins");
+        public readonly string prefix;
+        PerBodyStatDef(string prefix) { this.prefix = prefix; }
+        public StatDef FindStatDef(string bodyName) => new StatDef(prefix + "." + bodyName);
+    }
+
+    public class StatSheet
+    {
+        readonly Dictionary<string, double> values = new Dictionary<string, double>();
+        public double GetStatValueDouble(PerBodyStatDef perBodyStatDef, string bodyName) => values.TryGetValue(perBodyStatDef.prefix + "." + bodyName, out var v) ? v : 0;
+        public void PushStatValue(PerBodyStatDef perBodyStatDef, string bodyName, double value) { var k = perBodyStatDef.prefix + "." + bodyName; values[k] = (values.TryGetValue(k, out var v) ? v : 0) + value; }
+    }
+
+    public class PlayerStatsComponent : MonoBehaviour
+    {
+        public StatSheet currentStats = new StatSheet();
+    }
+}
