@@ -10,13 +10,7 @@ namespace R2API
 
         public static GameObject InstantiateClone(this GameObject g, string nameToSet, bool registerNetwork = true)
         {
-            bool wasActive = g.activeSelf;
-            g.SetActive(false);
-            var clone = Object.Instantiate(g);
-            g.SetActive(wasActive);
-            Host.AsPrefab(clone);
-            clone.SetActive(wasActive);
-            clone.name = nameToSet;
+            var clone = Host.ClonePrefab(g, nameToSet);
             if (registerNetwork) RegisterNetworkPrefab(clone);
             return clone;
         }

@@ -1,6 +1,5 @@
-// Stand-in for R2API's UnlockableAPI: makes the unlockable of a modded achievement, records both and hands the unlockable to the content pack.
+// Stand-in for R2API's UnlockableAPI: makes the unlockable of a modded achievement, registers the achievement with the game and hands the unlockable to the content pack.
 using System;
-using System.Collections.Generic;
 using RoR2;
 using R2API.ContentManagement;
 using UnityEngine;
@@ -35,8 +34,6 @@ namespace R2API
 
     public static class UnlockableAPI
     {
-        public static readonly List<AchievementDef> Achievements = new List<AchievementDef>();
-
         public static UnlockableDef AddUnlockable<TUnlockable>(bool serverTracked) where TUnlockable : BaseAchievement, IModdedUnlockableDataProvider, new()
             => AddUnlockable(typeof(TUnlockable), serverTracked ? typeof(TUnlockable) : null, null);
         public static UnlockableDef AddUnlockable<TUnlockable>(Type serverTrackerType = null, UnlockableDef unlockableDef = null) where TUnlockable : BaseAchievement, IModdedUnlockableDataProvider, new()
@@ -51,7 +48,7 @@ namespace R2API
             unlockableDef.achievementIcon = data.Sprite;
             unlockableDef.getHowToUnlockString = data.GetHowToUnlock;
             unlockableDef.getUnlockedString = data.GetUnlocked;
-            Achievements.Add(new AchievementDef
+            AchievementManager.Register(new AchievementDef
             {
                 identifier = data.AchievementIdentifier,
                 unlockableRewardIdentifier = data.UnlockableIdentifier,
