@@ -86,6 +86,8 @@ namespace RoR2
                     Register(new AchievementDef { identifier = a.identifier, unlockableRewardIdentifier = a.unlockableRewardIdentifier, prerequisiteAchievementIdentifier = a.prerequisiteAchievementIdentifier, lunarCoinReward = a.lunarCoinReward, serverTrackerType = a.serverTrackerType, type = t, nameToken = "ACHIEVEMENT_" + a.identifier.ToUpperInvariant() + "_NAME", descriptionToken = "ACHIEVEMENT_" + a.identifier.ToUpperInvariant() + "_DESCRIPTION" });
                 }
             }
+            var r2 = Type.GetType("R2API.UnlockableAPI")?.GetField("Achievements")?.GetValue(null) as IEnumerable<AchievementDef>;
+            if (r2 != null) foreach (var def in r2) Register(def);
             foreach (var def in achievementDefs)
             {
                 if (def.type == null || installed.Any(i => i.achievementDef == def && i.localUser == localUser)) continue;

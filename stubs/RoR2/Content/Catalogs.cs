@@ -144,8 +144,8 @@ namespace RoR2
     {
         public static BuffDef[] buffDefs = new BuffDef[0];
         public static int buffCount => buffDefs.Length;
-        internal static void Set(IEnumerable<BuffDef> defs) { buffDefs = defs.Distinct().ToArray(); for (int i = 0; i < buffDefs.Length; i++) buffDefs[i].buffIndex = (BuffIndex)i; }
-        public static BuffDef GetBuffDef(BuffIndex buffIndex) => (int)buffIndex >= 0 && (int)buffIndex < buffDefs.Length ? buffDefs[(int)buffIndex] : null;
+        internal static void Set(IEnumerable<BuffDef> defs) => buffDefs = defs.Distinct().ToArray();
+        public static BuffDef GetBuffDef(BuffIndex buffIndex) => buffDefs.FirstOrDefault(d => d.buffIndex == buffIndex);
         public static BuffIndex FindBuffIndex(string buffName) => buffDefs.FirstOrDefault(d => d.name == buffName)?.buffIndex ?? BuffIndex.None;
     }
 
@@ -159,22 +159,11 @@ namespace RoR2
         public static UnlockableDef GetUnlockableDef(UnlockableIndex index) => (int)index >= 0 && (int)index < unlockableDefs.Length ? unlockableDefs[(int)index] : null;
     }
 
-    public class EffectDef
-    {
-        public GameObject prefab;
-        public EffectIndex index = EffectIndex.Invalid;
-        public EffectDef() { }
-        public EffectDef(GameObject effectPrefab) { prefab = effectPrefab; }
-        public string prefabName => prefab ? prefab.name : null;
-    }
-
-    public enum EffectIndex { Invalid = -1 }
-
     public static class EffectCatalog
     {
         public static EffectDef[] entries = new EffectDef[0];
         public static int effectCount => entries.Length;
-        internal static void Set(IEnumerable<EffectDef> defs) { entries = defs.ToArray(); for (int i = 0; i < entries.Length; i++) entries[i].index = (EffectIndex)i; }
+        internal static void Set(IEnumerable<EffectDef> defs) { entries = defs.ToArray(); for (int i = 0; i < entries.Length; i++) { entries[i].index = (EffectIndex)i; if (entries[i].prefab) entries[i].prefabName = entries[i].prefab.name; } }
         public static EffectIndex FindEffectIndexFromPrefab(GameObject prefab) => entries.FirstOrDefault(e => e.prefab == prefab)?.index ?? EffectIndex.Invalid;
         public static EffectDef GetEffectDef(EffectIndex index) => (int)index >= 0 && (int)index < entries.Length ? entries[(int)index] : null;
     }

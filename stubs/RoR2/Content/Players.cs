@@ -12,12 +12,47 @@ namespace RoR2
         public static Run instance { get; private set; }
         public static event Action<Run> onRunStartGlobal;
         public static event Action<Run> onRunDestroyGlobal;
+        public static event Action<Run, RunReport> onClientGameOverGlobal;
+        public bool isGameOverServer { get; private set; }
         public int stageClearCount;
         public DifficultyIndex selectedDifficulty = DifficultyIndex.Normal;
         public float time => Time.time;
 
         protected void OnEnable() { instance = this; onRunStartGlobal?.Invoke(this); }
+        public void BeginGameOver(GameEndingDef gameEndingDef) { if (isGameOverServer) return; isGameOverServer = true; onClientGameOverGlobal?.Invoke(this, new RunReport { gameEnding = gameEndingDef }); }
         protected void OnDisable() { if (instance == this) { instance = null; onRunDestroyGlobal?.Invoke(this); } }
+    }
+
+    public class GameEndingDef : ScriptableObject
+    {
+        public bool isWin;
+        public string endingTextToken;
+    }
+
+    public class RunReport
+    {
+        public GameEndingDef gameEnding;
+    }
+
+    public static partial class RoR2Content
+    {
+        public static class GameEndings
+        {
+            public static GameEndingDef MainEnding = Ending("MainEnding", true), ObliterationEnding = Ending("ObliterationEnding", false), StandardLoss = Ending("StandardLoss", false);
+            static GameEndingDef Ending(string name, bool isWin) { var d = ScriptableObject.CreateInstance<GameEndingDef>(); d.name = name; d.isWin = isWin; return d; }
+        }
+    }
+
+    public class RoR2Application : MonoBehaviour
+    {
+        static RoR2Application instance;
+        static event Action fixedUpdate, update;
+        public static bool isInSinglePlayer => true;
+        public static event Action onFixedUpdate { add { Ensure(); fixedUpdate += value; } remove { fixedUpdate -= value; } }
+        public static event Action onUpdate { add { Ensure(); update += value; } remove { update -= value; } }
+        static void Ensure() { if (!instance) instance = new GameObject("RoR2Application").AddComponent<RoR2Application>(); }
+        void FixedUpdate() => fixedUpdate?.Invoke();
+        void Update() => update?.Invoke();
     }
 
     public class Stage : MonoBehaviour
