@@ -159,11 +159,24 @@ namespace RoR2
         public static UnlockableDef GetUnlockableDef(UnlockableIndex index) => (int)index >= 0 && (int)index < unlockableDefs.Length ? unlockableDefs[(int)index] : null;
     }
 
+    public enum EffectIndex { Invalid = -1 }
+
+    public class EffectDef
+    {
+        public GameObject prefab;
+        public EffectIndex index = EffectIndex.Invalid;
+        public string prefabName, spawnSoundEventName;
+        public EffectComponent prefabEffectComponent;
+        public VFXAttributes prefabVfxAttributes;
+        public EffectDef() { }
+        public EffectDef(GameObject effectPrefab) { prefab = effectPrefab; }
+    }
+
     public static class EffectCatalog
     {
         public static EffectDef[] entries = new EffectDef[0];
         public static int effectCount => entries.Length;
-        internal static void Set(IEnumerable<EffectDef> defs) { entries = defs.ToArray(); for (int i = 0; i < entries.Length; i++) { entries[i].index = (EffectIndex)i; if (entries[i].prefab) entries[i].prefabName = entries[i].prefab.name; } }
+        internal static void Set(IEnumerable<EffectDef> defs) { entries = defs.ToArray(); for (int i = 0; i < entries.Length; i++) { entries[i].index = (EffectIndex)i; if (entries[i].prefab) { entries[i].prefabName = entries[i].prefab.name; entries[i].prefabEffectComponent = entries[i].prefab.GetComponent<EffectComponent>(); } } }
         public static EffectIndex FindEffectIndexFromPrefab(GameObject prefab) => entries.FirstOrDefault(e => e.prefab == prefab)?.index ?? EffectIndex.Invalid;
         public static EffectDef GetEffectDef(EffectIndex index) => (int)index >= 0 && (int)index < entries.Length ? entries[(int)index] : null;
     }
