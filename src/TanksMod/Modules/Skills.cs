@@ -3,6 +3,7 @@ using EntityStates;
 using RoR2;
 using RoR2.Skills;
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace TanksMod.Modules
@@ -88,7 +89,10 @@ namespace TanksMod.Modules
             targetPrefab.GetComponent<SkillLocator>().passiveSkill = passiveSkill;
         }
 
-        // Locks each variant that the unlockable unlocks (the variant whose skill name holds the unlockable's key, see Unlockables).
+        // What part of a skill's name marks the variant an unlockable unlocks (filled by Unlockables).
+        internal static Dictionary<UnlockableDef, string> unlockedSkillKeys = new Dictionary<UnlockableDef, string>();
+
+        // Locks each variant that the unlockable unlocks.
         public static void AddUnlockablesToFamily(SkillFamily skillFamily, params UnlockableDef[] unlockableDefs)
         {
             foreach (UnlockableDef unlockableDef in unlockableDefs)
@@ -96,7 +100,7 @@ namespace TanksMod.Modules
                 for (int i = 0; i < skillFamily.variants.Length; i++)
                 {
                     SkillFamily.Variant variant = skillFamily.variants[i];
-                    if (Unlockables.Unlocks(unlockableDef, variant.skillDef))
+                    if (variant.skillDef && unlockedSkillKeys.TryGetValue(unlockableDef, out string key) && variant.skillDef.skillName.Contains(key))
                     {
                         variant.unlockableDef = unlockableDef;
                         skillFamily.variants[i] = variant;
