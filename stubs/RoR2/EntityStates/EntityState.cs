@@ -77,7 +77,7 @@ namespace EntityStates
         protected Ray GetAimRay()
         {
             var ib = inputBank;
-            if (ib) return new Ray(ib.aimOrigin, ib.aimDirection);
+            if (ib) return ib.GetAimRay();
             return new Ray(transform.position, transform.forward);
         }
 
