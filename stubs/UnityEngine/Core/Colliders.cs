@@ -39,6 +39,7 @@ namespace UnityEngine
             var c = t.TransformPoint(center);
             var inv = Quaternion.Inverse(rot);
             var lr = new Ray(inv * (ray.origin - c), inv * ray.direction);
+            if (Math.Abs(lr.origin.x) < half.x && Math.Abs(lr.origin.y) < half.y && Math.Abs(lr.origin.z) < half.z) return false;
             if (!new Bounds(Vector3.zero, half * 2f).IntersectRay(lr, out float d) || d > maxDistance) return false;
             var lp = lr.GetPoint(d);
             Vector3 n = Vector3.zero; float best = -1f;
@@ -71,6 +72,7 @@ namespace UnityEngine
         {
             hit = default;
             float h = ray.origin.y - radius;
+            if (ray.origin.y < -1f) return false;
             float d = h <= 0f ? 0f : ray.direction.y < -1e-9f ? h / -ray.direction.y : float.PositiveInfinity;
             if (d > maxDistance) return false;
             var c = ray.GetPoint(d);
@@ -106,10 +108,11 @@ namespace UnityEngine
             var oc = ray.origin - c; float b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - R * R;
             float disc = b * b - q;
             if (disc < 0f) return false;
-            float d = q <= 0f ? 0f : -b - (float)Math.Sqrt(disc);
+            if (q <= 0f) return false;
+            float d = -b - (float)Math.Sqrt(disc);
             if (d < 0f || d > maxDistance) return false;
             var p = ray.GetPoint(d);
-            hit.distance = d; hit.normal = q <= 0f ? -ray.direction : (p - c).normalized; hit.point = p - hit.normal * r;
+            hit.distance = d; hit.normal = (p - c).normalized; hit.point = p - hit.normal * r;
             return true;
         }
     }
