@@ -36,8 +36,7 @@ namespace RoR2
             BodyCatalog.Set(packs.SelectMany(p => p.bodyPrefabs));
             SurvivorCatalog.Set(packs.SelectMany(p => p.survivorDefs));
             MasterCatalog.masterPrefabs = packs.SelectMany(p => p.masterPrefabs).ToArray();
-            SkillCatalog.allSkillDefs = packs.SelectMany(p => p.skillDefs).ToArray();
-            SkillCatalog.allSkillFamilies = packs.SelectMany(p => p.skillFamilies).ToArray();
+            SkillCatalog.Set(packs.SelectMany(p => p.skillDefs), packs.SelectMany(p => p.skillFamilies));
             ItemTierCatalog.allItemTierDefs = packs.SelectMany(p => p.itemTierDefs).ToArray();
             ItemCatalog.Set(VanillaDefs<ItemDef>("Items").Concat(packs.SelectMany(p => p.itemDefs)));
             EquipmentCatalog.Set(VanillaDefs<EquipmentDef>("Equipment").Concat(packs.SelectMany(p => p.equipmentDefs)));
@@ -110,6 +109,13 @@ namespace RoR2
     {
         public static SkillDef[] allSkillDefs = new SkillDef[0];
         public static SkillFamily[] allSkillFamilies = new SkillFamily[0];
+        internal static void Set(IEnumerable<SkillDef> defs, IEnumerable<SkillFamily> families)
+        {
+            allSkillDefs = defs.Distinct().ToArray(); allSkillFamilies = families.Distinct().ToArray();
+            for (int i = 0; i < allSkillDefs.Length; i++) allSkillDefs[i].skillIndex = i;
+            for (int i = 0; i < allSkillFamilies.Length; i++) allSkillFamilies[i].catalogIndex = i;
+        }
+        public static SkillFamily GetSkillFamily(int skillFamilyIndex) => skillFamilyIndex >= 0 && skillFamilyIndex < allSkillFamilies.Length ? allSkillFamilies[skillFamilyIndex] : null;
         public static int FindSkillIndexByName(string skillName) => Array.FindIndex(allSkillDefs, s => s.skillName == skillName);
         public static SkillDef GetSkillDef(int skillDefIndex) => skillDefIndex >= 0 && skillDefIndex < allSkillDefs.Length ? allSkillDefs[skillDefIndex] : null;
     }
