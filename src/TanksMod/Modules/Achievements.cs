@@ -9,7 +9,7 @@ namespace TanksMod.Modules.Achievements
     public abstract class TankAchievement : BaseAchievement, IModdedUnlockableDataProvider
     {
         protected abstract string id { get; }
-        private string prefix => TanksPlugin.DEVELOPER_PREFIX + "_BASICTANK_BODY_" + id;
+        private string prefix => "PELMETIX_BASICTANK_BODY_" + id;
 
         public string AchievementIdentifier => prefix + "_ACHIEVEMENT_ID";
         public string UnlockableIdentifier => prefix + "_REWARD_ID";
