@@ -1,0 +1,13 @@
+using EntityStates;
+
+namespace TanksMod.SkillStates
+{
+    public class Empty : BaseState
+    {
+        public override void OnEnter()
+        {
+            base.OnEnter();
+            outer.SetNextStateToMain();
+        }
+    }
+}
