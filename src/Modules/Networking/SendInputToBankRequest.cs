@@ -2,7 +2,6 @@ using R2API.Networking.Interfaces;
 using RoR2;
 using UnityEngine;
 using UnityEngine.Networking;
-using TanksMod.Modules.Components.BasicTank;
 
 namespace TanksMod.Modules.Networking
 {
