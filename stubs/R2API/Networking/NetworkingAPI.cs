@@ -18,6 +18,8 @@ namespace R2API.Networking
         internal static readonly HashSet<Type> messageTypes = new HashSet<Type>();
 
         public static bool RegisterMessageType<TMessage>() where TMessage : INetMessage, new() => messageTypes.Add(typeof(TMessage));
+        // The host's control: the message types registered so far.
+        public static IEnumerable<Type> RegisteredMessageTypes => messageTypes;
     }
 }
 

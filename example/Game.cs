@@ -1,0 +1,145 @@
+// The host's part: loads the plug-in as BepInEx does, loads the content as the game does, spawns one local player and steps frames on held inputs.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using BepInEx;
+using BepInEx.Configuration;
+using R2API.Networking;
+using RoR2;
+using RoR2.ContentManagement;
+using RoR2.Networking;
+using RoR2.Projectile;
+using UnityEngine;
+
+namespace TanksMod.Example
+{
+    public class Game
+    {
+        // The optional mods' plug-ins the host can load, by the flag that names them.
+        public static readonly Dictionary<string, Type> OptionalMods = new Dictionary<string, Type>
+        {
+            ["scepter"] = typeof(AncientScepter.AncientScepterMain),
+            ["riskofoptions"] = typeof(RiskOfOptions.RiskOfOptionsPlugin),
+            ["idph"] = typeof(ItemDisplayPlacementHelper.ItemDisplayPlacementHelperPlugin),
+        };
+
+        public BaseUnityPlugin Plugin { get; private set; }
+        public CharacterMaster Master { get; private set; }
+        public CharacterBody Body { get; private set; }
+        public float Speed { get; private set; }
+        int projectilesSeen, effectsSeen;
+
+        // Sets the folders, writes the given "Section/Key=Value" settings into the plug-in's config, loads the optional mods, then the plug-in and the content packs.
+        public static Game LoadPlugin(string configDir, IEnumerable<string> settings = null, params string[] optionalMods)
+        {
+            Paths.ConfigPath = Path.GetFullPath(configDir);
+            Paths.PluginPath = Path.GetDirectoryName(typeof(Modules.Config).Assembly.Location);
+            var pluginType = typeof(Modules.Config).Assembly.GetTypes().FirstOrDefault(t => typeof(BaseUnityPlugin).IsAssignableFrom(t) && t.IsDefined(typeof(BepInPlugin), false))
+                ?? throw new InvalidOperationException("no plug-in in the TanksMod assembly");
+            var meta = (BepInPlugin)pluginType.GetCustomAttributes(typeof(BepInPlugin), false)[0];
+            var lines = (settings ?? Enumerable.Empty<string>()).Select(s => s.Split(new[] { '/' }, 2)).Select(p => $"[{p[0]}]\n{p[1].Replace("=", " = ")}");
+            Directory.CreateDirectory(Paths.ConfigPath);
+            if (lines.Any()) File.AppendAllText(Path.Combine(Paths.ConfigPath, meta.GUID + ".cfg"), "\n" + string.Join("\n", lines) + "\n");
+            foreach (var mod in optionalMods) new GameObject(mod).AddComponent(OptionalMods[mod]);
+            var game = new Game { Plugin = (BaseUnityPlugin)new GameObject(meta.Name).AddComponent(pluginType) };
+            ContentManager.LoadContentPacks();
+            var player = Host.CreatePrefab("PlayerMaster");
+            player.AddComponent<CharacterMaster>(); player.AddComponent<PlayerCharacterMasterController>(); player.AddComponent<RoR2.Stats.PlayerStatsComponent>();
+            new GameObject("NetworkManager").AddComponent<NetworkManagerConfiguration>().PlayerPrefab = player;
+            if (!Run.instance) new GameObject("Run").AddComponent<Run>();
+            Host.Step();
+            return game;
+        }
+
+        public static IEnumerable<string> Summary()
+        {
+            var packs = ContentManager.allLoadedContentPacks;
+            yield return "survivors: " + string.Join(", ", SurvivorCatalog.orderedSurvivorDefs.Select(s => $"{(s.bodyPrefab ? s.bodyPrefab.name : "?")} \"{Language.GetString(s.displayNameToken)}\""));
+            yield return $"skills: {SkillCatalog.allSkillDefs.Length} in {SkillCatalog.allSkillFamilies.Length} families; states: {packs.Sum(p => p.entityStateTypes.Count)}; projectiles: {packs.Sum(p => p.projectilePrefabs.Count)}; masters: {MasterCatalog.masterPrefabs.Length}";
+            yield return "messages: " + string.Join(", ", NetworkingAPI.RegisteredMessageTypes.Select(t => t.Name));
+            if (AncientScepter.AncientScepterItem.instance != null)
+                yield return "scepter: " + string.Join(", ", AncientScepter.AncientScepterItem.instance.scepterReplacers.Select(r => $"{r.slotIndex}{r.variantIndex}->{r.replDef.skillName}"));
+        }
+
+        // Spawns the local player's survivor at the origin; choices are "<row>=<variant>" (row: index or skill slot name, variant: index or skill name) and "skin=<n>".
+        public CharacterBody Spawn(string bodyName, params string[] choices)
+        {
+            var prefab = BodyCatalog.FindBodyPrefab(bodyName) ?? throw new ArgumentException("no body named " + bodyName);
+            var bodyIndex = BodyCatalog.FindBodyIndex(bodyName);
+            var masterObj = UnityEngine.Object.Instantiate(FindPlayerPrefab());
+            Master = masterObj.GetComponent<CharacterMaster>();
+            Master.bodyPrefab = prefab;
+            var user = new GameObject("NetworkUser").AddComponent<NetworkUser>();
+            user.master = Master; user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user; user.bodyIndexPreference = bodyIndex;
+            masterObj.GetComponent<PlayerCharacterMasterController>().networkUser = user;
+            var slots = prefab.GetComponents<GenericSkill>();
+            foreach (var c in choices)
+            {
+                var kv = c.Split('=');
+                if (kv[0] == "skin") { Master.loadout.bodyLoadoutManager.SetSkinIndex(bodyIndex, uint.Parse(kv[1])); continue; }
+                int row = int.TryParse(kv[0], out var r) ? r : Array.FindIndex(slots, s => string.Equals(s.skillName, kv[0], StringComparison.OrdinalIgnoreCase)
+                    || prefab.GetComponent<SkillLocator>().FindSkillSlot(s).ToString().Equals(kv[0], StringComparison.OrdinalIgnoreCase));
+                if (row < 0) throw new ArgumentException("no loadout row " + kv[0]);
+                var variants = slots[row].skillFamily.variants;
+                int v = int.TryParse(kv[1], out var n) ? n : Array.FindIndex(variants, x => x.skillDef && (string.Equals(x.skillDef.skillName, kv[1], StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(Language.GetString(x.skillDef.skillNameToken), kv[1], StringComparison.OrdinalIgnoreCase)));
+                if (v < 0 || v >= variants.Length) throw new ArgumentException("no variant " + kv[1] + " in row " + kv[0]);
+                Master.loadout.bodyLoadoutManager.SetSkillVariant(bodyIndex, row, (uint)v);
+            }
+            user.localUser.userProfile.SetLoadout(Master.loadout);
+            Body = Master.SpawnBody(Vector3.zero, Quaternion.identity);
+            projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
+            return Body;
+        }
+
+        GameObject FindPlayerPrefab() => UnityEngine.Object.FindObjectOfType<NetworkManagerConfiguration>().PlayerPrefab;
+
+        // Steps frames with the inputs held: forward/back/left/right, jump, sprint, primary..special, the config's key names (horn, emote, hoverdescend) or any KeyCode.
+        public void Step(int frames, params string[] held)
+        {
+            var bank = Body ? Body.GetComponent<InputBankTest>() : null;
+            var keys = held.Select(KeyFor).Where(k => k != KeyCode.None).ToArray();
+            for (int i = 0; i < frames; i++)
+            {
+                if (Body && bank)
+                {
+                    var raw = new Vector2((held.Contains("right") ? 1 : 0) - (held.Contains("left") ? 1 : 0), (held.Contains("forward") ? 1 : 0) - (held.Contains("back") ? 1 : 0));
+                    bank.rawMoveData = raw;
+                    bank.moveVector = Vector3.ClampMagnitude(new Vector3(raw.x, 0f, raw.y), 1f);
+                    bank.aimDirection = Vector3.forward;
+                    bank.jump.PushState(held.Contains("jump")); bank.sprint.PushState(held.Contains("sprint"));
+                    bank.skill1.PushState(held.Contains("primary")); bank.skill2.PushState(held.Contains("secondary"));
+                    bank.skill3.PushState(held.Contains("utility")); bank.skill4.PushState(held.Contains("special"));
+                }
+                Host.SetHeldKeys(keys);
+                var before = Body ? Body.transform.position : Vector3.zero;
+                Host.Step();
+                if (Body) Speed = (Body.transform.position - before).magnitude / Time.deltaTime;
+            }
+        }
+
+        KeyCode KeyFor(string name)
+        {
+            foreach (var def in Plugin.Config.Keys)
+                if (Plugin.Config[def].BoxedValue is KeyboardShortcut k && def.Key.Replace(" ", "").Replace("Key", "").Equals(name, StringComparison.OrdinalIgnoreCase)) return k.MainKey;
+            return Enum.TryParse(name, true, out KeyCode code) && !int.TryParse(name, out _) ? code : KeyCode.None;
+        }
+
+        // One status line: position, speed, health, fuel, each state machine's state, and the projectiles and effects spawned since the last line.
+        public string Status()
+        {
+            if (!Body) return $"t={Time.time:0.00} no body";
+            var p = Body.transform.position;
+            var fuel = Body.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == "TankFuel");
+            var fuelText = fuel ? $" fuel={fuel.GetType().GetField("currentFuelAmount")?.GetValue(fuel):0.#}" : "";
+            var hc = Body.healthComponent;
+            var machines = string.Join(" ", Body.GetComponents<EntityStateMachine>().Select(m => $"{m.customName}={m.state?.GetType().Name}"));
+            var proj = ProjectileManager.fired.Skip(projectilesSeen).Select(o => o ? o.name : "?").ToList();
+            var fx = EffectManager.requested.Skip(effectsSeen).ToList();
+            projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
+            return $"t={Time.time:0.00} pos=({p.x:0.##},{p.y:0.##},{p.z:0.##}) speed={Speed:0.##} hp={(hc ? hc.health : 0):0.#}/{(hc ? hc.fullHealth : 0):0.#}{fuelText} {machines}"
+                + (proj.Count > 0 ? " projectiles=" + string.Join(",", proj) : "") + (fx.Count > 0 ? $" effects={fx.Count}" : "");
+        }
+    }
+}
