@@ -13,6 +13,7 @@ using TMPro;
 using UnityEngine.SceneManagement;
 using R2API.Networking.Interfaces;
 using RoR2.CharacterAI;
+using TanksMod.Modules.Components.UI;
 
 namespace TanksMod.Modules.Components
 {
@@ -264,6 +265,8 @@ namespace TanksMod.Modules.Components
                 }
 
                 if (addVanilla) AddFuelHudElementsTo_Vanilla();
+
+                if (!this.myHUD.GetComponentInChildren<TankCrosshair>(true) && this.tank.healthComponent.alive) this.tank.SetCrosshair(TankCrosshair.Create(this.myHUD.transform));
             }
         }
 

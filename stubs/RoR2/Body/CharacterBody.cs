@@ -74,6 +74,7 @@ namespace RoR2
         }
         public Vector3 aimOrigin => aimOriginTransform ? aimOriginTransform.position : corePosition;
         public GameObject masterObject => master ? master.gameObject : null;
+        public VehicleSeat currentVehicle;
         public float maxBarrier => maxHealth + maxShield;
         public int multiKillCount => 0;
         public float bestFitRadius => radius;

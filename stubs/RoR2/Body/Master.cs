@@ -91,6 +91,8 @@ namespace RoR2
             return n;
         }
         public int GetItemCountPermanent(ItemDef itemDef) => GetItemCount(itemDef);
+        public EquipmentIndex currentEquipmentIndex = EquipmentIndex.None;
+        public EquipmentIndex GetEquipmentIndex() => currentEquipmentIndex;
         public int GetItemCountEffective(ItemDef itemDef) => GetItemCount(itemDef);
         public void GiveItem(ItemDef itemDef, int count = 1)
         {

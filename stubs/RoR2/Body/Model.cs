@@ -1,4 +1,4 @@
-// Stand-in for RoR2's model parts: ModelLocator, ChildLocator, CharacterModel, hurt boxes, hit boxes, camera params, aim animator and layer indices.
+// Stand-in for RoR2's model parts: ModelLocator, ChildLocator, CharacterModel, ragdoll, hurt boxes, hit boxes, surfaces, camera params, aim animator and layer indices.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -76,6 +76,30 @@ namespace RoR2
                 if (info.renderer && info.defaultMaterial && !info.ignoresMaterialOverrides) info.renderer.sharedMaterial = info.defaultMaterial;
             forceUpdate = false;
         }
+
+        public void DisableAllItemDisplays() { }
+        public void UpdateItemDisplay(Inventory inventory) { }
+    }
+
+    public class RagdollController : MonoBehaviour
+    {
+        public Transform[] bones = new Transform[0];
+        public void BeginRagdoll(Vector3 force) { }
+    }
+
+    public class VehicleSeat : MonoBehaviour { }
+
+    public class NormalizeParticleScale : MonoBehaviour
+    {
+        public ParticleSystem particleSystem;
+        public bool normalizeWithSkinnedMeshRendererInstead;
+    }
+
+    public class SurfaceDef : ScriptableObject { public Color approximateColor; }
+
+    public static class SurfaceDefProvider
+    {
+        public static SurfaceDef GetObjectSurfaceDef(Collider collider, Vector3 position) => null;
     }
 
     public class HurtBox : MonoBehaviour

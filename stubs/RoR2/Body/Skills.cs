@@ -49,6 +49,7 @@ namespace RoR2
         public GenericSkill FindSkillByDef(SkillDef skillDef) => Array.Find(allSkills, s => s && s.skillDef == skillDef);
         public void ResetSkills() { foreach (var s in allSkills) if (s) s.Reset(); }
         public void ApplyAmmoPack() { foreach (var s in allSkills) if (s && s.CanApplyAmmoPack()) s.AddOneStock(); }
+        public void DeductCooldownFromAllSkillsAuthority(float deduction) => DeductCooldownFromAllSkillsServer(deduction);
         public void DeductCooldownFromAllSkillsServer(float deduction) { foreach (var s in allSkills) if (s && s.stock < s.maxStock) s.rechargeStopwatch += deduction; }
     }
 
@@ -78,7 +79,8 @@ namespace RoR2
         public SkillDef baseSkill { get => _baseSkill; set => SetBaseSkill(value); }
         public SkillDef skillDef => _skillDef;
         public int stock { get => _stock; set => _stock = Mathf.Min(value, skillDef && skillDef.dontAllowPastMaxStocks ? maxStock : int.MaxValue); }
-        public int maxStock => skillDef ? skillDef.GetMaxStock(this) + bonusStockFromBody : 1;
+        private int? maxStockSet;
+        public int maxStock { get => maxStockSet ?? (skillDef ? skillDef.GetMaxStock(this) + bonusStockFromBody : 1); set => maxStockSet = value; }
         public float baseRechargeInterval => cooldownOverride > 0f ? cooldownOverride : skillDef ? skillDef.GetRechargeInterval(this) : 0f;
         public float finalRechargeInterval => Mathf.Min(baseRechargeInterval, Mathf.Max(0.5f, baseRechargeInterval * cooldownScale - flatCooldownReduction)) + temporaryCooldownPenalty;
         public float cooldownRemaining => stock >= maxStock ? 0f : finalRechargeInterval - rechargeStopwatch;

@@ -842,7 +842,7 @@ namespace TanksMod.Modules.Components.BasicTank
         }
 
         // All thruster effects in one
-        public void ThrusterEffects(bool play, bool loop, float scale, bool open)
+        public void ThrusterEffects(bool play, bool loop, float scale, bool open = false)
         {
             JumpThrusterEffects(play, loop);
             JumpThrusterEffectScale(scale);

@@ -26,6 +26,8 @@ namespace TanksMod.Modules.Components.User
             ThrusterJumpSupport,
             Weapon,
             Moving,
+            Thruster,
+            UNASSIGNED,
         }
 
         public enum SkillType

@@ -12,7 +12,7 @@ namespace TanksMod.Modules.Components.BasicTank
     internal class DeathRuntime : NetworkBehaviour
     {
 
-        private TanksMod.Modules.Components.BasicTank.CheesePlayerHandler sync;
+        private TanksMod.Modules.Components.CheesePlayerHandler sync;
         private Transform tankModel;
 
         [SyncVar]
