@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Color and Color32: named colours, arithmetic, Lerp and HSV conversion.
+// Stand-in for UnityEngine's Color and Color32: named colours, arithmetic, Lerp and HSV conversion; ColorUtility's html strings.
 using System;
 
 namespace UnityEngine
@@ -69,5 +69,17 @@ namespace UnityEngine
         static byte B(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255f);
         public static Color32 Lerp(Color32 x, Color32 y, float t) => Color.Lerp(x, y, t);
         public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
+    }
+}
+
+namespace UnityEngine
+{
+    public static class ColorUtility
+    {
+        public static string ToHtmlStringRGB(Color color)
+        {
+            Color32 c = color;
+            return c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2");
+        }
     }
 }
