@@ -1,0 +1,75 @@
+using EntityStates;
+using RoR2;
+using RoR2.Projectile;
+using TanksMod.Modules;
+using UnityEngine;
+using UnityEngine.Networking;
+
+namespace TanksMod.SkillStates.Projectile.AAProjectile
+{
+    internal class DetonateNearTarget : BaseState
+    {
+        private ProjectileSphereTargetFinder targetFinder;
+        private ProjectileTargetComponent projectileTargetComponent;
+
+        public override void OnEnter()
+        {
+            base.OnEnter();
+            projectileTargetComponent = GetComponent<ProjectileTargetComponent>();
+            targetFinder = GetComponent<ProjectileSphereTargetFinder>();
+            if (NetworkServer.active && targetFinder)
+            {
+                targetFinder.enabled = true;
+            }
+        }
+
+        public override void FixedUpdate()
+        {
+            base.FixedUpdate();
+            if (NetworkServer.active && targetFinder && projectileTargetComponent && projectileTargetComponent.target)
+            {
+                Explode();
+            }
+        }
+
+        private void Explode()
+        {
+            ProjectileDamage projectileDamage = GetComponent<ProjectileDamage>();
+            new BlastAttack
+            {
+                procChainMask = projectileController.procChainMask,
+                procCoefficient = projectileController.procCoefficient,
+                attacker = projectileController.owner,
+                inflictor = gameObject,
+                teamIndex = projectileController.teamFilter.teamIndex,
+                baseDamage = projectileDamage.damage * 2.5f,
+                baseForce = projectileDamage.force,
+                falloffModel = BlastAttack.FalloffModel.None,
+                crit = projectileDamage.crit,
+                radius = 5.5f,
+                position = transform.position,
+                damageColorIndex = projectileDamage.damageColorIndex,
+            }.Fire();
+
+            EffectManager.SpawnEffect(Assets.aaCannonNearTargetExplodeEffect, new EffectData
+            {
+                origin = transform.position,
+                rotation = transform.rotation,
+                scale = 5.5f,
+            }, true);
+
+            Util.PlaySound("Play_AACannonNearTargetExplodeSound", gameObject);
+
+            Destroy(gameObject);
+        }
+
+        public override void OnExit()
+        {
+            base.OnExit();
+            if (targetFinder)
+            {
+                targetFinder.enabled = false;
+            }
+        }
+    }
+}
