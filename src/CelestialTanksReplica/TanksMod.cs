@@ -4,6 +4,7 @@ using R2API.ContentManagement;
 using R2API.Networking;
 using R2API.Utils;
 using RoR2.ExpansionManagement;
+using RoR2.Networking;
 using TanksMod.Content;
 using TanksMod.Modules;
 using TanksMod.Modules.Components;
@@ -152,6 +153,7 @@ namespace TanksMod
             if (Modules.Config.enableXtraTank.Value) new BasicXtraTank().Initialize();
             if (Modules.Config.enableNemesisTank.Value) new BasicNemesisTank().Initialize();
             if (Modules.Config.enableScoutCar.Value) new BasicCar().Initialize();
+            TankSpawnCards.Init();
             new ContentPacks().Initialize();
 
             RegisterDependencies();

@@ -1,7 +1,7 @@
 using TanksMod.Modules;
 using TanksMod.SkillStates.Projectile.AAProjectile;
 
-namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter
+namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
 {
     using Content = TanksMod.Modules.Content;
     public static class States
@@ -21,7 +21,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter
             Content.AddEntityState(typeof(SkillStates.Upgraded_PiercingCannon));
             Content.AddEntityState(typeof(SkillStates.Upgraded_BasicCannon));
             Content.AddEntityState(typeof(SkillStates.Upgraded_AACannon));
-            Content.AddEntityState(typeof(DetonateNearTarget));
+            Content.AddEntityState(typeof(SkillStates.Projectile.GAProjectile.DetonateNearTarget));
             Content.AddEntityState(typeof(SkillStates.Upgraded_ArtillaryCannon));
 
             Content.AddEntityState(typeof(SkillStates.CelestialCannon.Upgraded_CelestialCannonCharging));

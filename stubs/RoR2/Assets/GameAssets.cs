@@ -104,6 +104,7 @@ namespace RoR2
             var body = Add(root, "RoR2.CharacterBody");
             var health = Add(root, "RoR2.HealthComponent");
             Set(health, "body", body);
+            root.AddComponent<Rigidbody>().isKinematic = true;
             var capsule = root.AddComponent<CapsuleCollider>();
             capsule.radius = 0.5f; capsule.height = 1.8f;
             var kcm = Add(root, "KinematicCharacterController.KinematicCharacterMotor");

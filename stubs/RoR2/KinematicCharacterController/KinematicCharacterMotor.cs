@@ -1,4 +1,4 @@
-// Stand-in for KinematicCharacterController: a motor that moves its transform by its velocity over an endless flat ground at y = 0.
+// Stand-in for KinematicCharacterController: a motor that moves its transform by its velocity over an endless flat ground at y = 0 (a non-kinematic Rigidbody moves it instead).
 using UnityEngine;
 
 namespace KinematicCharacterController
@@ -106,7 +106,9 @@ namespace KinematicCharacterController
             if (cc != null) cc.UpdateVelocity(ref v, dt);
             else if (!GroundingStatus.IsStableOnGround) v += Physics.gravity * dt;
             BaseVelocity = v;
-            Vector3 pos = (movePosition ?? transform.position) + v * dt;
+            var rb = GetComponent<Rigidbody>();
+            bool physicsDriven = rb && !rb.isKinematic;
+            Vector3 pos = physicsDriven ? transform.position : (movePosition ?? transform.position) + v * dt;
             movePosition = null;
             float groundY = -FootOffset;
             bool grounded = false;
@@ -118,7 +120,7 @@ namespace KinematicCharacterController
                 if (BaseVelocity.y < 0f) BaseVelocity.y = 0f;
             }
             GroundingStatus = new CharacterGroundingReport { FoundAnyGround = grounded, IsStableOnGround = grounded, GroundNormal = Vector3.up, InnerGroundNormal = Vector3.up, OuterGroundNormal = Vector3.up, GroundPoint = new Vector3(pos.x, 0f, pos.z) };
-            transform.position = pos;
+            if (!physicsDriven) transform.position = pos;
             if (grounded && cc != null) { var r = new HitStabilityReport { IsStable = true }; cc.OnGroundHit(null, Vector3.up, GroundingStatus.GroundPoint, ref r); }
             cc?.PostGroundingUpdate(dt);
             cc?.AfterCharacterUpdate(dt);

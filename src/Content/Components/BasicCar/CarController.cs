@@ -42,6 +42,7 @@ namespace TanksMod.Modules.Components.BasicCar
         private void Update()
         {
             desiredMovement = input.rawMoveData;
+            SetSteerAngleNormalized(desiredMovement.x);
             currentSteerAngleNorm = Mathf.Lerp(currentSteerAngleNorm, targetSteerAngleNorm, steeringSpeed * Time.deltaTime);
             foreach (var wheel in GetWheels())
             {

@@ -31,7 +31,7 @@ namespace TanksMod.Modules.Components.User
             {
                 float radius = 2 * Mathf.PI * wheel.radius;
                 float curSpeed = wheel.rpm * radius / 60;
-                wheel.motorTorque = power * Mathf.Abs(curSpeed / speed);
+                wheel.motorTorque = power * (1f - Mathf.Abs(curSpeed / speed));
             }
             
             if (isSteer)
