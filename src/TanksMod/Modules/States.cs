@@ -300,6 +300,8 @@ namespace TanksMod.Modules
             //~Special
 
             ///////////// XTRA /////////////////
+
+            Content.AddEntityState(typeof(SkillStates.BasicNemesisTank._PRIMARY.Blaster));
         }
     }
 }

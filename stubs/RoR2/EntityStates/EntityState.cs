@@ -47,6 +47,7 @@ namespace EntityStates
         protected T GetComponent<T>() where T : Component => Get<T>();
         protected Component GetComponent(Type type) => outer ? outer.GetComponent(type) : null;
         public static void Destroy(UnityEngine.Object obj) => UnityEngine.Object.Destroy(obj);
+        public static void Destroy(UnityEngine.Object obj, float t) => UnityEngine.Object.Destroy(obj, t);
 
         protected Transform GetModelTransform() { var ml = modelLocator; return ml ? ml.modelTransform : null; }
         protected Animator GetModelAnimator() { var t = GetModelTransform(); return t ? t.GetComponent<Animator>() : null; }

@@ -11,9 +11,16 @@ namespace TanksMod.SkillStates.BasicXtraTank._POWERCYCLE
 {
     public class OffensePost : BasicSkillBase
     {
+        public override void OnEnter()
+        {
+            base.OnEnter();
+            ShockSelfEffect(2f);
+        }
+
         public override void FixedUpdate()
         {
             base.FixedUpdate();
+            if (fixedAge >= 2f && isAuthority) outer.SetNextStateToMain();
         }
 
         public override void OnExit()
