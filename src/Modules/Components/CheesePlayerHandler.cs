@@ -63,6 +63,7 @@ namespace TanksMod.Modules.Components
         {
             myUser = GetComponent<NetworkUser>();
             localUser = ((MPEventSystem)UnityEngine.EventSystems.EventSystem.current).localUser;
+            if (!GetComponent<DeathRuntime>()) gameObject.AddComponent<DeathRuntime>();
         }
 
         void Update()

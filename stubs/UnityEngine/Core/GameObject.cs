@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's GameObject: components, hierarchy activity, tags, layers and Find.
 using System;
+using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -58,12 +59,16 @@ namespace UnityEngine
             }
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this; components.Add(c);
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && f.GetValue(c) == null && Serialized(f.FieldType)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (rt != null && GetComponent(rt) == null) AddComponent(rt);
             if (IsLive && activeInHierarchy) Lifecycle.Awaken(c);
             return c;
         }
+
+        static bool Serialized(Type t) => t.IsClass && t.IsSerializable && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(System.Collections.IEnumerable).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null;
 
         public T GetComponent<T>() => tr.GetComponent<T>();
         public Component GetComponent(Type type) => tr.GetComponent(type);

@@ -119,6 +119,15 @@ namespace TanksMod.States.Tank.XTRA
                     if (hurtBox.healthComponent != null)
                     {
                         tickTime = 0f;
+
+                        TankMotor targetMotor = hurtBox.healthComponent.GetComponent<TankMotor>();
+                        if (targetMotor && !targetMotor.GetComponent<Modules.Components.XtraPassiveEffecter>())
+                        {
+                            var effecter = targetMotor.gameObject.AddComponent<Modules.Components.XtraPassiveEffecter>();
+                            effecter.ownerMotor = GetComponent<TankMotor>();
+                            effecter.targetMotor = targetMotor;
+                            effecter.attack = passiveRamAttack;
+                        }
                     }
                 }
             }
