@@ -95,8 +95,9 @@ namespace UnityEngine
             try
             {
                 var go = ObjectAt(root, Unquote(t[1]));
-                var type = FindType(t[2]);
-                var target = type == typeof(GameObject) ? (object)go : go.GetComponent(type) ?? go.AddComponent(type);
+                var tn = t[2].Split('#'); // FullTypeName#n picks the nth component of that type (from 0)
+                var type = FindType(tn[0]);
+                var target = type == typeof(GameObject) ? (object)go : tn.Length > 1 ? go.GetComponents(type)[int.Parse(tn[1])] : go.GetComponent(type) ?? go.AddComponent(type);
                 var member = Member(target.GetType(), t[3]);
                 if (t[0] == "set") { member.Set(target, Convert(root, string.Join(" ", t.Skip(4)), member.Type, t.Skip(4).ToArray())); return; }
                 var current = member.Get(target);
