@@ -38,7 +38,7 @@ namespace TanksMod.States
             if (base.FindModelChild("CrashDust")) base.FindModelChild("CrashDust").gameObject.SetActive(false);
             Util.PlaySound("Play_DeathSound", base.gameObject);
 
-            if (base.skillLocator.special.skillDef.skillName.Equals("Self Destruct") && tc.sd_suicide)
+            if (base.skillLocator.special.skillDef.skillName.Equals("Self_Destruct") && tc.sd_suicide)
             {
                 base.modelLocator.modelTransform.gameObject.SetActive(false);
             }
