@@ -91,6 +91,7 @@ namespace RoR2
             return n;
         }
         public int GetItemCountPermanent(ItemDef itemDef) => GetItemCount(itemDef);
+        public int GetTotalItemCountOfTier(ItemTier itemTier) { int n = 0; foreach (var p in items) if (p.Key && p.Key.tier == itemTier) n += p.Value; return n; }
         public EquipmentIndex currentEquipmentIndex = EquipmentIndex.None;
         public EquipmentIndex GetEquipmentIndex() => currentEquipmentIndex;
         public int GetItemCountEffective(ItemDef itemDef) => GetItemCount(itemDef);

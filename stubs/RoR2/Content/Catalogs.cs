@@ -23,7 +23,7 @@ namespace RoR2
         internal static List<T> VanillaDefs<T>(string nested)
         {
             var list = new List<T>();
-            foreach (var name in new[] { "RoR2.RoR2Content", "RoR2.JunkContent", "RoR2.DLC1Content", "RoR2.DLC2Content", "RoR2.DLC3Content" })
+            foreach (var name in new[] { "RoR2.RoR2Content", "RoR2.JunkContent", "RoR2.DLC1Content", "RoR2.DLC2Content", "RoR2.DLC3Content", "RoR2.DLC4Content" })
             {
                 var t = typeof(Catalogs).Assembly.GetType(name + "+" + nested);
                 if (t != null) foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.Static)) if (f.GetValue(null) is T v) list.Add(v);

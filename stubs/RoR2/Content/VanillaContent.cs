@@ -119,6 +119,16 @@ namespace RoR2
             public static ItemDef JumpDamageStrike = Def.Item("JumpDamageStrike");
         }
     }
+
+    public static partial class DLC4Content
+    {
+        public static class Items
+        {
+            public static ItemDef DreamDemon = Def.Item("DreamDemon");
+            public static ItemDef SanguineChalice = Def.Item("SanguineChalice");
+            public static ItemDef VileCenser = Def.Item("VileCenser");
+        }
+    }
 }
 
 namespace RoR2.Items
