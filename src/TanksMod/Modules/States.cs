@@ -68,6 +68,7 @@ namespace TanksMod.Modules
 
             ///////////// TANK /////////////////////
             Content.AddEntityState(typeof(Empty));
+            Content.AddEntityState(typeof(Disabled));
 
             Content.AddEntityState(typeof(TankAimThrowableBase));
 

@@ -130,6 +130,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE.Cannon
 
         public override void FixedUpdate()
         {
+            base.FixedUpdate();
             if (continuous)
             {
                 if (base.fixedAge >= duration)
@@ -150,6 +151,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE.Cannon
                         firedProjectile = true;
                     }    
                 }
+                if (firedProjectile && base.fixedAge >= delayBeforeFiringProjectile + duration) outer.SetNextStateToMain();
             }  
         }
 

@@ -31,7 +31,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY.Shotgun
         public override void OnEnter()
         {
             base.OnEnter();
-            controller.lastSkillUsed = Survivors.BasicTank.shootShotgunSkillDef;
+            controller.lastSkillUsed = Modules.Survivors.BasicTank.shootShotgunSkillDef;
             duration = baseDuration / attackSpeedStat;
 
             //on entering, fire the shotgun

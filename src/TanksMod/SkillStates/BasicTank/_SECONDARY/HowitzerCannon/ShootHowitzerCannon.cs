@@ -10,7 +10,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.HowitzerCannon
     {
         public override UnityEngine.GameObject effectPrefab { get; } = Assets.howitzerCannonFireEffect;
         public override UnityEngine.GameObject projectilePrefab { get; } = Projectiles.howitzerCannonProjectilePrefab;
-        public override float damageCoefficient { get; } = 70f;
+        public override float damageCoefficient { get; set; } = 70f;
         public override DamageType damageType { get; } = DamageType.SlowOnHit | DamageType.Stun1s;
         public override float force { get; } = 5000f;
         public override float recoilAmplitude { get; } = 3f;

@@ -10,7 +10,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.ObliteratorCannon
     {
         public override UnityEngine.GameObject effectPrefab { get; } = Assets.obliteratorCannonFireEffect;
         public override UnityEngine.GameObject projectilePrefab { get; } = Projectiles.obliteratorProjectilePrefab;
-        public override float damageCoefficient { get; } = 120f;
+        public override float damageCoefficient { get; set; } = 120f;
         public override RoR2.DamageType damageType { get; } = DamageType.BypassOneShotProtection;
         public override float force { get; } = 10000f;
         public override float recoilAmplitude { get; } = 4f;

@@ -7,7 +7,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.PiercingCannon
 	{
 		public override UnityEngine.GameObject effectPrefab { get; } = Assets.tSixtyTwoCannonFireEffect;
 		public override UnityEngine.GameObject projectilePrefab { get; } = Projectiles.tSixtyTwoCannonProjectilePrefab;
-		public override float damageCoefficient { get; } = 25f;
+		public override float damageCoefficient { get; set; } = 25f;
 		public override RoR2.NetworkSoundEventDef sound { get; } = Sounds.piercingCannonSound;
 
 	}
