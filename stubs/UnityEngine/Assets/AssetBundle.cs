@@ -95,8 +95,10 @@ namespace UnityEngine
             try
             {
                 var go = ObjectAt(root, Unquote(t[1]));
-                var type = FindType(t[2]);
-                var target = type == typeof(GameObject) ? (object)go : go.GetComponent(type) ?? go.AddComponent(type);
+                // "<FullTypeName>[n]" names the n-th component of that type on the object.
+                int hash = t[2].IndexOf('['), nth = hash > 0 ? int.Parse(t[2].Substring(hash + 1).TrimEnd(']')) : 0;
+                var type = FindType(hash > 0 ? t[2].Substring(0, hash) : t[2]);
+                var target = type == typeof(GameObject) ? (object)go : nth > 0 ? go.GetComponents(type)[nth] : go.GetComponent(type) ?? go.AddComponent(type);
                 var member = Member(target.GetType(), t[3]);
                 if (t[0] == "set") { member.Set(target, Convert(root, string.Join(" ", t.Skip(4)), member.Type, t.Skip(4).ToArray())); return; }
                 var current = member.Get(target);

@@ -9,7 +9,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.HowitzerCannon
     public class ShootHowitzerCannon : TanksMod.SkillStates.BasicTank._BASE.Cannon.CannonBase
     {
         public override UnityEngine.GameObject effectPrefab { get; } = Assets.howitzerCannonFireEffect;
-        public override UnityEngine.GameObject projectilePrefab { get; } = Projectiles.howitzerCannonProjectilePrefab;
+        public override UnityEngine.GameObject projectilePrefab => Projectiles.howitzerCannonProjectilePrefab;
         public override float damageCoefficient { get; set; } = 70f;
         public override DamageType damageType { get; } = DamageType.SlowOnHit | DamageType.Stun1s;
         public override float force { get; } = 5000f;

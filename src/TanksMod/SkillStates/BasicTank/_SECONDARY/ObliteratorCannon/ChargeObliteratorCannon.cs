@@ -7,7 +7,7 @@ using TanksMod.SkillStates.BasicTank._BASE;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.Networking;
-using static TanksMod.Modules.Components.BasicTank.ObliteratorCannonController;
+using static TanksMod.Modules.Components.BasicTank.TankController;
 
 namespace TanksMod.SkillStates.BasicTank._SECONDARY.ObliteratorCannon
 {

@@ -9,7 +9,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.ObliteratorCannon
     class ShootObliteratorCannon : TanksMod.SkillStates.BasicTank._BASE.Cannon.CannonBase
     {
         public override UnityEngine.GameObject effectPrefab { get; } = Assets.obliteratorCannonFireEffect;
-        public override UnityEngine.GameObject projectilePrefab { get; } = Projectiles.obliteratorProjectilePrefab;
+        public override UnityEngine.GameObject projectilePrefab => Projectiles.obliteratorProjectilePrefab;
         public override float damageCoefficient { get; set; } = 120f;
         public override RoR2.DamageType damageType { get; } = DamageType.BypassOneShotProtection;
         public override float force { get; } = 10000f;
