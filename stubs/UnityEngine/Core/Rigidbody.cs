@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine's Rigidbody and WheelCollider: plain integration of velocity, forces and gravity each step, resting on the ground.
+// Stand-in for UnityEngine's Rigidbody and WheelCollider: plain integration of velocity, forces and gravity each step, resting on the ground; wheels on the ground drive, grip and yaw their body.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -83,7 +84,8 @@ namespace UnityEngine
             if (isKinematic || IsNull(this)) return;
             var v = velocity;
             var wheels = GetComponentsInChildren<WheelCollider>();
-            foreach (var w in wheels) v += w.Drive(this, dt, wheels.Length);
+            float k2 = Math.Max(wheels.Length > 0 ? wheels.Average(w => (w.Hub - worldCenterOfMass).sqrMagnitude) : 0f, 0.01f);
+            foreach (var w in wheels) { var d = w.Drive(this, dt, wheels.Length); v += d; angularVelocity += Vector3.Project(Vector3.Cross(w.Hub - worldCenterOfMass, d), transform.up) / k2; }
             if (useGravity) v += Physics.gravity * dt;
             v *= 1f / (1f + drag * dt);
             var c = constraints;
@@ -142,7 +144,7 @@ namespace UnityEngine
         public WheelFrictionCurve sidewaysFriction { get; set; }
         float spin;
 
-        Vector3 Hub => transform.TransformPoint(center);
+        internal Vector3 Hub => transform.TransformPoint(center);
         public bool isGrounded => GetGroundHit(out _);
         public bool GetGroundHit(out WheelHit hit)
         {
