@@ -77,10 +77,10 @@ namespace TanksMod.SkillStates.BasicXtraTank._UTILITY.PowerCycle
         public override void FixedUpdate()
         {
             base.FixedUpdate();
-            characterBody.MarkAllStatsDirty();
 
             if (fixedAge >= duration && isAuthority)
             {
+                characterBody.MarkAllStatsDirty();
                 if (modeID == 2) outer.SetNextState(new OffensePost());
                 else outer.SetNextStateToMain();
             }
