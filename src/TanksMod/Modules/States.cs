@@ -68,6 +68,7 @@ namespace TanksMod.Modules
 
             ///////////// TANK /////////////////////
             Content.AddEntityState(typeof(Empty));
+            Content.AddEntityState(typeof(Disabled));
 
             Content.AddEntityState(typeof(TankAimThrowableBase));
 
@@ -300,6 +301,8 @@ namespace TanksMod.Modules
             //~Special
 
             ///////////// XTRA /////////////////
+
+            Content.AddEntityState(typeof(SkillStates.BasicNemesisTank._PRIMARY.Blaster));
         }
     }
 }
