@@ -33,6 +33,11 @@ namespace EntityStates.Commando.CommandoWeapon
         public static GameObject tracerEffectPrefab = Host.CreatePrefab("TracerCommandoDefault");
         public static GameObject muzzleEffectPrefab = Host.CreatePrefab("MuzzleflashCommando");
     }
+
+    public class FireBarrage : BaseState
+    {
+        public static GameObject tracerEffectPrefab = Host.CreatePrefab("TracerCommandoBoost");
+    }
 }
 
 namespace EntityStates.ClayBruiser.Weapon
