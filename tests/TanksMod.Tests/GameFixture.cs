@@ -1,0 +1,68 @@
+// Loads the plug-in once per test run, as the start does, and gives each test a fresh survivor and targets.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using RoR2;
+using RoR2.Projectile;
+using TanksMod.Example;
+using UnityEngine;
+using Xunit;
+
+namespace TanksMod.Tests
+{
+    public class GameFixture
+    {
+        public static readonly string ConfigDir = Path.Combine(Path.GetTempPath(), "TanksModTests", Guid.NewGuid().ToString("N"));
+        public static readonly string[] Settings =
+        {
+            "01 - Survivors/Enable Nemesis Tank=true", "01 - Survivors/Enable Scout Car=true",
+            "02 - Gameplay/Show Extra Skill Info=true", "03 - Keys/Horn Key=H",
+        };
+        public Game Game { get; } = Game.LoadPlugin(ConfigDir, Settings);
+    }
+
+    [CollectionDefinition("game")]
+    public class GameCollection : ICollectionFixture<GameFixture> { }
+
+    [Collection("game")]
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly Game game;
+        readonly List<GameObject> made = new List<GameObject>();
+
+        protected GameTest(GameFixture fixture) { game = fixture.Game; }
+
+        protected CharacterBody Spawn(string body, params string[] choices)
+        {
+            var b = game.Spawn(body, choices);
+            made.Add(b.gameObject); made.Add(game.Master.gameObject);
+            game.Step(1);
+            return b;
+        }
+
+        // A monster target standing at the given place.
+        protected HealthComponent Target(Vector3 position, float health = 1000f)
+        {
+            var go = UnityEngine.Object.Instantiate(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterBodies/LemurianBody"), position, Quaternion.identity);
+            made.Add(go);
+            go.GetComponent<TeamComponent>().teamIndex = TeamIndex.Monster;
+            var body = go.GetComponent<CharacterBody>();
+            body.baseMaxHealth = health; body.levelMaxHealth = 0f; body.baseRegen = 0f; body.levelRegen = 0f;
+            body.RecalculateStats();
+            go.GetComponent<HealthComponent>().health = body.maxHealth;
+            return go.GetComponent<HealthComponent>();
+        }
+
+        protected EntityStateMachine Machine(string name) => EntityStateMachine.FindByCustomName(game.Body.gameObject, name);
+
+        protected List<GameObject> FiredSince(int count) => ProjectileManager.fired.Skip(count).Where(o => o).ToList();
+
+        public void Dispose()
+        {
+            game.Step(0);
+            foreach (var go in made) if (go) UnityEngine.Object.Destroy(go);
+            game.Step(1);
+        }
+    }
+}
