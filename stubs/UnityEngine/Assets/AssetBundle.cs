@@ -229,7 +229,7 @@ namespace UnityEngine
             foreach (var c in line)
             {
                 if (c == '"') { quoted = !quoted; sb.Append(c); any = true; }
-                else if (!quoted && c == '#') break;
+                else if (!quoted && !any && c == '#') break; // a comment starts at a token's start; Type#n inside a token is kept
                 else if (!quoted && char.IsWhiteSpace(c)) { if (any) list.Add(sb.ToString()); sb.Clear(); any = false; }
                 else { sb.Append(c); any = true; }
             }
