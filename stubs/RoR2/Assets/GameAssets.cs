@@ -45,6 +45,7 @@ namespace RoR2
             {
                 if (name.Contains("Body") && !name.Contains("Display")) return MakeBody(name);
                 if (name.Contains("Master")) return MakeMaster(name);
+                if (name.Contains("Projectile")) return MakeProjectile(name);
                 return Host.CreatePrefab(name);
             }
             if (type == typeof(ItemDef)) { var d = Catalogs.VanillaDefs<ItemDef>("Items").FirstOrDefault(i => i.name == name); if (d) return d; }
@@ -160,6 +161,21 @@ namespace RoR2
             aimOrigin.transform.localPosition = new Vector3(0f, 1.4f, 0f);
             Set(body, "aimOriginTransform", aimOrigin.transform);
             Set(body, "baseNameToken", name.Replace("Body", "").ToUpperInvariant() + "_BODY_NAME");
+            return root;
+        }
+
+        // A projectile prefab: controller, damage, team, flight and a collider; a damage zone for a dot-zone projectile, else an impact explosion.
+        static GameObject MakeProjectile(string name)
+        {
+            var root = Host.CreatePrefab(name);
+            Add(root, "UnityEngine.Networking.NetworkIdentity");
+            Add(root, "RoR2.TeamFilter");
+            Add(root, "RoR2.Projectile.ProjectileController");
+            Add(root, "RoR2.Projectile.ProjectileDamage");
+            Add(root, "RoR2.Projectile.ProjectileSimple");
+            var rb = root.AddComponent<Rigidbody>(); rb.useGravity = false;
+            root.AddComponent<SphereCollider>();
+            Add(root, name.Contains("DotZone") ? "RoR2.Projectile.ProjectileDotZone" : "RoR2.Projectile.ProjectileImpactExplosion");
             return root;
         }
 
