@@ -119,6 +119,7 @@ namespace RoR2
             Add(root, "RoR2.TeamComponent");
             Add(root, "RoR2.CameraTargetParams");
             Add(root, "RoR2.Interactor");
+            Add(root, "RoR2.SfxLocator");
             Add(root, "RoR2.InteractionDriver");
             var bodyEsm = StateMachine(root, "Body", "EntityStates.GenericCharacterMain", "EntityStates.GenericCharacterMain");
             var weaponEsm = StateMachine(root, "Weapon", "EntityStates.Idle", "EntityStates.Idle");
