@@ -38,6 +38,7 @@ namespace UnityEngine
         readonly HashSet<string> keywords = new HashSet<string>();
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = -1;
+        Material() { }
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
@@ -89,7 +90,8 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        Color[] pixels;
+        Color[] pixels = new Color[1];
+        Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
