@@ -88,7 +88,10 @@ namespace TanksMod.Example
                 Master.loadout.bodyLoadoutManager.SetSkillVariant(bodyIndex, row, (uint)v);
             }
             user.localUser.userProfile.SetLoadout(Master.loadout);
+            var rig = CameraRigController.instancesList.FirstOrDefault() ?? new GameObject("CameraRig").AddComponent<CameraRigController>();
+            rig.localUserViewer = user.localUser;
             Body = Master.SpawnBody(Vector3.zero, Quaternion.identity);
+            rig.target = Body.gameObject;
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
             return Body;
         }
