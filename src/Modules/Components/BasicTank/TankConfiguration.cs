@@ -346,6 +346,7 @@ namespace TanksMod.Modules.Components.BasicTank
             SetConfiguration();
             yield return new WaitForSeconds(0.25f);
             ReapplyCharacterStats(tank);
+            characterBody.MarkAllStatsDirty();
         }
 
         public void ReapplyCharacterStats(TankController tank)
