@@ -1,4 +1,4 @@
-// Stand-in for RoR2.Projectile: ProjectileManager instantiates a projectile at its origin with owner and damage set (it is not flown) and its components hold their settings.
+// Stand-in for RoR2.Projectile: ProjectileManager instantiates a projectile with owner and damage set; ProjectileSimple flies it and ProjectileImpactExplosion blasts on impact or fuse.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -90,6 +90,21 @@ namespace RoR2.Projectile
     public class ProjectileSimple : MonoBehaviour
     {
         public float desiredForwardSpeed, lifetime = 5f;
+        float age;
+        Rigidbody rb;
+
+        void Start()
+        {
+            rb = GetComponent<Rigidbody>();
+            if (rb) rb.velocity = transform.forward * desiredForwardSpeed;
+        }
+
+        void FixedUpdate()
+        {
+            if (!rb) transform.position += transform.forward * (desiredForwardSpeed * Time.fixedDeltaTime);
+            age += Time.fixedDeltaTime;
+            if (lifetime > 0f && age >= lifetime) Destroy(gameObject);
+        }
     }
 
     public class ProjectileExplosion : MonoBehaviour
@@ -104,6 +119,39 @@ namespace RoR2.Projectile
     {
         public GameObject impactEffect;
         public float lifetime;
+        float age;
+
+        // Impact: the ground, or an enemy hurt box within the projectile's collider radius and a body's half width; else the fuse.
+        void FixedUpdate()
+        {
+            age += Time.fixedDeltaTime;
+            var pc = GetComponent<ProjectileController>();
+            var tf = GetComponent<TeamFilter>();
+            var sc = GetComponent<SphereCollider>();
+            float reach = (sc ? sc.radius : 0.5f) + 1f;
+            bool hit = transform.position.y <= 0.01f || (lifetime > 0f && age >= lifetime);
+            foreach (var hb in AttackTargets.Enemies(tf ? tf.teamIndex : TeamIndex.None, pc ? pc.owner : null))
+                if (!hit && (hb.transform.position - transform.position).sqrMagnitude <= reach * reach) hit = true;
+            if (hit) Detonate();
+        }
+
+        public void Detonate()
+        {
+            var pc = GetComponent<ProjectileController>();
+            var pd = GetComponent<ProjectileDamage>();
+            var tf = GetComponent<TeamFilter>();
+            if (blastRadius > 0f && pd)
+                new BlastAttack
+                {
+                    attacker = pc ? pc.owner : null, inflictor = gameObject, teamIndex = tf ? tf.teamIndex : TeamIndex.None, position = transform.position,
+                    radius = blastRadius, baseDamage = pd.damage * blastDamageCoefficient, baseForce = pd.force, bonusForce = bonusBlastForce, crit = pd.crit,
+                    damageType = pd.damageType, damageColorIndex = pd.damageColorIndex, procChainMask = pc ? pc.procChainMask : default, procCoefficient = blastProcCoefficient, falloffModel = falloffModel
+                }.Fire();
+            if (impactEffect || explosionEffect) EffectManager.SpawnEffect(impactEffect ? impactEffect : explosionEffect, new EffectData { origin = transform.position, scale = blastRadius }, true);
+            if (childrenProjectilePrefab && pd)
+                ProjectileManager.instance.FireProjectile(childrenProjectilePrefab, transform.position, Quaternion.LookRotation(Vector3.up), pc ? pc.owner : null, pd.damage, pd.force, pd.crit);
+            Destroy(gameObject);
+        }
     }
 
     public class ProjectileDotZone : MonoBehaviour
