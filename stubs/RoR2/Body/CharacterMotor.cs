@@ -156,7 +156,9 @@ namespace RoR2
         public void Simulate(float deltaTime)
         {
             Vector3 mv = new Vector3(moveVector.x, 0f, moveVector.z);
-            if (mv.sqrMagnitude > 0.0001f)
+            var rb = GetComponent<Rigidbody>();
+            if (rb && !rb.isKinematic) yaw = transform.eulerAngles.y; // a body that physics moves faces where physics turns it
+            else if (mv.sqrMagnitude > 0.0001f)
             {
                 float target = Quaternion.LookRotation(mv, Vector3.up).eulerAngles.y;
                 yaw = Mathf.MoveTowardsAngle(yaw, target, turnSpeed * deltaTime);
