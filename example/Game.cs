@@ -29,6 +29,7 @@ namespace TanksMod.Example
         public CharacterBody Body { get; private set; }
         public float Speed { get; private set; }
         int projectilesSeen, effectsSeen;
+        readonly List<HealthComponent> targets = new List<HealthComponent>();
 
         // Sets the folders, writes the given "Section/Key=Value" settings into the plug-in's config, loads the optional mods, then the plug-in and the content packs.
         public static Game LoadPlugin(string configDir, IEnumerable<string> settings = null, params string[] optionalMods)
@@ -96,6 +97,20 @@ namespace TanksMod.Example
             return Body;
         }
 
+        // Stands a monster (of the enemy team) at the given distance in front of the survivor, as a target to hit.
+        public HealthComponent SpawnTarget(float distance, float health = 10000f)
+        {
+            var pos = Body ? Body.transform.position + Body.transform.forward * distance : Vector3.forward * distance;
+            var go = UnityEngine.Object.Instantiate(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterBodies/LemurianBody"), new Vector3(pos.x, 0f, pos.z), Quaternion.identity);
+            go.GetComponent<TeamComponent>().teamIndex = TeamIndex.Monster;
+            var body = go.GetComponent<CharacterBody>();
+            body.baseMaxHealth = health; body.levelMaxHealth = 0f; body.baseRegen = 0f; body.levelRegen = 0f;
+            body.RecalculateStats();
+            targets.Add(go.GetComponent<HealthComponent>());
+            targets[targets.Count - 1].health = body.maxHealth;
+            return targets[targets.Count - 1];
+        }
+
         GameObject FindPlayerPrefab() => UnityEngine.Object.FindObjectOfType<NetworkManagerConfiguration>().PlayerPrefab;
 
         // Steps frames with the inputs held: forward/back/left/right, jump, sprint, primary..special, the config's key names (horn, emote, hoverdescend) or any KeyCode.
@@ -110,7 +125,8 @@ namespace TanksMod.Example
                     var raw = new Vector2((held.Contains("right") ? 1 : 0) - (held.Contains("left") ? 1 : 0), (held.Contains("forward") ? 1 : 0) - (held.Contains("back") ? 1 : 0));
                     bank.rawMoveData = raw;
                     bank.moveVector = Vector3.ClampMagnitude(new Vector3(raw.x, 0f, raw.y), 1f);
-                    bank.aimDirection = Vector3.forward;
+                    var aimed = targets.FirstOrDefault(t => t && t.alive);
+                    bank.aimDirection = aimed ? (aimed.body.corePosition - Body.aimOrigin).normalized : Vector3.forward;
                     bank.jump.PushState(held.Contains("jump")); bank.sprint.PushState(held.Contains("sprint"));
                     bank.skill1.PushState(held.Contains("primary")); bank.skill2.PushState(held.Contains("secondary"));
                     bank.skill3.PushState(held.Contains("utility")); bank.skill4.PushState(held.Contains("special"));
@@ -142,7 +158,8 @@ namespace TanksMod.Example
             var fx = EffectManager.requested.Skip(effectsSeen).ToList();
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
             return $"t={Time.time:0.00} pos=({p.x:0.##},{p.y:0.##},{p.z:0.##}) speed={Speed:0.##} hp={(hc ? hc.health : 0):0.#}/{(hc ? hc.fullHealth : 0):0.#}{fuelText} {machines}"
-                + (proj.Count > 0 ? " projectiles=" + string.Join(",", proj) : "") + (fx.Count > 0 ? $" effects={fx.Count}" : "");
+                + (proj.Count > 0 ? " projectiles=" + string.Join(",", proj) : "") + (fx.Count > 0 ? $" effects={fx.Count}" : "")
+                + (targets.Count > 0 ? " targets=" + string.Join(",", targets.Select(t => t ? $"{t.health:0.#}" : "dead")) : "");
         }
     }
 }

@@ -25,6 +25,7 @@ string input;
 while ((input = Console.ReadLine()) != null)
 {
     var words = input.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+    if (words.Length > 0 && words[0] == "target") { game.SpawnTarget(words.Length > 1 ? float.Parse(words[1]) : 10f); continue; }
     if (words.Length == 0 || !int.TryParse(words[0], out int frames)) continue;
     game.Step(frames, words.Skip(1).ToArray());
     Console.WriteLine(game.Status());
