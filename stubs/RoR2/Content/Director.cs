@@ -26,6 +26,30 @@ namespace RoR2
         public Navigation.NodeFlags forbiddenFlags;
         public int directorCreditCost;
         public bool occupyPosition;
+
+        public struct SpawnResult { public GameObject spawnedInstance; public DirectorSpawnRequest spawnRequest; public Vector3 position; public Quaternion rotation; public bool success; }
+
+        // What the director does with a chosen card: spawns it at a placed position.
+        public SpawnResult DoSpawn(Vector3 position, Quaternion rotation, DirectorSpawnRequest spawnRequest)
+        {
+            var result = Spawn(position, rotation, spawnRequest);
+            spawnRequest?.onSpawnedServer?.Invoke(result);
+            return result;
+        }
+
+        protected virtual SpawnResult Spawn(Vector3 position, Quaternion rotation, DirectorSpawnRequest spawnRequest)
+        {
+            var obj = prefab ? UnityEngine.Object.Instantiate(prefab, position, rotation) : null;
+            return new SpawnResult { spawnedInstance = obj, spawnRequest = spawnRequest, position = position, rotation = rotation, success = obj };
+        }
+    }
+
+    public class DirectorSpawnRequest
+    {
+        public SpawnCard spawnCard;
+        public TeamIndex? teamIndexOverride;
+        public Action<SpawnCard.SpawnResult> onSpawnedServer;
+        public DirectorSpawnRequest(SpawnCard spawnCard) { this.spawnCard = spawnCard; }
     }
 
     public class CharacterSpawnCard : SpawnCard
@@ -34,6 +58,18 @@ namespace RoR2
         public bool forbiddenAsBoss;
         public SerializableLoadout loadout;
         public ItemCountPair[] itemsToGrant = new ItemCountPair[0];
+
+        // Instantiates the master (a monster unless the request names a team) and spawns its body there.
+        protected override SpawnResult Spawn(Vector3 position, Quaternion rotation, DirectorSpawnRequest spawnRequest)
+        {
+            var result = base.Spawn(position, rotation, spawnRequest);
+            var master = result.spawnedInstance ? result.spawnedInstance.GetComponent<CharacterMaster>() : null;
+            if (!master) return result;
+            master.teamIndex = spawnRequest?.teamIndexOverride ?? TeamIndex.Monster;
+            foreach (var pair in itemsToGrant) if (pair.itemDef) master.inventory.GiveItem(pair.itemDef, pair.count);
+            master.SpawnBody(position, rotation);
+            return result;
+        }
     }
 
     [Serializable] public struct ItemCountPair { public ItemDef itemDef; public int count; }
