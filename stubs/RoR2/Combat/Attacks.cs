@@ -76,6 +76,7 @@ namespace RoR2
                 foreach (var hb in AttackTargets.Enemies(team, owner))
                 {
                     var p = hb.transform.position - origin;
+                    if (hb.collider) p = hb.collider.ClosestPoint(origin + dir * Vector3.Dot(p, dir)) - origin;
                     float t = Vector3.Dot(p, dir);
                     if (t < 0f || t > maxDistance || t >= bestT) continue;
                     if ((p - dir * t).magnitude <= reach) { best = hb; bestT = t; }
