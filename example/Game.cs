@@ -29,6 +29,7 @@ namespace TanksMod.Example
         public CharacterBody Body { get; private set; }
         public float Speed { get; private set; }
         int projectilesSeen, effectsSeen;
+        static GameObject masterPrefab;
 
         // Sets the folders, writes the given "Section/Key=Value" settings into the plug-in's config, loads the optional mods, then the plug-in and the content packs.
         public static Game LoadPlugin(string configDir, IEnumerable<string> settings = null, params string[] optionalMods)
@@ -44,11 +45,18 @@ namespace TanksMod.Example
             foreach (var mod in optionalMods) new GameObject(mod).AddComponent(OptionalMods[mod]);
             var game = new Game { Plugin = (BaseUnityPlugin)new GameObject(meta.Name).AddComponent(pluginType) };
             ContentManager.LoadContentPacks();
-            var player = Host.CreatePrefab("PlayerMaster");
-            player.AddComponent<CharacterMaster>(); player.AddComponent<PlayerCharacterMasterController>(); player.AddComponent<RoR2.Stats.PlayerStatsComponent>();
+            if (!masterPrefab)
+            {
+                masterPrefab = Host.CreatePrefab("PlayerMaster");
+                masterPrefab.AddComponent<CharacterMaster>(); masterPrefab.AddComponent<PlayerCharacterMasterController>(); masterPrefab.AddComponent<RoR2.Stats.PlayerStatsComponent>();
+            }
+            // As in the game, the network manager's player prefab is the NetworkUser's, made for each player who joins.
+            var player = Host.CreatePrefab("NetworkUser");
+            player.AddComponent<NetworkUser>();
             new GameObject("NetworkManager").AddComponent<NetworkManagerConfiguration>().PlayerPrefab = player;
             if (!Run.instance) new GameObject("Run").AddComponent<Run>();
-            Host.Step();
+            if (!UnityEngine.EventSystems.EventSystem.current) new GameObject("MPEventSystem").AddComponent<RoR2.UI.MPEventSystem>();
+            Host.Step(); Host.Step();
             return game;
         }
 
@@ -67,10 +75,10 @@ namespace TanksMod.Example
         {
             var prefab = BodyCatalog.FindBodyPrefab(bodyName) ?? throw new ArgumentException("no body named " + bodyName);
             var bodyIndex = BodyCatalog.FindBodyIndex(bodyName);
-            var masterObj = UnityEngine.Object.Instantiate(FindPlayerPrefab());
+            var masterObj = UnityEngine.Object.Instantiate(masterPrefab);
             Master = masterObj.GetComponent<CharacterMaster>();
             Master.bodyPrefab = prefab;
-            var user = new GameObject("NetworkUser").AddComponent<NetworkUser>();
+            var user = UnityEngine.Object.Instantiate(FindPlayerPrefab()).GetComponent<NetworkUser>();
             user.master = Master; user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user; user.bodyIndexPreference = bodyIndex;
             masterObj.GetComponent<PlayerCharacterMasterController>().networkUser = user;
             var slots = prefab.GetComponents<GenericSkill>();
@@ -88,6 +96,7 @@ namespace TanksMod.Example
                 Master.loadout.bodyLoadoutManager.SetSkillVariant(bodyIndex, row, (uint)v);
             }
             user.localUser.userProfile.SetLoadout(Master.loadout);
+            if (RoR2.UI.HUD.instancesList.Count == 0) new GameObject("HUD").AddComponent<RoR2.UI.HUD>().targetMaster = Master;
             Body = Master.SpawnBody(Vector3.zero, Quaternion.identity);
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
             return Body;

@@ -30,6 +30,26 @@ namespace RoR2.UI
         public GameObject targetBodyObject;
         public CharacterMaster targetMaster;
         public LocalUser localUserViewer;
+        // Builds what the game's HUD prefab holds and the mod reads: the experience cluster (level text, buff row, experience bar).
+        protected void Awake()
+        {
+            if (expBar) return;
+            mainContainer = Part("MainContainer", transform).gameObject;
+            var cluster = Part("ExpCluster", mainContainer.transform);
+            var level = Part("LevelDisplayRoot", cluster);
+            Part("PrefixText", level).gameObject.AddComponent<HGTextMeshProUGUI>();
+            level.gameObject.AddComponent<LevelText>().targetText = Part("ValueText", level).gameObject.AddComponent<HGTextMeshProUGUI>();
+            Part("BuffDisplayRoot", cluster);
+            expBar = Part("ExpBarRoot", cluster).gameObject.AddComponent<ExpBar>();
+            expBar.fillRectTransform = Part("FillPanel", Part("ShrunkenRoot", expBar.transform));
+            expBar.fillRectTransform.gameObject.AddComponent<UnityEngine.UI.Image>();
+        }
+        static RectTransform Part(string name, Transform parent)
+        {
+            var t = new GameObject(name).AddComponent<RectTransform>();
+            t.SetParent(parent, false);
+            return t;
+        }
         protected void OnEnable() => instancesList.Add(this);
         protected void OnDisable() => instancesList.Remove(this);
     }
