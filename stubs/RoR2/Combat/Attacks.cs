@@ -78,7 +78,8 @@ namespace RoR2
                     var p = hb.transform.position - origin;
                     float t = Vector3.Dot(p, dir);
                     if (t < 0f || t > maxDistance || t >= bestT) continue;
-                    if ((p - dir * t).magnitude <= reach) { best = hb; bestT = t; }
+                    var q = origin + dir * t; var c = hb.collider ? hb.collider : hb.GetComponent<Collider>(); // the ray's reach counts to the hurt box's shape
+                    if ((q - (c ? c.ClosestPoint(q) : hb.transform.position)).magnitude <= reach) { best = hb; bestT = t; }
                 }
                 if (!best) continue;
                 AttackTargets.Hit(best.healthComponent, new DamageInfo

@@ -66,12 +66,12 @@ namespace TanksMod.SkillStates.Landmine
 
     public class MineArmingWeak : BaseMineArmingState
     {
-        public MineArmingWeak() { damageScale = 0.5f; forceScale = 0.5f; blastRadiusScale = 0.75f; triggerRadius = 3f; duration = Arm.duration; nextStateType = typeof(MineArmingFull); }
+        public MineArmingWeak() { damageScale = 0.5f; forceScale = 0.5f; blastRadiusScale = 0.75f; triggerRadius = 4f; duration = Arm.duration; nextStateType = typeof(MineArmingFull); }
     }
 
     public class MineArmingFull : BaseMineArmingState
     {
-        public MineArmingFull() { triggerRadius = 5f; }
+        public MineArmingFull() { triggerRadius = 8f; }
     }
 
     public class WaitForStick : BaseMineState

@@ -20,7 +20,7 @@ namespace TanksMod.SkillStates.MiniLandmine
 
     public class MineArmingFull : BaseMineArmingState
     {
-        public MineArmingFull() { triggerRadius = 3f; }
+        public MineArmingFull() { triggerRadius = 4f; }
     }
 
     public class WaitForStick : Landmine.WaitForStick { }
