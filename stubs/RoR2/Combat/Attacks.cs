@@ -28,6 +28,9 @@ namespace RoR2
             }
         }
 
+        // The point of a hurt box's shape nearest to p (its centre when it has no collider), as the host's sphere searches measure.
+        public static Vector3 Nearest(HurtBox hb, Vector3 p) => hb.collider ? hb.collider.ClosestPoint(p) : hb.transform.position;
+
         public static void Hit(HealthComponent hc, DamageInfo info)
         {
             hc.TakeDamage(info);
@@ -126,10 +129,11 @@ namespace RoR2
             var nearest = new Dictionary<HealthComponent, HitPoint>();
             foreach (var hb in AttackTargets.Enemies(teamIndex, attacker, attackerFiltering == AttackerFiltering.AlwaysHitSelf))
             {
-                float d2 = (hb.transform.position - position).sqrMagnitude;
+                var at = AttackTargets.Nearest(hb, position);
+                float d2 = (at - position).sqrMagnitude;
                 if (d2 > radius * radius) continue;
                 if (!nearest.TryGetValue(hb.healthComponent, out var old) || d2 < old.distanceSqr)
-                    nearest[hb.healthComponent] = new HitPoint { hurtBox = hb, hitPosition = hb.transform.position, hitNormal = (hb.transform.position - position).normalized, distanceSqr = d2 };
+                    nearest[hb.healthComponent] = new HitPoint { hurtBox = hb, hitPosition = at, hitNormal = (hb.transform.position - position).normalized, distanceSqr = d2 };
             }
             var hits = new List<HitPoint>(nearest.Values);
             foreach (var hp in hits)

@@ -189,7 +189,7 @@ namespace RoR2.Projectile
             Transform best = null; float bestD = lookRange * lookRange;
             foreach (var hb in AttackTargets.Enemies(tf ? tf.teamIndex : TeamIndex.None, pc ? pc.owner : null))
             {
-                float d = (hb.transform.position - transform.position).sqrMagnitude;
+                float d = (AttackTargets.Nearest(hb, transform.position) - transform.position).sqrMagnitude;
                 if (d <= bestD) { bestD = d; best = hb.transform; }
             }
             ptc.target = best;
