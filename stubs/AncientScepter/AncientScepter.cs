@@ -1,5 +1,6 @@
-// Stand-in for the Ancient Scepter mod: its plug-in, and the scepter item recording the skill upgrades registered with it.
+// Stand-in for the Ancient Scepter mod: its plug-in, and the scepter item whose holder gets the skill upgrades registered with it.
 using System.Collections.Generic;
+using UnityEngine;
 using BepInEx;
 using RoR2;
 using RoR2.Skills;
@@ -25,6 +26,31 @@ namespace AncientScepter
         }
 
         public readonly List<ScepterReplacer> scepterReplacers = new List<ScepterReplacer>();
+        public ItemDef ItemDef;
+
+        public AncientScepterItem()
+        {
+            ItemDef = ScriptableObject.CreateInstance<ItemDef>();
+            ItemDef.name = "ITEM_ANCIENT_SCEPTER";
+            ItemDef.nameToken = "ITEM_ANCIENT_SCEPTER_NAME";
+            CharacterBody.onBodyStartGlobal += body => { if (body.inventory) body.inventory.onInventoryChanged += () => HandleScepterSkill(body); HandleScepterSkill(body); };
+        }
+
+        // A holder of the scepter gets the upgrade of each skill variant registered for its body; the upgrade goes when the scepter does.
+        public void HandleScepterSkill(CharacterBody body)
+        {
+            if (!body || !body.skillLocator) return;
+            bool held = body.inventory && body.inventory.GetItemCount(ItemDef) > 0;
+            foreach (var r in scepterReplacers)
+            {
+                var slot = body.skillLocator.GetSkill(r.slotIndex);
+                if (!slot || BodyCatalog.GetBodyName(body.bodyIndex) != r.bodyName) continue;
+                var variants = slot.skillFamily ? slot.skillFamily.variants : null;
+                bool match = variants != null && r.variantIndex < variants.Length && slot.baseSkill == variants[r.variantIndex].skillDef;
+                if (held && match) slot.SetSkillOverride(body, r.replDef, GenericSkill.SkillOverridePriority.Upgrade);
+                else slot.UnsetSkillOverride(body, r.replDef, GenericSkill.SkillOverridePriority.Upgrade);
+            }
+        }
 
         public bool RegisterScepterSkill(SkillDef replacingDef, string targetBodyName, SkillSlot targetSlot, int targetVariant)
         {

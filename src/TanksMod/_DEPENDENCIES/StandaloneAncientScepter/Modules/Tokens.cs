@@ -41,6 +41,10 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
             //Obliterator
             LanguageAPI.Add(prefix + "SECONDARY_SCEPTER_OBLITERATOR_CANNON_NAME", "Oppenheimer’s Unreleased Experimental");
             LanguageAPI.Add(prefix + "SECONDARY_SCEPTER_OBLITERATOR_CANNON_DESCRIPTION", $"Annihilate {TanksMod.Modules.Tokens.ReallyBadKeyword("ALL")} in a {35f}m for <style=cIsDamage>{24000f}% damage</style>.");
+
+            //Celestial
+            LanguageAPI.Add(prefix + "SECONDARY_SCEPTER_CELESTIAL_CANNON_NAME", "Super Laser Cannon");
+            LanguageAPI.Add(prefix + "SCEPTER_SECONDARY_CELESTIAL_CANNON_DESCRIPTION", $"Charge for 2 seconds with {TanksMod.Modules.Tokens.isFuel("100")} fuel, then hold a continuous laser for {TanksMod.Modules.Tokens.isFire($"{1925f}% damage")} that {TanksMod.Modules.Tokens.isFire("ignites")}.");
         }
     }
 }
