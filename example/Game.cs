@@ -58,8 +58,30 @@ namespace TanksMod.Example
             yield return "survivors: " + string.Join(", ", SurvivorCatalog.orderedSurvivorDefs.Select(s => $"{(s.bodyPrefab ? s.bodyPrefab.name : "?")} \"{Language.GetString(s.displayNameToken)}\""));
             yield return $"skills: {SkillCatalog.allSkillDefs.Length} in {SkillCatalog.allSkillFamilies.Length} families; states: {packs.Sum(p => p.entityStateTypes.Count)}; projectiles: {packs.Sum(p => p.projectilePrefabs.Count)}; masters: {MasterCatalog.masterPrefabs.Length}";
             yield return "messages: " + string.Join(", ", NetworkingAPI.RegisteredMessageTypes.Select(t => t.Name));
+            if (RiskOfOptions.ModSettingsManager.Options.Count > 0)
+                yield return "risk of options: " + string.Join(", ", RiskOfOptions.ModSettingsManager.Options.Select(o => $"{o.Category}/{o.Name}={o.ConfigEntry.BoxedValue}"));
             if (AncientScepter.AncientScepterItem.instance != null)
                 yield return "scepter: " + string.Join(", ", AncientScepter.AncientScepterItem.instance.scepterReplacers.Select(r => $"{r.slotIndex}{r.variantIndex}->{r.replDef.skillName}"));
+        }
+
+        // With the Item Display Placement Helper: opens its editor on the body's model, applies the tank editor's last hull and turret, and closes it again.
+        public static string OpenItemDisplayEditor(string bodyName)
+        {
+            var model = ItemDisplayPlacementHelper.ItemDisplayPlacementHelperPlugin.OpenEditor(BodyCatalog.FindBodyPrefab(bodyName));
+            Host.Step(); Host.Step();
+            var editor = UnityEngine.Object.FindObjectOfType<Modules.Components.UI.TankParameters>();
+            var mesh = model.GetComponent<Modules.Components.BasicTank.MeshRuntime>();
+            string text = "editor: no tank editor";
+            if (editor && mesh)
+            {
+                editor.hullOptions.value = editor.hullOptions.options.Count - 1; editor.turretOptions.value = editor.turretOptions.options.Count - 1;
+                editor.applyButton.onClick.Invoke();
+                text = $"editor: {editor.hullOptions.options.Count} hulls, {editor.turretOptions.options.Count} turrets, {editor.cannonOptions.options.Count} cannons; applied {mesh.currentActiveHull?.name} with {mesh.currentActiveTurret?.name}";
+            }
+            UnityEngine.Object.Destroy(model);
+            UnityEngine.SceneManagement.SceneManager.LoadScene("title");
+            Host.Step();
+            return text;
         }
 
         // Spawns the local player's survivor at the origin; choices are "<row>=<variant>" (row: index or skill slot name, variant: index or skill name) and "skin=<n>".

@@ -19,6 +19,7 @@ for (int i = 0; i < args.Length; i++)
 var game = Game.LoadPlugin(configDir, settings, mods.ToArray());
 foreach (var line in Game.Summary()) Console.WriteLine(line);
 if (rest.Count == 0) return 0;
+if (mods.Contains("idph")) Console.WriteLine(Game.OpenItemDisplayEditor(rest[0]));
 game.Spawn(rest[0], rest.Skip(1).ToArray());
 Console.WriteLine(game.Status());
 string input;

@@ -1,4 +1,4 @@
-// Stand-in for the Item Display Placement Helper mod: its plug-in, which builds the editor HUD's named panels while the editor scene is active.
+// Stand-in for the Item Display Placement Helper mod: its plug-in, which opens its editor scene on a body's model and builds the editor HUD's named panels there.
 using BepInEx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -14,6 +14,15 @@ namespace ItemDisplayPlacementHelper
         private void Update()
         {
             if (!hud && SceneManager.GetActiveScene().name == EditorSceneName) hud = CreateHUD();
+        }
+
+        // What the editor does when the user opens it on a body: loads its scene, builds the HUD and shows the body's model.
+        public static GameObject OpenEditor(GameObject bodyPrefab)
+        {
+            SceneManager.LoadScene(EditorSceneName);
+            if (!hud) hud = CreateHUD();
+            var model = bodyPrefab.GetComponent<RoR2.ModelLocator>().modelTransform;
+            return Object.Instantiate(model.gameObject, Vector3.zero, Quaternion.identity);
         }
 
         // The HUD with the panels other mods look up by name: ItemPlacementHUD/Right Panel/AnimatorParameters.
