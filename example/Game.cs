@@ -29,6 +29,8 @@ namespace TanksMod.Example
         public CharacterBody Body { get; private set; }
         public float Speed { get; private set; }
         int projectilesSeen, effectsSeen;
+        static GameObject masterPrefab;
+        readonly List<HealthComponent> targets = new List<HealthComponent>();
 
         // Sets the folders, writes the given "Section/Key=Value" settings into the plug-in's config, loads the optional mods, then the plug-in and the content packs.
         public static Game LoadPlugin(string configDir, IEnumerable<string> settings = null, params string[] optionalMods)
@@ -44,11 +46,18 @@ namespace TanksMod.Example
             foreach (var mod in optionalMods) new GameObject(mod).AddComponent(OptionalMods[mod]);
             var game = new Game { Plugin = (BaseUnityPlugin)new GameObject(meta.Name).AddComponent(pluginType) };
             ContentManager.LoadContentPacks();
-            var player = Host.CreatePrefab("PlayerMaster");
-            player.AddComponent<CharacterMaster>(); player.AddComponent<PlayerCharacterMasterController>(); player.AddComponent<RoR2.Stats.PlayerStatsComponent>();
+            if (!masterPrefab)
+            {
+                masterPrefab = Host.CreatePrefab("PlayerMaster");
+                masterPrefab.AddComponent<CharacterMaster>(); masterPrefab.AddComponent<PlayerCharacterMasterController>(); masterPrefab.AddComponent<RoR2.Stats.PlayerStatsComponent>();
+            }
+            // As in the game, the network manager's player prefab is the NetworkUser's, made for each player who joins.
+            var player = Host.CreatePrefab("NetworkUser");
+            player.AddComponent<NetworkUser>();
             new GameObject("NetworkManager").AddComponent<NetworkManagerConfiguration>().PlayerPrefab = player;
             if (!Run.instance) new GameObject("Run").AddComponent<Run>();
-            Host.Step();
+            if (!UnityEngine.EventSystems.EventSystem.current) new GameObject("MPEventSystem").AddComponent<RoR2.UI.MPEventSystem>();
+            Host.Step(); Host.Step();
             return game;
         }
 
@@ -89,10 +98,10 @@ namespace TanksMod.Example
         {
             var prefab = BodyCatalog.FindBodyPrefab(bodyName) ?? throw new ArgumentException("no body named " + bodyName);
             var bodyIndex = BodyCatalog.FindBodyIndex(bodyName);
-            var masterObj = UnityEngine.Object.Instantiate(FindPlayerPrefab());
+            var masterObj = UnityEngine.Object.Instantiate(masterPrefab);
             Master = masterObj.GetComponent<CharacterMaster>();
             Master.bodyPrefab = prefab;
-            var user = new GameObject("NetworkUser").AddComponent<NetworkUser>();
+            var user = UnityEngine.Object.Instantiate(FindPlayerPrefab()).GetComponent<NetworkUser>();
             user.master = Master; user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user; user.bodyIndexPreference = bodyIndex;
             masterObj.GetComponent<PlayerCharacterMasterController>().networkUser = user;
             var slots = prefab.GetComponents<GenericSkill>();
@@ -110,9 +119,27 @@ namespace TanksMod.Example
                 Master.loadout.bodyLoadoutManager.SetSkillVariant(bodyIndex, row, (uint)v);
             }
             user.localUser.userProfile.SetLoadout(Master.loadout);
+            if (RoR2.UI.HUD.instancesList.Count == 0) new GameObject("HUD").AddComponent<RoR2.UI.HUD>().targetMaster = Master;
+            var rig = CameraRigController.instancesList.FirstOrDefault() ?? new GameObject("CameraRig").AddComponent<CameraRigController>();
+            rig.localUserViewer = user.localUser;
             Body = Master.SpawnBody(Vector3.zero, Quaternion.identity);
+            rig.target = Body.gameObject;
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
             return Body;
+        }
+
+        // Stands a monster (of the enemy team) at the given distance in front of the survivor, as a target to hit.
+        public HealthComponent SpawnTarget(float distance, float health = 10000f)
+        {
+            var pos = Body ? Body.transform.position + Body.transform.forward * distance : Vector3.forward * distance;
+            var go = UnityEngine.Object.Instantiate(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterBodies/LemurianBody"), new Vector3(pos.x, 0f, pos.z), Quaternion.identity);
+            go.GetComponent<TeamComponent>().teamIndex = TeamIndex.Monster;
+            var body = go.GetComponent<CharacterBody>();
+            body.baseMaxHealth = health; body.levelMaxHealth = 0f; body.baseRegen = 0f; body.levelRegen = 0f;
+            body.RecalculateStats();
+            targets.Add(go.GetComponent<HealthComponent>());
+            targets[targets.Count - 1].health = body.maxHealth;
+            return targets[targets.Count - 1];
         }
 
         GameObject FindPlayerPrefab() => UnityEngine.Object.FindObjectOfType<NetworkManagerConfiguration>().PlayerPrefab;
@@ -129,7 +156,8 @@ namespace TanksMod.Example
                     var raw = new Vector2((held.Contains("right") ? 1 : 0) - (held.Contains("left") ? 1 : 0), (held.Contains("forward") ? 1 : 0) - (held.Contains("back") ? 1 : 0));
                     bank.rawMoveData = raw;
                     bank.moveVector = Vector3.ClampMagnitude(new Vector3(raw.x, 0f, raw.y), 1f);
-                    bank.aimDirection = Vector3.forward;
+                    var aimed = targets.FirstOrDefault(t => t && t.alive);
+                    bank.aimDirection = aimed ? (aimed.body.corePosition - Body.aimOrigin).normalized : Vector3.forward;
                     bank.jump.PushState(held.Contains("jump")); bank.sprint.PushState(held.Contains("sprint"));
                     bank.skill1.PushState(held.Contains("primary")); bank.skill2.PushState(held.Contains("secondary"));
                     bank.skill3.PushState(held.Contains("utility")); bank.skill4.PushState(held.Contains("special"));
@@ -161,7 +189,8 @@ namespace TanksMod.Example
             var fx = EffectManager.requested.Skip(effectsSeen).ToList();
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
             return $"t={Time.time:0.00} pos=({p.x:0.##},{p.y:0.##},{p.z:0.##}) speed={Speed:0.##} hp={(hc ? hc.health : 0):0.#}/{(hc ? hc.fullHealth : 0):0.#}{fuelText} {machines}"
-                + (proj.Count > 0 ? " projectiles=" + string.Join(",", proj) : "") + (fx.Count > 0 ? $" effects={fx.Count}" : "");
+                + (proj.Count > 0 ? " projectiles=" + string.Join(",", proj) : "") + (fx.Count > 0 ? $" effects={fx.Count}" : "")
+                + (targets.Count > 0 ? " targets=" + string.Join(",", targets.Select(t => t ? $"{t.health:0.#}" : "dead")) : "");
         }
     }
 }
