@@ -122,7 +122,9 @@ namespace TanksMod.Example
             if (RoR2.UI.HUD.instancesList.Count == 0) new GameObject("HUD").AddComponent<RoR2.UI.HUD>().targetMaster = Master;
             var rig = CameraRigController.instancesList.FirstOrDefault() ?? new GameObject("CameraRig").AddComponent<CameraRigController>();
             rig.localUserViewer = user.localUser;
+            AchievementManager.InstallAll(user.localUser);
             Body = Master.SpawnBody(Vector3.zero, Quaternion.identity);
+            AchievementManager.Update();
             rig.target = Body.gameObject;
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
             return Body;
