@@ -68,7 +68,13 @@ namespace RoR2
         public int invisibilityCount;
         public GameObject gameObjectActivationTransforms;
 
-        public void Start() { if (!body) body = GetComponentInParent<CharacterBody>(); }
+        private readonly Dictionary<UnityEngine.Object, List<GameObject>> shownItemDisplays = new Dictionary<UnityEngine.Object, List<GameObject>>();
+
+        public void Start()
+        {
+            if (!body) body = GetComponentInParent<CharacterBody>();
+            if (body && body.inventory) { body.inventory.onInventoryChanged += () => UpdateItemDisplay(body.inventory); UpdateItemDisplay(body.inventory); }
+        }
 
         public void UpdateMaterials()
         {
@@ -77,8 +83,34 @@ namespace RoR2
             forceUpdate = false;
         }
 
-        public void DisableAllItemDisplays() { }
-        public void UpdateItemDisplay(Inventory inventory) { }
+        public void DisableAllItemDisplays()
+        {
+            foreach (var shown in shownItemDisplays.Values) foreach (var o in shown) if (o) Destroy(o);
+            shownItemDisplays.Clear();
+        }
+
+        // Shows the rule set's parented prefabs under the named children for each item held (or the equipment carried), and takes them away when it goes.
+        public void UpdateItemDisplay(Inventory inventory)
+        {
+            if (!itemDisplayRuleSet || !inventory) return;
+            var locator = GetComponent<ChildLocator>();
+            foreach (var group in itemDisplayRuleSet.keyAssetRuleGroups)
+            {
+                if (!group.keyAsset) continue;
+                bool held = group.keyAsset is ItemDef item ? inventory.GetItemCount(item) > 0 : group.keyAsset is EquipmentDef eq && inventory.currentEquipmentIndex == eq.equipmentIndex;
+                if (held == shownItemDisplays.ContainsKey(group.keyAsset)) continue;
+                if (!held) { foreach (var o in shownItemDisplays[group.keyAsset]) if (o) Destroy(o); shownItemDisplays.Remove(group.keyAsset); continue; }
+                var shown = shownItemDisplays[group.keyAsset] = new List<GameObject>();
+                foreach (var rule in group.displayRuleGroup.rules ?? new ItemDisplayRule[0])
+                {
+                    var parent = locator ? locator.FindChild(rule.childName) : null;
+                    if (rule.ruleType != ItemDisplayRuleType.ParentedPrefab || !rule.followerPrefab || !parent) continue;
+                    var o = Instantiate(rule.followerPrefab, parent);
+                    o.transform.localPosition = rule.localPos; o.transform.localEulerAngles = rule.localAngles; o.transform.localScale = rule.localScale;
+                    shown.Add(o);
+                }
+            }
+        }
     }
 
     public class RagdollController : MonoBehaviour
