@@ -108,6 +108,7 @@ namespace RoR2
             if (!characterBody) characterBody = GetComponent<CharacterBody>();
             if (!_baseSkill && defaultSkillDef) SetBaseSkill(defaultSkillDef);
             if (!stateMachine && skillDef) stateMachine = EntityStateMachine.FindByCustomName(gameObject, skillDef.activationStateMachineName);
+            _stock = maxStock;
         }
 
         public void FixedUpdate() { if (skillDef) skillDef.OnFixedUpdate(this, Time.fixedDeltaTime); }
