@@ -120,8 +120,9 @@ namespace RoR2.Projectile
         public GameObject impactEffect;
         public float lifetime;
         float age;
+        Vector3? last;
 
-        // Impact: the ground, or an enemy hurt box within the projectile's collider radius and a body's half width; else the fuse.
+        // Impact: the ground, or an enemy hurt box within the projectile's collider radius and a body's half width along the path flown since the last step (continuous, as fast projectiles are); else the fuse.
         void FixedUpdate()
         {
             age += Time.fixedDeltaTime;
@@ -129,9 +130,15 @@ namespace RoR2.Projectile
             var tf = GetComponent<TeamFilter>();
             var sc = GetComponent<SphereCollider>();
             float reach = (sc ? sc.radius : 0.5f) + 1f;
+            Vector3 from = last ?? transform.position, path = transform.position - from;
+            last = transform.position;
             bool hit = transform.position.y <= 0.01f || (lifetime > 0f && age >= lifetime);
             foreach (var hb in AttackTargets.Enemies(tf ? tf.teamIndex : TeamIndex.None, pc ? pc.owner : null))
-                if (!hit && (hb.transform.position - transform.position).sqrMagnitude <= reach * reach) hit = true;
+            {
+                if (hit) break;
+                float k = path.sqrMagnitude > 0f ? Mathf.Clamp01(Vector3.Dot(hb.transform.position - from, path) / path.sqrMagnitude) : 0f;
+                if ((hb.transform.position - (from + path * k)).sqrMagnitude <= reach * reach) { hit = true; transform.position = from + path * k; }
+            }
             if (hit) Detonate();
         }
 
