@@ -439,7 +439,7 @@ namespace TanksMod.Modules.Components.BasicTank
                         }
                     }
                 }
-                if (hull.name == "Truck_Kan")
+                if (hull && hull.name == "Truck_Kan")
                 {
                     ramDamageBonus += 0.25f;
                 }
