@@ -11,6 +11,7 @@ using RoR2.ContentManagement;
 using RoR2.Networking;
 using RoR2.Projectile;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace TanksMod.Example
 {
@@ -82,20 +83,7 @@ namespace TanksMod.Example
             var user = UnityEngine.Object.Instantiate(FindPlayerPrefab()).GetComponent<NetworkUser>();
             user.master = Master; user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user; user.bodyIndexPreference = bodyIndex;
             masterObj.GetComponent<PlayerCharacterMasterController>().networkUser = user;
-            var slots = prefab.GetComponents<GenericSkill>();
-            foreach (var c in choices)
-            {
-                var kv = c.Split('=');
-                if (kv[0] == "skin") { Master.loadout.bodyLoadoutManager.SetSkinIndex(bodyIndex, uint.Parse(kv[1])); continue; }
-                int row = int.TryParse(kv[0], out var r) ? r : Array.FindIndex(slots, s => string.Equals(s.skillName, kv[0], StringComparison.OrdinalIgnoreCase)
-                    || prefab.GetComponent<SkillLocator>().FindSkillSlot(s).ToString().Equals(kv[0], StringComparison.OrdinalIgnoreCase));
-                if (row < 0) throw new ArgumentException("no loadout row " + kv[0]);
-                var variants = slots[row].skillFamily.variants;
-                int v = int.TryParse(kv[1], out var n) ? n : Array.FindIndex(variants, x => x.skillDef && (string.Equals(x.skillDef.skillName, kv[1], StringComparison.OrdinalIgnoreCase)
-                    || string.Equals(Language.GetString(x.skillDef.skillNameToken), kv[1], StringComparison.OrdinalIgnoreCase)));
-                if (v < 0 || v >= variants.Length) throw new ArgumentException("no variant " + kv[1] + " in row " + kv[0]);
-                Master.loadout.bodyLoadoutManager.SetSkillVariant(bodyIndex, row, (uint)v);
-            }
+            Choose(Master.loadout, bodyName, choices);
             user.localUser.userProfile.SetLoadout(Master.loadout);
             if (RoR2.UI.HUD.instancesList.Count == 0) new GameObject("HUD").AddComponent<RoR2.UI.HUD>().targetMaster = Master;
             var rig = CameraRigController.instancesList.FirstOrDefault() ?? new GameObject("CameraRig").AddComponent<CameraRigController>();
@@ -104,6 +92,85 @@ namespace TanksMod.Example
             rig.target = Body.gameObject;
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
             return Body;
+        }
+
+        // Sets the loadout choices ("<row>=<variant>", "skin=<n>") of the named body in the given loadout.
+        public static void Choose(Loadout loadout, string bodyName, params string[] choices)
+        {
+            var prefab = BodyCatalog.FindBodyPrefab(bodyName) ?? throw new ArgumentException("no body named " + bodyName);
+            var bodyIndex = BodyCatalog.FindBodyIndex(bodyName);
+            var slots = prefab.GetComponents<GenericSkill>();
+            foreach (var c in choices)
+            {
+                var kv = c.Split('=');
+                if (kv[0] == "skin") { loadout.bodyLoadoutManager.SetSkinIndex(bodyIndex, uint.Parse(kv[1])); continue; }
+                int row = int.TryParse(kv[0], out var r) ? r : Array.FindIndex(slots, s => string.Equals(s.skillName, kv[0], StringComparison.OrdinalIgnoreCase)
+                    || prefab.GetComponent<SkillLocator>().FindSkillSlot(s).ToString().Equals(kv[0], StringComparison.OrdinalIgnoreCase));
+                if (row < 0) throw new ArgumentException("no loadout row " + kv[0]);
+                var variants = slots[row].skillFamily.variants;
+                int v = int.TryParse(kv[1], out var n) ? n : Array.FindIndex(variants, x => x.skillDef && (string.Equals(x.skillDef.skillName, kv[1], StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(Language.GetString(x.skillDef.skillNameToken), kv[1], StringComparison.OrdinalIgnoreCase)));
+                if (v < 0 || v >= variants.Length) throw new ArgumentException("no variant " + kv[1] + " in row " + kv[0]);
+                loadout.bodyLoadoutManager.SetSkillVariant(bodyIndex, row, (uint)v);
+            }
+        }
+
+        // As the game does before a run: the lobby scene with the character select (its loadout panel) and the mannequins; the local user picks the survivor and loadout.
+        public void EnterLobby(string bodyName, params string[] choices)
+        {
+            SceneManager.LoadScene("lobby");
+            var user = UnityEngine.Object.Instantiate(FindPlayerPrefab()).GetComponent<NetworkUser>();
+            user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user;
+            user.bodyIndexPreference = BodyCatalog.FindBodyIndex(bodyName);
+            Choose(user.localUser.userProfile.loadout, bodyName, choices);
+            var select = new GameObject("CharacterSelectUI").AddComponent<RoR2.UI.CharacterSelectController>();
+            new GameObject("LoadoutPanel").AddComponent<RoR2.UI.LoadoutPanelController>().transform.SetParent(select.transform, false);
+            new GameObject("SurvivorMannequinDiorama").AddComponent<RoR2.SurvivorMannequins.SurvivorMannequinDioramaController>();
+            lobbyUser = user; lobbyBody = bodyName; soundsSeen = AkSoundEngine.posted.Count;
+        }
+
+        // The lobby's part of a step: the local user's loadout choices, and the events of the garage clip the mannequin's animator plays once it stands.
+        public void StepLobby(int frames, params string[] choices)
+        {
+            if (choices.Length > 0) Choose(lobbyUser.localUser.userProfile.loadout, lobbyBody, choices);
+            for (int i = 0; i < frames; i++)
+            {
+                Host.Step();
+                var slot = UnityEngine.Object.FindObjectOfType<RoR2.SurvivorMannequins.SurvivorMannequinSlotController>();
+                if (!slot || !slot.mannequinInstanceTransform) continue;
+                if (slot.mannequinInstanceTransform != mannequin) { mannequin = slot.mannequinInstanceTransform; mannequinTime = 0f; }
+                float before = mannequinTime; mannequinTime += Time.deltaTime;
+                foreach (var e in GarageClip.Where(e => e.time > before - 1e-4f && e.time <= mannequinTime - 1e-4f))
+                    foreach (var animator in mannequin.GetComponentsInChildren<Animator>(true)) animator.SendMessage(e.name, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+        static readonly (float time, string name)[] GarageClip = { (0f, "Play_GarageDoorOpening"), (1f, "Play_Lifting"), (2.5f, "Play_LiftAtTop") };
+        NetworkUser lobbyUser; string lobbyBody; Transform mannequin; float mannequinTime; int soundsSeen;
+
+        // One lobby line: the loadout panel's row labels, the mannequin's hull, turret, paint, glow and texture, its stat sign, and the sounds played.
+        public string LobbyStatus()
+        {
+            var panel = UnityEngine.Object.FindObjectOfType<RoR2.UI.LoadoutPanelController>();
+            var rows = string.Join(",", panel.rows.Select(r => r.rowPanelTransform.GetComponentInChildren<RoR2.UI.HGTextMeshProUGUI>().text));
+            var sounds = AkSoundEngine.posted.Skip(soundsSeen).ToList(); soundsSeen = AkSoundEngine.posted.Count;
+            var line = $"t={Time.time:0.00} lobby rows={rows}";
+            var config = mannequin ? mannequin.GetComponent<Modules.Components.BasicTank.TankConfiguration>() : null;
+            if (config)
+            {
+                var mesh = mannequin.GetComponent<Modules.Components.BasicTank.MeshRuntime>();
+                var color = mannequin.GetComponent<Modules.Components.ColorRuntime>();
+                string C(Color c) => $"({c.r:0.##},{c.g:0.##},{c.b:0.##})";
+                line += $" display={mannequin.name} hull={(mesh.currentActiveHull ? mesh.currentActiveHull.name : "-")} turret={(mesh.currentActiveTurret ? mesh.currentActiveTurret.name : "-")}"
+                    + $" primary={(mesh.currentActivePrimary ? mesh.currentActivePrimary.name : "-")} cannon={(mesh.currentActiveCannon ? mesh.currentActiveCannon.name : "-")}"
+                    + $" paint={C(color.currentBodyColor)} glow={C(color.currentGlowColor)} texture={(color.currentTexture ? color.currentTexture.name : "-")}";
+                var sign = mannequin.GetComponentInChildren<Modules.Components.Lobby.StatSignBase>(true);
+                if (sign) line += " sign=" + string.Join(",", new[] { sign.healthStat, sign.armorStat, sign.speedStat, sign.enginePowerStat, sign.thrustPowerStat, sign.fuelStat, sign.weightStat }
+                    .Select(b => b.gameObject.name.ToLowerInvariant() + ":" + b.number.text + b.bonus.text));
+            }
+            var loadout = lobbyUser.localUser.userProfile.loadout.bodyLoadoutManager;
+            var bodyIndex = BodyCatalog.FindBodyIndex(lobbyBody);
+            line += " loadout=" + string.Join(",", BodyCatalog.GetBodyPrefabSkillSlots(bodyIndex).Select((s, i) => loadout.GetSkillVariant(bodyIndex, i).ToString()));
+            return line + (sounds.Count > 0 ? " sounds=" + string.Join(",", sounds) : "");
         }
 
         // Stands a monster (of the enemy team) at the given distance in front of the survivor, as a target to hit.

@@ -5,20 +5,35 @@ using System.IO;
 using System.Linq;
 using TanksMod.Example;
 
-var mods = new List<string>(); var settings = new List<string>(); var rest = new List<string>();
+var mods = new List<string>(); var settings = new List<string>(); var rest = new List<string>(); bool lobby = false;
 string configDir = Path.Combine(Path.GetTempPath(), "TanksModExample", "config");
 for (int i = 0; i < args.Length; i++)
 {
     if (args[i] == "--config") configDir = args[++i];
     else if (args[i] == "--set") settings.Add(args[++i]);
+    else if (args[i] == "--lobby") lobby = true;
     else if (args[i].StartsWith("--") && Game.OptionalMods.ContainsKey(args[i].Substring(2))) mods.Add(args[i].Substring(2));
-    else if (args[i].StartsWith("--")) { Console.Error.WriteLine("usage: [--config DIR] [--set Section/Key=Value] [--scepter] [--riskofoptions] [--idph] [Body [row=variant ...]]"); return 2; }
+    else if (args[i].StartsWith("--")) { Console.Error.WriteLine("usage: [--config DIR] [--set Section/Key=Value] [--scepter] [--riskofoptions] [--idph] [--lobby] [Body [row=variant ...]]"); return 2; }
     else rest.Add(args[i]);
 }
 
 var game = Game.LoadPlugin(configDir, settings, mods.ToArray());
 foreach (var line in Game.Summary()) Console.WriteLine(line);
 if (rest.Count == 0) return 0;
+if (lobby)
+{
+    // The character select: each line "<frames> [row=variant ...]" changes the loadout, steps that many frames and prints the lobby line.
+    game.EnterLobby(rest[0], rest.Skip(1).ToArray());
+    string line;
+    while ((line = Console.ReadLine()) != null)
+    {
+        var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || !int.TryParse(words[0], out int frames)) continue;
+        game.StepLobby(frames, words.Skip(1).ToArray());
+        Console.WriteLine(game.LobbyStatus());
+    }
+    return 0;
+}
 game.Spawn(rest[0], rest.Skip(1).ToArray());
 Console.WriteLine(game.Status());
 string input;

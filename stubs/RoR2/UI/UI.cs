@@ -1,4 +1,4 @@
-// Stand-in for RoR2's UI: HUD, experience bar, loadout panel, character select, text and tooltips, with no drawing.
+// Stand-in for RoR2's UI: HUD, experience bar, loadout panel, character select with its mannequins, text and tooltips, with no drawing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -77,12 +77,54 @@ namespace RoR2.UI
 
         public readonly List<Row> rows = new List<Row>();
         public BodyIndex displayBodyIndex = BodyIndex.None;
+        BodyIndex builtFor = BodyIndex.None;
+
+        // Rebuilds the rows when the body shown changes: one per skill slot of the body, then the skin row, each labelled.
+        protected void Update()
+        {
+            if (builtFor == displayBodyIndex) return;
+            builtFor = displayBodyIndex;
+            foreach (var row in rows) if (row.rowPanelTransform) Destroy(row.rowPanelTransform.gameObject);
+            rows.Clear();
+            var body = BodyCatalog.GetBodyPrefab(displayBodyIndex);
+            if (!body) return;
+            var locator = body.GetComponent<SkillLocator>();
+            foreach (var slot in BodyCatalog.GetBodyPrefabSkillSlots(displayBodyIndex))
+            {
+                var kind = locator ? locator.FindSkillSlot(slot) : SkillSlot.None;
+                AddRow(kind == SkillSlot.None ? "Misc" : kind.ToString());
+            }
+            AddRow("Skin");
+        }
+
+        void AddRow(string label)
+        {
+            var panel = new GameObject("LoadoutPanelRow").AddComponent<RectTransform>();
+            panel.SetParent(transform, false);
+            var text = new GameObject("SlotLabel").AddComponent<RectTransform>();
+            text.SetParent(panel, false);
+            text.gameObject.AddComponent<HGTextMeshProUGUI>().text = label;
+            var buttons = new GameObject("ButtonContainer").AddComponent<RectTransform>();
+            buttons.SetParent(panel, false);
+            rows.Add(new Row { owner = this, rowPanelTransform = panel, buttonContainerTransform = buttons });
+        }
     }
 
     public class CharacterSelectController : MonoBehaviour
     {
         public SurvivorDef currentSurvivorDef;
         public LocalUser localUser;
+
+        // Shows the local user's chosen survivor and points the loadout panel at its body.
+        protected void Update()
+        {
+            if (localUser == null) localUser = LocalUserManager.GetFirstLocalUser();
+            var user = localUser?.currentNetworkUser;
+            if (!user) return;
+            currentSurvivorDef = SurvivorCatalog.GetSurvivorDef(SurvivorCatalog.GetSurvivorIndexFromBodyIndex(user.bodyIndexPreference));
+            var panel = GetComponentInChildren<LoadoutPanelController>(true);
+            if (panel) panel.displayBodyIndex = user.bodyIndexPreference;
+        }
     }
 
     public class PauseScreenController : MonoBehaviour
@@ -118,11 +160,43 @@ namespace RoR2.SurvivorMannequins
         public Transform mannequinInstanceTransform;
         public SurvivorDef currentSurvivorDef;
         public Loadout currentLoadout = new Loadout();
+
+        // Stands the user's chosen survivor's display prefab on the slot and keeps the user's loadout.
+        protected void Update()
+        {
+            if (!networkUser) return;
+            var def = SurvivorCatalog.GetSurvivorDef(SurvivorCatalog.GetSurvivorIndexFromBodyIndex(networkUser.bodyIndexPreference));
+            if (def != currentSurvivorDef || (def && !mannequinInstanceTransform))
+            {
+                if (mannequinInstanceTransform) Destroy(mannequinInstanceTransform.gameObject);
+                currentSurvivorDef = def;
+                mannequinInstanceTransform = def && def.displayPrefab ? Instantiate(def.displayPrefab, transform).transform : null;
+            }
+            networkUser.localUser?.userProfile.loadout.Copy(currentLoadout);
+        }
     }
 
     public class SurvivorMannequinDioramaController : MonoBehaviour
     {
         public SurvivorMannequinSlotController[] mannequinSlots = new SurvivorMannequinSlotController[0];
+
+        // One slot per user in the lobby.
+        protected void Update()
+        {
+            var users = NetworkUser.readOnlyInstancesList;
+            if (mannequinSlots.Length < users.Count)
+            {
+                var slots = new List<SurvivorMannequinSlotController>(mannequinSlots);
+                while (slots.Count < users.Count)
+                {
+                    var slot = new GameObject("MannequinSlot" + slots.Count).AddComponent<SurvivorMannequinSlotController>();
+                    slot.transform.SetParent(transform, false);
+                    slots.Add(slot);
+                }
+                mannequinSlots = slots.ToArray();
+            }
+            for (int i = 0; i < mannequinSlots.Length; i++) mannequinSlots[i].networkUser = i < users.Count ? users[i] : null;
+        }
     }
 }
 
