@@ -34,6 +34,7 @@ if (lobby)
     }
     return 0;
 }
+if (mods.Contains("idph")) Console.WriteLine(Game.OpenItemDisplayEditor(rest[0]));
 game.Spawn(rest[0], rest.Skip(1).ToArray());
 Console.WriteLine(game.Status());
 string input;
