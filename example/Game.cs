@@ -197,11 +197,11 @@ namespace TanksMod.Example
             return line + (sounds.Count > 0 ? " sounds=" + string.Join(",", sounds) : "");
         }
 
-        // Stands a monster (of the enemy team) at the given distance in front of the survivor, as a target to hit.
-        public HealthComponent SpawnTarget(float distance, float health = 10000f)
+        // Stands a monster (of the enemy team) at the given distance in front of the survivor and height above the ground, as a target to hit.
+        public HealthComponent SpawnTarget(float distance, float health = 10000f, float height = 0f)
         {
             var pos = Body ? Body.transform.position + Body.transform.forward * distance : Vector3.forward * distance;
-            var go = UnityEngine.Object.Instantiate(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterBodies/LemurianBody"), new Vector3(pos.x, 0f, pos.z), Quaternion.identity);
+            var go = UnityEngine.Object.Instantiate(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterBodies/LemurianBody"), new Vector3(pos.x, height, pos.z), Quaternion.identity);
             go.GetComponent<TeamComponent>().teamIndex = TeamIndex.Monster;
             var body = go.GetComponent<CharacterBody>();
             body.baseMaxHealth = health; body.levelMaxHealth = 0f; body.baseRegen = 0f; body.levelRegen = 0f;
