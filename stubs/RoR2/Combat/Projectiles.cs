@@ -121,17 +121,18 @@ namespace RoR2.Projectile
         public float lifetime;
         float age;
 
-        // Impact: the ground, or an enemy hurt box within the projectile's collider radius and a body's half width; else the fuse.
+        // Impact: the ground, or an enemy hurt box's collider within the projectile's collider radius; else the fuse.
         void FixedUpdate()
         {
             age += Time.fixedDeltaTime;
             var pc = GetComponent<ProjectileController>();
             var tf = GetComponent<TeamFilter>();
             var sc = GetComponent<SphereCollider>();
-            float reach = (sc ? sc.radius : 0.5f) + 1f;
-            bool hit = transform.position.y <= 0.01f || (lifetime > 0f && age >= lifetime);
+            float reach = sc ? sc.radius : 0.5f;
+            var p = transform.position;
+            bool hit = p.y <= 0.01f || (lifetime > 0f && age >= lifetime);
             foreach (var hb in AttackTargets.Enemies(tf ? tf.teamIndex : TeamIndex.None, pc ? pc.owner : null))
-                if (!hit && (hb.transform.position - transform.position).sqrMagnitude <= reach * reach) hit = true;
+                if (!hit && ((hb.collider ? hb.collider.ClosestPoint(p) : hb.transform.position) - p).sqrMagnitude <= reach * reach) hit = true;
             if (hit) Detonate();
         }
 
