@@ -184,9 +184,12 @@ namespace TanksMod.Example
                 var mesh = mannequin.GetComponent<Modules.Components.BasicTank.MeshRuntime>();
                 var color = mannequin.GetComponent<Modules.Components.ColorRuntime>();
                 string C(Color c) => $"({c.r:0.##},{c.g:0.##},{c.b:0.##})";
-                line += $" display={mannequin.name} hull={(mesh.currentActiveHull ? mesh.currentActiveHull.name : "-")} turret={(mesh.currentActiveTurret ? mesh.currentActiveTurret.name : "-")}"
-                    + $" primary={(mesh.currentActivePrimary ? mesh.currentActivePrimary.name : "-")} cannon={(mesh.currentActiveCannon ? mesh.currentActiveCannon.name : "-")}"
-                    + $" paint={C(color.currentBodyColor)} glow={C(color.currentGlowColor)} texture={(color.currentTexture ? color.currentTexture.name : "-")}";
+                string Shown(Component c) => c && c.gameObject.activeInHierarchy ? c.name : "-";
+                var painted = new MaterialPropertyBlock();
+                color.configurableModels.FirstOrDefault()?.renderer.GetPropertyBlock(painted);
+                line += $" display={mannequin.name} hull={Shown(mesh.currentActiveHull)} turret={Shown(mesh.currentActiveTurret)}"
+                    + $" primary={Shown(mesh.currentActivePrimary ? mesh.currentActivePrimary.transform : null)} cannon={Shown(mesh.currentActiveCannon ? mesh.currentActiveCannon.transform : null)}"
+                    + $" paint={C(painted.GetColor("_Color"))} glow={C(painted.GetColor("_EmColor"))} texture={(painted.GetTexture("_MainTex") ? painted.GetTexture("_MainTex").name : "-")}";
                 var sign = mannequin.GetComponentInChildren<Modules.Components.Lobby.StatSignBase>(true);
                 if (sign) line += " sign=" + string.Join(",", new[] { sign.healthStat, sign.armorStat, sign.speedStat, sign.enginePowerStat, sign.thrustPowerStat, sign.fuelStat, sign.weightStat }
                     .Select(b => b.gameObject.name.ToLowerInvariant() + ":" + b.number.text + b.bonus.text));

@@ -79,7 +79,7 @@ namespace UnityEngine
                             b.assets[root.name] = root;
                             break;
                         case "object": ObjectAt(root, Unquote(t[1])); break;
-                        case "component": ObjectAt(root, Unquote(t[1])).AddComponent(FindType(t[2])); break;
+                        case "component": Deserialized(ObjectAt(root, Unquote(t[1])).AddComponent(FindType(t[2]))); break;
                         case "set": case "add": pending.Add((t, i + 1)); break;
                         default: throw new FormatException("unknown directive " + t[0]);
                     }
@@ -88,6 +88,13 @@ namespace UnityEngine
             }
             Finish();
             return b;
+        }
+
+        // As Unity loads a serialized component: its public array fields are empty, never null.
+        static void Deserialized(Component c)
+        {
+            foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                if (f.FieldType.IsArray && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
         }
 
         static void Apply(GameObject root, string[] t, int line)
