@@ -122,6 +122,7 @@ namespace TanksMod.Example
             if (RoR2.UI.HUD.instancesList.Count == 0) new GameObject("HUD").AddComponent<RoR2.UI.HUD>().targetMaster = Master;
             var rig = CameraRigController.instancesList.FirstOrDefault() ?? new GameObject("CameraRig").AddComponent<CameraRigController>();
             rig.localUserViewer = user.localUser;
+            if (!rig.sceneCam) rig.sceneCam = new GameObject("SceneCamera").AddComponent<Camera>();
             AchievementManager.InstallAll(user.localUser);
             Body = Master.SpawnBody(Vector3.zero, Quaternion.identity);
             AchievementManager.Update();
@@ -160,6 +161,8 @@ namespace TanksMod.Example
                     bank.moveVector = Vector3.ClampMagnitude(new Vector3(raw.x, 0f, raw.y), 1f);
                     var aimed = targets.FirstOrDefault(t => t && t.alive);
                     bank.aimDirection = aimed ? (aimed.body.corePosition - Body.aimOrigin).normalized : Vector3.forward;
+                    var cam = CameraRigController.instancesList.Count > 0 ? CameraRigController.instancesList[0].sceneCam : null;
+                    if (cam) cam.transform.SetPositionAndRotation(Body.aimOrigin - bank.aimDirection * 8f, Quaternion.LookRotation(bank.aimDirection));
                     bank.jump.PushState(held.Contains("jump")); bank.sprint.PushState(held.Contains("sprint"));
                     bank.skill1.PushState(held.Contains("primary")); bank.skill2.PushState(held.Contains("secondary"));
                     bank.skill3.PushState(held.Contains("utility")); bank.skill4.PushState(held.Contains("special"));
