@@ -120,8 +120,9 @@ namespace RoR2.Projectile
         public GameObject impactEffect;
         public float lifetime;
         float age;
+        Vector3? last;
 
-        // Impact: the ground, or an enemy hurt box's collider within the projectile's collider radius; else the fuse.
+        // Impact: the ground, or an enemy hurt box's collider within the projectile's collider radius along the path flown since the last step (continuous, as fast projectiles are); else the fuse.
         void FixedUpdate()
         {
             age += Time.fixedDeltaTime;
@@ -129,10 +130,16 @@ namespace RoR2.Projectile
             var tf = GetComponent<TeamFilter>();
             var sc = GetComponent<SphereCollider>();
             float reach = sc ? sc.radius : 0.5f;
-            var p = transform.position;
-            bool hit = p.y <= 0.01f || (lifetime > 0f && age >= lifetime);
+            Vector3 from = last ?? transform.position, path = transform.position - from;
+            last = transform.position;
+            bool hit = transform.position.y <= 0.01f || (lifetime > 0f && age >= lifetime);
             foreach (var hb in AttackTargets.Enemies(tf ? tf.teamIndex : TeamIndex.None, pc ? pc.owner : null))
-                if (!hit && ((hb.collider ? hb.collider.ClosestPoint(p) : hb.transform.position) - p).sqrMagnitude <= reach * reach) hit = true;
+            {
+                if (hit) break;
+                float k = path.sqrMagnitude > 0f ? Mathf.Clamp01(Vector3.Dot(hb.transform.position - from, path) / path.sqrMagnitude) : 0f;
+                var q = from + path * k;
+                if (((hb.collider ? hb.collider.ClosestPoint(q) : hb.transform.position) - q).sqrMagnitude <= reach * reach) { hit = true; transform.position = q; }
+            }
             if (hit) Detonate();
         }
 
@@ -190,7 +197,7 @@ namespace RoR2.Projectile
             Transform best = null; float bestD = lookRange * lookRange;
             foreach (var hb in AttackTargets.Enemies(tf ? tf.teamIndex : TeamIndex.None, pc ? pc.owner : null))
             {
-                float d = (hb.transform.position - transform.position).sqrMagnitude;
+                float d = (AttackTargets.Nearest(hb, transform.position) - transform.position).sqrMagnitude;
                 if (d <= bestD) { bestD = d; best = hb.transform; }
             }
             ptc.target = best;
