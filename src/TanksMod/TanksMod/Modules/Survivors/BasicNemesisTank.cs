@@ -114,6 +114,7 @@ namespace TanksMod.Modules.Survivors
 
             TankController controller = bodyPrefab.gameObject.AddComponent<TankController>();
             TankFuel fuel = bodyPrefab.gameObject.AddComponent<TankFuel>();
+            bodyPrefab.gameObject.AddComponent<TankBonuses>();
 
             // internals setup
             config.controller = controller;
