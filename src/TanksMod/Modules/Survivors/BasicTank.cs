@@ -1260,7 +1260,7 @@ namespace TanksMod.Modules.Survivors
                 SkillDef skillDef = variant.skillDef;
                 switch (skillDef.skillName)
                 {
-                    case "BUNKER_BODY":
+                    case "PELMETIX_BASICTANK_BODY_BUNKER_NAME":
                         variant.unlockableDef = Unlockables.Bunker_Body_UnlockableDef;
                         Skills.AddUnlockablesToFamily(bodyOptionsFamily, Unlockables.Bunker_Body_UnlockableDef);
                         break;
