@@ -110,6 +110,7 @@ namespace TanksMod.Example
             if (RoR2.UI.HUD.instancesList.Count == 0) new GameObject("HUD").AddComponent<RoR2.UI.HUD>().targetMaster = Master;
             var rig = CameraRigController.instancesList.FirstOrDefault() ?? new GameObject("CameraRig").AddComponent<CameraRigController>();
             rig.localUserViewer = user.localUser;
+            if (!rig.sceneCam) rig.sceneCam = new GameObject("SceneCamera").AddComponent<Camera>();
             AchievementManager.InstallAll(user.localUser);
             Body = Master.SpawnBody(Vector3.zero, Quaternion.identity);
             AchievementManager.Update();
@@ -184,9 +185,12 @@ namespace TanksMod.Example
                 var mesh = mannequin.GetComponent<Modules.Components.BasicTank.MeshRuntime>();
                 var color = mannequin.GetComponent<Modules.Components.ColorRuntime>();
                 string C(Color c) => $"({c.r:0.##},{c.g:0.##},{c.b:0.##})";
-                line += $" display={mannequin.name} hull={(mesh.currentActiveHull ? mesh.currentActiveHull.name : "-")} turret={(mesh.currentActiveTurret ? mesh.currentActiveTurret.name : "-")}"
-                    + $" primary={(mesh.currentActivePrimary ? mesh.currentActivePrimary.name : "-")} cannon={(mesh.currentActiveCannon ? mesh.currentActiveCannon.name : "-")}"
-                    + $" paint={C(color.currentBodyColor)} glow={C(color.currentGlowColor)} texture={(color.currentTexture ? color.currentTexture.name : "-")}";
+                string Shown(Component c) => c && c.gameObject.activeInHierarchy ? c.name : "-";
+                var painted = new MaterialPropertyBlock();
+                color.configurableModels.FirstOrDefault()?.renderer.GetPropertyBlock(painted);
+                line += $" display={mannequin.name} hull={Shown(mesh.currentActiveHull)} turret={Shown(mesh.currentActiveTurret)}"
+                    + $" primary={Shown(mesh.currentActivePrimary ? mesh.currentActivePrimary.transform : null)} cannon={Shown(mesh.currentActiveCannon ? mesh.currentActiveCannon.transform : null)}"
+                    + $" paint={C(painted.GetColor("_Color"))} glow={C(painted.GetColor("_EmColor"))} texture={(painted.GetTexture("_MainTex") ? painted.GetTexture("_MainTex").name : "-")}";
                 var sign = mannequin.GetComponentInChildren<Modules.Components.Lobby.StatSignBase>(true);
                 if (sign) line += " sign=" + string.Join(",", new[] { sign.healthStat, sign.armorStat, sign.speedStat, sign.enginePowerStat, sign.thrustPowerStat, sign.fuelStat, sign.weightStat }
                     .Select(b => b.gameObject.name.ToLowerInvariant() + ":" + b.number.text + b.bonus.text));
@@ -227,6 +231,8 @@ namespace TanksMod.Example
                     bank.moveVector = Vector3.ClampMagnitude(new Vector3(raw.x, 0f, raw.y), 1f);
                     var aimed = targets.FirstOrDefault(t => t && t.alive);
                     bank.aimDirection = aimed ? (aimed.body.corePosition - Body.aimOrigin).normalized : Vector3.forward;
+                    var cam = CameraRigController.instancesList.Count > 0 ? CameraRigController.instancesList[0].sceneCam : null;
+                    if (cam) cam.transform.SetPositionAndRotation(Body.aimOrigin - bank.aimDirection * 8f, Quaternion.LookRotation(bank.aimDirection));
                     bank.jump.PushState(held.Contains("jump")); bank.sprint.PushState(held.Contains("sprint"));
                     bank.skill1.PushState(held.Contains("primary")); bank.skill2.PushState(held.Contains("secondary"));
                     bank.skill3.PushState(held.Contains("utility")); bank.skill4.PushState(held.Contains("special"));

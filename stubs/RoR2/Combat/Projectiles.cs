@@ -122,14 +122,14 @@ namespace RoR2.Projectile
         float age;
         Vector3? last;
 
-        // Impact: the ground, or an enemy hurt box within the projectile's collider radius and a body's half width along the path flown since the last step (continuous, as fast projectiles are); else the fuse.
+        // Impact: the ground, or an enemy hurt box's collider within the projectile's collider radius along the path flown since the last step (continuous, as fast projectiles are); else the fuse.
         void FixedUpdate()
         {
             age += Time.fixedDeltaTime;
             var pc = GetComponent<ProjectileController>();
             var tf = GetComponent<TeamFilter>();
             var sc = GetComponent<SphereCollider>();
-            float reach = (sc ? sc.radius : 0.5f) + 1f;
+            float reach = sc ? sc.radius : 0.5f;
             Vector3 from = last ?? transform.position, path = transform.position - from;
             last = transform.position;
             bool hit = transform.position.y <= 0.01f || (lifetime > 0f && age >= lifetime);
@@ -137,7 +137,8 @@ namespace RoR2.Projectile
             {
                 if (hit) break;
                 float k = path.sqrMagnitude > 0f ? Mathf.Clamp01(Vector3.Dot(hb.transform.position - from, path) / path.sqrMagnitude) : 0f;
-                if ((hb.transform.position - (from + path * k)).sqrMagnitude <= reach * reach) { hit = true; transform.position = from + path * k; }
+                var q = from + path * k;
+                if (((hb.collider ? hb.collider.ClosestPoint(q) : hb.transform.position) - q).sqrMagnitude <= reach * reach) { hit = true; transform.position = q; }
             }
             if (hit) Detonate();
         }
