@@ -57,6 +57,7 @@ namespace TanksMod.Example
             player.AddComponent<NetworkUser>();
             new GameObject("NetworkManager").AddComponent<NetworkManagerConfiguration>().PlayerPrefab = player;
             if (!Run.instance) new GameObject("Run").AddComponent<Run>();
+            if (!GlobalEventManager.instance) new GameObject("GlobalEventManager").AddComponent<GlobalEventManager>();
             if (!UnityEngine.EventSystems.EventSystem.current) new GameObject("MPEventSystem").AddComponent<RoR2.UI.MPEventSystem>();
             Host.Step(); Host.Step();
             return game;
