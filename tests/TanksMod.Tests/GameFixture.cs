@@ -47,6 +47,7 @@ namespace TanksMod.Tests
             var go = UnityEngine.Object.Instantiate(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterBodies/LemurianBody"), position, Quaternion.identity);
             made.Add(go);
             go.GetComponent<TeamComponent>().teamIndex = TeamIndex.Monster;
+            go.GetComponentInChildren<HurtBox>().transform.localPosition = new Vector3(0f, 1.5f, 0f);
             var body = go.GetComponent<CharacterBody>();
             body.baseMaxHealth = health; body.levelMaxHealth = 0f; body.baseRegen = 0f; body.levelRegen = 0f;
             body.RecalculateStats();
