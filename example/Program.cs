@@ -19,12 +19,14 @@ for (int i = 0; i < args.Length; i++)
 var game = Game.LoadPlugin(configDir, settings, mods.ToArray());
 foreach (var line in Game.Summary()) Console.WriteLine(line);
 if (rest.Count == 0) return 0;
+if (mods.Contains("idph")) Console.WriteLine(Game.OpenItemDisplayEditor(rest[0]));
 game.Spawn(rest[0], rest.Skip(1).ToArray());
 Console.WriteLine(game.Status());
 string input;
 while ((input = Console.ReadLine()) != null)
 {
     var words = input.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+    if (words.Length > 0 && words[0] == "target") { game.SpawnTarget(words.Length > 1 ? float.Parse(words[1]) : 10f); continue; }
     if (words.Length == 0 || !int.TryParse(words[0], out int frames)) continue;
     game.Step(frames, words.Skip(1).ToArray());
     Console.WriteLine(game.Status());
