@@ -59,7 +59,6 @@ namespace TanksMod.Tests
         [InlineData("BasicTankBody", "secondary", "French_Gun")]
         [InlineData("BasicTankBody", "secondary", "Minigun")]
         [InlineData("BasicTankBody", "secondary", "Auto_Cannon")]
-        [InlineData("BasicTankBody", "special", "MiniLandmines")]
         [InlineData("BasicTankBody", "special", "PELMETIX_BASICTANK_BODY_SPECIAL_LANDMINE_NAME")]
         [InlineData("BasicTankBody", "special", "Self_Destruct")]
         [InlineData("BasicTankBody", "utility", "Trencher")]
