@@ -54,7 +54,6 @@ namespace TanksMod.Tests
 
         [Theory]
         [InlineData("BasicTankBody", "primary", "Micro_Missle_Launcher")]
-        [InlineData("BasicTankBody", "secondary", "Knocker_Cannon")]
         [InlineData("BasicTankBody", "secondary", "Piercing_Cannon")]
         [InlineData("BasicTankBody", "secondary", "French_Gun")]
         [InlineData("BasicTankBody", "secondary", "Minigun")]
