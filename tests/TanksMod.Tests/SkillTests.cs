@@ -24,7 +24,8 @@ namespace TanksMod.Tests
         protected Use Press(string body, string slot, string skill, int held = 90, int after = 150, float fuel = -1f)
         {
             var b = Spawn(body, slot + "=" + skill);
-            var target = Target(new Vector3(0f, 0f, 12f));
+            game.Step(30, "forward"); game.Step(30);
+            var target = Target(b.transform.position + new Vector3(0f, 0f, 12f));
             var tank = b.GetComponent<TankController>();
             if (fuel >= 0f) tank.CurrentFuel() = fuel;
             float fuel0 = tank.CurrentFuel(), h0 = target.health, y = 0f;
@@ -36,17 +37,19 @@ namespace TanksMod.Tests
             for (int i = 0; i < held + after; i++)
             {
                 game.Step(1, i < held ? new[] { slot } : new string[0]);
+                use.damage += FiredSince(fired).Where(o => o.GetComponent<ProjectileController>()?.owner == b.gameObject).Sum(o => o.GetComponent<ProjectileDamage>()?.damage ?? 0f);
+                fired = ProjectileManager.fired.Count;
                 var s = machine.state.GetType().Name;
                 if (use.states.Count == 0 || use.states[^1] != s) use.states.Add(s);
                 y = Mathf.Max(y, b.transform.position.y - p0.y);
             }
-            for (int i = 0; i < 600 && machine.state.GetType().Name != use.states[0]; i++) game.Step(1);
-            use.back = machine.state.GetType().Name == use.states[0];
+            bool Back() => machine.state.GetType().Name == use.states[0] || machine.state.GetType().Name.StartsWith("Idle");
+            for (int i = 0; i < 600 && !Back(); i++) game.Step(1);
+            use.back = Back();
             use.lost = h0 - (target ? target.health : 0f);
             use.fuelBurnt = fuel0 - tank.CurrentFuel();
             use.moved = (b.transform.position - p0).magnitude;
             use.risen = y;
-            use.damage = FiredSince(fired).Where(o => o.GetComponent<ProjectileController>()?.owner == b.gameObject).Sum(o => o.GetComponent<ProjectileDamage>()?.damage ?? 0f);
             return use;
         }
 
@@ -61,6 +64,24 @@ namespace TanksMod.Tests
         [InlineData("BasicTankBody", "special", "PELMETIX_BASICTANK_BODY_SPECIAL_LANDMINE_NAME")]
         [InlineData("BasicTankBody", "special", "Self_Destruct")]
         [InlineData("BasicTankBody", "utility", "Trencher")]
+        [InlineData("BasicTankBody", "primary", "Machine_Gun")]
+        [InlineData("BasicTankBody", "primary", "Grenade_Launcher")]
+        [InlineData("BasicTankBody", "primary", "Flamethrower")]
+        [InlineData("BasicTankBody", "secondary", "Crit_Cannon")]
+        [InlineData("BasicTankBody", "secondary", "Basic_Cannon")]
+        [InlineData("BasicTankBody", "secondary", "AA_Cannon")]
+        [InlineData("BasicTankBody", "secondary", "Cannon_MK_II")]
+        [InlineData("BasicTankBody", "secondary", "Celestial_Cannon")]
+        [InlineData("BasicTankBody", "special", "MiniLandmines")]
+        [InlineData("BasicTankBody", "special", "PELMETIX_BASICTANK_BODY_SPECIAL_BARREL_NAME")]
+        [InlineData("BasicTankBody", "special", "Missle_Launcher")]
+        [InlineData("BasicXtraTankBody", "primary", "Calliope")]
+        [InlineData("BasicXtraTankBody", "primary", "Rapid_Auto_Cannon")]
+        [InlineData("BasicXtraTankBody", "secondary", "Artillary_Cannon")]
+        [InlineData("BasicXtraTankBody", "secondary", "Cryo_Cannon")]
+        [InlineData("BasicXtraTankBody", "secondary", "Big_Bad_Cannon")]
+        [InlineData("BasicXtraTankBody", "special", "Blasticular")]
+        [InlineData("BasicNemesisTankBody", "primary", "Blaster")]
         public void WeaponHitsTheTargetOrFiresADamagingProjectileAndReturnsToIdle(string body, string slot, string skill)
         {
             var use = Press(body, slot, skill);
@@ -73,9 +94,11 @@ namespace TanksMod.Tests
         [InlineData("Dash_Spikes")]
         [InlineData("Turbo")]
         [InlineData("Bull_Dozer")]
-        public void DashBurnsFuelToOutrunDriving(string skill)
+        [InlineData("Rip_Dozer", "BasicTankBody", 90)]
+        [InlineData("Jets", "BasicXtraTankBody")]
+        public void DashBurnsFuelToOutrunDriving(string skill, string body = "BasicTankBody", int held = 60)
         {
-            var use = Press("BasicTankBody", "utility", skill, 60, 0);
+            var use = Press(body, "utility", skill, held, 0);
             Assert.True(use.fuelBurnt > 5f, "fuel burnt " + use.fuelBurnt);
             Assert.True(use.moved > 8f, "moved " + use.moved);
         }
@@ -85,6 +108,22 @@ namespace TanksMod.Tests
         {
             var use = Press("BasicTankBody", "utility", "Super_Jump", 30, 60);
             Assert.True(use.risen > 3f, "rose " + use.risen);
+        }
+
+        [Fact]
+        public void ShotgunShootsPullsBackAndReloads()
+        {
+            var use = Press("BasicTankBody", "primary", "Shotgun", 60, 180);
+            Assert.True(use.lost > 0f, "lost " + use.lost);
+            Assert.Equal(new[] { "Idle", "ShootShotgun", "PullBackShotgun", "IdleShotgun" }, use.states.Take(4));
+            Assert.Contains("ReloadShotgun", use.states);
+        }
+
+        [Fact]
+        public void FlamethrowerWithoutFuelDoesNotBurn()
+        {
+            var use = Press("BasicTankBody", "primary", "Flamethrower", 60, 0, fuel: 0f);
+            Assert.Equal(0f, use.lost);
         }
 
         [Fact]
