@@ -164,6 +164,7 @@ namespace RoR2
             var report = new DamageReport(damageInfo, this, damage, before);
             foreach (var r in GetComponents<IOnTakeDamageServerReceiver>()) r.OnTakeDamageServer(report);
             if (damageInfo.attacker) foreach (var r in damageInfo.attacker.GetComponents<IOnDamageDealtServerReceiver>()) r.OnDamageDealtServer(report);
+            GlobalEventManager.RaiseDamageDealt(report);
             if (!alive) Die(report);
         }
 
@@ -211,6 +212,7 @@ namespace RoR2
         public void Awake() => instance = this;
         public void OnCharacterDeath(DamageReport damageReport) => RaiseDeath(damageReport);
         internal static void RaiseDeath(DamageReport report) => onCharacterDeathGlobal?.Invoke(report);
+        internal static void RaiseDamageDealt(DamageReport report) => onServerDamageDealt?.Invoke(report);
     }
 
     public class CharacterDeathBehavior : MonoBehaviour

@@ -1,0 +1,149 @@
+// Jobs 26-29 and 32: item displays, unlockables, turret perks, the tank AI and the on-screen tank editor.
+using System.Linq;
+using BepInEx.Bootstrap;
+using R2API;
+using RoR2;
+using RoR2.Skills;
+using TanksMod.Example;
+using TanksMod.Modules.Components.BasicTank;
+using UnityEngine;
+using Xunit;
+
+namespace TanksMod.Tests
+{
+    public class ContentTests : GameTest
+    {
+        public ContentTests(GameFixture f) : base(f) { }
+
+        const string Prefix = "PELMETIX_BASICTANK_";
+
+        [Fact]
+        public void ItemHeldShowsItsDisplayUnderTheNamedHullChild()
+        {
+            var body = Spawn("BasicTankBody");
+            var model = body.GetComponent<ModelLocator>().modelTransform;
+            var hull = model.GetComponent<ChildLocator>().FindChild("Bruiser_Hull");
+            Assert.DoesNotContain(hull.GetComponentsInChildren<Transform>(true), t => t.name.StartsWith("DisplayGasoline"));
+            body.inventory.GiveItem(RoR2Content.Items.IgniteOnKill);
+            game.Step(1);
+            var shown = hull.GetComponentsInChildren<Transform>(true).Single(t => t.name.StartsWith("DisplayGasoline"));
+            Assert.Equal(new Vector3(-0.94709f, 0.7405f, -0.8012f), shown.localPosition);
+            body.inventory.RemoveItem(RoR2Content.Items.IgniteOnKill);
+            game.Step(1);
+            Assert.DoesNotContain(hull.GetComponentsInChildren<Transform>(true), t => t && t.name.StartsWith("DisplayGasoline"));
+        }
+
+        static UnlockableDef Unlockable(CharacterBody body, string skillName) => body.GetComponents<GenericSkill>()
+            .SelectMany(s => s.skillFamily.variants).First(v => v.skillDef.skillName == skillName).unlockableDef;
+
+        static void EndRun(DifficultyIndex difficulty, GameEndingDef ending)
+        {
+            Object.Destroy(Run.instance.gameObject);
+            var run = new GameObject("Run").AddComponent<Run>();
+            run.selectedDifficulty = difficulty;
+            run.BeginGameOver(ending);
+        }
+
+        [Fact]
+        public void UnlockablesAreLockedUntilTheirAchievementsAreMet()
+        {
+            var body = Spawn("BasicTankBody");
+            var profile = LocalUserManager.GetFirstLocalUser().userProfile;
+            var bunker = Unlockable(body, Prefix + "BODY_BUNKER_NAME");
+            var celestial = Unlockable(body, "Celestial_Cannon");
+            var obliterator = Unlockable(body, "Obliterator");
+            var ripDozer = Unlockable(body, "Rip_Dozer");
+            Assert.All(new[] { bunker, celestial, obliterator, ripDozer }, u => Assert.False(profile.HasUnlockable(u), u.cachedName));
+
+            EndRun(DifficultyIndex.Normal, RoR2Content.GameEndings.MainEnding);
+            Assert.True(profile.HasUnlockable(celestial));
+            Assert.False(profile.HasUnlockable(ripDozer));
+            EndRun(DifficultyIndex.Hard, RoR2Content.GameEndings.ObliterationEnding);
+            Assert.True(profile.HasUnlockable(ripDozer));
+
+            var target = Target(new Vector3(0f, 0f, 10f), 2000000f);
+            target.TakeDamage(new DamageInfo { attacker = body.gameObject, damage = 999000f, position = target.transform.position });
+            Assert.False(profile.HasUnlockable(obliterator));
+            target.TakeDamage(new DamageInfo { attacker = body.gameObject, damage = 1000000f, position = target.transform.position });
+            Assert.True(profile.HasUnlockable(obliterator));
+
+            game.Step(2);
+            Assert.False(profile.HasUnlockable(bunker));
+            body.baseMaxHealth = 10000f;
+            body.RecalculateStats();
+            game.Step(2);
+            Assert.True(profile.HasUnlockable(bunker));
+        }
+
+        // A tank with that turret, its stats recalculated as the game does when they change.
+        CharacterBody WithTurret(string turret)
+        {
+            var body = Spawn("BasicTankBody", "TurretModelFamily=" + Prefix + "TURRET_" + turret + "_NAME");
+            game.Step(8);
+            body.RecalculateStats();
+            return body;
+        }
+
+        [Fact]
+        public void TurretPerksChangeStatsAndCooldownsAndGenerateMoney()
+        {
+            var plain = WithTurret("BRUISER");
+            float damage = plain.damage, armor = plain.armor, cooldown = plain.skillLocator.secondary.finalRechargeInterval;
+            Assert.Equal(damage * 1.1f, WithTurret("TIGER_I").damage, 3);
+            Assert.Equal(armor + 20f, WithTurret("BUNKER").armor, 3);
+            Assert.Equal(cooldown * 0.85f, WithTurret("T_34_85").skillLocator.secondary.finalRechargeInterval, 3);
+
+            WithTurret("STAGHOUND");
+            uint money = game.Master.money;
+            game.Step(200);
+            Assert.Equal(money, game.Master.money);
+            game.Step(130);
+            Assert.Equal(money + 3, game.Master.money);
+        }
+
+        static bool HasAI(GameObject master) => master.GetComponents<MonoBehaviour>().Any(c => c.GetType().Name == "TankAIMaster");
+
+        [Fact]
+        public void DoppelgangersCarryTankAIAndTheSpawnCardSpawnsAMonsterTank()
+        {
+            var masters = MasterCatalog.masterPrefabs.Where(m => m.GetComponent<CharacterMaster>().bodyPrefab.name.StartsWith("Basic")).ToList();
+            Assert.Equal(4, masters.Count);
+            Assert.All(masters, m => Assert.True(HasAI(m), m.name));
+            var card = DirectorAPI.AddedMonsters.Select(m => m.holder.Card).Single(c => c.spawnCard.name == "cscTankSpawnCard");
+            Assert.Contains(DirectorAPI.AddedMonsters, m => m.holder.Card == card && m.holder.MonsterCategory == DirectorAPI.MonsterCategory.Minibosses);
+            var result = card.spawnCard.DoSpawn(new Vector3(0f, 0f, 30f), Quaternion.identity, new DirectorSpawnRequest(card.spawnCard));
+            var master = result.spawnedInstance.GetComponent<CharacterMaster>();
+            try
+            {
+                Assert.True(HasAI(master.gameObject));
+                game.Step(2);
+                var body = master.GetBody();
+                Assert.Equal(TeamIndex.Monster, body.teamComponent.teamIndex);
+                Assert.Equal("Celestial War Tank", body.baseNameToken);
+                var config = body.GetComponent<TankConfiguration>();
+                var secondaries = body.skillLocator.secondary.skillFamily.variants;
+                Assert.Contains(body.skillLocator.secondary.baseSkill, secondaries.Select(v => v.skillDef));
+                Assert.Equal(master.loadout.bodyLoadoutManager.GetSkinIndex(body.bodyIndex), (uint)config.currentPaintId);
+            }
+            finally { Object.Destroy(master.GetBody()?.gameObject); Object.Destroy(master.gameObject); }
+        }
+
+        [Fact]
+        public void ItemDisplayEditorOpensTheTankEditorAndAppliesHullAndTurret()
+        {
+            var idph = new GameObject("idph").AddComponent<ItemDisplayPlacementHelper.ItemDisplayPlacementHelperPlugin>();
+            try
+            {
+                var text = Game.OpenItemDisplayEditor("BasicTankBody");
+                Assert.Matches(@"editor: \d+ hulls, \d+ turrets, \d+ cannons; applied \S", text);
+                Assert.DoesNotContain("applied  with", text);
+            }
+            finally
+            {
+                Object.Destroy(idph.gameObject);
+                Object.Destroy(ItemDisplayPlacementHelper.ItemDisplayPlacementHelperPlugin.hud);
+                Chainloader.PluginInfos.Remove("com.KingEnderBrine.ItemDisplayPlacementHelper");
+            }
+        }
+    }
+}
