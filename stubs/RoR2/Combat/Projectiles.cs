@@ -179,9 +179,18 @@ namespace RoR2.Projectile
         public Transform target;
     }
 
+    // Sticks where it lands: a flying projectile (with a Rigidbody) stops on reaching the ground; one placed without a Rigidbody is stuck at once.
     public class ProjectileStickOnImpact : MonoBehaviour
     {
-        public bool stuck => enabled;
+        bool landed;
+        public bool stuck => enabled && (landed || !GetComponent<Rigidbody>());
+
+        void FixedUpdate()
+        {
+            var rb = GetComponent<Rigidbody>();
+            if (landed || !rb || transform.position.y > 0.01f) return;
+            landed = true; rb.velocity = Vector3.zero; rb.isKinematic = true;
+        }
     }
 
     public class ProjectileSphereTargetFinder : MonoBehaviour
