@@ -65,7 +65,7 @@ namespace RoR2.Projectile
             if (pie && info.fuseOverride >= 0f) pie.lifetime = info.fuseOverride;
             var ptc = go.GetComponent<ProjectileTargetComponent>();
             if (ptc && info.target) ptc.target = info.target.transform;
-            fired.Add(go); System.Console.WriteLine($"DBG fire {go.name} at {info.position} rot={info.rotation * Vector3.forward}");
+            fired.Add(go);
         }
     }
 
@@ -145,7 +145,6 @@ namespace RoR2.Projectile
 
         public void Detonate()
         {
-            System.Console.WriteLine($"DBG detonate {name} at {transform.position} age={age}");
             var pc = GetComponent<ProjectileController>();
             var pd = GetComponent<ProjectileDamage>();
             var tf = GetComponent<TeamFilter>();
