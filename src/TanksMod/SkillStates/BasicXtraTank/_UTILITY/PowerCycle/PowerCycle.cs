@@ -80,6 +80,7 @@ namespace TanksMod.SkillStates.BasicXtraTank._UTILITY.PowerCycle
 
             if (fixedAge >= duration && isAuthority)
             {
+                controller.config.ReapplyCharacterStats(controller);
                 characterBody.MarkAllStatsDirty();
                 if (modeID == 2) outer.SetNextState(new OffensePost());
                 else outer.SetNextStateToMain();
