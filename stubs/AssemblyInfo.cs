@@ -1,1 +1,0 @@
-// The stand-in's assembly attributes: the host's members that tests and the example call are public.
