@@ -25,7 +25,7 @@ namespace TanksMod.Tests
         {
             var b = Spawn(body, slot + "=" + skill);
             game.Step(30, "forward"); game.Step(30);
-            var target = Target(b.transform.position + new Vector3(0f, 0f, 12f));
+            var target = Target(new Vector3(b.transform.position.x, 0f, b.transform.position.z + 12f));
             var tank = b.GetComponent<TankController>();
             if (fuel >= 0f) tank.CurrentFuel() = fuel;
             float fuel0 = tank.CurrentFuel(), h0 = target.health, y = 0f;
@@ -82,9 +82,17 @@ namespace TanksMod.Tests
         [InlineData("BasicXtraTankBody", "secondary", "Big_Bad_Cannon")]
         [InlineData("BasicXtraTankBody", "special", "Blasticular")]
         [InlineData("BasicNemesisTankBody", "primary", "Blaster")]
-        public void WeaponHitsTheTargetOrFiresADamagingProjectileAndReturnsToIdle(string body, string slot, string skill)
+        [InlineData("BasicTankBody", "secondary", "Knocker_Cannon")]
+        [InlineData("BasicTankBody", "secondary", "Howitzer", 150)]
+        [InlineData("BasicTankBody", "secondary", "Obliterator", 150)]
+        [InlineData("BasicXtraTankBody", "primary", "Bob_Semple_Turret")]
+        [InlineData("BasicXtraTankBody", "secondary", "Rogue_Cannon")]
+        [InlineData("BasicXtraTankBody", "secondary", "The_British_Cannon")]
+        [InlineData("BasicXtraTankBody", "secondary", "Double_Barrel_Cannon", 5)]
+        [InlineData("BasicXtraTankBody", "secondary", "Double_Barrel_Cannon", 170)]
+        public void WeaponHitsTheTargetOrFiresADamagingProjectileAndReturnsToIdle(string body, string slot, string skill, int held = 90)
         {
-            var use = Press(body, slot, skill);
+            var use = Press(body, slot, skill, held);
             Assert.True(use.lost > 0f || use.damage > 0f, $"lost {use.lost}, projectile damage {use.damage}, states {string.Join(">", use.states)}");
             Assert.True(use.back, string.Join(">", use.states));
         }
@@ -101,6 +109,27 @@ namespace TanksMod.Tests
             var use = Press(body, "utility", skill, held, 0);
             Assert.True(use.fuelBurnt > 5f, "fuel burnt " + use.fuelBurnt);
             Assert.True(use.moved > 8f, "moved " + use.moved);
+        }
+
+        [Theory]
+        [InlineData("primary", "Ultrantenna", 2, 5f)]
+        [InlineData("special", "Evade", 0, 1.5f)]
+        public void ShockAroundTheTankHitsANearTarget(string slot, string skill, int onKillItems, float damageCoefficient)
+        {
+            var b = Spawn("BasicTankBody", slot + "=" + skill);
+            b.inventory.GiveItem(RoR2Content.Items.Tooth, onKillItems);
+            var target = Target(b.transform.position + new Vector3(0f, 0f, 4f));
+            float h0 = target.health;
+            game.Step(10, slot);
+            Assert.True(h0 - target.health >= damageCoefficient * b.damage - 0.1f, $"lost {h0 - target.health}, damage {b.damage}");
+        }
+
+        [Fact]
+        public void HowitzerReleasedBeforeChargedFiresNoDamageAndDelaysTheCooldown()
+        {
+            var use = Press("BasicTankBody", "secondary", "Howitzer", 30, 10);
+            Assert.Equal(0f, use.lost + use.damage);
+            Assert.True(game.Body.skillLocator.secondary.stock == 0, "stock " + game.Body.skillLocator.secondary.stock);
         }
 
         [Fact]
