@@ -93,5 +93,140 @@ namespace TanksMod.Tests
             var seen = StepUntil("Normal", 600);
             Assert.True(seen.Last() == "Normal" && seen.Contains("ControlLoss"), string.Join(">", seen));
         }
+
+        [Fact]
+        public void EmptySlotsGiveTheirStatBonuses()
+        {
+            var plain = Spawn("BasicTankBody");
+            game.Step(30);
+            float armor = plain.armor, attackSpeed = plain.attackSpeed, engine = plain.GetComponent<TankController>().speedBonus;
+            var empty = Spawn("BasicTankBody", "primary=Empty", "utility=Empty", "special=Empty");
+            game.Step(30);
+            Assert.Equal(armor + 30f, empty.armor);
+            Assert.Equal(attackSpeed + 0.5f, empty.attackSpeed, 3);
+            Assert.Equal(engine + 1f, empty.GetComponent<TankController>().speedBonus);
+            game.Step(10, "primary", "special");
+            Assert.Equal("Idle", Machine("Weapon").state.GetType().Name);
+        }
+
+        [Fact]
+        public void ScoutCarDrivesForwardAndSteers()
+        {
+            var car = Spawn("BasicCarBody");
+            Assert.Equal("GenericCarMain", Machine("Body").state.GetType().Name);
+            game.Step(60, "forward");
+            Assert.True(car.transform.position.z > 2f && Mathf.Abs(car.transform.position.x) < 0.1f, "drove to " + car.transform.position);
+            var heading = car.transform.forward;
+            game.Step(60, "forward", "right");
+            Assert.True(Vector3.SignedAngle(heading, car.transform.forward, Vector3.up) > 20f, "turned to " + car.transform.forward);
+            Assert.True(car.transform.position.x > 1f, "steered to " + car.transform.position);
+        }
+
+        [Fact]
+        public void HullAndPaintChoicesChangeTheBodysStatsAndShownParts()
+        {
+            var plain = Spawn("BasicTankBody");
+            game.Step(30);
+            float health = plain.maxHealth, armor = plain.armor;
+            var paint = plain.GetComponent<ColorRuntime>().currentBodyColor;
+            var maus = Spawn("BasicTankBody", "5=11", "skin=3");
+            game.Step(30);
+            Assert.Equal(health + 60f, maus.maxHealth);
+            Assert.True(maus.armor > armor, $"armor {maus.armor} vs {armor}");
+            var mesh = maus.GetComponent<MeshRuntime>();
+            Assert.Equal("Maus", mesh.currentActiveHull.name);
+            Assert.True(mesh.currentActiveHull.gameObject.activeInHierarchy);
+            Assert.False(mesh.GetComponentsInChildren<TanksMod.Modules.Components.User.TankModel>(true).Single(h => h.name == "Bruiser").gameObject.activeInHierarchy);
+            Assert.NotEqual(paint, maus.GetComponent<ColorRuntime>().currentBodyColor);
+        }
+
+        [Fact]
+        public void HudShowsFuelAndTheGaugesUnlessShowGaugesIsOff()
+        {
+            var body = Spawn("BasicTankBody", "secondary=Minigun");
+            var cheese = game.Master.GetComponent<PlayerCharacterMasterController>().networkUser.GetComponent<CheesePlayerHandler>();
+            body.GetComponent<TankController>().CurrentFuel() = 40f;
+            game.Step(30);
+            var fill = (RectTransform)cheese.fuelBarImage.transform;
+            Assert.Equal("40", cheese.fuelHud.Find("LevelDisplayRoot").Find("ValueText").GetComponent<RoR2.UI.HGTextMeshProUGUI>().text);
+            Assert.Equal(0.4f, fill.anchorMax.x, 2);
+            var crosshair = Object.FindObjectsOfType<TankCrosshair>(true).Single(c => c.transform.IsChildOf(cheese.myHUD.transform));
+            game.Step(60, "secondary");
+            Assert.True(crosshair.gameObject.activeSelf);
+            Assert.NotEqual("0.0%", crosshair.GetChargeBar("MINIGUN").transform.Find("text").GetComponent<UnityEngine.UI.Text>().text);
+            Modules.Config.showGauges.Value = false;
+            try
+            {
+                game.Step(1);
+                Assert.False(crosshair.gameObject.activeSelf);
+            }
+            finally { Modules.Config.showGauges.Value = true; }
+        }
+
+        [Fact]
+        public void EngineThrustersLandingAndHornMakeTheirSounds()
+        {
+            int posted = AkSoundEngine.posted.Count, requested = EffectManager.requested.Count;
+            var body = Spawn("BasicTankBody");
+            var sound = body.GetComponent<SoundRuntime>();
+            Assert.Contains("Play_EngineLoopSound", AkSoundEngine.posted.Skip(posted));
+            game.Step(30, "forward");
+            Assert.True(sound.lerpedMoveVelocity.magnitude > 1f, "engine pitch follows " + sound.lerpedMoveVelocity);
+            game.Step(20, "jump");
+            Assert.Contains("Play_ThrusterLoopSound", AkSoundEngine.posted.Skip(posted));
+            posted = AkSoundEngine.posted.Count;
+            StepUntil("Normal", 600);
+            Assert.Contains("Play_LandingSound", AkSoundEngine.posted.Skip(posted));
+            game.Step(2, "horn");
+            Assert.Equal(new[] { "sound#" + (int)sound.horn.index }, EffectManager.requested.Skip(requested));
+        }
+
+        [Fact]
+        public void EmoteKeyTogglesTheDanceWithMusic()
+        {
+            var body = Spawn("BasicTankBody");
+            var animator = body.modelLocator.modelTransform.GetComponent<Animator>();
+            int posted = AkSoundEngine.posted.Count;
+            game.Step(2, "emote"); game.Step(1);
+            Assert.True(body.GetComponent<EmoteRuntime>().isPlayingEmote);
+            Assert.Equal("Tank_Emote_Dancing", animator.CurrentState());
+            Assert.Equal(1.5f, animator.speed, 3);
+            Assert.Contains("Play_Music_BingBongBruh_Loop", AkSoundEngine.posted.Skip(posted));
+            game.Step(2, "emote"); game.Step(1);
+            Assert.False(body.GetComponent<EmoteRuntime>().isPlayingEmote);
+            Assert.Equal("Idle", animator.CurrentState());
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void DeathEntersDeathStateAndSelfDestructHidesTheWreck(bool selfDestruct)
+        {
+            var body = Spawn("BasicTankBody", selfDestruct ? new[] { "special=Self_Destruct" } : new string[0]);
+            var body_machine = Machine("Body");
+            var model = body.modelLocator.modelTransform.gameObject;
+            int posted = AkSoundEngine.posted.Count;
+            if (!selfDestruct) body.healthComponent.Suicide();
+            for (int i = 0; i < 300 && body.healthComponent.alive; i++) game.Step(1, "special");
+            game.Step(2);
+            Assert.Equal("DeathState", body_machine.state.GetType().Name);
+            Assert.Contains("Play_DeathSound", AkSoundEngine.posted.Skip(posted));
+            Assert.Equal(!selfDestruct, model.activeSelf);
+            game.Step(250);
+            Assert.False(body);
+        }
+
+        [Fact]
+        public void ADisabledSurvivorIsLeftOut()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "TanksModTests", System.Guid.NewGuid().ToString("N"));
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, ArgumentList = { typeof(TanksMod.Example.Game).Assembly.Location, "--config", dir, "--set", "01 - Survivors/Enable Mega War Tank=false" } };
+            using var process = Process.Start(start);
+            var survivors = process.StandardOutput.ReadToEnd().Split('\n').First(l => l.StartsWith("survivors:"));
+            process.WaitForExit();
+            Assert.Contains("BasicTankBody", survivors);
+            Assert.DoesNotContain("BasicXtraTankBody", survivors);
+            Assert.Contains("Enable Mega War Tank = false", File.ReadAllText(Directory.GetFiles(dir, "*.cfg").Single()));
+        }
     }
 }

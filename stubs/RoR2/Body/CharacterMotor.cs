@@ -96,6 +96,8 @@ namespace RoR2
                 var info = new HitGroundInfo { velocity = velocity, position = transform.position, isValidForEffect = true, ownerBodyObject = gameObject };
                 onHitGroundAuthority?.Invoke(ref info);
                 onHitGroundServer?.Invoke(ref info);
+                var sfx = GetComponent<SfxLocator>();
+                if (sfx) Util.PlaySound(sfx.landingSound, gameObject);
             }
         }
 
