@@ -203,13 +203,13 @@ namespace TanksMod.Tests
         public void DeathEntersDeathStateAndSelfDestructHidesTheWreck(bool selfDestruct)
         {
             var body = Spawn("BasicTankBody", selfDestruct ? new[] { "special=Self_Destruct" } : new string[0]);
-            var body_machine = Machine("Body");
+            var main = Machine("Body");
             var model = body.modelLocator.modelTransform.gameObject;
             int posted = AkSoundEngine.posted.Count;
             if (!selfDestruct) body.healthComponent.Suicide();
             for (int i = 0; i < 300 && body.healthComponent.alive; i++) game.Step(1, "special");
             game.Step(2);
-            Assert.Equal("DeathState", body_machine.state.GetType().Name);
+            Assert.Equal("DeathState", main.state.GetType().Name);
             Assert.Contains("Play_DeathSound", AkSoundEngine.posted.Skip(posted));
             Assert.Equal(!selfDestruct, model.activeSelf);
             game.Step(250);
