@@ -62,7 +62,7 @@ namespace TanksMod.Tests
         public void Dispose()
         {
             game.Step(0);
-            foreach (var go in made) if (go) UnityEngine.Object.Destroy(go);
+            foreach (var go in made.Concat(ProjectileManager.fired)) if (go) UnityEngine.Object.Destroy(go);
             game.Step(1);
         }
     }
