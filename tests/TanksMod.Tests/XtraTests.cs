@@ -48,6 +48,21 @@ namespace TanksMod.Tests
             Assert.True(h0 - target.health > 10f * b.damage, $"lost {h0 - target.health}");
         }
 
+        // Duo Cannon: a tap fires one barrel, a full charge both, and a release mid-charge fires nothing.
+        [Theory]
+        [InlineData(5, "DoubleBarrelCannonFireOnce")]
+        [InlineData(170, "DoubleBarrelCannonFireDouble")]
+        [InlineData(60, null)]
+        public void DuoCannonFiresOnceOnTapTwiceWhenChargedAndNotWhenReleasedEarly(int held, string fired)
+        {
+            SpawnFacingForward("secondary=Double_Barrel_Cannon");
+            var seen = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < held + 60; i++) { game.Step(1, i < held ? new[] { "secondary" } : new string[0]); seen.Add(State("Weapon2")); }
+            Assert.Equal(fired != null, seen.Any(n => n.StartsWith("DoubleBarrelCannonFire")));
+            if (fired != null) Assert.Equal(fired, seen.First(n => n.StartsWith("DoubleBarrelCannonFire")));
+            Assert.Equal("Idle", State("Weapon2"));
+        }
+
         [Theory]
         [InlineData("primary", "Mobility", 1.5f, 0f)]
         [InlineData("secondary", "Defense", -1f, 500f)]
