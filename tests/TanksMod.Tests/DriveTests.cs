@@ -22,6 +22,23 @@ namespace TanksMod.Tests
             return seen;
         }
 
+        // The tracks throw up dust while driving on the ground, unless the config's Disable Ground VFX is on.
+        [Fact]
+        public void TracksThrowDustWhileDrivingUnlessGroundVfxIsDisabled()
+        {
+            var body = Spawn("BasicTankBody");
+            var dust = body.modelLocator.modelTransform.Find("TrackDust").GetComponent<ParticleSystem>();
+            game.Step(30);
+            Assert.False(dust.isPlaying);
+            game.Step(30, "forward");
+            Assert.True(dust.isPlaying);
+            game.Step(60);
+            Assert.False(dust.isPlaying);
+            Modules.Config.disableGroundVFX.Value = true;
+            try { game.Step(30, "forward"); Assert.False(dust.isPlaying); }
+            finally { Modules.Config.disableGroundVFX.Value = false; }
+        }
+
         [Fact]
         public void DrivingAcceleratesTurnsTowardMoveAndSprintsFaster()
         {

@@ -131,7 +131,15 @@ namespace RoR2
 
     public static class SurfaceDefProvider
     {
-        public static SurfaceDef GetObjectSurfaceDef(Collider collider, Vector3 position) => null;
+        static SurfaceDef ground;
+
+        // The plain ground is the only surface the stand-in has: one grey surface.
+        public static SurfaceDef GetObjectSurfaceDef(Collider collider, Vector3 position)
+        {
+            if (collider == null || collider != Physics.ground) return null;
+            if (!ground) { ground = ScriptableObject.CreateInstance<SurfaceDef>(); ground.approximateColor = Color.gray; }
+            return ground;
+        }
     }
 
     public class HurtBox : MonoBehaviour

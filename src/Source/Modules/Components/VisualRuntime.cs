@@ -595,7 +595,7 @@ namespace TanksMod.Modules.Components.BasicTank
                 }
             }
 
-            if (Config.disableGroundVFX.Value)
+            if (!Config.disableGroundVFX.Value)
             {
                 // Play effect if found surface def
                 foreach (ParticleSystem dustEffect in GetParticles("Dust", ParticleIdentifier.ParticleType.Moving))
