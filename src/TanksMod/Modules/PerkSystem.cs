@@ -1,4 +1,5 @@
 using RoR2;
+using TanksMod.Modules.Components.BasicTank;
 using TanksMod.Modules.Components.User;
 using TanksMod.Modules.Components.User.CustomPerks;
 using UnityEngine.Networking;
@@ -25,10 +26,12 @@ namespace TanksMod.Modules
             }
         }
 
-        // Stat perks of the turret now shown; the cooldown perks are applied by TankController.
+        // Stat perks of the chosen turret; the cooldown perks are applied by TankController.
         private static void ApplyPerks(CharacterBody body)
         {
-            foreach (Perk perk in body.GetComponentsInChildren<Perk>())
+            TankConfiguration config = body.GetComponent<TankConfiguration>();
+            if (!config || !config.currentActiveTurret) return;
+            foreach (Perk perk in config.currentActiveTurret.GetComponentsInChildren<Perk>())
             {
                 float multi = 1f + perk.bonus * 0.01f;
                 switch (perk.statToModify)
