@@ -174,9 +174,13 @@ namespace TanksMod.Tests
             Assert.True(sound.lerpedMoveVelocity.magnitude > 1f, "engine pitch follows " + sound.lerpedMoveVelocity);
             game.Step(20, "jump");
             Assert.Contains("Play_ThrusterLoopSound", AkSoundEngine.posted.Skip(posted));
+            uint loop = sound.thrusterLoop;
+            Assert.Equal("Play_ThrusterLoopSound", AkSoundEngine.playing.GetValueOrDefault(loop));
             posted = AkSoundEngine.posted.Count;
             StepUntil("Normal", 600);
             Assert.Contains("Play_LandingSound", AkSoundEngine.posted.Skip(posted));
+            Assert.False(AkSoundEngine.playing.ContainsKey(loop), "the thruster loop stops on landing");
+            Assert.Equal("Play_EngineLoopSound", AkSoundEngine.playing.GetValueOrDefault(sound.engineSoundId));
             game.Step(2, "horn");
             Assert.Equal(new[] { "sound#" + (int)sound.horn.index }, EffectManager.requested.Skip(requested));
         }

@@ -27,8 +27,11 @@ namespace RoR2
 public static class AkSoundEngine
 {
     public static readonly List<string> posted = new List<string>();
-    public static uint PostEvent(string eventName, GameObject gameObject) { posted.Add(eventName); return 0; }
+    // The sounds posted and not yet stopped, by playing id.
+    public static readonly Dictionary<uint, string> playing = new Dictionary<uint, string>();
+    static uint lastPlayingId;
+    public static uint PostEvent(string eventName, GameObject gameObject) { posted.Add(eventName); playing[++lastPlayingId] = eventName; return lastPlayingId; }
     public static uint GetIDFromString(string name) { unchecked { uint h = 2166136261; foreach (char c in (name ?? "").ToLowerInvariant()) h = (h ^ c) * 16777619; return h; } }
     public static void SetRTPCValueByPlayingID(string name, float value, uint playingId) { }
-    public static void StopPlayingID(uint playingId) { }
+    public static void StopPlayingID(uint playingId) { playing.Remove(playingId); }
 }
