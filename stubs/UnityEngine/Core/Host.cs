@@ -159,10 +159,13 @@ namespace UnityEngine
             if (obj is GameObject root)
             {
                 bool live = root.IsLive;
-                foreach (var go in Subtree(root).Reverse().ToArray())
+                var gos = Subtree(root).Reverse().ToArray();
+                // As in Unity: every component's OnDisable and OnDestroy run while its siblings are still alive, then all are gone.
+                var ending = gos.SelectMany(go => go.components.ToArray().Select(c => (c, active: live && go.activeInHierarchy))).ToArray();
+                foreach (var (c, active) in ending) Finish(c, active);
+                foreach (var (c, _) in ending) Gone(c);
+                foreach (var go in gos)
                 {
-                    bool active = go.activeInHierarchy;
-                    foreach (var c in go.components.ToArray()) Finish(c, live && active);
                     go.destroyed = true;
                     GameObject.all.Remove(go);
                 }
@@ -173,16 +176,24 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 Finish(c, c.go.IsLive && c.go.activeInHierarchy);
+                Gone(c);
                 c.go.components.Remove(c);
             }
             else { if (obj is ScriptableObject) { Call(obj, "OnDisable"); Call(obj, "OnDestroy"); } obj.destroyed = true; }
         }
 
+        static readonly HashSet<Component> finished = new HashSet<Component>();
+
         static void Finish(Component c, bool active)
         {
-            if (c.destroyed) return;
+            if (c.destroyed || !finished.Add(c)) return;
             if (c.awoken && active && c is Behaviour b && b.enabledField) Call(c, "OnDisable");
             if (c.awoken) Call(c, "OnDestroy");
+        }
+
+        static void Gone(Component c)
+        {
+            finished.Remove(c);
             c.destroyed = true;
             if (c is MonoBehaviour m) { foreach (var co in m.coroutines) co.done = true; m.invokes.Clear(); }
         }
