@@ -75,7 +75,6 @@ namespace RoR2
                 var dir = (i == 0 ? Util.ApplySpread(aimVector, minSpread, minSpread, spreadYawScale, spreadPitchScale)
                                   : Util.ApplySpread(aimVector, minSpread, maxSpread, spreadYawScale, spreadPitchScale)).normalized;
                 HurtBox best = null; float bestT = float.MaxValue;
-                float reach = Mathf.Max(radius, 1f);
                 foreach (var hb in AttackTargets.Enemies(team, owner))
                 {
                     var p = hb.transform.position - origin;
@@ -83,7 +82,7 @@ namespace RoR2
                     float t = Vector3.Dot(p, dir);
                     if (t < 0f || t > maxDistance || t >= bestT) continue;
                     var q = origin + dir * t; var c = hb.collider ? hb.collider : hb.GetComponent<Collider>(); // the ray's reach counts to the hurt box's shape
-                    if ((q - (c ? c.ClosestPoint(q) : hb.transform.position)).magnitude <= reach) { best = hb; bestT = t; }
+                    if ((q - (c ? c.ClosestPoint(q) : hb.transform.position)).magnitude <= radius) { best = hb; bestT = t; }
                 }
                 if (!best) continue;
                 AttackTargets.Hit(best.healthComponent, new DamageInfo
