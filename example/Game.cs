@@ -216,6 +216,17 @@ namespace TanksMod.Example
             return targets[targets.Count - 1];
         }
 
+        // As the combat director does with a chosen card: spawns a monster from the first card the mod handed to DirectorAPI, at the given distance in front of the survivor.
+        public CharacterMaster SpawnMonster(float distance)
+        {
+            var card = R2API.DirectorAPI.AddedMonsters[0].holder.Card.spawnCard;
+            var pos = Body.transform.position + Body.transform.forward * distance;
+            var master = card.DoSpawn(new Vector3(pos.x, 0f, pos.z), Quaternion.LookRotation(-Body.transform.forward), new DirectorSpawnRequest(card) { teamIndexOverride = TeamIndex.Monster }).spawnedInstance.GetComponent<CharacterMaster>();
+            monsters.Add(master);
+            return master;
+        }
+        readonly List<CharacterMaster> monsters = new List<CharacterMaster>();
+
         GameObject FindPlayerPrefab() => UnityEngine.Object.FindObjectOfType<NetworkManagerConfiguration>().PlayerPrefab;
 
         // Steps frames with the inputs held: forward/back/left/right, jump, sprint, primary..special, the config's key names (horn, emote, hoverdescend) or any KeyCode.
@@ -266,7 +277,8 @@ namespace TanksMod.Example
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
             return $"t={Time.time:0.00} pos=({p.x:0.##},{p.y:0.##},{p.z:0.##}) speed={Speed:0.##} hp={(hc ? hc.health : 0):0.#}/{(hc ? hc.fullHealth : 0):0.#}{fuelText} {machines}"
                 + (proj.Count > 0 ? " projectiles=" + string.Join(",", proj) : "") + (fx.Count > 0 ? $" effects={fx.Count}" : "")
-                + (targets.Count > 0 ? " targets=" + string.Join(",", targets.Select(t => t ? $"{t.health:0.#}" : "dead")) : "");
+                + (targets.Count > 0 ? " targets=" + string.Join(",", targets.Select(t => t ? $"{t.health:0.#}" : "dead")) : "")
+                + (monsters.Count > 0 ? " monsters=" + string.Join(",", monsters.Select(m => m ? m.GetBody() : null).Select(b => b ? $"{b.healthComponent.health:0.#}@({b.transform.position.x:0.#},{b.transform.position.z:0.#})" : "dead")) : "");
         }
     }
 }

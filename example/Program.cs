@@ -41,6 +41,7 @@ string input;
 while ((input = Console.ReadLine()) != null)
 {
     var words = input.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+    if (words.Length > 0 && words[0] == "monster") { game.SpawnMonster(words.Length > 1 ? float.Parse(words[1]) : 30f); continue; }
     if (words.Length > 0 && words[0] == "target") { game.SpawnTarget(words.Length > 1 ? float.Parse(words[1]) : 10f, words.Length > 3 ? float.Parse(words[3]) : 10000f, words.Length > 2 ? float.Parse(words[2]) : 0f); continue; }
     if (words.Length == 0 || !int.TryParse(words[0], out int frames)) continue;
     game.Step(frames, words.Skip(1).ToArray());

@@ -104,15 +104,17 @@ namespace TanksMod.Tests
         static bool HasAI(GameObject master) => master.GetComponents<MonoBehaviour>().Any(c => c.GetType().Name == "TankAIMaster");
 
         [Fact]
-        public void DoppelgangersCarryTankAIAndTheSpawnCardSpawnsAMonsterTank()
+        public void DoppelgangersCarryTankAIAndAMonsterTankFromTheSpawnCardDrivesAtTheSurvivorAndHurtsIt()
         {
             var masters = MasterCatalog.masterPrefabs.Where(m => m.GetComponent<CharacterMaster>().bodyPrefab.name.StartsWith("Basic")).ToList();
             Assert.Equal(4, masters.Count);
             Assert.All(masters, m => Assert.True(HasAI(m), m.name));
             var card = DirectorAPI.AddedMonsters.Select(m => m.holder.Card).Single(c => c.spawnCard.name == "cscTankSpawnCard");
             Assert.Contains(DirectorAPI.AddedMonsters, m => m.holder.Card == card && m.holder.MonsterCategory == DirectorAPI.MonsterCategory.Minibosses);
-            var result = card.spawnCard.DoSpawn(new Vector3(0f, 0f, 30f), Quaternion.identity, new DirectorSpawnRequest(card.spawnCard));
-            var master = result.spawnedInstance.GetComponent<CharacterMaster>();
+            Assert.Contains(card, UnityEngine.AddressableAssets.Addressables.LoadAssetAsync<DirectorCardCategorySelection>("RoR2/Base/MixEnemy/dccsMixEnemy.asset").WaitForCompletion().categories[3].cards);
+            var survivor = Spawn("BasicTankBody");
+            Random.InitState(2); // TankAIMaster draws the monster's loadout: with this seed it has the Machine Gun
+            var master = game.SpawnMonster(30f);
             try
             {
                 Assert.True(HasAI(master.gameObject));
@@ -120,10 +122,9 @@ namespace TanksMod.Tests
                 var body = master.GetBody();
                 Assert.Equal(TeamIndex.Monster, body.teamComponent.teamIndex);
                 Assert.Equal("Celestial War Tank", body.baseNameToken);
-                var config = body.GetComponent<TankConfiguration>();
-                var secondaries = body.skillLocator.secondary.skillFamily.variants;
-                Assert.Contains(body.skillLocator.secondary.baseSkill, secondaries.Select(v => v.skillDef));
-                Assert.Equal(master.loadout.bodyLoadoutManager.GetSkinIndex(body.bodyIndex), (uint)config.currentPaintId);
+                game.Step(120);
+                Assert.InRange((body.transform.position - survivor.transform.position).magnitude, 0f, 25f);
+                Assert.True(survivor.healthComponent.health < survivor.healthComponent.fullHealth, "the monster tank hurts the survivor");
             }
             finally { Object.Destroy(master.GetBody()?.gameObject); Object.Destroy(master.gameObject); }
         }

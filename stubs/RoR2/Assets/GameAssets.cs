@@ -180,13 +180,14 @@ namespace RoR2
             return root;
         }
 
-        // A master prefab: a CharacterMaster with its inventory, its AI and two skill drivers.
+        // A master prefab: a CharacterMaster with its inventory, its minion ownership, its AI and two skill drivers.
         static GameObject MakeMaster(string name)
         {
             var root = Host.CreatePrefab(name);
             Add(root, "UnityEngine.Networking.NetworkIdentity");
             Add(root, "RoR2.Inventory");
             Add(root, "RoR2.CharacterMaster");
+            Add(root, "RoR2.MinionOwnership");
             StateMachine(root, "AI", "EntityStates.AI.Walker.Wander", "EntityStates.AI.Walker.Wander");
             root.AddComponent<BaseAI>();
             var shoot = root.AddComponent<AISkillDriver>();

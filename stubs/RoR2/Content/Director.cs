@@ -1,5 +1,6 @@
-// Stand-in for RoR2's spawn cards, director cards and the navigation enums they name.
+// Stand-in for RoR2's spawn cards, director cards, the navigation enums they name, and the monsters' BaseAI.
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace RoR2.Navigation
@@ -110,7 +111,8 @@ namespace RoR2
 
         public int AddCard(int categoryIndex, DirectorCard card)
         {
-            if (categoryIndex < 0 || categoryIndex >= categories.Length) return -1;
+            if (categoryIndex < 0) return -1;
+            if (categoryIndex >= categories.Length) Array.Resize(ref categories, categoryIndex + 1);
             var cards = categories[categoryIndex].cards ?? new DirectorCard[0];
             Array.Resize(ref cards, cards.Length + 1);
             cards[cards.Length - 1] = card;
@@ -142,6 +144,44 @@ namespace RoR2.CharacterAI
         public enum MapNodeGroupType { Ground, Air }
 
         protected virtual void Awake() { master = GetComponent<CharacterMaster>(); skillDrivers = GetComponents<AISkillDriver>(); }
+
+        // Each step: the nearest living body of another team is the target; the first driver whose slot is ready, range holds and required skill is set
+        // writes its movement, aim and button into the body's input. No path-finding: it moves straight on the plain ground.
+        protected virtual void FixedUpdate()
+        {
+            body = master ? master.GetBody() : null;
+            var bank = body ? body.inputBank : null;
+            if (!bank) return;
+            var target = FindObjectsOfType<CharacterBody>().Where(b => b != body && b.healthComponent && b.healthComponent.alive && b.teamComponent && body.teamComponent && b.teamComponent.teamIndex != body.teamComponent.teamIndex)
+                .OrderBy(b => (b.corePosition - body.corePosition).sqrMagnitude).FirstOrDefault();
+            float distance = target ? Vector3.Distance(target.corePosition, body.corePosition) : 0f;
+            var driver = target ? skillDrivers.FirstOrDefault(d => d && Fits(d, distance)) : null;
+            var toTarget = target ? Vector3.ProjectOnPlane(target.corePosition - body.corePosition, Vector3.up).normalized : Vector3.zero;
+            var move = Vector3.zero;
+            if (driver && driver.movementType == AISkillDriver.MovementType.ChaseMoveTarget) move = toTarget;
+            if (driver && driver.movementType == AISkillDriver.MovementType.FleeMoveTarget) move = -toTarget;
+            if (driver && driver.movementType == AISkillDriver.MovementType.StrafeMovetarget) move = Vector3.Cross(Vector3.up, toTarget);
+            bank.moveVector = move * (driver ? driver.moveInputScale : 0f);
+            if (driver && driver.aimType == AISkillDriver.AimType.MoveDirection && move != Vector3.zero) bank.aimDirection = move;
+            else if (driver && driver.aimType != AISkillDriver.AimType.None) bank.aimDirection = target.corePosition - body.aimOrigin;
+            var slot = driver ? driver.skillSlot : SkillSlot.None;
+            Press(ref bank.skill1, driver, slot == SkillSlot.Primary); Press(ref bank.skill2, driver, slot == SkillSlot.Secondary);
+            Press(ref bank.skill3, driver, slot == SkillSlot.Utility); Press(ref bank.skill4, driver, slot == SkillSlot.Special);
+            bank.sprint.PushState(driver && driver.shouldSprint);
+        }
+
+        bool Fits(AISkillDriver driver, float distance)
+        {
+            var skill = driver.skillSlot == SkillSlot.None ? null : body.skillLocator.GetSkill(driver.skillSlot);
+            if (driver.skillSlot != SkillSlot.None && (!skill || (driver.requiredSkill && skill.skillDef != driver.requiredSkill) || (driver.requireSkillReady && !skill.IsReady()))) return false;
+            return distance >= driver.minDistance && distance <= driver.maxDistance;
+        }
+
+        static void Press(ref InputBankTest.ButtonState button, AISkillDriver driver, bool used)
+        {
+            var type = used ? driver.buttonPressType : AISkillDriver.ButtonPressType.Abstain;
+            button.PushState(type == AISkillDriver.ButtonPressType.Hold || (type == AISkillDriver.ButtonPressType.TapContinuous && !button.down));
+        }
     }
 
     public class AISkillDriver : MonoBehaviour
