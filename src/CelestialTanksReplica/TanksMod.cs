@@ -131,6 +131,8 @@ namespace TanksMod
             // Add tokens
             Tokens.AddTokens();
             Tokens.AddXtraTokens();
+            Tokens.AddNemesisTokens();
+            Tokens.AddCarTokens();
 
             // Give items visual displays
             ItemDisplays.Init();

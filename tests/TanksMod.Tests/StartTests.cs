@@ -57,6 +57,9 @@ namespace TanksMod.Tests
             Assert.Contains(SkillCatalog.allSkillDefs, s => s.skillDescriptionToken != null && Language.GetString(s.skillDescriptionToken).Contains("Engine Power: "));
             Assert.Equal("As Celestial War Tank, Obtain 10000 HP.", Language.GetString("PELMETIX_BASICTANK_BODY_BUNKER_BODY_ACHIEVEMENT_DESC"));
             Assert.Equal("Adds content from the mod 'Celestial War Tank' to the game.", Language.GetString("PELMETIX_TANK_EXPANSION_DESCRIPTION"));
+            var survivors = SurvivorCatalog.orderedSurvivorDefs.Select(s => Language.GetString(s.displayNameToken)).ToList();
+            Assert.Contains("Nemesis Tank", survivors); Assert.Contains("Scout Car", survivors);
+            Assert.Contains(SkillCatalog.allSkillDefs, s => s.skillName == "Blaster" && Language.GetString(s.skillNameToken) == "Blaster");
         }
     }
 }

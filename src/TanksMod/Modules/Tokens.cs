@@ -435,6 +435,8 @@ namespace TanksMod.Modules
             LanguageAPI.Add(prefix + "EMPTY_UTILITY_DESCRIPTION", "Removes this skill. Increases <style=cIsUtility>base speed by 1m/s</style> and <style=cIsUtility>thrust power by 10%</style>.");
             LanguageAPI.Add(prefix + "EMPTY_SPECIAL_NAME", "Passive: Armor");
             LanguageAPI.Add(prefix + "EMPTY_SPECIAL_DESCRIPTION", "Removes this skill. Increases <style=cIsUtility>base armor by 30</style>.");
+            LanguageAPI.Add(prefix + "DISABLED_NAME", "Disabled");
+            LanguageAPI.Add(prefix + "DISABLED_DESCRIPTION", "Can't be used while REIGN aims.");
 
             #endregion
             #region Achievements
@@ -718,6 +720,45 @@ namespace TanksMod.Modules
             LanguageAPI.Add(prefix + "SECONDARY_TURRETLESS_NAME", "Turretless");
             LanguageAPI.Add(prefix + "SECONDARY_TURRETLESS_DESCRIPTION", "Removes the turret.  "+isDamage("Increases all damage by 30%"));
             #endregion
+        }
+        internal static void AddNemesisTokens()
+        {
+            string prefix = BasicNemesisTank.BASICTANK_PREFIX;
+
+            LanguageAPI.Add(prefix + "NAME", "Nemesis Tank");
+            LanguageAPI.Add(prefix + "DESCRIPTION", "A tank that fires freezing lasers.");
+            LanguageAPI.Add(prefix + "SUBTITLE", "Foreign Entity");
+            LanguageAPI.Add(prefix + "OUTRO_FLAVOR", "And so it left.");
+            LanguageAPI.Add(prefix + "OUTRO_FAILURE", "And so it vanished.");
+
+            foreach (string s in System.Enum.GetNames(typeof(Components.StaticColors.BodyColors)))
+            {
+                LanguageAPI.Add(prefix + s + "_SKIN_NAME", s.Replace("_", " "));
+            }
+            foreach (TankModel hull in StaticNemesisModels.hulls)
+            {
+                string hullName = Helpers.ConvertStringToPrefixReadable(hull.name);
+                LanguageAPI.Add(prefix.Replace("BODY_", "NEMESIS_BODY_") + hullName + "_NAME", hull.name.Replace("_", " ") + " Hull");
+                LanguageAPI.Add(prefix.Replace("BODY_", "NEMESIS_TURRET_") + hullName + "_NAME", hull.mainTurret.name.Replace("_", " "));
+            }
+
+            LanguageAPI.Add(prefix + "PASSIVE_NAME", "Engine Systems");
+            LanguageAPI.Add("BASIC_NEMESIS_TANK_BODY_PRIMARY_LASERGUN_NAME", "Blaster");
+            LanguageAPI.Add("BASIC_NEMESIS_TANK_BODY_PRIMARY_LASERGUN_DESCRIPTION", "Fire two lasers for 2x75% damage that freeze for 2 seconds.");
+            LanguageAPI.Add("BASIC_NEMESIS_TANK_BODY_SECONDARY_LASERCANNON_NAME", "Laser Cannon");
+            LanguageAPI.Add("BASIC_NEMESIS_TANK_BODY_UTILITY_HAZARDJUMP_NAME", "Haphazardly");
+            LanguageAPI.Add("BASIC_NEMESIS_TANK_BODY_SPECIAL_BAITANDSWITCH_NAME", "Migitator");
+        }
+
+        internal static void AddCarTokens()
+        {
+            string prefix = BasicCar.BASICCAR_PREFIX;
+
+            LanguageAPI.Add(prefix + "NAME", "Scout Car");
+            LanguageAPI.Add(prefix + "DESCRIPTION", "A car that drives and steers on its wheels.");
+            LanguageAPI.Add(prefix + "SUBTITLE", "Foreign Entity");
+            LanguageAPI.Add(prefix + "OUTRO_FLAVOR", "And so it left.");
+            LanguageAPI.Add(prefix + "OUTRO_FAILURE", "And so it vanished.");
         }
         private static string GetPerks(GameObject objectContainingPerks)
         {
