@@ -53,7 +53,7 @@ namespace TanksMod.Modules.Survivors
 
         public override UnlockableDef characterUnlockableDef => null;
 
-        public override System.Type characterMainState => typeof(TanksMod.States.GenericTankMain);
+        public override System.Type characterMainState => typeof(States.GenericTankMain);
 
         public override ItemDisplaysBase itemDisplays => new Characters.BasicTankItemDisplays();
 
@@ -131,8 +131,8 @@ namespace TanksMod.Modules.Survivors
             entityStateMachine.customName = "Tank";
             NetworkStateMachine networkStateMachine = bodyPrefab.GetComponent<NetworkStateMachine>();
             networkStateMachine.stateMachines = networkStateMachine.stateMachines.Append(entityStateMachine).ToArray<EntityStateMachine>();
-            entityStateMachine.initialStateType = new EntityStates.SerializableEntityStateType(typeof(TanksMod.States.Tank.Normal));
-            entityStateMachine.mainStateType = new EntityStates.SerializableEntityStateType(typeof(TanksMod.States.Tank.Normal));
+            entityStateMachine.initialStateType = new EntityStates.SerializableEntityStateType(typeof(States.Tank.Normal));
+            entityStateMachine.mainStateType = new EntityStates.SerializableEntityStateType(typeof(States.Tank.Normal));
 
             EntityStateMachine entityStateMachineWeapon1 = bodyPrefab.AddComponent<EntityStateMachine>();
             entityStateMachineWeapon1.customName = "Weapon2";
@@ -157,7 +157,7 @@ namespace TanksMod.Modules.Survivors
             #region Death
 
             CharacterDeathBehavior characterDeathBehavior = bodyPrefab.GetComponent<CharacterDeathBehavior>();
-            characterDeathBehavior.deathState = new EntityStates.SerializableEntityStateType(typeof(TanksMod.States.DeathState));
+            characterDeathBehavior.deathState = new EntityStates.SerializableEntityStateType(typeof(States.DeathState));
 
             #endregion Death
 

@@ -302,7 +302,7 @@ namespace TanksMod.Modules.Components.BasicTank
             sound = GetComponent<SoundRuntime>();
 
             tankStateMachine = EntityStateMachine.FindByCustomName(gameObject, "Tank");
-            tankStateMachine.SetNextState(new TanksMod.States.Tank.Normal());
+            tankStateMachine.SetNextState(new States.Tank.Normal());
             handler = visual.handler;
         }
 
@@ -326,7 +326,7 @@ namespace TanksMod.Modules.Components.BasicTank
             newMoveSpeed = body.baseMoveSpeed;
 
             tankStateMachine = EntityStateMachine.FindByCustomName(gameObject, "Tank");
-            tankStateMachine.SetNextState(new TanksMod.States.Tank.Normal());
+            tankStateMachine.SetNextState(new States.Tank.Normal());
             xtraTankStateMachine = EntityStateMachine.FindByCustomName(gameObject, "XTRA");
 
             mLocator = body.modelLocator;
@@ -672,7 +672,7 @@ namespace TanksMod.Modules.Components.BasicTank
                     {
                         visual.ThrusterEffects(false, false, 1f, false);
                         sound.PerformThrusterLoopSound(false);
-                        if (body.hasEffectiveAuthority) tankStateMachine.SetNextState(new TanksMod.States.Tank.ControlLoss());
+                        if (body.hasEffectiveAuthority) tankStateMachine.SetNextState(new States.Tank.ControlLoss());
                     }
                 }
             }
@@ -771,42 +771,42 @@ namespace TanksMod.Modules.Components.BasicTank
         public bool IsNotInAir()
         {
             var check = false;
-            if(tankStateMachine.state.GetType() != typeof(TanksMod.States.Tank.InAir)) check = true;
+            if(tankStateMachine.state.GetType() != typeof(States.Tank.InAir)) check = true;
             return check;
         }
 
         public bool isNotFlailing()
         {
             var check = false;
-            if (!IsNotCrashedEntirely() && tankStateMachine.state.GetType() != typeof(TanksMod.States.Tank.ControlLoss)) check = true;
+            if (!IsNotCrashedEntirely() && tankStateMachine.state.GetType() != typeof(States.Tank.ControlLoss)) check = true;
             return check;
         }
 
         public bool IsNotCrashedEntirely()
         {
             var check = false;
-            if (tankStateMachine.state.GetType() != typeof(TanksMod.States.Tank.Crash) && tankStateMachine.state.GetType() != typeof(TanksMod.States.Tank.CrashRecover)) check = true;
+            if (tankStateMachine.state.GetType() != typeof(States.Tank.Crash) && tankStateMachine.state.GetType() != typeof(States.Tank.CrashRecover)) check = true;
             return check;
         }
 
         public bool IsNotCrashed()
         {
             var check = false;
-            if (tankStateMachine.state.GetType() != typeof(TanksMod.States.Tank.Crash)) check = true;
+            if (tankStateMachine.state.GetType() != typeof(States.Tank.Crash)) check = true;
             return check;
         }
 
         public bool IsNotInFlight()
         {
             var check = false;
-            if (tankStateMachine.state.GetType() != typeof(TanksMod.States.Tank.Flight)) check = true;
+            if (tankStateMachine.state.GetType() != typeof(States.Tank.Flight)) check = true;
             return check;
         }
 
         public bool IsInFlight()
         {
             var check = false;
-            if (tankStateMachine.state.GetType() == typeof(TanksMod.States.Tank.Flight)) check = true;
+            if (tankStateMachine.state.GetType() == typeof(States.Tank.Flight)) check = true;
             return check;
         }
         #endregion

@@ -29,7 +29,7 @@ namespace TanksMod.Modules.Survivors
         public static GenericSkill textureOptions;
 
         public override UnlockableDef characterUnlockableDef { get => null; }
-        public override System.Type characterMainState => typeof(TanksMod.States.GenericTankMain);
+        public override System.Type characterMainState => typeof(States.GenericTankMain);
 
         public override ItemDisplaysBase itemDisplays => null;
 
@@ -82,15 +82,15 @@ namespace TanksMod.Modules.Survivors
             stateMachine.customName = "Tank";
             NetworkStateMachine networkStateMachine = bodyPrefab.GetComponent<NetworkStateMachine>();
             networkStateMachine.stateMachines = networkStateMachine.stateMachines.Append(stateMachine).ToArray();
-            stateMachine.initialStateType = new SerializableEntityStateType(typeof(TanksMod.States.Tank.Normal));
-            stateMachine.mainStateType = new SerializableEntityStateType(typeof(TanksMod.States.Tank.Normal));
+            stateMachine.initialStateType = new SerializableEntityStateType(typeof(States.Tank.Normal));
+            stateMachine.mainStateType = new SerializableEntityStateType(typeof(States.Tank.Normal));
 
             CreateEntityStateMachine("Weapon2", typeof(EntityStates.Idle));
             CreateEntityStateMachine("Weapon3", typeof(EntityStates.Idle));
             CreateEntityStateMachine("Dash", typeof(EntityStates.Idle));
 
             var deathBehavior = bodyPrefab.GetComponent<CharacterDeathBehavior>();
-            deathBehavior.deathState = new SerializableEntityStateType(typeof(TanksMod.States.DeathState));
+            deathBehavior.deathState = new SerializableEntityStateType(typeof(States.DeathState));
 
             var body = bodyPrefab.GetComponent<CharacterBody>();
 

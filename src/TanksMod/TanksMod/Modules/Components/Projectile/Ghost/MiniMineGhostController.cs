@@ -27,7 +27,7 @@ namespace TanksMod.Modules.Components.Projectile.Ghost
 
         private bool IsArmed()
         {
-            return ((this.armingStateMachine != null) ? this.armingStateMachine.state as global::TanksMod.SkillStates.MiniLandmine.BaseMineArmingState : null)?.damageScale > 1f;
+            return ((this.armingStateMachine != null) ? this.armingStateMachine.state as global::TanksMod.SkillStates.Landmine.BaseMineArmingState : null)?.damageScale > 1f;
         }
 
         private void Update()
