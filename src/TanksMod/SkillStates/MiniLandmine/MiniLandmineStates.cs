@@ -3,33 +3,64 @@ using RoR2;
 
 namespace TanksMod.SkillStates.MiniLandmine
 {
-    // The mini mines run the King Mine's machine in their own states, at a smaller radius and with their own sound.
-    public class BaseMineState : Landmine.BaseMineState { }
-
-    public class BaseMineArmingState : Landmine.BaseMineArmingState { }
-
-    public class MineArmingUnarmed : BaseMineArmingState
+    // The mini mines run the King Mine's states, each leading to the mini mine's own next state, with a smaller trigger and blast and their own sound.
+    public class BaseMineState : Landmine.BaseMineState
     {
-        public MineArmingUnarmed() { damageScale = 0f; forceScale = 0f; }
     }
 
-    public class MineArmingWeak : BaseMineArmingState
+    public class BaseMineArmingState : Landmine.BaseMineArmingState
     {
-        public MineArmingWeak() { damageScale = 0.5f; forceScale = 0.5f; blastRadiusScale = 0.75f; triggerRadius = 2f; duration = Landmine.Arm.duration; nextStateType = typeof(MineArmingFull); }
     }
 
-    public class MineArmingFull : BaseMineArmingState
+    public class MineArmingUnarmed : Landmine.MineArmingUnarmed
     {
-        public MineArmingFull() { triggerRadius = 4f; }
     }
 
-    public class WaitForStick : Landmine.WaitForStick { }
+    public class MineArmingWeak : Landmine.MineArmingWeak
+    {
+        protected override EntityState NextState()
+        {
+            return new MineArmingFull();
+        }
+    }
 
-    public class Arm : Landmine.Arm { }
+    public class MineArmingFull : Landmine.MineArmingFull
+    {
+    }
 
-    public class WaitForTarget : Landmine.WaitForTarget { }
+    public class WaitForStick : Landmine.WaitForStick
+    {
+        protected override EntityState NextState()
+        {
+            return new Arm();
+        }
+    }
 
-    public class PreDetonate : Landmine.PreDetonate { }
+    public class Arm : Landmine.Arm
+    {
+        protected override EntityState NextArmingState()
+        {
+            return new MineArmingWeak();
+        }
+    }
+
+    public class WaitForTarget : Landmine.WaitForTarget
+    {
+        protected override float triggerRadius => 4f;
+
+        protected override EntityState NextState()
+        {
+            return new PreDetonate();
+        }
+    }
+
+    public class PreDetonate : Landmine.PreDetonate
+    {
+        protected override EntityState NextState()
+        {
+            return new Detonate();
+        }
+    }
 
     public class Detonate : Landmine.Detonate
     {
