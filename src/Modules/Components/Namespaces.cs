@@ -1,5 +1,15 @@
-// Namespaces that files import without using a type from them.
-namespace TanksMod.Modules.Components.Toggles.ExtraStateMachines.TankController { }
-namespace TanksMod.Modules.Components.XTRA { }
-namespace TanksMod.Modules.Components.Shotgun { }
-namespace TanksMod.Modules.Controllers { }
+namespace TanksMod.Modules.Components.Toggles.ExtraStateMachines.TankController
+{
+}
+
+namespace TanksMod.Modules.Components.XTRA
+{
+}
+
+namespace TanksMod.Modules.Components.Shotgun
+{
+}
+
+namespace TanksMod.Modules.Controllers
+{
+}

@@ -1,4 +1,3 @@
-// The Basic Tank's achievements: reach 10000 HP, go home, one shot of 1,000,000 damage, beat the game or obliterate on Monsoon.
 using R2API;
 using RoR2;
 using System;

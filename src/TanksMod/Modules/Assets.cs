@@ -124,9 +124,15 @@ namespace TanksMod.Modules
             return newEffect;
         }
 
-        internal static Sprite LoadIcon(string name) => mainAssetBundle ? mainAssetBundle.LoadAsset<Sprite>("tex" + name + "Icon") : null;
+        internal static Sprite LoadIcon(string name)
+        {
+            return mainAssetBundle ? mainAssetBundle.LoadAsset<Sprite>("tex" + name + "Icon") : null;
+        }
 
-        internal static GameObject LoadCrosshair(string crosshairName) => LegacyResourcesAPI.Load<GameObject>("Prefabs/Crosshair/" + crosshairName + "Crosshair");
+        internal static GameObject LoadCrosshair(string crosshairName)
+        {
+            return LegacyResourcesAPI.Load<GameObject>("Prefabs/Crosshair/" + crosshairName + "Crosshair");
+        }
 
         internal static void ConvertAllRenderersToHopooShader(GameObject objectToConvert)
         {

@@ -1,4 +1,3 @@
-// The mod's own records of skill defs by tank, filled as the loadout rows are built.
 using RoR2.Skills;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-// Colours the HUD shares.
 using UnityEngine;
 
 namespace TanksMod.Modules

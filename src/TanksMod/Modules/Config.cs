@@ -1,4 +1,3 @@
-// The mod's settings: binds every option in the config file and hands them to Risk of Options when it is present.
 using BepInEx.Configuration;
 using RiskOfOptions;
 using RiskOfOptions.Options;

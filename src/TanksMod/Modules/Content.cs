@@ -1,4 +1,3 @@
-// The mod's content lists: every module adds here what the game must load, and ContentPacks hands them over.
 using RoR2;
 using RoR2.Skills;
 using System;
@@ -28,18 +27,69 @@ namespace TanksMod.Modules
             if (item != null && !list.Contains(item)) list.Add(item);
         }
 
-        public static void AddBodyPrefab(GameObject bodyPrefab) => Add(bodyPrefabs, bodyPrefab);
-        public static void AddMasterPrefab(GameObject masterPrefab) => Add(masterPrefabs, masterPrefab);
-        public static void AddProjectilePrefab(GameObject projectilePrefab) => Add(projectilePrefabs, projectilePrefab);
-        public static void AddSurvivorDef(SurvivorDef survivorDef) => Add(survivorDefs, survivorDef);
-        public static void AddUnlockableDef(UnlockableDef unlockableDef) => Add(unlockableDefs, unlockableDef);
-        public static void AddSkillFamily(SkillFamily skillFamily) => Add(skillFamilies, skillFamily);
-        public static void AddSkillDef(SkillDef skillDef) => Add(skillDefs, skillDef);
-        public static void AddEntityState(Type entityState) => Add(entityStates, entityState);
-        public static void AddBuffDef(BuffDef buffDef) => Add(buffDefs, buffDef);
-        public static void AddEffectDef(EffectDef effectDef) => Add(effectDefs, effectDef);
-        public static void AddNetworkSoundEventDef(NetworkSoundEventDef networkSoundEventDef) => Add(networkSoundEventDefs, networkSoundEventDef);
-        public static void AddItemDef(ItemDef itemDef) => Add(itemDefs, itemDef);
-        public static void AddItemTierDef(ItemTierDef itemTierDef) => Add(itemTierDefs, itemTierDef);
+        public static void AddBodyPrefab(GameObject bodyPrefab)
+        {
+            Add(bodyPrefabs, bodyPrefab);
+        }
+
+        public static void AddMasterPrefab(GameObject masterPrefab)
+        {
+            Add(masterPrefabs, masterPrefab);
+        }
+
+        public static void AddProjectilePrefab(GameObject projectilePrefab)
+        {
+            Add(projectilePrefabs, projectilePrefab);
+        }
+
+        public static void AddSurvivorDef(SurvivorDef survivorDef)
+        {
+            Add(survivorDefs, survivorDef);
+        }
+
+        public static void AddUnlockableDef(UnlockableDef unlockableDef)
+        {
+            Add(unlockableDefs, unlockableDef);
+        }
+
+        public static void AddSkillFamily(SkillFamily skillFamily)
+        {
+            Add(skillFamilies, skillFamily);
+        }
+
+        public static void AddSkillDef(SkillDef skillDef)
+        {
+            Add(skillDefs, skillDef);
+        }
+
+        public static void AddEntityState(Type entityState)
+        {
+            Add(entityStates, entityState);
+        }
+
+        public static void AddBuffDef(BuffDef buffDef)
+        {
+            Add(buffDefs, buffDef);
+        }
+
+        public static void AddEffectDef(EffectDef effectDef)
+        {
+            Add(effectDefs, effectDef);
+        }
+
+        public static void AddNetworkSoundEventDef(NetworkSoundEventDef networkSoundEventDef)
+        {
+            Add(networkSoundEventDefs, networkSoundEventDef);
+        }
+
+        public static void AddItemDef(ItemDef itemDef)
+        {
+            Add(itemDefs, itemDef);
+        }
+
+        public static void AddItemTierDef(ItemTierDef itemTierDef)
+        {
+            Add(itemTierDefs, itemTierDef);
+        }
     }
 }

@@ -1,4 +1,3 @@
-// The mod's content pack: collected by the game, filled from Content when the game loads it (after every module has registered).
 using RoR2.ContentManagement;
 using System.Collections;
 

@@ -1,4 +1,3 @@
-// Small lookups the tanks share: their body indices, loadout skills and token-safe names.
 using RoR2;
 using RoR2.Skills;
 using System.Linq;
@@ -7,22 +6,57 @@ namespace TanksMod.Modules
 {
     internal static class Helpers
     {
-        public static BodyIndex TankBodyIndex() => BodyCatalog.FindBodyIndex("BasicTankBody");
-        public static BodyIndex GetBasicTankIndex() => TankBodyIndex();
-        public static BodyIndex XtraTankBodyIndex() => BodyCatalog.FindBodyIndex("BasicXtraTankBody");
-        public static BodyIndex GetBasicXtraTankIndex() => XtraTankBodyIndex();
-        private static BodyIndex NemesisTankBodyIndex() => BodyCatalog.FindBodyIndex("BasicNemesisTankBody");
+        public static BodyIndex TankBodyIndex()
+        {
+            return BodyCatalog.FindBodyIndex("BasicTankBody");
+        }
 
-        private static bool IsBody(CharacterBody body, BodyIndex index) => body && index != BodyIndex.None && body.bodyIndex == index;
+        public static BodyIndex GetBasicTankIndex()
+        {
+            return TankBodyIndex();
+        }
 
-        public static bool HasRequiredTankBody(CharacterBody body) => IsBody(body, TankBodyIndex());
-        public static bool HasRequiredXtraTankBody(CharacterBody body) => IsBody(body, XtraTankBodyIndex());
+        public static BodyIndex XtraTankBodyIndex()
+        {
+            return BodyCatalog.FindBodyIndex("BasicXtraTankBody");
+        }
+
+        public static BodyIndex GetBasicXtraTankIndex()
+        {
+            return XtraTankBodyIndex();
+        }
+
+        private static BodyIndex NemesisTankBodyIndex()
+        {
+            return BodyCatalog.FindBodyIndex("BasicNemesisTankBody");
+        }
+
+        private static bool IsBody(CharacterBody body, BodyIndex index)
+        {
+            return body && index != BodyIndex.None && body.bodyIndex == index;
+        }
+
+        public static bool HasRequiredTankBody(CharacterBody body)
+        {
+            return IsBody(body, TankBodyIndex());
+        }
+
+        public static bool HasRequiredXtraTankBody(CharacterBody body)
+        {
+            return IsBody(body, XtraTankBodyIndex());
+        }
 
         // Any of the tanks.
-        public static bool HasRequiredTankBodyType(CharacterBody body) => HasRequiredTankBody(body) || HasRequiredXtraTankBody(body) || IsBody(body, NemesisTankBodyIndex());
+        public static bool HasRequiredTankBodyType(CharacterBody body)
+        {
+            return HasRequiredTankBody(body) || HasRequiredXtraTankBody(body) || IsBody(body, NemesisTankBodyIndex());
+        }
 
         // The body's own index when it is a tank, else BodyIndex.None.
-        public static BodyIndex HasRequiredTankBodyTypeIndex(CharacterBody body) => HasRequiredTankBodyType(body) ? body.bodyIndex : BodyIndex.None;
+        public static BodyIndex HasRequiredTankBodyTypeIndex(CharacterBody body)
+        {
+            return HasRequiredTankBodyType(body) ? body.bodyIndex : BodyIndex.None;
+        }
 
         // The preferred body when it is a tank, else BodyIndex.None.
         public static BodyIndex GetTankIndex(BodyIndex preference)

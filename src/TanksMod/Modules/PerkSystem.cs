@@ -36,22 +36,54 @@ namespace TanksMod.Modules
                 float multi = 1f + perk.bonus * 0.01f;
                 switch (perk.statToModify)
                 {
-                    case Perk.ModStat.Health: body.maxHealth += perk.bonus; break;
-                    case Perk.ModStat.HealthMulti: body.maxHealth *= multi; break;
-                    case Perk.ModStat.Shield: body.maxShield += perk.bonus; break;
-                    case Perk.ModStat.ShieldMulti: body.maxShield *= multi; break;
-                    case Perk.ModStat.HealthRegen: body.regen += perk.bonus; break;
-                    case Perk.ModStat.HealthRegenMulti: body.regen *= multi; break;
-                    case Perk.ModStat.MovementSpeed: body.moveSpeed += perk.bonus; break;
-                    case Perk.ModStat.MovementSpeedMulti: body.moveSpeed *= multi; break;
-                    case Perk.ModStat.JumpPower: body.jumpPower += perk.bonus; break;
-                    case Perk.ModStat.JumpPowerMulti: body.jumpPower *= multi; break;
-                    case Perk.ModStat.Damage: body.damage += perk.bonus; break;
-                    case Perk.ModStat.DamageMulti: body.damage *= multi; break;
-                    case Perk.ModStat.AttackSpeed: body.attackSpeed += perk.bonus; break;
-                    case Perk.ModStat.AttackSpeedMulti: body.attackSpeed *= multi; break;
-                    case Perk.ModStat.CritChance: body.crit += perk.bonus; break;
-                    case Perk.ModStat.Armor: body.armor += perk.bonus; break;
+                    case Perk.ModStat.Health:
+                        body.maxHealth += perk.bonus;
+                        break;
+                    case Perk.ModStat.HealthMulti:
+                        body.maxHealth *= multi;
+                        break;
+                    case Perk.ModStat.Shield:
+                        body.maxShield += perk.bonus;
+                        break;
+                    case Perk.ModStat.ShieldMulti:
+                        body.maxShield *= multi;
+                        break;
+                    case Perk.ModStat.HealthRegen:
+                        body.regen += perk.bonus;
+                        break;
+                    case Perk.ModStat.HealthRegenMulti:
+                        body.regen *= multi;
+                        break;
+                    case Perk.ModStat.MovementSpeed:
+                        body.moveSpeed += perk.bonus;
+                        break;
+                    case Perk.ModStat.MovementSpeedMulti:
+                        body.moveSpeed *= multi;
+                        break;
+                    case Perk.ModStat.JumpPower:
+                        body.jumpPower += perk.bonus;
+                        break;
+                    case Perk.ModStat.JumpPowerMulti:
+                        body.jumpPower *= multi;
+                        break;
+                    case Perk.ModStat.Damage:
+                        body.damage += perk.bonus;
+                        break;
+                    case Perk.ModStat.DamageMulti:
+                        body.damage *= multi;
+                        break;
+                    case Perk.ModStat.AttackSpeed:
+                        body.attackSpeed += perk.bonus;
+                        break;
+                    case Perk.ModStat.AttackSpeedMulti:
+                        body.attackSpeed *= multi;
+                        break;
+                    case Perk.ModStat.CritChance:
+                        body.crit += perk.bonus;
+                        break;
+                    case Perk.ModStat.Armor:
+                        body.armor += perk.bonus;
+                        break;
                 }
             }
         }

@@ -1,4 +1,3 @@
-// Builds the tanks' loadout rows: skill families on the body, skill defs from SkillDefInfo, variants and their unlockables.
 using EntityStates;
 using RoR2;
 using RoR2.Skills;

@@ -1,4 +1,3 @@
-// The tanks' paint skins: one recoloured skin per body colour, and the swatch icons of the colour rows.
 using RoR2;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,3 @@
-// The Basic Tank's unlockables, each earned by the achievement its tokens describe (see Achievements); UnlockableAPI hands them to the game.
 using R2API;
 using RoR2;
 using TanksMod.Modules.Achievements;

@@ -1,4 +1,3 @@
-// Loadout row ids of the Mega War Tank, in the order BasicXtraTank makes its rows (no engine row; paint is the skin row).
 namespace TanksMod.Modules.Components
 {
     class StaticXtraLoadouts

@@ -9,7 +9,10 @@ namespace TanksMod.Modules.Pods.ShippingContainerPod
 
         protected virtual float duration => 0.5f;
 
-        protected virtual EntityState GetNextState() => null;
+        protected virtual EntityState GetNextState()
+        {
+            return null;
+        }
 
         protected bool FallToGround()
         {
@@ -45,17 +48,26 @@ namespace TanksMod.Modules.Pods.ShippingContainerPod
 
     public class Landed : ContainerPodBaseState
     {
-        protected override EntityState GetNextState() => new PreRelease();
+        protected override EntityState GetNextState()
+        {
+            return new PreRelease();
+        }
     }
 
     public class PreRelease : ContainerPodBaseState
     {
-        protected override EntityState GetNextState() => new Release();
+        protected override EntityState GetNextState()
+        {
+            return new Release();
+        }
     }
 
     public class Release : ContainerPodBaseState
     {
-        protected override EntityState GetNextState() => new ReleaseFinished();
+        protected override EntityState GetNextState()
+        {
+            return new ReleaseFinished();
+        }
     }
 
     public class ReleaseFinished : ContainerPodBaseState

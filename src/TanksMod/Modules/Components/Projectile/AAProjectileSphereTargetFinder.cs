@@ -30,7 +30,11 @@ namespace TanksMod.Modules.Components.Projectile
                     if (motor && motor.isGrounded && !motor.isFlying) continue;
                 }
                 float d = (hb.transform.position - transform.position).sqrMagnitude;
-                if (d <= bestD) { bestD = d; best = hb.transform; }
+                if (d <= bestD)
+                {
+                    bestD = d;
+                    best = hb.transform;
+                }
             }
             ptc.target = best;
         }
