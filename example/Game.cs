@@ -95,7 +95,8 @@ namespace TanksMod.Example
             return text;
         }
 
-        // Spawns the local player's survivor at the origin; choices are "<row>=<variant>" (row: index or skill slot name, variant: index or skill name) and "skin=<n>".
+        // Spawns the local player's survivor at the origin, from the loadout the local user sets as the game checks it (a locked choice goes back to its row's default);
+        // choices are "<row>=<variant>" (row: index or skill slot name, variant: index or skill name) and "skin=<n>".
         public CharacterBody Spawn(string bodyName, params string[] choices)
         {
             var prefab = BodyCatalog.FindBodyPrefab(bodyName) ?? throw new ArgumentException("no body named " + bodyName);
@@ -106,8 +107,10 @@ namespace TanksMod.Example
             var user = UnityEngine.Object.Instantiate(FindPlayerPrefab()).GetComponent<NetworkUser>();
             user.master = Master; user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user; user.bodyIndexPreference = bodyIndex;
             masterObj.GetComponent<PlayerCharacterMasterController>().networkUser = user;
-            Choose(Master.loadout, bodyName, choices);
-            user.localUser.userProfile.SetLoadout(Master.loadout);
+            var chosen = new Loadout();
+            Choose(chosen, bodyName, choices);
+            user.localUser.userProfile.SetLoadout(chosen);
+            Master.SetLoadoutServer(user.localUser.userProfile.loadout);
             if (RoR2.UI.HUD.instancesList.Count == 0) new GameObject("HUD").AddComponent<RoR2.UI.HUD>().targetMaster = Master;
             var rig = CameraRigController.instancesList.FirstOrDefault() ?? new GameObject("CameraRig").AddComponent<CameraRigController>();
             rig.localUserViewer = user.localUser;

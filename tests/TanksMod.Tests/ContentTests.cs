@@ -47,8 +47,10 @@ namespace TanksMod.Tests
         [Fact]
         public void UnlockablesAreLockedUntilTheirAchievementsAreMet()
         {
-            var body = Spawn("BasicTankBody");
             var profile = LocalUserManager.GetFirstLocalUser().userProfile;
+            foreach (var a in AchievementManager.achievementDefs) { profile.RevokeAchievement(a.identifier); profile.RevokeUnlockable(UnlockableCatalog.GetUnlockableDef(a.unlockableRewardIdentifier)); }
+            var body = Spawn("BasicTankBody", "secondary=Celestial_Cannon");
+            Assert.NotEqual("Celestial_Cannon", body.skillLocator.secondary.baseSkill.skillName);
             var bunker = Unlockable(body, Prefix + "BODY_BUNKER_NAME");
             var celestial = Unlockable(body, "Celestial_Cannon");
             var obliterator = Unlockable(body, "Obliterator");
@@ -73,6 +75,7 @@ namespace TanksMod.Tests
             body.RecalculateStats();
             game.Step(2);
             Assert.True(profile.HasUnlockable(bunker));
+            Assert.Equal("Celestial_Cannon", Spawn("BasicTankBody", "secondary=Celestial_Cannon").skillLocator.secondary.baseSkill.skillName);
         }
 
         // A tank with that turret, its stats recalculated as the game does when they change.

@@ -23,6 +23,7 @@ namespace TanksMod.Tests
         // Spawns the body with the skill, a target 12 m ahead, holds the slot's input for the frames given, then lets go.
         protected Use Press(string body, string slot, string skill, int held = 90, int after = 150, float fuel = -1f)
         {
+            foreach (var u in UnlockableCatalog.unlockableDefs) LocalUserManager.GetFirstLocalUser().userProfile.GrantUnlockable(u);
             var b = Spawn(body, slot + "=" + skill);
             game.Step(30, "forward"); game.Step(30);
             var target = Target(new Vector3(b.transform.position.x, 0f, b.transform.position.z + 12f));

@@ -1,6 +1,7 @@
 // Stand-in for RoR2's run, users and profiles: one local player, hosting.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace RoR2
@@ -79,13 +80,34 @@ namespace RoR2
         readonly HashSet<string> achievements = new HashSet<string>();
         public event Action onUnlockableGranted;
 
-        public void SetLoadout(Loadout newLoadout) => newLoadout.Copy(loadout);
+        // As the game does: takes the loadout, with each skill variant or skin that this user has not unlocked put back to its row's default.
+        public void SetLoadout(Loadout newLoadout)
+        {
+            newLoadout.Copy(loadout);
+            var manager = loadout.bodyLoadoutManager;
+            foreach (var body in manager.skills)
+            {
+                var slots = BodyCatalog.GetBodyPrefabSkillSlots(body.Key);
+                foreach (var row in body.Value.Keys.ToArray())
+                {
+                    var variants = slots[row].skillFamily.variants;
+                    if (body.Value[row] < variants.Length && !HasUnlockable(variants[body.Value[row]].unlockableDef)) body.Value[row] = slots[row].skillFamily.defaultVariantIndex;
+                }
+            }
+            foreach (var body in manager.skins.Keys.ToArray())
+            {
+                var skins = BodyCatalog.GetBodyPrefab(body).GetComponent<ModelLocator>().modelTransform.GetComponent<ModelSkinController>().skins;
+                if (manager.skins[body] < skins.Length && !HasUnlockable(skins[manager.skins[body]].unlockableDef)) manager.skins[body] = 0;
+            }
+        }
         public bool HasUnlockable(UnlockableDef unlockableDef) => !unlockableDef || unlockables.Contains(unlockableDef.cachedName);
         public bool HasUnlockable(string unlockableName) => string.IsNullOrEmpty(unlockableName) || unlockables.Contains(unlockableName);
         public void GrantUnlockable(UnlockableDef unlockableDef) { if (unlockableDef && unlockables.Add(unlockableDef.cachedName)) onUnlockableGranted?.Invoke(); }
         public void GrantUnlockable(string unlockableName) { if (unlockableName != null && unlockables.Add(unlockableName)) onUnlockableGranted?.Invoke(); }
+        public void RevokeUnlockable(UnlockableDef unlockableDef) { if (unlockableDef) unlockables.Remove(unlockableDef.cachedName); }
         public bool HasAchievement(string achievementName) => achievements.Contains(achievementName);
         public void AddAchievement(string achievementName, bool isExternal) => achievements.Add(achievementName);
+        public void RevokeAchievement(string achievementName) => achievements.Remove(achievementName);
     }
 
     public class LocalUser
