@@ -30,6 +30,7 @@ namespace TanksMod.Example
         public CharacterBody Body { get; private set; }
         public float Speed { get; private set; }
         int projectilesSeen, effectsSeen;
+        HashSet<string> unlocksSeen;
         static GameObject masterPrefab;
         readonly List<HealthComponent> targets = new List<HealthComponent>();
 
@@ -116,6 +117,8 @@ namespace TanksMod.Example
             rig.localUserViewer = user.localUser;
             if (!rig.sceneCam) rig.sceneCam = new GameObject("SceneCamera").AddComponent<Camera>();
             AchievementManager.InstallAll(user.localUser);
+            unlocksSeen = new HashSet<string>(UnlockableCatalog.unlockableDefs.Where(u => user.localUser.userProfile.HasUnlockable(u)).Select(u => u.cachedName));
+            soundsSeen = AkSoundEngine.posted.Count;
             Body = Master.SpawnBody(Vector3.zero, Quaternion.identity);
             AchievementManager.Update();
             rig.target = Body.gameObject;
@@ -219,6 +222,38 @@ namespace TanksMod.Example
             return targets[targets.Count - 1];
         }
 
+        // As picking it up does: gives the survivor the named item; returns the item displays its model then shows, each with the child it sits on.
+        public string Give(string item, int count = 1)
+        {
+            Body.inventory.GiveItem(ItemCatalog.GetItemDef(ItemCatalog.FindItemIndex(item)) ?? throw new ArgumentException("no item named " + item), count);
+            var model = Body.modelLocator.modelTransform;
+            var displays = model.GetComponent<CharacterModel>().itemDisplayRuleSet.keyAssetRuleGroups.SelectMany(g => g.displayRuleGroup.rules).Where(r => r.followerPrefab).Select(r => r.followerPrefab.name + "(Clone)").ToList();
+            return "displays=" + string.Join(",", model.GetComponentsInChildren<Transform>().Where(t => displays.Contains(t.name)).Select(t => t.name.Replace("(Clone)", "") + "@" + t.parent.name));
+        }
+
+        // Has the standing target hit the survivor for that damage, through TakeDamage with the target as attacker.
+        public void Hit(float damage)
+        {
+            var attacker = targets.FirstOrDefault(t => t && t.alive);
+            Body.healthComponent.TakeDamage(new DamageInfo { damage = damage, attacker = attacker ? attacker.gameObject : null, position = Body.transform.position });
+        }
+
+        // The run's difficulties, in the game's order (Drizzle is DifficultyIndex.Easy); a run starts at Rainstorm unless the start is given another.
+        public static readonly string[] Difficulties = { "Drizzle", "Rainstorm", "Monsoon" };
+
+        // As the game does when a run starts: the run before ends and a new one begins at the named difficulty.
+        public static void StartRun(string difficulty)
+        {
+            if (Run.instance) UnityEngine.Object.Destroy(Run.instance.gameObject);
+            new GameObject("Run").AddComponent<Run>().selectedDifficulty = (DifficultyIndex)Array.IndexOf(Difficulties, difficulty);
+        }
+
+        // Ends the run as the game does, with the main ending ("win") or obliteration ("obliterate"): its game over and report, which the achievements waiting for it check.
+        public void EndRun(string ending)
+        {
+            Run.instance.BeginGameOver(ending == "win" ? RoR2Content.GameEndings.MainEnding : ending == "obliterate" ? RoR2Content.GameEndings.ObliterationEnding : throw new ArgumentException("no ending " + ending));
+        }
+
         GameObject FindPlayerPrefab() => UnityEngine.Object.FindObjectOfType<NetworkManagerConfiguration>().PlayerPrefab;
 
         // Steps frames with the inputs held: forward/back/left/right, jump, sprint, primary..special, the config's key names (horn, emote, hoverdescend) or any KeyCode.
@@ -255,7 +290,8 @@ namespace TanksMod.Example
             return Enum.TryParse(name, true, out KeyCode code) && !int.TryParse(name, out _) ? code : KeyCode.None;
         }
 
-        // One status line: position, speed, health, fuel, each state machine's state, and the projectiles and effects spawned since the last line.
+        // One status line: position, speed, health, fuel, each state machine's state, the projectiles, effects and sounds since the last line, the HUD's fuel bar and shown gauges,
+        // money, the unlocks granted since the last line, and the targets' health.
         public string Status()
         {
             if (!Body) return $"t={Time.time:0.00} no body";
@@ -267,8 +303,15 @@ namespace TanksMod.Example
             var proj = ProjectileManager.fired.Skip(projectilesSeen).Select(o => o ? o.name : "?").ToList();
             var fx = EffectManager.requested.Skip(effectsSeen).ToList();
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
+            var sounds = AkSoundEngine.posted.Skip(soundsSeen).ToList(); soundsSeen = AkSoundEngine.posted.Count;
+            var cheese = Master.playerCharacterMasterController.networkUser.GetComponent<Modules.Components.CheesePlayerHandler>();
+            var hud = cheese && cheese.fuelHud ? " fuelbar=" + cheese.fuelHud.Find("LevelDisplayRoot/ValueText").GetComponent<RoR2.UI.HGTextMeshProUGUI>().text : "";
+            var gauges = cheese && cheese.myHUD ? cheese.myHUD.GetComponentsInChildren<Modules.Components.UI.ChargeBar>().Select(b => b.name + ":" + b.transform.Find("text").GetComponent<UnityEngine.UI.Text>().text).ToList() : new List<string>();
+            var profile = LocalUserManager.GetFirstLocalUser().userProfile;
+            var unlocked = UnlockableCatalog.unlockableDefs.Where(u => profile.HasUnlockable(u) && unlocksSeen.Add(u.cachedName)).Select(u => u.cachedName).ToList();
             return $"t={Time.time:0.00} pos=({p.x:0.##},{p.y:0.##},{p.z:0.##}) speed={Speed:0.##} hp={(hc ? hc.health : 0):0.#}/{(hc ? hc.fullHealth : 0):0.#}{fuelText} {machines}"
-                + (proj.Count > 0 ? " projectiles=" + string.Join(",", proj) : "") + (fx.Count > 0 ? $" effects={fx.Count}" : "")
+                + (proj.Count > 0 ? " projectiles=" + string.Join(",", proj) : "") + (fx.Count > 0 ? $" effects={fx.Count}" : "") + (sounds.Count > 0 ? " sounds=" + string.Join(",", sounds) : "")
+                + hud + (gauges.Count > 0 ? " gauges=" + string.Join(",", gauges) : "") + (Master.money != 0 ? $" money={Master.money}" : "") + (unlocked.Count > 0 ? " unlocked=" + string.Join(",", unlocked) : "")
                 + (targets.Count > 0 ? " targets=" + string.Join(",", targets.Select(t => t ? $"{t.health:0.#}" : "dead")) : "");
         }
     }

@@ -24,7 +24,7 @@ namespace TanksMod.Tests
             var model = body.GetComponent<ModelLocator>().modelTransform;
             var hull = model.GetComponent<ChildLocator>().FindChild("Bruiser_Hull");
             Assert.DoesNotContain(hull.GetComponentsInChildren<Transform>(true), t => t.name.StartsWith("DisplayGasoline"));
-            body.inventory.GiveItem(RoR2Content.Items.IgniteOnKill);
+            Assert.Contains("DisplayGasoline@" + hull.name, game.Give("IgniteOnKill"));
             game.Step(1);
             var shown = hull.GetComponentsInChildren<Transform>(true).Single(t => t.name.StartsWith("DisplayGasoline"));
             Assert.Equal(new Vector3(-0.94709f, 0.7405f, -0.8012f), shown.localPosition);
@@ -36,12 +36,10 @@ namespace TanksMod.Tests
         static UnlockableDef Unlockable(CharacterBody body, string skillName) => body.GetComponents<GenericSkill>()
             .SelectMany(s => s.skillFamily.variants).First(v => v.skillDef.skillName == skillName).unlockableDef;
 
-        static void EndRun(DifficultyIndex difficulty, GameEndingDef ending)
+        void EndRun(string difficulty, string ending)
         {
-            Object.Destroy(Run.instance.gameObject);
-            var run = new GameObject("Run").AddComponent<Run>();
-            run.selectedDifficulty = difficulty;
-            run.BeginGameOver(ending);
+            Game.StartRun(difficulty);
+            game.EndRun(ending);
         }
 
         [Fact]
@@ -57,10 +55,11 @@ namespace TanksMod.Tests
             var ripDozer = Unlockable(body, "Rip_Dozer");
             Assert.All(new[] { bunker, celestial, obliterator, ripDozer }, u => Assert.False(profile.HasUnlockable(u), u.cachedName));
 
-            EndRun(DifficultyIndex.Normal, RoR2Content.GameEndings.MainEnding);
+            EndRun("Rainstorm", "win");
             Assert.True(profile.HasUnlockable(celestial));
+            Assert.Contains(" unlocked=" + celestial.cachedName, game.Status());
             Assert.False(profile.HasUnlockable(ripDozer));
-            EndRun(DifficultyIndex.Hard, RoR2Content.GameEndings.ObliterationEnding);
+            EndRun("Monsoon", "obliterate");
             Assert.True(profile.HasUnlockable(ripDozer));
 
             var target = Target(new Vector3(0f, 0f, 10f), 2000000f);
@@ -101,7 +100,7 @@ namespace TanksMod.Tests
             game.Step(200);
             Assert.Equal(money, game.Master.money);
             game.Step(130);
-            Assert.Equal(money + 3, game.Master.money);
+            Assert.Contains($" money={money + 3}", game.Status());
         }
 
         static bool HasAI(GameObject master) => master.GetComponents<MonoBehaviour>().Any(c => c.GetType().Name == "TankAIMaster");

@@ -81,17 +81,18 @@ namespace TanksMod.Tests
         public void AHeavyHitInFlightLosesControlUntilLanding()
         {
             var body = Spawn("BasicTankBody");
-            var attacker = Target(new Vector3(0f, 0f, 20f));
+            var attacker = game.SpawnTarget(20f);
             game.Step(30, "jump");
             Assert.Equal("Flight", TankState);
-            body.healthComponent.TakeDamage(new DamageInfo { damage = body.healthComponent.fullCombinedHealth * 0.05f, attacker = attacker.gameObject, position = body.transform.position });
+            game.Hit(body.healthComponent.fullCombinedHealth * 0.05f);
             game.Step(2, "jump");
             Assert.Equal("Flight", TankState);
-            body.healthComponent.TakeDamage(new DamageInfo { damage = body.healthComponent.fullCombinedHealth * 0.2f, attacker = attacker.gameObject, position = body.transform.position });
+            game.Hit(body.healthComponent.fullCombinedHealth * 0.2f);
             game.Step(2, "jump");
             Assert.Equal("ControlLoss", TankState);
             var seen = StepUntil("Normal", 600);
             Assert.True(seen.Last() == "Normal" && seen.Contains("ControlLoss"), string.Join(">", seen));
+            Object.Destroy(attacker.gameObject);
         }
 
         [Fact]
@@ -148,12 +149,12 @@ namespace TanksMod.Tests
             body.GetComponent<TankController>().CurrentFuel() = 40f;
             game.Step(30);
             var fill = (RectTransform)cheese.fuelBarImage.transform;
-            Assert.Equal("40", cheese.fuelHud.Find("LevelDisplayRoot").Find("ValueText").GetComponent<RoR2.UI.HGTextMeshProUGUI>().text);
+            Assert.Contains(" fuelbar=40 ", game.Status());
             Assert.Equal(0.4f, fill.anchorMax.x, 2);
             var crosshair = Object.FindObjectsOfType<TankCrosshair>(true).Single(c => c.transform.IsChildOf(cheese.myHUD.transform));
             game.Step(60, "secondary");
             Assert.True(crosshair.gameObject.activeSelf);
-            Assert.NotEqual("0.0%", crosshair.GetChargeBar("MINIGUN").transform.Find("text").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Matches(" gauges=MINIGUN:[1-9]", game.Status());
             Modules.Config.showGauges.Value = false;
             try
             {
@@ -166,19 +167,17 @@ namespace TanksMod.Tests
         [Fact]
         public void EngineThrustersLandingAndHornMakeTheirSounds()
         {
-            int posted = AkSoundEngine.posted.Count, requested = EffectManager.requested.Count;
             var body = Spawn("BasicTankBody");
             var sound = body.GetComponent<SoundRuntime>();
-            Assert.Contains("Play_EngineLoopSound", AkSoundEngine.posted.Skip(posted));
+            Assert.Contains("Play_EngineLoopSound", game.Status());
             game.Step(30, "forward");
             Assert.True(sound.lerpedMoveVelocity.magnitude > 1f, "engine pitch follows " + sound.lerpedMoveVelocity);
             game.Step(20, "jump");
-            Assert.Contains("Play_ThrusterLoopSound", AkSoundEngine.posted.Skip(posted));
-            posted = AkSoundEngine.posted.Count;
+            Assert.Contains("Play_ThrusterLoopSound", game.Status());
             StepUntil("Normal", 600);
-            Assert.Contains("Play_LandingSound", AkSoundEngine.posted.Skip(posted));
+            Assert.Contains("Play_LandingSound", game.Status());
             game.Step(2, "horn");
-            Assert.Equal(new[] { "sound#" + (int)sound.horn.index }, EffectManager.requested.Skip(requested));
+            Assert.Contains(" sounds=" + sound.horn.eventName + " ", game.Status());
         }
 
         [Fact]
@@ -206,7 +205,7 @@ namespace TanksMod.Tests
             var main = Machine("Body");
             var model = body.modelLocator.modelTransform.gameObject;
             int posted = AkSoundEngine.posted.Count;
-            if (!selfDestruct) body.healthComponent.Suicide();
+            if (!selfDestruct) game.Hit(body.healthComponent.fullCombinedHealth);
             for (int i = 0; i < 300 && body.healthComponent.alive; i++) game.Step(1, "special");
             game.Step(2);
             Assert.Equal("DeathState", main.state.GetType().Name);

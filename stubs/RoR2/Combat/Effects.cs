@@ -1,5 +1,6 @@
-// Stand-in for RoR2's EffectManager, EffectData, EffectComponent, VFXAttributes and DestroyOnTimer: no effect is shown, each request is recorded.
+// Stand-in for RoR2's EffectManager, EffectData, EffectComponent, VFXAttributes and DestroyOnTimer: no effect is shown, each request is recorded; a sound effect posts its sound event.
 using System.Collections.Generic;
+using System.Linq;
 using RoR2.Audio;
 using UnityEngine;
 
@@ -31,7 +32,11 @@ namespace RoR2
             SpawnEffect(effectPrefab, new EffectData { origin = hitPos, rotation = normal == Vector3.zero ? Quaternion.identity : Quaternion.LookRotation(normal) }, transmit);
         public static void SimpleMuzzleFlash(GameObject effectPrefab, GameObject obj, string muzzleName, bool transmit) =>
             SpawnEffect(effectPrefab, new EffectData { origin = obj ? obj.transform.position : Vector3.zero }, transmit);
-        public static void SimpleSoundEffect(NetworkSoundEventIndex soundEventIndex, Vector3 position, bool transmit) => requested.Add("sound#" + (int)soundEventIndex);
+        public static void SimpleSoundEffect(NetworkSoundEventIndex soundEventIndex, Vector3 position, bool transmit)
+        {
+            requested.Add("sound#" + (int)soundEventIndex);
+            foreach (var def in ContentManagement.ContentManager.allLoadedContentPacks.SelectMany(p => p.networkSoundEventDefs)) if (def.index == soundEventIndex) AkSoundEngine.PostEvent(def.eventName, null);
+        }
     }
 
     public class EffectComponent : MonoBehaviour
