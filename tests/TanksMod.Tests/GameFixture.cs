@@ -31,7 +31,16 @@ namespace TanksMod.Tests
         protected readonly Game game;
         readonly List<GameObject> made = new List<GameObject>();
 
-        protected GameTest(GameFixture fixture) { game = fixture.Game; }
+        readonly List<string> thrown = new List<string>();
+
+        // A throw that the host caught and logged while the test ran fails the test.
+        protected GameTest(GameFixture fixture)
+        {
+            game = fixture.Game;
+            Application.logMessageReceived += OnLog;
+        }
+
+        void OnLog(string condition, string trace, LogType type) { if (type == LogType.Exception) thrown.Add(condition + "\n" + trace); }
 
         protected CharacterBody Spawn(string body, params string[] choices)
         {
@@ -64,6 +73,8 @@ namespace TanksMod.Tests
             game.Step(0);
             foreach (var go in made.Concat(ProjectileManager.fired)) if (go) UnityEngine.Object.Destroy(go);
             game.Step(1);
+            Application.logMessageReceived -= OnLog;
+            Assert.True(thrown.Count == 0, "the mod threw:\n" + string.Join("\n", thrown));
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Debug and Application: log lines to the console; drawing is a no-op.
+// Stand-in for UnityEngine's Debug and Application: log lines to the console, exceptions also to Application.logMessageReceived; drawing is a no-op.
 using System;
 
 namespace UnityEngine
@@ -18,7 +18,7 @@ namespace UnityEngine
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void LogException(Exception exception) => Console.WriteLine("Exception: " + exception);
+        public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); Application.CallLogCallback(exception.GetType().Name + ": " + exception.Message, exception.StackTrace, LogType.Exception); }
         public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
@@ -43,6 +43,9 @@ namespace UnityEngine
         public static string streamingAssetsPath => Environment.CurrentDirectory;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static int targetFrameRate { get; set; } = 60;
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        internal static void CallLogCallback(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
         public static void Quit() { }
         public static void OpenURL(string url) { }
     }
