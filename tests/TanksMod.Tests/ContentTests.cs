@@ -61,7 +61,7 @@ namespace TanksMod.Tests
             EndRun(DifficultyIndex.Hard, RoR2Content.GameEndings.ObliterationEnding);
             Assert.True(profile.HasUnlockable(ripDozer));
 
-            var target = Target(new Vector3(0f, 0f, 10f), 2000000f);
+            var target = Target(10f, 2000000f);
             target.TakeDamage(new DamageInfo { attacker = body.gameObject, damage = 999000f, position = target.transform.position });
             Assert.False(profile.HasUnlockable(obliterator));
             target.TakeDamage(new DamageInfo { attacker = body.gameObject, damage = 1000000f, position = target.transform.position });

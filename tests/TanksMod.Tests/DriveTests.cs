@@ -1,5 +1,4 @@
 // Jobs 5-7: driving on the ground, the air states, thrusters and fuel; and fuel running out.
-using System.Collections.Generic;
 using RoR2;
 using TanksMod.Modules.Components.BasicTank;
 using UnityEngine;
@@ -11,16 +10,7 @@ namespace TanksMod.Tests
     {
         public DriveTests(GameFixture f) : base(f) { }
 
-        string TankState => Machine("Tank").state.GetType().Name;
         ref float Fuel => ref game.Body.GetComponent<TankController>().CurrentFuel();
-
-        // Steps until the Tank machine reaches the state, at most the frames given; returns the states seen.
-        List<string> StepUntil(string state, int frames, params string[] held)
-        {
-            var seen = new List<string> { TankState };
-            for (int i = 0; i < frames && TankState != state; i++) { game.Step(1, held); if (seen[^1] != TankState) seen.Add(TankState); }
-            return seen;
-        }
 
         // The tracks throw up dust while driving on the ground, unless the config's Disable Ground VFX is on.
         [Fact]

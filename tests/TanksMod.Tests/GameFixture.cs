@@ -50,21 +50,25 @@ namespace TanksMod.Tests
             return b;
         }
 
-        // A monster target standing at the given place.
-        protected HealthComponent Target(Vector3 position, float health = 1000f)
+        // The example's target, the given distance in front of the survivor.
+        protected HealthComponent Target(float distance, float health = 10000f)
         {
-            var go = UnityEngine.Object.Instantiate(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterBodies/LemurianBody"), position, Quaternion.identity);
-            made.Add(go);
-            go.GetComponent<TeamComponent>().teamIndex = TeamIndex.Monster;
-            go.GetComponentInChildren<HurtBox>().transform.localPosition = new Vector3(0f, 1.5f, 0f);
-            var body = go.GetComponent<CharacterBody>();
-            body.baseMaxHealth = health; body.levelMaxHealth = 0f; body.baseRegen = 0f; body.levelRegen = 0f;
-            body.RecalculateStats();
-            go.GetComponent<HealthComponent>().health = body.maxHealth;
-            return go.GetComponent<HealthComponent>();
+            var target = game.SpawnTarget(distance, health);
+            made.Add(target.gameObject);
+            return target;
         }
 
         protected EntityStateMachine Machine(string name) => EntityStateMachine.FindByCustomName(game.Body.gameObject, name);
+
+        protected string TankState => Machine("Tank").state.GetType().Name;
+
+        // Steps up to the frames given, holding the inputs, until the Tank machine reaches the state; returns the states seen.
+        protected List<string> StepUntil(string state, int frames, params string[] held)
+        {
+            var seen = new List<string> { TankState };
+            for (int i = 0; i < frames && TankState != state; i++) { game.Step(1, held); if (seen[^1] != TankState) seen.Add(TankState); }
+            return seen;
+        }
 
         protected List<GameObject> FiredSince(int count) => ProjectileManager.fired.Skip(count).Where(o => o).ToList();
 

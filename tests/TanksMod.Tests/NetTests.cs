@@ -52,7 +52,7 @@ namespace TanksMod.Tests
             Send("PerformThrusterLoopSoundNetworkRequest", id, true);
             Assert.Equal(sounds + 2, AkSoundEngine.posted.Count);
 
-            var target = Target(new Vector3(0f, 0f, 10f));
+            var target = Target(10f);
             Send("PerformRamForceNetworkRequest", id, target.gameObject, new Vector3(4f, 0f, 0f), 5f);
             Assert.Equal(new Vector3(4f, 5f, 0f), target.GetComponent<CharacterMotor>().velocity);
 

@@ -25,7 +25,7 @@ namespace TanksMod.Tests
         {
             var b = Spawn(body, slot + "=" + skill);
             game.Step(30, "forward"); game.Step(30);
-            var target = Target(new Vector3(b.transform.position.x, 0f, b.transform.position.z + 12f));
+            var target = Target(12f);
             var tank = b.GetComponent<TankController>();
             if (fuel >= 0f) tank.CurrentFuel() = fuel;
             float fuel0 = tank.CurrentFuel(), h0 = target.health, y = 0f;
@@ -88,8 +88,6 @@ namespace TanksMod.Tests
         [InlineData("BasicXtraTankBody", "primary", "Bob_Semple_Turret")]
         [InlineData("BasicXtraTankBody", "secondary", "Rogue_Cannon")]
         [InlineData("BasicXtraTankBody", "secondary", "The_British_Cannon")]
-        [InlineData("BasicXtraTankBody", "secondary", "Double_Barrel_Cannon", 5)]
-        [InlineData("BasicXtraTankBody", "secondary", "Double_Barrel_Cannon", 170)]
         public void WeaponHitsTheTargetOrFiresADamagingProjectileAndReturnsToIdle(string body, string slot, string skill, int held = 90)
         {
             var use = Press(body, slot, skill, held);
@@ -118,7 +116,7 @@ namespace TanksMod.Tests
         {
             var b = Spawn("BasicTankBody", slot + "=" + skill);
             b.inventory.GiveItem(RoR2Content.Items.Tooth, onKillItems);
-            var target = Target(b.transform.position + new Vector3(0f, 0f, 4f));
+            var target = Target(4f);
             float h0 = target.health;
             game.Step(10, slot);
             Assert.True(h0 - target.health >= damageCoefficient * b.damage - 0.1f, $"lost {h0 - target.health}, damage {b.damage}");

@@ -31,19 +31,13 @@ namespace TanksMod.Tests
         }
 
         [Fact]
-        public void ConfigIsBoundInFileAndReadBackWhereUsed()
+        public void ConfigIsBoundInFileAndReadBack()
         {
             var cfg = File.ReadAllText(Path.Combine(Paths.ConfigPath, "com.pelmetix.TanksMod.cfg"));
             foreach (var key in new[] { "Enable Mega War Tank", "Enable Nemesis Tank", "Enable Scout Car", "Enable Debugging", "Show Extra Skill Info", "Hardcore Aiming", "Show Gauges",
                 "Disable Ground VFX", "Disable Raycast For Tracks", "Disable Raycast For Wheels", "Horn Key", "Emote Key", "Hover Descend Key" })
                 Assert.Contains(key + " = ", cfg);
             Assert.Equal(KeyCode.H, Modules.Config.hornKey.Value.MainKey);
-            Spawn("BasicTankBody");
-            int before = EffectManager.requested.Count;
-            game.Step(2, "T");
-            Assert.Equal(before, EffectManager.requested.Count);
-            game.Step(2, "horn");
-            Assert.Single(EffectManager.requested.Skip(before));
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 // Jobs 4, 6, 12, 19, 20, 22-25: the Basic Tank survivor, the air states, empty slots, the Scout Car, customisation, HUD, sounds, emote and death.
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -15,16 +14,6 @@ namespace TanksMod.Tests
     public class TankTests : GameTest
     {
         public TankTests(GameFixture f) : base(f) { }
-
-        string TankState => Machine("Tank").state.GetType().Name;
-
-        // Steps up to the frames given, holding the inputs, until the Tank machine reaches the state; returns the states seen.
-        List<string> StepUntil(string state, int frames, params string[] held)
-        {
-            var seen = new List<string> { TankState };
-            for (int i = 0; i < frames && TankState != state; i++) { game.Step(1, held); if (seen[^1] != TankState) seen.Add(TankState); }
-            return seen;
-        }
 
         [Fact]
         public void BasicTankIsSelectableWithItsMachinesSkillRowsAndSkins()
@@ -81,7 +70,7 @@ namespace TanksMod.Tests
         public void AHeavyHitInFlightLosesControlUntilLanding()
         {
             var body = Spawn("BasicTankBody");
-            var attacker = Target(new Vector3(0f, 0f, 20f));
+            var attacker = Target(20f);
             game.Step(30, "jump");
             Assert.Equal("Flight", TankState);
             body.healthComponent.TakeDamage(new DamageInfo { damage = body.healthComponent.fullCombinedHealth * 0.05f, attacker = attacker.gameObject, position = body.transform.position });

@@ -18,15 +18,13 @@ namespace TanksMod.Tests
             return b;
         }
 
-        HealthComponent TargetAhead(CharacterBody b, float distance) => Target(new Vector3(b.transform.position.x, 0f, b.transform.position.z + distance), 100000f);
-
         string State(string machine) => Machine(machine).state.GetType().Name;
 
         [Fact]
         public void HeavyWeightRamsWhatItDrivesInto()
         {
             var b = SpawnFacingForward();
-            var target = TargetAhead(b, 6f);
+            var target = Target(6f, 100000f);
             target.GetComponentInChildren<HurtBox>().transform.localPosition = Vector3.up * 0.5f;
             float h0 = target.health;
             game.Step(90, "forward");
@@ -38,7 +36,7 @@ namespace TanksMod.Tests
         public void HeavyWeightExplodesOnAHardLanding()
         {
             var b = SpawnFacingForward();
-            var target = TargetAhead(b, 8f);
+            var target = Target(8f, 100000f);
             float h0 = target.health;
             b.transform.position += Vector3.up * 20f;
             var seen = new System.Collections.Generic.List<string>();
@@ -84,7 +82,7 @@ namespace TanksMod.Tests
         public void ShieldsGrantAPowerAbilityThatEndsThem(string slot, string state)
         {
             var b = SpawnFacingForward("special=Shields");
-            var target = TargetAhead(b, 8f);
+            var target = Target(8f, 100000f);
             float h0 = target.health;
             int fired = ProjectileManager.fired.Count;
             game.Step(5, "special"); game.Step(30);
