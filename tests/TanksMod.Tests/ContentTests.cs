@@ -6,6 +6,7 @@ using RoR2;
 using RoR2.Skills;
 using TanksMod.Example;
 using TanksMod.Modules.Components.BasicTank;
+using TanksMod.Modules.Components.User;
 using UnityEngine;
 using Xunit;
 
@@ -135,8 +136,12 @@ namespace TanksMod.Tests
             try
             {
                 var text = Game.OpenItemDisplayEditor("BasicTankBody");
-                Assert.Matches(@"editor: \d+ hulls, \d+ turrets, \d+ cannons; applied \S", text);
-                Assert.DoesNotContain("applied  with", text);
+                // The editor offers the model's hulls and main turrets and applies the last of each.
+                var model = BodyCatalog.FindBodyPrefab("BasicTankBody").GetComponent<ModelLocator>().modelTransform;
+                var hull = model.GetComponentsInChildren<TankModel>(true).Last().name;
+                var turret = model.GetComponentsInChildren<Turret>(true).Last(t => t.type == Turret.TurretType.Main).name;
+                Assert.Matches(@"editor: \d+ hulls, \d+ turrets, \d+ cannons; applied ", text);
+                Assert.EndsWith($"applied {hull} with {turret}", text);
             }
             finally
             {

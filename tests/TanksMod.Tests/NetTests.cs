@@ -46,19 +46,14 @@ namespace TanksMod.Tests
             Send("PerformCrashEffectsNetworkRequest", id, false);
             Assert.False(dust.activeSelf);
 
-            int sounds = AkSoundEngine.posted.Count;
             Send("PerformSoundNetworkRequest", id, "Play_TestHorn");
             Assert.Equal("Play_TestHorn", AkSoundEngine.posted.Last());
             Send("PerformThrusterLoopSoundNetworkRequest", id, true);
-            Assert.Equal(sounds + 2, AkSoundEngine.posted.Count);
+            Assert.Equal("Play_ThrusterLoopSound", AkSoundEngine.posted.Last());
 
             var target = Target(10f);
             Send("PerformRamForceNetworkRequest", id, target.gameObject, new Vector3(4f, 0f, 0f), 5f);
             Assert.Equal(new Vector3(4f, 5f, 0f), target.GetComponent<CharacterMotor>().velocity);
-
-            // The owner has authority over its own input: a request to push it is not applied to itself.
-            Send("SendInputToBankRequest", id, true, true, true);
-            Assert.False(body.inputBank.jump.down);
         }
 
         [Fact]

@@ -15,17 +15,18 @@ namespace TanksMod.Tests
 
         public class Use
         {
-            public float lost, fuelBurnt, moved, risen, damage;
+            public float lost, fuelBurnt, moved, risen, damage, projectileDamage, firstHit;
+            public string projectile;
             public bool back;
             public List<string> states = new List<string>();
         }
 
-        // Spawns the body with the skill, a target 12 m ahead, holds the slot's input for the frames given, then lets go.
+        // Spawns the body with the skill, a sturdy target 12 m ahead, holds the slot's input for the frames given, then lets go.
         protected Use Press(string body, string slot, string skill, int held = 90, int after = 150, float fuel = -1f)
         {
             var b = Spawn(body, slot + "=" + skill);
             game.Step(30, "forward"); game.Step(30);
-            var target = Target(12f);
+            var target = Target(12f, 1e6f);
             var tank = b.GetComponent<TankController>();
             if (fuel >= 0f) tank.CurrentFuel() = fuel;
             float fuel0 = tank.CurrentFuel(), h0 = target.health, y = 0f;
@@ -34,10 +35,14 @@ namespace TanksMod.Tests
             var machine = b.GetComponent<SkillLocator>().GetSkill(SlotOf(slot)).stateMachine;
             var use = new Use();
             use.states.Add(machine.state.GetType().Name);
+            Random.InitState(0); // the same crit rolls whatever ran before
             for (int i = 0; i < held + after; i++)
             {
                 game.Step(1, i < held ? new[] { slot } : new string[0]);
-                use.damage += FiredSince(fired).Where(o => o.GetComponent<ProjectileController>()?.owner == b.gameObject).Sum(o => o.GetComponent<ProjectileDamage>()?.damage ?? 0f);
+                var own = FiredSince(fired).Where(o => o.GetComponent<ProjectileController>()?.owner == b.gameObject).ToList();
+                if (use.projectile == null && own.Count > 0) { use.projectile = own[0].name.Replace("(Clone)", ""); use.projectileDamage = own[0].GetComponent<ProjectileDamage>().damage; }
+                use.damage += own.Sum(o => o.GetComponent<ProjectileDamage>()?.damage ?? 0f);
+                if (use.firstHit == 0f && target && target.health < h0) use.firstHit = h0 - target.health;
                 fired = ProjectileManager.fired.Count;
                 var s = machine.state.GetType().Name;
                 if (use.states.Count == 0 || use.states[^1] != s) use.states.Add(s);
@@ -55,43 +60,45 @@ namespace TanksMod.Tests
 
         static SkillSlot SlotOf(string slot) => (SkillSlot)System.Enum.Parse(typeof(SkillSlot), slot, true);
 
+        // Each weapon's first projectile and its damage coefficient, or with none (hitscan) the coefficient of its first hit on the target.
         [Theory]
-        [InlineData("BasicTankBody", "primary", "Micro_Missle_Launcher")]
-        [InlineData("BasicTankBody", "secondary", "Piercing_Cannon")]
-        [InlineData("BasicTankBody", "secondary", "French_Gun")]
-        [InlineData("BasicTankBody", "secondary", "Minigun")]
-        [InlineData("BasicTankBody", "secondary", "Auto_Cannon")]
-        [InlineData("BasicTankBody", "special", "PELMETIX_BASICTANK_BODY_SPECIAL_LANDMINE_NAME")]
-        [InlineData("BasicTankBody", "special", "Self_Destruct")]
-        [InlineData("BasicTankBody", "utility", "Trencher")]
-        [InlineData("BasicTankBody", "primary", "Machine_Gun")]
-        [InlineData("BasicTankBody", "primary", "Grenade_Launcher")]
-        [InlineData("BasicTankBody", "primary", "Flamethrower")]
-        [InlineData("BasicTankBody", "secondary", "Crit_Cannon")]
-        [InlineData("BasicTankBody", "secondary", "Basic_Cannon")]
-        [InlineData("BasicTankBody", "secondary", "AA_Cannon")]
-        [InlineData("BasicTankBody", "secondary", "Cannon_MK_II")]
-        [InlineData("BasicTankBody", "secondary", "Celestial_Cannon")]
-        [InlineData("BasicTankBody", "special", "MiniLandmines")]
-        [InlineData("BasicTankBody", "special", "PELMETIX_BASICTANK_BODY_SPECIAL_BARREL_NAME")]
-        [InlineData("BasicTankBody", "special", "Missle_Launcher")]
-        [InlineData("BasicXtraTankBody", "primary", "Calliope")]
-        [InlineData("BasicXtraTankBody", "primary", "Rapid_Auto_Cannon")]
-        [InlineData("BasicXtraTankBody", "secondary", "Artillary_Cannon")]
-        [InlineData("BasicXtraTankBody", "secondary", "Cryo_Cannon")]
-        [InlineData("BasicXtraTankBody", "secondary", "Big_Bad_Cannon")]
-        [InlineData("BasicXtraTankBody", "special", "Blasticular")]
-        [InlineData("BasicNemesisTankBody", "primary", "Blaster")]
-        [InlineData("BasicTankBody", "secondary", "Knocker_Cannon")]
-        [InlineData("BasicTankBody", "secondary", "Howitzer", 150)]
-        [InlineData("BasicTankBody", "secondary", "Obliterator", 150)]
-        [InlineData("BasicXtraTankBody", "primary", "Bob_Semple_Turret")]
-        [InlineData("BasicXtraTankBody", "secondary", "Rogue_Cannon")]
-        [InlineData("BasicXtraTankBody", "secondary", "The_British_Cannon")]
-        public void WeaponHitsTheTargetOrFiresADamagingProjectileAndReturnsToIdle(string body, string slot, string skill, int held = 90)
+        [InlineData("BasicTankBody", "primary", "Micro_Missle_Launcher", "BasicSmallTankMissile", 10f)]
+        [InlineData("BasicTankBody", "secondary", "Piercing_Cannon", null, 35f)]
+        [InlineData("BasicTankBody", "secondary", "French_Gun", null, 5.5f)]
+        [InlineData("BasicTankBody", "secondary", "Minigun", null, 0.5f)]
+        [InlineData("BasicTankBody", "secondary", "Auto_Cannon", "AutoCannonProjectile", 20f)]
+        [InlineData("BasicTankBody", "special", "PELMETIX_BASICTANK_BODY_SPECIAL_LANDMINE_NAME", "BasicTankLandmine", 30f)]
+        [InlineData("BasicTankBody", "special", "Self_Destruct", null, 2000f)] // 1000, always a crit
+        [InlineData("BasicTankBody", "utility", "Trencher", null, 9f)]
+        [InlineData("BasicTankBody", "primary", "Machine_Gun", null, 0.8f)]
+        [InlineData("BasicTankBody", "primary", "Grenade_Launcher", "GrenadeLauncherPellet", 2.5f)]
+        [InlineData("BasicTankBody", "primary", "Flamethrower", "BasicFlameThrowerPellet", 0.25f)]
+        [InlineData("BasicTankBody", "secondary", "Crit_Cannon", "BasicTankCannonProjectile", 12f)]
+        [InlineData("BasicTankBody", "secondary", "Basic_Cannon", "MausCannonProjectile", 54f)]
+        [InlineData("BasicTankBody", "secondary", "AA_Cannon", "BasicAAProjectile", 3f)]
+        [InlineData("BasicTankBody", "secondary", "Cannon_MK_II", "SplashCannonProjectile", 22f)]
+        [InlineData("BasicTankBody", "secondary", "Celestial_Cannon", null, 18f)]
+        [InlineData("BasicTankBody", "special", "MiniLandmines", "BasicTankMiniLandmine", 7.5f)]
+        [InlineData("BasicTankBody", "special", "PELMETIX_BASICTANK_BODY_SPECIAL_BARREL_NAME", "FireBarrel", 65f)]
+        [InlineData("BasicTankBody", "special", "Missle_Launcher", "BasicLargeTankMissile", 9f)]
+        [InlineData("BasicXtraTankBody", "primary", "Calliope", "BasicTank_RogueCannon_Projectile", 12f)]
+        [InlineData("BasicXtraTankBody", "primary", "Rapid_Auto_Cannon", "BasicTank_RapidAutoCannon_Projectile", 5f)]
+        [InlineData("BasicXtraTankBody", "secondary", "Artillary_Cannon", "BasicTank_ArtilleryCannon_Projectile", 70f)]
+        [InlineData("BasicXtraTankBody", "secondary", "Cryo_Cannon", "BasicTank_CryoCannon_Projectile", 15f)]
+        [InlineData("BasicXtraTankBody", "secondary", "Big_Bad_Cannon", "BasicTank_BigBadCannon_Projectile", 20f, 5)]
+        [InlineData("BasicXtraTankBody", "special", "Blasticular", "BasicTank_BlasticularCannon_Projectile", 15f)]
+        [InlineData("BasicNemesisTankBody", "primary", "Blaster", "BasicTank_LaserProjectile_Projectile", 0.75f)]
+        [InlineData("BasicTankBody", "secondary", "Knocker_Cannon", "KnockerCannonProjectile", 17f)]
+        [InlineData("BasicTankBody", "secondary", "Howitzer", "HowitzerCannonProjectile", 70f, 150)]
+        [InlineData("BasicTankBody", "secondary", "Obliterator", "ObliteratorCannonProjectile", 120f, 150)]
+        [InlineData("BasicXtraTankBody", "primary", "Bob_Semple_Turret", null, 2f)]
+        [InlineData("BasicXtraTankBody", "secondary", "Rogue_Cannon", "BasicTank_RogueCannon_Projectile", 75f)]
+        [InlineData("BasicXtraTankBody", "secondary", "The_British_Cannon", "BasicTank_BritCannon_Projectile", 24f)]
+        public void WeaponHitsTheTargetOrFiresADamagingProjectileAndReturnsToIdle(string body, string slot, string skill, string projectile, float coefficient, int held = 90)
         {
             var use = Press(body, slot, skill, held);
-            Assert.True(use.lost > 0f || use.damage > 0f, $"lost {use.lost}, projectile damage {use.damage}, states {string.Join(">", use.states)}");
+            Assert.Equal(projectile, use.projectile);
+            Assert.Equal(coefficient, (projectile != null ? use.projectileDamage : use.firstHit) / game.Body.damage, coefficient * 0.01f);
             Assert.True(use.back, string.Join(">", use.states));
         }
 

@@ -89,6 +89,9 @@ namespace TanksMod.Tests
             var plain = Spawn("BasicTankBody");
             game.Step(30);
             float armor = plain.armor, attackSpeed = plain.attackSpeed, engine = plain.GetComponent<TankController>().speedBonus;
+            // The presses that take the skills out of Idle leave the Empty slots' machine in it.
+            game.Step(10, "primary", "special");
+            Assert.NotEqual("Idle", Machine("Weapon").state.GetType().Name);
             var empty = Spawn("BasicTankBody", "primary=Empty", "utility=Empty", "special=Empty");
             game.Step(30);
             Assert.Equal(armor + 30f, empty.armor);

@@ -61,18 +61,21 @@ namespace TanksMod.Tests
             Assert.Equal("Idle", State("Weapon2"));
         }
 
+        // Each mode's secondary cooldown (factor of the base, -1 none), armor (the base is 100) and damage against the starting mode, Mobility.
         [Theory]
-        [InlineData("primary", "Mobility", 1.5f, 0f)]
-        [InlineData("secondary", "Defense", -1f, 500f)]
-        [InlineData("special", "Offense", 0.5f, 0f)]
-        public void PowerCycleSetsTheChosenModesCooldownsAndArmor(string key, string mode, float cooldownFactor, float armor)
+        [InlineData("primary", "Mobility", 1.5f, 100f, 1f)]
+        [InlineData("secondary", "Defense", -1f, 600f, 1f)]
+        [InlineData("special", "Offense", 0.5f, 0f, 2f)]
+        public void PowerCycleSetsTheChosenModesCooldownsArmorAndDamage(string key, string mode, float cooldownFactor, float armor, float damageFactor)
         {
             var b = SpawnFacingForward("utility=Power_Cycle");
+            float damage = b.damage;
             game.Step(5, "utility"); game.Step(5); game.Step(5, key); game.Step(70);
             Assert.Equal(mode, State("PowerCycle"));
             var s = b.skillLocator.secondary;
             Assert.Equal(cooldownFactor < 0f ? -1f : s.baseSkill.baseRechargeInterval * cooldownFactor, s.cooldownOverride, 3);
-            Assert.True(b.armor >= armor, "armor " + b.armor);
+            Assert.Equal(armor, b.armor, 3);
+            Assert.Equal(damage * damageFactor, b.damage, 3);
         }
 
         [Theory]
