@@ -16,16 +16,6 @@ namespace TanksMod.Tests
     {
         public TankTests(GameFixture f) : base(f) { }
 
-        string TankState => Machine("Tank").state.GetType().Name;
-
-        // Steps up to the frames given, holding the inputs, until the Tank machine reaches the state; returns the states seen.
-        List<string> StepUntil(string state, int frames, params string[] held)
-        {
-            var seen = new List<string> { TankState };
-            for (int i = 0; i < frames && TankState != state; i++) { game.Step(1, held); if (seen[^1] != TankState) seen.Add(TankState); }
-            return seen;
-        }
-
         [Fact]
         public void BasicTankIsSelectableWithItsMachinesSkillRowsAndSkins()
         {
@@ -81,7 +71,7 @@ namespace TanksMod.Tests
         public void AHeavyHitInFlightLosesControlUntilLanding()
         {
             var body = Spawn("BasicTankBody");
-            var attacker = game.SpawnTarget(20f);
+            Target(20f);
             game.Step(30, "jump");
             Assert.Equal("Flight", TankState);
             game.Hit(body.healthComponent.fullCombinedHealth * 0.05f);
@@ -92,7 +82,6 @@ namespace TanksMod.Tests
             Assert.Equal("ControlLoss", TankState);
             var seen = StepUntil("Normal", 600);
             Assert.True(seen.Last() == "Normal" && seen.Contains("ControlLoss"), string.Join(">", seen));
-            Object.Destroy(attacker.gameObject);
         }
 
         [Fact]
@@ -101,6 +90,9 @@ namespace TanksMod.Tests
             var plain = Spawn("BasicTankBody");
             game.Step(30);
             float armor = plain.armor, attackSpeed = plain.attackSpeed, engine = plain.GetComponent<TankController>().speedBonus;
+            // The presses that take the skills out of Idle leave the Empty slots' machine in it.
+            game.Step(10, "primary", "special");
+            Assert.NotEqual("Idle", Machine("Weapon").state.GetType().Name);
             var empty = Spawn("BasicTankBody", "primary=Empty", "utility=Empty", "special=Empty");
             game.Step(30);
             Assert.Equal(armor + 30f, empty.armor);

@@ -18,15 +18,13 @@ namespace TanksMod.Tests
             return b;
         }
 
-        HealthComponent TargetAhead(CharacterBody b, float distance) => Target(new Vector3(b.transform.position.x, 0f, b.transform.position.z + distance), 100000f);
-
         string State(string machine) => Machine(machine).state.GetType().Name;
 
         [Fact]
         public void HeavyWeightRamsWhatItDrivesInto()
         {
             var b = SpawnFacingForward();
-            var target = TargetAhead(b, 6f);
+            var target = Target(6f, 100000f);
             target.GetComponentInChildren<HurtBox>().transform.localPosition = Vector3.up * 0.5f;
             float h0 = target.health;
             game.Step(90, "forward");
@@ -38,7 +36,7 @@ namespace TanksMod.Tests
         public void HeavyWeightExplodesOnAHardLanding()
         {
             var b = SpawnFacingForward();
-            var target = TargetAhead(b, 8f);
+            var target = Target(8f, 100000f);
             float h0 = target.health;
             b.transform.position += Vector3.up * 20f;
             var seen = new System.Collections.Generic.List<string>();
@@ -63,18 +61,21 @@ namespace TanksMod.Tests
             Assert.Equal("Idle", State("Weapon2"));
         }
 
+        // Each mode's secondary cooldown (factor of the base, -1 none), armor (the base is 100) and damage against the starting mode, Mobility.
         [Theory]
-        [InlineData("primary", "Mobility", 1.5f, 0f)]
-        [InlineData("secondary", "Defense", -1f, 500f)]
-        [InlineData("special", "Offense", 0.5f, 0f)]
-        public void PowerCycleSetsTheChosenModesCooldownsAndArmor(string key, string mode, float cooldownFactor, float armor)
+        [InlineData("primary", "Mobility", 1.5f, 100f, 1f)]
+        [InlineData("secondary", "Defense", -1f, 600f, 1f)]
+        [InlineData("special", "Offense", 0.5f, 0f, 2f)]
+        public void PowerCycleSetsTheChosenModesCooldownsArmorAndDamage(string key, string mode, float cooldownFactor, float armor, float damageFactor)
         {
             var b = SpawnFacingForward("utility=Power_Cycle");
+            float damage = b.damage;
             game.Step(5, "utility"); game.Step(5); game.Step(5, key); game.Step(70);
             Assert.Equal(mode, State("PowerCycle"));
             var s = b.skillLocator.secondary;
             Assert.Equal(cooldownFactor < 0f ? -1f : s.baseSkill.baseRechargeInterval * cooldownFactor, s.cooldownOverride, 3);
-            Assert.True(b.armor >= armor, "armor " + b.armor);
+            Assert.Equal(armor, b.armor, 3);
+            Assert.Equal(damage * damageFactor, b.damage, 3);
         }
 
         [Theory]
@@ -84,7 +85,7 @@ namespace TanksMod.Tests
         public void ShieldsGrantAPowerAbilityThatEndsThem(string slot, string state)
         {
             var b = SpawnFacingForward("special=Shields");
-            var target = TargetAhead(b, 8f);
+            var target = Target(8f, 100000f);
             float h0 = target.health;
             int fired = ProjectileManager.fired.Count;
             game.Step(5, "special"); game.Step(30);
