@@ -155,7 +155,7 @@ namespace TanksMod.Example
             lobbyUser = user; lobbyBody = bodyName; soundsSeen = AkSoundEngine.posted.Count;
         }
 
-        // The lobby's part of a step: the local user's loadout choices, and the events of the garage clip the mannequin's animator plays once it stands.
+        // The lobby's part of a step: the local user's loadout choices; the mannequin shown once it stands.
         public void StepLobby(int frames, params string[] choices)
         {
             if (choices.Length > 0) Choose(lobbyUser.localUser.userProfile.loadout, lobbyBody, choices);
@@ -164,14 +164,10 @@ namespace TanksMod.Example
                 Host.Step();
                 var slot = UnityEngine.Object.FindObjectOfType<RoR2.SurvivorMannequins.SurvivorMannequinSlotController>();
                 if (!slot || !slot.mannequinInstanceTransform) continue;
-                if (slot.mannequinInstanceTransform != mannequin) { mannequin = slot.mannequinInstanceTransform; mannequinTime = 0f; }
-                float before = mannequinTime; mannequinTime += Time.deltaTime;
-                foreach (var e in GarageClip.Where(e => e.time > before - 1e-4f && e.time <= mannequinTime - 1e-4f))
-                    foreach (var animator in mannequin.GetComponentsInChildren<Animator>(true)) animator.SendMessage(e.name, SendMessageOptions.DontRequireReceiver);
+                mannequin = slot.mannequinInstanceTransform;
             }
         }
-        static readonly (float time, string name)[] GarageClip = { (0f, "Play_GarageDoorOpening"), (1f, "Play_Lifting"), (2.5f, "Play_LiftAtTop") };
-        NetworkUser lobbyUser; string lobbyBody; Transform mannequin; float mannequinTime; int soundsSeen;
+        NetworkUser lobbyUser; string lobbyBody; Transform mannequin; int soundsSeen;
 
         // One lobby line: the loadout panel's row labels, the mannequin's hull, turret, paint, glow and texture, its stat sign, and the sounds played.
         public string LobbyStatus()

@@ -97,6 +97,27 @@ namespace TanksMod.Tests
             Assert.True(use.back, string.Join(">", use.states));
         }
 
+        // The Splash Cannon's shell splashes, where it hits, into 10 pellets, each at the pellet share (5%) of its damage.
+        [Fact]
+        public void SplashCannonShellSplashesIntoTenPelletsAtTheirShareOfItsDamage()
+        {
+            var b = Spawn("BasicTankBody", "secondary=Cannon_MK_II");
+            game.Step(30, "forward"); game.Step(30);
+            Target(new Vector3(b.transform.position.x, 0f, b.transform.position.z + 12f));
+            int fired = ProjectileManager.fired.Count;
+            var shots = new List<(string name, float damage)>();
+            for (int i = 0; i < 120; i++)
+            {
+                game.Step(1, i < 5 ? new[] { "secondary" } : new string[0]);
+                shots.AddRange(FiredSince(fired).Select(o => (o.name, o.GetComponent<ProjectileDamage>().damage)));
+                fired = ProjectileManager.fired.Count;
+            }
+            float shell = shots.Single(s => s.name.StartsWith("SplashCannonProjectile")).damage;
+            var pellets = shots.Where(s => s.name.StartsWith("SplashCannonPellet")).ToList();
+            Assert.Equal(10, pellets.Count);
+            Assert.All(pellets, p => Assert.Equal(shell * 0.05f, p.damage, 2));
+        }
+
         [Theory]
         [InlineData("Dash_Plow")]
         [InlineData("Dash_Spikes")]

@@ -109,7 +109,8 @@ namespace RoR2.Projectile
 
     public class ProjectileExplosion : MonoBehaviour
     {
-        public float blastRadius, blastDamageCoefficient = 1f, blastProcCoefficient = 1f;
+        public float blastRadius, blastDamageCoefficient = 1f, blastProcCoefficient = 1f, childrenDamageCoefficient;
+        public int childrenCount;
         public GameObject explosionEffect, childrenProjectilePrefab;
         public Vector3 bonusBlastForce;
         public BlastAttack.FalloffModel falloffModel = BlastAttack.FalloffModel.Linear;
@@ -156,8 +157,8 @@ namespace RoR2.Projectile
                     damageType = pd.damageType, damageColorIndex = pd.damageColorIndex, procChainMask = pc ? pc.procChainMask : default, procCoefficient = blastProcCoefficient, falloffModel = falloffModel
                 }.Fire();
             if (impactEffect || explosionEffect) EffectManager.SpawnEffect(impactEffect ? impactEffect : explosionEffect, new EffectData { origin = transform.position, scale = blastRadius }, true);
-            if (childrenProjectilePrefab && pd)
-                ProjectileManager.instance.FireProjectile(childrenProjectilePrefab, transform.position, Quaternion.LookRotation(Vector3.up), pc ? pc.owner : null, pd.damage, pd.force, pd.crit);
+            for (int i = 0; childrenProjectilePrefab && pd && i < childrenCount; i++)
+                ProjectileManager.instance.FireProjectile(childrenProjectilePrefab, transform.position, Quaternion.LookRotation(Vector3.up), pc ? pc.owner : null, pd.damage * childrenDamageCoefficient, pd.force, pd.crit);
             Destroy(gameObject);
         }
     }

@@ -106,7 +106,17 @@ namespace UnityEngine
                 int hash = t[2].IndexOf('['), nth = hash > 0 ? int.Parse(t[2].Substring(hash + 1).TrimEnd(']')) : 0;
                 var type = FindType(hash > 0 ? t[2].Substring(0, hash) : t[2]);
                 var target = type == typeof(GameObject) ? (object)go : nth > 0 ? go.GetComponents(type)[nth] : go.GetComponent(type) ?? go.AddComponent(type);
-                var member = Member(target.GetType(), t[3]);
+                // "a.b[n].c" reaches through member values (made when null) and list elements to the member set or added to.
+                var path = t[3].Split('.');
+                foreach (var step in path.Take(path.Length - 1))
+                {
+                    int bracket = step.IndexOf('[');
+                    var through = Member(target.GetType(), bracket > 0 ? step.Substring(0, bracket) : step);
+                    var value = through.Get(target);
+                    if (value == null) through.Set(target, value = Activator.CreateInstance(through.Type, true));
+                    target = bracket > 0 ? ((IList)value)[int.Parse(step.Substring(bracket + 1).TrimEnd(']'))] : value;
+                }
+                var member = Member(target.GetType(), path[path.Length - 1]);
                 if (t[0] == "set") { member.Set(target, Convert(root, string.Join(" ", t.Skip(4)), member.Type, t.Skip(4).ToArray())); return; }
                 var current = member.Get(target);
                 var elementType = member.Type.IsArray ? member.Type.GetElementType() : member.Type.GetGenericArguments()[0];

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Animator: parameters, layer weights, speed and the state played are stored; nothing is animated.
+// Stand-in for UnityEngine's Animator: parameters, layer weights, speed and the state played are stored; nothing is animated, but a playing clip sends its events.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,6 +11,13 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length = 1f, frameRate = 60f;
+        public AnimationEvent[] events = new AnimationEvent[0];
+    }
+
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
     }
 
     public class AnimatorOverrideController : RuntimeAnimatorController
@@ -31,7 +38,8 @@ namespace UnityEngine
         public bool IsTag(string tag) => false;
     }
 
-    public class Animator : Behaviour
+    // Stepped as the host steps scripts: the controller's first clip is its default state, playing from enabling; a playing clip sends each event its time passes to this object's components.
+    public class Animator : MonoBehaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         public float speed = 1f;
@@ -46,6 +54,7 @@ namespace UnityEngine
             public Dictionary<int, float> layerWeights = new Dictionary<int, float>();
             public List<string> layers = new List<string> { "Base Layer" };
             public Dictionary<int, string> playing = new Dictionary<int, string>();
+            public float clipTime;
         }
         static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Animator, State> states = new System.Runtime.CompilerServices.ConditionalWeakTable<Animator, State>();
         State st => states.GetOrCreateValue(this);
@@ -82,7 +91,7 @@ namespace UnityEngine
         public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
         public float GetLayerWeight(int layerIndex) => layerWeights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1f : 0f;
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => playing[Mathf.Max(layer, 0)] = stateName;
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { playing[Mathf.Max(layer, 0)] = stateName; if (layer <= 0) st.clipTime = 0f; }
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f) => Play(stateName, layer);
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) => Play(stateName, layer);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -90,7 +99,16 @@ namespace UnityEngine
             var s = CurrentState(layerIndex);
             return new AnimatorStateInfo { stateName = s, speed = speed, length = 1f, shortNameHash = s == null ? 0 : StringToHash(s), fullPathHash = s == null ? 0 : StringToHash(s) };
         }
-        public void Update(float deltaTime) { }
+        public void Update(float deltaTime)
+        {
+            var clips = runtimeAnimatorController ? runtimeAnimatorController.animationClips : new AnimationClip[0];
+            var clip = System.Array.Find(clips, c => c && c.name == CurrentState());
+            float from = st.clipTime;
+            st.clipTime += deltaTime * speed;
+            if (clip) foreach (var e in clip.events) if (e.time >= from - 1e-4f && e.time < st.clipTime - 1e-4f) SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+        }
+        void OnEnable() { if (CurrentState() == null && runtimeAnimatorController && runtimeAnimatorController.animationClips.Length > 0) Play(runtimeAnimatorController.animationClips[0].name); }
+        void LateUpdate() => Update(Time.deltaTime);
         public void Rebind() { floats.Clear(); ints.Clear(); bools.Clear(); playing.Clear(); }
     }
 }
