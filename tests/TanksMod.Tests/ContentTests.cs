@@ -31,6 +31,12 @@ namespace TanksMod.Tests
             body.inventory.RemoveItem(RoR2Content.Items.IgniteOnKill);
             game.Step(1);
             Assert.DoesNotContain(hull.GetComponentsInChildren<Transform>(true), t => t && t.name.StartsWith("DisplayGasoline"));
+            game.Step(10);
+            body.inventory.GiveItem(RoR2Content.Items.Syringe);
+            game.Step(1);
+            var gun = model.GetComponent<ChildLocator>().FindChild("MachineGun");
+            Assert.Equal("MachineGun", gun.parent.name);
+            Assert.Same(gun, model.GetComponentsInChildren<Transform>(true).Single(t => t.name.StartsWith("DisplaySyringeCluster")).parent);
         }
 
         static UnlockableDef Unlockable(CharacterBody body, string skillName) => body.GetComponents<GenericSkill>()

@@ -35,8 +35,31 @@ namespace TanksMod.Tests
             game.Step(60);
             Assert.False(dust.isPlaying);
             Modules.Config.disableGroundVFX.Value = true;
-            try { game.Step(30, "forward"); Assert.False(dust.isPlaying); }
+            try
+            {
+                game.Step(30, "forward"); Assert.False(dust.isPlaying);
+                Assert.False(Spawn("BasicTankBody").modelLocator.modelTransform.Find("TrackDust").GetComponent<ParticleSystem>().isPlaying);
+            }
             finally { Modules.Config.disableGroundVFX.Value = false; }
+        }
+
+        // Each hull's WheelsManager sets its wheels on the ground (radius 0.3 above it) from their place 0.5 up, unless the config disables its raycast: the Bruiser's tracks, the Staghound's wheels.
+        [Theory]
+        [InlineData("5=0", false)]
+        [InlineData("5=4", true)]
+        public void WheelsFollowTheGroundUnlessTheirRaycastIsDisabled(string hull, bool wheeled)
+        {
+            var option = wheeled ? Modules.Config.disableRaycastForWheels : Modules.Config.disableRaycastForTracks;
+            float WheelHeight()
+            {
+                var body = Spawn("BasicTankBody", hull);
+                game.Step(30);
+                return body.modelLocator.modelTransform.GetComponentInChildren<Modules.Components.User.Wheel>().transform.position.y;
+            }
+            Assert.Equal(0.3f, WheelHeight(), 1);
+            option.Value = true;
+            try { Assert.Equal(0.5f, WheelHeight(), 1); }
+            finally { option.Value = false; }
         }
 
         [Fact]

@@ -54,6 +54,7 @@ namespace TanksMod.Tests
             {
                 game.StepLobby(30, "4=2");
                 Assert.Contains(" hull=Tank_Destroyer turret=- ", game.LobbyStatus());
+                Assert.Contains(" paint=(1,0.78,0) glow=(0.03,0.57,0.98) texture=Dirty ", game.LobbyStatus());
                 Assert.Contains(" loadout=0,0,0,0,2,2,0,0", game.LobbyStatus());
                 game.StepLobby(30, "4=0");
                 Assert.Contains(" loadout=0,6,0,0,0,2,0,0", game.LobbyStatus());

@@ -53,6 +53,7 @@ namespace TanksMod.Tests
             Assert.Equal("Mega War Tank", Language.GetString("PELMETIX_BASICTANK_XTRA_BODY_NAME"));
             var cannon = Language.GetString("PELMETIX_BASICTANK_BODY_SECONDARY_CANNON_DESCRIPTION");
             Assert.Contains("Skill Stats:", cannon); Assert.Contains("Cooldown: 7s", cannon); Assert.Contains("Blast Radius: 10m", cannon);
+            Assert.Contains("Weight: 10", cannon);
             Assert.Contains("LeftControl", Language.GetString("PELMETIX_BASICTANK_BODY_HOVER_PASSIVE_DESCRIPTION"));
             Assert.Contains(SkillCatalog.allSkillDefs, s => s.skillDescriptionToken != null && Language.GetString(s.skillDescriptionToken).Contains("Engine Power: "));
             Assert.Equal("As Celestial War Tank, Obtain 10000 HP.", Language.GetString("PELMETIX_BASICTANK_BODY_BUNKER_BODY_ACHIEVEMENT_DESC"));

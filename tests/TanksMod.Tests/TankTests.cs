@@ -212,6 +212,7 @@ namespace TanksMod.Tests
             Assert.Equal("DeathState", main.state.GetType().Name);
             Assert.Contains("Play_DeathSound", AkSoundEngine.posted.Skip(posted));
             Assert.Equal(!selfDestruct, model.activeSelf);
+            if (selfDestruct) Assert.False(model.GetComponentsInChildren<Light>(true).Single().enabled);
             game.Step(250);
             Assert.False(body);
         }

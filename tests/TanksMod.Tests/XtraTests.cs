@@ -56,10 +56,12 @@ namespace TanksMod.Tests
         public void DuoCannonFiresOnceOnTapTwiceWhenChargedAndNotWhenReleasedEarly(int held, string fired)
         {
             SpawnFacingForward("secondary=Double_Barrel_Cannon");
+            int shells = ProjectileManager.fired.Count;
             var seen = new System.Collections.Generic.List<string>();
             for (int i = 0; i < held + 60; i++) { game.Step(1, i < held ? new[] { "secondary" } : new string[0]); seen.Add(State("Weapon2")); }
             Assert.Equal(fired != null, seen.Any(n => n.StartsWith("DoubleBarrelCannonFire")));
             if (fired != null) Assert.Equal(fired, seen.First(n => n.StartsWith("DoubleBarrelCannonFire")));
+            Assert.Equal(fired == null ? 0 : fired.EndsWith("Double") ? 2 : 1, ProjectileManager.fired.Count - shells);
             Assert.Equal("Idle", State("Weapon2"));
         }
 
