@@ -70,7 +70,7 @@ namespace TanksMod.Tests
         [InlineData("BasicTankBody", "secondary", "Auto_Cannon", "AutoCannonProjectile", 20f)]
         [InlineData("BasicTankBody", "special", "PELMETIX_BASICTANK_BODY_SPECIAL_LANDMINE_NAME", "BasicTankLandmine", 30f)]
         [InlineData("BasicTankBody", "special", "Self_Destruct", null, 2000f)] // 1000, always a crit
-        [InlineData("BasicTankBody", "utility", "Trencher", null, 9f)]
+        [InlineData("BasicTankBody", "utility", "Trencher", null, 9f, 90, 0.1f)] // the emerging blast falls off with distance
         [InlineData("BasicTankBody", "primary", "Machine_Gun", null, 0.8f)]
         [InlineData("BasicTankBody", "primary", "Grenade_Launcher", "GrenadeLauncherPellet", 2.5f)]
         [InlineData("BasicTankBody", "primary", "Flamethrower", "BasicFlameThrowerPellet", 0.25f)]
@@ -95,11 +95,11 @@ namespace TanksMod.Tests
         [InlineData("BasicXtraTankBody", "primary", "Bob_Semple_Turret", null, 2f)]
         [InlineData("BasicXtraTankBody", "secondary", "Rogue_Cannon", "BasicTank_RogueCannon_Projectile", 75f)]
         [InlineData("BasicXtraTankBody", "secondary", "The_British_Cannon", "BasicTank_BritCannon_Projectile", 24f)]
-        public void WeaponHitsTheTargetOrFiresADamagingProjectileAndReturnsToIdle(string body, string slot, string skill, string projectile, float coefficient, int held = 90)
+        public void WeaponHitsTheTargetOrFiresADamagingProjectileAndReturnsToIdle(string body, string slot, string skill, string projectile, float coefficient, int held = 90, float within = 0.01f)
         {
             var use = Press(body, slot, skill, held);
             Assert.Equal(projectile, use.projectile);
-            Assert.Equal(coefficient, (projectile != null ? use.projectileDamage : use.firstHit) / game.Body.damage, coefficient * 0.01f);
+            Assert.Equal(coefficient, (projectile != null ? use.projectileDamage : use.firstHit) / game.Body.damage, coefficient * within);
             Assert.True(use.back, string.Join(">", use.states));
         }
 
@@ -109,7 +109,7 @@ namespace TanksMod.Tests
         {
             var b = Spawn("BasicTankBody", "secondary=Cannon_MK_II");
             game.Step(30, "forward"); game.Step(30);
-            Target(new Vector3(b.transform.position.x, 0f, b.transform.position.z + 12f));
+            Target(12f);
             int fired = ProjectileManager.fired.Count;
             var shots = new List<(string name, float damage)>();
             for (int i = 0; i < 120; i++)
