@@ -147,6 +147,15 @@ namespace TanksMod.Example
             }
         }
 
+        // As the character select does: the local user's choices join the user's loadout, checked against the user's unlockables.
+        static void ChooseChecked(UserProfile profile, string bodyName, string[] choices)
+        {
+            var chosen = new Loadout();
+            profile.loadout.Copy(chosen);
+            Choose(chosen, bodyName, choices);
+            profile.SetLoadout(chosen);
+        }
+
         // As the game does before a run: the lobby scene with the character select (its loadout panel) and the mannequins; the local user picks the survivor and loadout.
         public void EnterLobby(string bodyName, params string[] choices)
         {
@@ -154,7 +163,7 @@ namespace TanksMod.Example
             var user = UnityEngine.Object.Instantiate(FindPlayerPrefab()).GetComponent<NetworkUser>();
             user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user;
             user.bodyIndexPreference = BodyCatalog.FindBodyIndex(bodyName);
-            Choose(user.localUser.userProfile.loadout, bodyName, choices);
+            ChooseChecked(user.localUser.userProfile, bodyName, choices);
             var select = new GameObject("CharacterSelectUI").AddComponent<RoR2.UI.CharacterSelectController>();
             new GameObject("LoadoutPanel").AddComponent<RoR2.UI.LoadoutPanelController>().transform.SetParent(select.transform, false);
             new GameObject("SurvivorMannequinDiorama").AddComponent<RoR2.SurvivorMannequins.SurvivorMannequinDioramaController>();
@@ -164,7 +173,7 @@ namespace TanksMod.Example
         // The lobby's part of a step: the local user's loadout choices; the mannequin shown once it stands.
         public void StepLobby(int frames, params string[] choices)
         {
-            if (choices.Length > 0) Choose(lobbyUser.localUser.userProfile.loadout, lobbyBody, choices);
+            if (choices.Length > 0) ChooseChecked(lobbyUser.localUser.userProfile, lobbyBody, choices);
             for (int i = 0; i < frames; i++)
             {
                 Host.Step();
@@ -235,7 +244,8 @@ namespace TanksMod.Example
             Body.inventory.GiveItem(ItemCatalog.GetItemDef(ItemCatalog.FindItemIndex(item)) ?? throw new ArgumentException("no item named " + item), count);
             var model = Body.modelLocator.modelTransform;
             var displays = model.GetComponent<CharacterModel>().itemDisplayRuleSet.keyAssetRuleGroups.SelectMany(g => g.displayRuleGroup.rules).Where(r => r.followerPrefab).Select(r => r.followerPrefab.name + "(Clone)").ToList();
-            return "displays=" + string.Join(",", model.GetComponentsInChildren<Transform>().Where(t => displays.Contains(t.name)).Select(t => t.name.Replace("(Clone)", "") + "@" + t.parent.name));
+            var pairs = model.GetComponent<ChildLocator>().transformPairs;
+            return "displays=" + string.Join(",", model.GetComponentsInChildren<Transform>().Where(t => displays.Contains(t.name)).Select(t => t.name.Replace("(Clone)", "") + "@" + (pairs.FirstOrDefault(p => p.transform == t.parent).name ?? t.parent.name)));
         }
 
         // Has the standing target hit the survivor for that damage, through TakeDamage with the target as attacker.
