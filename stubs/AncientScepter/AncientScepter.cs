@@ -33,6 +33,7 @@ namespace AncientScepter
             ItemDef = ScriptableObject.CreateInstance<ItemDef>();
             ItemDef.name = "ITEM_ANCIENT_SCEPTER";
             ItemDef.nameToken = "ITEM_ANCIENT_SCEPTER_NAME";
+            R2API.ContentManagement.R2APIContentManager.ItemDefs.Add(ItemDef);
             CharacterBody.onBodyStartGlobal += body => { if (body.inventory) body.inventory.onInventoryChanged += () => HandleScepterSkill(body); HandleScepterSkill(body); };
         }
 

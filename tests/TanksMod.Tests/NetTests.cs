@@ -59,9 +59,11 @@ namespace TanksMod.Tests
         [Fact]
         public void WithTheScepterTheElevenSecondariesGetUpgrades()
         {
-            var start = new ProcessStartInfo("dotnet", $"\"{typeof(Game).Assembly.Location}\" --scepter --config \"{Path.Combine(GameFixture.ConfigDir, "scepter")}\"")
+            var start = new ProcessStartInfo("dotnet", $"\"{typeof(Game).Assembly.Location}\" --scepter --config \"{Path.Combine(GameFixture.ConfigDir, "scepter")}\" BasicTankBody")
                 { RedirectStandardOutput = true, RedirectStandardInput = true, UseShellExecute = false };
             using var run = Process.Start(start);
+            // The Doctor's Cannon, the Critical Cannon's upgrade, fired at a target while the scepter is held.
+            run.StandardInput.Write("30\ntarget 12\ngive ITEM_ANCIENT_SCEPTER\n90 secondary\n120\n");
             run.StandardInput.Close();
             var output = run.StandardOutput.ReadToEnd();
             run.WaitForExit();
@@ -72,6 +74,7 @@ namespace TanksMod.Tests
             Assert.Equal(11, upgrades.Select(m => m.Groups[1].Value).Distinct().Count());
             int projectiles = int.Parse(Regex.Match(output, @"projectiles: (\d+)").Groups[1].Value);
             Assert.True(projectiles > ContentManager.allLoadedContentPacks.Sum(p => p.projectilePrefabs.Count), output);
+            Assert.True(float.Parse(Regex.Match(output, @"targets=([\d.]+)\s*$").Groups[1].Value) < 10000f, output);
         }
     }
 }
