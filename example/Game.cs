@@ -120,7 +120,6 @@ namespace TanksMod.Example
             unlocksSeen = new HashSet<string>(UnlockableCatalog.unlockableDefs.Where(u => user.localUser.userProfile.HasUnlockable(u)).Select(u => u.cachedName));
             soundsSeen = AkSoundEngine.posted.Count;
             Body = Master.SpawnBody(Vector3.zero, Quaternion.identity);
-            AchievementManager.Update();
             rig.target = Body.gameObject;
             projectilesSeen = ProjectileManager.fired.Count; effectsSeen = EffectManager.requested.Count;
             return Body;
@@ -230,7 +229,7 @@ namespace TanksMod.Example
         // As the combat director does with a chosen card: spawns a monster from the first card the mod handed to DirectorAPI, at the given distance in front of the survivor.
         public CharacterMaster SpawnMonster(float distance)
         {
-            var card = R2API.DirectorAPI.AddedMonsters[0].holder.Card.spawnCard;
+            var card = R2API.DirectorAPI.AddedMonsters[0].Card.spawnCard;
             var pos = Body.transform.position + Body.transform.forward * distance;
             var master = card.DoSpawn(new Vector3(pos.x, 0f, pos.z), Quaternion.LookRotation(-Body.transform.forward), new DirectorSpawnRequest(card) { teamIndexOverride = TeamIndex.Monster }).spawnedInstance.GetComponent<CharacterMaster>();
             monsters.Add(master);

@@ -31,27 +31,7 @@ namespace BepInEx.Configuration
 
     public abstract class AcceptableValueBase
     {
-        public Type ValueType { get; }
-        protected AcceptableValueBase(Type valueType) { ValueType = valueType; }
         public abstract object Clamp(object value);
-        public abstract bool IsValid(object value);
-    }
-
-    public class AcceptableValueRange<T> : AcceptableValueBase where T : IComparable
-    {
-        public T MinValue { get; }
-        public T MaxValue { get; }
-        public AcceptableValueRange(T minValue, T maxValue) : base(typeof(T)) { MinValue = minValue; MaxValue = maxValue; }
-        public override object Clamp(object value) => MinValue.CompareTo(value) > 0 ? MinValue : MaxValue.CompareTo(value) < 0 ? MaxValue : value;
-        public override bool IsValid(object value) => MinValue.CompareTo(value) <= 0 && MaxValue.CompareTo(value) >= 0;
-    }
-
-    public class AcceptableValueList<T> : AcceptableValueBase where T : IEquatable<T>
-    {
-        public T[] AcceptableValues { get; }
-        public AcceptableValueList(params T[] acceptableValues) : base(typeof(T)) { AcceptableValues = acceptableValues; }
-        public override object Clamp(object value) => IsValid(value) ? value : AcceptableValues[0];
-        public override bool IsValid(object value) => value is T v && AcceptableValues.Any(x => x.Equals(v));
     }
 
     public abstract class ConfigEntryBase
@@ -107,7 +87,6 @@ namespace BepInEx.Configuration
         public event EventHandler<SettingChangedEventArgs> SettingChanged;
         public event EventHandler ConfigReloaded;
 
-        public ConfigFile(string configPath, bool saveOnInit) : this(configPath, saveOnInit, null) { }
         public ConfigFile(string configPath, bool saveOnInit, BepInPlugin ownerMetadata)
         {
             ConfigFilePath = Path.GetFullPath(configPath);
@@ -117,17 +96,7 @@ namespace BepInEx.Configuration
         }
 
         public ICollection<ConfigDefinition> Keys => entries.Keys;
-        public int Count => entries.Count;
         public ConfigEntryBase this[ConfigDefinition key] => entries[key];
-        public ConfigEntryBase this[string section, string key] => entries[new ConfigDefinition(section, key)];
-        public bool ContainsKey(ConfigDefinition key) => entries.ContainsKey(key);
-
-        public bool TryGetEntry<T>(ConfigDefinition configDefinition, out ConfigEntry<T> entry)
-        {
-            entry = entries.TryGetValue(configDefinition, out var e) ? e as ConfigEntry<T> : null;
-            return entry != null;
-        }
-        public bool TryGetEntry<T>(string section, string key, out ConfigEntry<T> entry) => TryGetEntry(new ConfigDefinition(section, key), out entry);
 
         public ConfigEntry<T> Bind<T>(ConfigDefinition configDefinition, T defaultValue, ConfigDescription configDescription = null)
         {
@@ -138,7 +107,6 @@ namespace BepInEx.Configuration
             if (SaveOnConfigSet) Save();
             return entry;
         }
-        public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, ConfigDescription configDescription = null) => Bind(new ConfigDefinition(section, key), defaultValue, configDescription);
         public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, string description) => Bind(new ConfigDefinition(section, key), defaultValue, new ConfigDescription(description));
 
         public void Reload()
@@ -229,7 +197,6 @@ namespace BepInEx.Configuration
         private bool ModifiersHeld() => Modifiers.All(Input.GetKey);
         public bool IsDown() => MainKey != KeyCode.None && Input.GetKeyDown(MainKey) && ModifiersHeld();
         public bool IsPressed() => MainKey != KeyCode.None && Input.GetKey(MainKey) && ModifiersHeld();
-        public bool IsUp() => MainKey != KeyCode.None && Input.GetKeyUp(MainKey) && ModifiersHeld();
         public string Serialize() => string.Join(" + ", (keys ?? new[] { KeyCode.None }).Select(k => k.ToString()));
         public static KeyboardShortcut Deserialize(string str)
         {

@@ -27,13 +27,6 @@ namespace BepInEx
         public BepInDependency(string DependencyGUID, DependencyFlags Flags = DependencyFlags.HardDependency) { this.DependencyGUID = DependencyGUID; this.Flags = Flags; }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class BepInProcess : Attribute
-    {
-        public string ProcessName { get; }
-        public BepInProcess(string ProcessName) { this.ProcessName = ProcessName; }
-    }
-
     public class PluginInfo
     {
         public BepInPlugin Metadata { get; set; }

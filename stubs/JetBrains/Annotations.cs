@@ -4,6 +4,4 @@ using System;
 namespace JetBrains.Annotations
 {
     [AttributeUsage(AttributeTargets.All)] public sealed class CanBeNullAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.All)] public sealed class NotNullAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.All)] public sealed class UsedImplicitlyAttribute : Attribute { }
 }

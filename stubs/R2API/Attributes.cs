@@ -10,8 +10,8 @@ namespace R2API.Utils
         public R2APISubmoduleDependency(params string[] submoduleName) { SubmoduleNames = submoduleName; }
     }
 
-    public enum CompatibilityLevel { NoNeedForSync, EveryoneMustHaveMod }
-    public enum VersionStrictness { DifferentModVersionsAreOk, EveryoneNeedSameModVersion }
+    public enum CompatibilityLevel { EveryoneMustHaveMod }
+    public enum VersionStrictness { EveryoneNeedSameModVersion }
 
     [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Class)]
     public class NetworkCompatibility : Attribute

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using EntityStates;
 using R2API.ContentManagement;
 using RoR2;
 using RoR2.ContentManagement;
@@ -71,25 +70,7 @@ namespace R2API
 {
     public static class ContentAddition
     {
-        public static bool AddBody(GameObject bodyPrefab) => R2APIContentManager.AddTo(R2APIContentManager.BodyPrefabs, bodyPrefab);
-        public static bool AddMaster(GameObject masterPrefab) => R2APIContentManager.AddTo(R2APIContentManager.MasterPrefabs, masterPrefab);
-        public static bool AddProjectile(GameObject projectilePrefab) => R2APIContentManager.AddTo(R2APIContentManager.ProjectilePrefabs, projectilePrefab);
-        public static bool AddEffect(GameObject effectPrefab) => R2APIContentManager.AddTo(R2APIContentManager.EffectPrefabs, effectPrefab);
-        public static bool AddSkillDef(SkillDef skillDef) => R2APIContentManager.AddTo(R2APIContentManager.SkillDefs, skillDef);
-        public static bool AddSkillFamily(SkillFamily skillFamily) => R2APIContentManager.AddTo(R2APIContentManager.SkillFamilies, skillFamily);
-        public static bool AddBuffDef(BuffDef buffDef) => R2APIContentManager.AddTo(R2APIContentManager.BuffDefs, buffDef);
         public static bool AddUnlockableDef(UnlockableDef unlockableDef) => R2APIContentManager.AddTo(R2APIContentManager.UnlockableDefs, unlockableDef);
-        public static bool AddSurvivorDef(SurvivorDef survivorDef) => R2APIContentManager.AddTo(R2APIContentManager.SurvivorDefs, survivorDef);
-        public static bool AddNetworkSoundEventDef(NetworkSoundEventDef networkSoundEventDef) => R2APIContentManager.AddTo(R2APIContentManager.NetworkSoundEventDefs, networkSoundEventDef);
-        public static bool AddItemDef(ItemDef itemDef) => R2APIContentManager.AddTo(R2APIContentManager.ItemDefs, itemDef);
-        public static bool AddItemTierDef(ItemTierDef itemTierDef) => R2APIContentManager.AddTo(R2APIContentManager.ItemTierDefs, itemTierDef);
         public static bool AddExpansionDef(ExpansionDef expansionDef) => R2APIContentManager.AddTo(R2APIContentManager.ExpansionDefs, expansionDef);
-
-        public static SerializableEntityStateType AddEntityState<T>(out bool wasAdded) where T : EntityState => AddEntityState(typeof(T), out wasAdded);
-        public static SerializableEntityStateType AddEntityState(Type entityStateType, out bool wasAdded)
-        {
-            wasAdded = typeof(EntityState).IsAssignableFrom(entityStateType) && !entityStateType.IsAbstract && R2APIContentManager.AddTo(R2APIContentManager.EntityStateTypes, entityStateType);
-            return new SerializableEntityStateType(entityStateType);
-        }
     }
 }

@@ -19,7 +19,5 @@ namespace R2API
         {
             if (g != null && !NetworkPrefabs.Contains(g)) NetworkPrefabs.Add(g);
         }
-
-        public static bool IsPrefabHashed(GameObject g) => NetworkPrefabs.Contains(g);
     }
 }

@@ -6,7 +6,6 @@ using BepInEx;
 using BepInEx.Configuration;
 using RiskOfOptions.OptionConfigs;
 using RiskOfOptions.Options;
-using UnityEngine;
 
 namespace RiskOfOptions
 {
@@ -17,7 +16,6 @@ namespace RiskOfOptions
     {
         public static readonly List<BaseOption> Options = new List<BaseOption>();
         public static readonly Dictionary<string, string> ModDescriptions = new Dictionary<string, string>();
-        public static readonly Dictionary<string, Sprite> ModIcons = new Dictionary<string, Sprite>();
 
         private static (string guid, string name) Caller(Assembly assembly)
         {
@@ -29,8 +27,6 @@ namespace RiskOfOptions
         public static void AddOption(BaseOption option, string modGuid, string modName) { option.ModGuid = modGuid; option.ModName = modName; Options.Add(option); }
         public static void SetModDescription(string description) { var (g, n) = Caller(Assembly.GetCallingAssembly()); SetModDescription(description, g, n); }
         public static void SetModDescription(string description, string modGuid, string modName) => ModDescriptions[modGuid] = description;
-        public static void SetModIcon(Sprite iconSprite) { var (g, n) = Caller(Assembly.GetCallingAssembly()); SetModIcon(iconSprite, g, n); }
-        public static void SetModIcon(Sprite iconSprite, string modGuid, string modName) => ModIcons[modGuid] = iconSprite;
     }
 }
 
@@ -40,8 +36,6 @@ namespace RiskOfOptions.OptionConfigs
     {
         public string name = "", description = "", category = "";
         public bool restartRequired;
-        public delegate bool IsDisabledDelegate();
-        public IsDisabledDelegate checkIfDisabled;
     }
     public class CheckBoxConfig : BaseOptionConfig { }
     public class KeyBindConfig : BaseOptionConfig { }
@@ -78,7 +72,6 @@ namespace RiskOfOptions.Options
     public class KeyBindOption : ConfigOption<KeyboardShortcut, KeyBindConfig>
     {
         public KeyBindOption(ConfigEntry<KeyboardShortcut> configEntry) : this(configEntry, (KeyBindConfig)null) { }
-        public KeyBindOption(ConfigEntry<KeyboardShortcut> configEntry, bool restartRequired) : this(configEntry, new KeyBindConfig { restartRequired = restartRequired }) { }
         public KeyBindOption(ConfigEntry<KeyboardShortcut> configEntry, KeyBindConfig config) : base(configEntry, config) { }
     }
 }

@@ -118,8 +118,8 @@ namespace TanksMod.Tests
             var masters = MasterCatalog.masterPrefabs.Where(m => m.GetComponent<CharacterMaster>().bodyPrefab.name.StartsWith("Basic")).ToList();
             Assert.Equal(4, masters.Count);
             Assert.All(masters, m => Assert.True(HasAI(m), m.name));
-            var card = DirectorAPI.AddedMonsters.Select(m => m.holder.Card).Single(c => c.spawnCard.name == "cscTankSpawnCard");
-            Assert.Contains(DirectorAPI.AddedMonsters, m => m.holder.Card == card && m.holder.MonsterCategory == DirectorAPI.MonsterCategory.Minibosses);
+            var card = DirectorAPI.AddedMonsters.Select(m => m.Card).Single(c => c.spawnCard.name == "cscTankSpawnCard");
+            Assert.Contains(DirectorAPI.AddedMonsters, m => m.Card == card && m.MonsterCategory == DirectorAPI.MonsterCategory.Minibosses);
             Assert.Contains(card, UnityEngine.AddressableAssets.Addressables.LoadAssetAsync<DirectorCardCategorySelection>("RoR2/Base/MixEnemy/dccsMixEnemy.asset").WaitForCompletion().categories[3].cards);
             var survivor = Spawn("BasicTankBody");
             Random.InitState(2); // TankAIMaster draws the monster's loadout: with this seed it has the Machine Gun

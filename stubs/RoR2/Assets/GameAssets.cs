@@ -11,8 +11,6 @@ namespace RoR2
     public static class LegacyResourcesAPI
     {
         public static T Load<T>(string path) where T : UnityEngine.Object => GameAssets.Get<T>(path);
-        public static UnityEngine.ResourceManagement.AsyncOperations.AsyncOperationHandle<T> LoadAsync<T>(string path) where T : UnityEngine.Object
-            => new UnityEngine.ResourceManagement.AsyncOperations.AsyncOperationHandle<T>(GameAssets.Get<T>(path));
     }
 
     internal static class GameAssets
@@ -120,8 +118,8 @@ namespace RoR2
             Add(root, "RoR2.CameraTargetParams");
             Add(root, "RoR2.Interactor");
             Add(root, "RoR2.SfxLocator");
-            Add(root, "RoR2.InteractionDriver");
-            var bodyEsm = StateMachine(root, "Body", "EntityStates.GenericCharacterMain", "EntityStates.GenericCharacterMain");
+            var bodyEsm = Add(root, "RoR2.EntityStateMachine");
+            Set(bodyEsm, "customName", "Body");
             var weaponEsm = StateMachine(root, "Weapon", "EntityStates.Idle", "EntityStates.Idle");
             var nsm = Add(root, "RoR2.NetworkStateMachine");
             var esmType = Find("RoR2.EntityStateMachine");
@@ -132,8 +130,6 @@ namespace RoR2
                 var idle = Array.CreateInstance(esmType, 1); idle.SetValue(weaponEsm, 0);
                 var death = Add(root, "RoR2.CharacterDeathBehavior");
                 Set(death, "deathStateMachine", bodyEsm); Set(death, "idleStateMachine", idle); Set(death, "deathState", StateType("EntityStates.GenericCharacterDeath"));
-                var hurt = Add(root, "RoR2.SetStateOnHurt");
-                Set(hurt, "targetStateMachine", bodyEsm); Set(hurt, "idleStateMachine", idle);
             }
 
             var modelBase = Child(root, "ModelBase");

@@ -13,8 +13,7 @@ namespace RoR2
         [Flags]
         public enum BodyFlags : uint
         {
-            None = 0, IgnoreFallDamage = 1, Mechanical = 2, Masterless = 4, ImmuneToGoo = 8, ImmuneToExecutes = 16, SprintAnyDirection = 32,
-            ResistantToAOE = 64, HasBackstabPassive = 128, HasBackstabImmunity = 256, OverheatImmune = 512, Void = 1024, ImmuneToVoidDeath = 2048, IgnoreItemUpdates = 4096, Devotion = 8192, IgnoreKnockback = 16384
+            None = 0, IgnoreFallDamage = 1, Mechanical = 2, ImmuneToExecutes = 16, SprintAnyDirection = 32
         }
         public delegate void JumpDelegate();
 
@@ -28,13 +27,12 @@ namespace RoR2
         public Color bodyColor = Color.clear;
         public Texture portraitIcon;
         public GameObject preferredPodPrefab, _defaultCrosshairPrefab;
-        public bool hideCrosshair, isChampion, autoCalculateLevelStats = true, rootMotionInMainState, isPlayerControlled = true;
+        public bool hideCrosshair, autoCalculateLevelStats = true, isPlayerControlled = true;
         public Transform aimOriginTransform;
         public HullClassification hullClassification;
         public BodyFlags bodyFlags;
         public BodyIndex bodyIndex = BodyIndex.None;
-        public float mainRootSpeed, spreadBloomDecayTime = 0.45f;
-        public AnimationCurve spreadBloomCurve;
+        public float spreadBloomDecayTime = 0.45f;
         public float baseMaxHealth = 100f, baseRegen = 1f, baseMaxShield, baseMoveSpeed = 7f, baseAcceleration = 80f, baseJumpPower = 15f, baseDamage = 12f, baseAttackSpeed = 1f, baseCrit = 1f, baseArmor, sprintingSpeedMultiplier = 1.45f;
         public int baseJumpCount = 1;
         public float levelMaxHealth, levelRegen, levelMaxShield, levelMoveSpeed, levelJumpPower, levelDamage, levelAttackSpeed, levelCrit, levelArmor;
@@ -42,7 +40,6 @@ namespace RoR2
         public int maxJumpCount;
         public bool statsDirty;
         public float spreadBloomAngle, aimTimer;
-        public bool outOfCombat = true, outOfDanger = true;
 
         public CharacterMotor characterMotor;
         public CharacterDirection characterDirection;
@@ -57,11 +54,9 @@ namespace RoR2
         private Dictionary<BuffIndex, int> buffs = new Dictionary<BuffIndex, int>();
         private readonly List<KeyValuePair<BuffIndex, float>> timedBuffs = new List<KeyValuePair<BuffIndex, float>>();
 
-        public GameObject defaultCrosshairPrefab { get => _defaultCrosshairPrefab; set => _defaultCrosshairPrefab = value; }
         public bool isSprinting { get => _isSprinting; set { if (_isSprinting != value) { _isSprinting = value; RecalculateStats(); } } }
         public Inventory inventory => master ? master.inventory : null;
         public bool hasEffectiveAuthority => true;
-        public bool isElite => false;
         public float radius => characterMotor && characterMotor.Motor ? characterMotor.Motor.CapsuleRadius : 1f;
         public Vector3 corePosition => transform.position;
         public Vector3 footPosition
@@ -73,11 +68,7 @@ namespace RoR2
             }
         }
         public Vector3 aimOrigin => aimOriginTransform ? aimOriginTransform.position : corePosition;
-        public GameObject masterObject => master ? master.gameObject : null;
         public VehicleSeat currentVehicle;
-        public float maxBarrier => maxHealth + maxShield;
-        public int multiKillCount => 0;
-        public float bestFitRadius => radius;
 
         public void Awake()
         {
@@ -142,7 +133,6 @@ namespace RoR2
 
         private static BuffIndex Index(BuffDef def) => def ? def.buffIndex : BuffIndex.None;
         public int GetBuffCount(BuffIndex index) => buffs.TryGetValue(index, out int n) ? n : 0;
-        public int GetBuffCount(BuffDef def) => GetBuffCount(Index(def));
         public bool HasBuff(BuffIndex index) => GetBuffCount(index) > 0;
         public bool HasBuff(BuffDef def) => HasBuff(Index(def));
         public void SetBuffCount(BuffIndex index, int count)
@@ -162,7 +152,6 @@ namespace RoR2
             timedBuffs.Add(new KeyValuePair<BuffIndex, float>(index, duration));
         }
         public void AddTimedBuff(BuffDef def, float duration) => AddTimedBuff(Index(def), duration);
-        public void AddTimedBuff(BuffDef def, float duration, int maxStacks) { if (GetBuffCount(def) < maxStacks) AddTimedBuff(def, duration); }
         public void AddTimedBuffAuthority(BuffIndex index, float duration) => AddTimedBuff(index, duration);
         public void RemoveOldestTimedBuff(BuffIndex index)
         {
@@ -171,9 +160,6 @@ namespace RoR2
             timedBuffs.RemoveAt(i);
             RemoveBuff(index);
         }
-        public void RemoveOldestTimedBuff(BuffDef def) => RemoveOldestTimedBuff(Index(def));
-        public void ClearTimedBuffs(BuffIndex index) { while (timedBuffs.Exists(t => t.Key == index)) RemoveOldestTimedBuff(index); }
-        public void ClearTimedBuffs(BuffDef def) => ClearTimedBuffs(Index(def));
 
         public void SetAimTimer(float duration) => aimTimer = duration;
         public void AddSpreadBloom(float value) => spreadBloomAngle = Mathf.Min(spreadBloomAngle + value, 1f);
@@ -188,16 +174,13 @@ namespace RoR2
     {
         private static int nextIndex;
         public BuffIndex buffIndex = (BuffIndex)nextIndex++;
-        public Sprite iconSprite;
-        public Color buffColor = Color.white;
-        public bool canStack, isDebuff, isHidden, isCooldown, ignoreGrowthNectar, isDOT;
     }
 
     public static partial class RoR2Content
     {
         public static class Buffs
         {
-            public static BuffDef HiddenInvincibility = Make("bdHiddenInvincibility"), Cloak = Make("bdCloak"), CloakSpeed = Make("bdCloakSpeed"), Immune = Make("bdImmune"), Slow50 = Make("bdSlow50");
+            public static BuffDef HiddenInvincibility = Make("bdHiddenInvincibility"), Cloak = Make("bdCloak"), CloakSpeed = Make("bdCloakSpeed"), Immune = Make("bdImmune");
         }
         internal static BuffDef Make(string name) { var d = ScriptableObject.CreateInstance<BuffDef>(); d.name = name; return d; }
     }

@@ -1,5 +1,4 @@
 // Stand-in for RoR2's CharacterMotor, CharacterDirection, InputBankTest, RootMotionAccumulator, SfxLocator and Interactor.
-using System;
 using KinematicCharacterController;
 using UnityEngine;
 
@@ -11,7 +10,6 @@ namespace RoR2
         public delegate void HitGroundDelegate(ref HitGroundInfo hitGroundInfo);
         public event HitGroundDelegate onHitGroundAuthority;
         public event HitGroundDelegate onHitGroundServer;
-        public event Action onMotorHitWallServer;
 
         public Vector3 velocity;
         public Vector3 rootMotion;
@@ -20,10 +18,8 @@ namespace RoR2
         public float mass = 100f;
         public float airControl = 0.25f;
         public bool disableAirControlUntilCollision;
-        public bool generateParametersOnAwake = true;
         public bool useGravity = true;
         public bool isFlying;
-        public bool muteWalkMotion;
         public bool isAirControlForced;
         public int jumpCount;
         public bool netIsGrounded;
@@ -34,7 +30,6 @@ namespace RoR2
         public bool hasEffectiveAuthority => true;
         public float walkSpeed => (body ? body.moveSpeed : 7f) * walkSpeedPenaltyCoefficient;
         public float acceleration => body ? body.acceleration : 80f;
-        public CapsuleCollider capsuleCollider => Motor ? Motor.Capsule : null;
 
         public void Awake()
         {
@@ -127,12 +122,8 @@ namespace RoR2
     {
         public Vector3 moveVector;
         public Transform targetTransform;
-        public Transform overrideAnimatorForwardTransform;
-        public Animator modelAnimator;
         public float turnSpeed = 360f;
         public float yaw;
-        public RootMotionAccumulator rootMotionAccumulator;
-        public bool driveFromRootRotation;
 
         public bool hasEffectiveAuthority => true;
         public Vector3 forward
@@ -140,7 +131,6 @@ namespace RoR2
             get => Quaternion.Euler(0f, yaw, 0f) * Vector3.forward;
             set { value.y = 0f; if (value != Vector3.zero) yaw = Quaternion.LookRotation(value, Vector3.up).eulerAngles.y; }
         }
-        public Vector3 animatorForward => forward;
 
         public void Start()
         {
@@ -179,12 +169,9 @@ namespace RoR2
             public void PushState(bool newState) { hasPressBeenClaimed &= newState; wasDown = down; down = newState; }
         }
 
-        public ButtonState skill1, skill2, skill3, skill4, interact, jump, sprint, activateEquipment, ping;
+        public ButtonState skill1, skill2, skill3, skill4, jump, sprint;
         public Vector3 moveVector;
         public Vector2 rawMoveData;
-        public Vector3 aimOrigin;
-        public float lookPitch, lookYaw;
-        public int emoteRequest = -1;
         private Vector3 _aimDirection = Vector3.forward;
         private CharacterBody body;
 
@@ -193,21 +180,15 @@ namespace RoR2
         public void Awake() => body = GetComponent<CharacterBody>();
 
         public Ray GetAimRay() => new Ray(body ? body.aimOrigin : transform.position, aimDirection);
-
-        public bool CheckAnyButtonDown() => skill1.down || skill2.down || skill3.down || skill4.down || interact.down || jump.down || sprint.down || activateEquipment.down || ping.down;
     }
 
     public class RootMotionAccumulator : MonoBehaviour
     {
-        public Vector3 accumulatedRootMotion;
-        public Quaternion accumulatedRootRotation = Quaternion.identity;
-        public Vector3 ExtractRootMotion() { var v = accumulatedRootMotion; accumulatedRootMotion = Vector3.zero; return v; }
-        public Quaternion ExtractRootRotation() { var q = accumulatedRootRotation; accumulatedRootRotation = Quaternion.identity; return q; }
     }
 
     public class SfxLocator : MonoBehaviour
     {
-        public string deathSound, barkSound, openSound, landingSound, fallDamageSound, aliveLoopStart, aliveLoopStop, sprintLoopStart, sprintLoopStop;
+        public string landingSound, fallDamageSound;
     }
 
     public class Interactor : MonoBehaviour

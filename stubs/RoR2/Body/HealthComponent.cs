@@ -9,16 +9,15 @@ namespace RoR2
     [Flags]
     public enum DamageType : uint
     {
-        Generic = 0, NonLethal = 1u << 0, BypassArmor = 1u << 1, ResetCooldownsOnKill = 1u << 2, SlowOnHit = 1u << 3, WeakPointHit = 1u << 4, Stun1s = 1u << 5,
-        BypassOneShotProtection = 1u << 6, IgniteOnHit = 1u << 7, Freeze2s = 1u << 8, ClayGoo = 1u << 9, BleedOnHit = 1u << 10, Silent = 1u << 11, PoisonOnHit = 1u << 12,
-        PercentIgniteOnHit = 1u << 13, BypassBlock = 1u << 14, Shock5s = 1u << 15, FallDamage = 1u << 16, CrippleOnHit = 1u << 17, Nullify = 1u << 18, BonusToLowHealth = 1u << 19,
-        LunarSecondaryRootOnHit = 1u << 20, SuperBleedOnCrit = 1u << 21, AOE = 1u << 22, DoT = 1u << 23, BlightOnHit = 1u << 24, FruitOnHit = 1u << 25, VoidDeath = 1u << 26
+        Generic = 0, NonLethal = 1u << 0, BypassArmor = 1u << 1, SlowOnHit = 1u << 3, WeakPointHit = 1u << 4, Stun1s = 1u << 5,
+        BypassOneShotProtection = 1u << 6, IgniteOnHit = 1u << 7, Freeze2s = 1u << 8, ClayGoo = 1u << 9, BleedOnHit = 1u << 10, Shock5s = 1u << 15, CrippleOnHit = 1u << 17, BonusToLowHealth = 1u << 19,
+        AOE = 1u << 22
     }
 
     [Flags]
     public enum DamageTypeExtended : ulong { Generic = 0 }
 
-    public enum DamageSource : byte { NoneSpecified = 0, Primary = 1, Secondary = 2, Utility = 4, Special = 8, Equipment = 16, Hazard = 32 }
+    public enum DamageSource : byte { NoneSpecified = 0, Primary = 1, Secondary = 2, Utility = 4, Special = 8, Equipment = 16 }
 
     public struct DamageTypeCombo
     {
@@ -29,44 +28,34 @@ namespace RoR2
         public DamageTypeCombo(DamageType damageType, DamageTypeExtended damageTypeExtended, DamageSource damageSource)
         { this.damageType = damageType; this.damageTypeExtended = damageTypeExtended; this.damageSource = damageSource; }
 
-        public static DamageTypeCombo Generic => new DamageTypeCombo(DamageType.Generic, DamageTypeExtended.Generic, DamageSource.NoneSpecified);
         public static DamageTypeCombo GenericPrimary => new DamageTypeCombo(DamageType.Generic, DamageTypeExtended.Generic, DamageSource.Primary);
         public static DamageTypeCombo GenericSecondary => new DamageTypeCombo(DamageType.Generic, DamageTypeExtended.Generic, DamageSource.Secondary);
-        public static DamageTypeCombo GenericUtility => new DamageTypeCombo(DamageType.Generic, DamageTypeExtended.Generic, DamageSource.Utility);
         public static DamageTypeCombo GenericSpecial => new DamageTypeCombo(DamageType.Generic, DamageTypeExtended.Generic, DamageSource.Special);
 
         public static implicit operator DamageTypeCombo(DamageType type) => new DamageTypeCombo(type, DamageTypeExtended.Generic, DamageSource.NoneSpecified);
-        public static explicit operator DamageType(DamageTypeCombo combo) => combo.damageType;
         public static DamageTypeCombo operator |(DamageTypeCombo a, DamageTypeCombo b) => new DamageTypeCombo(a.damageType | b.damageType, a.damageTypeExtended | b.damageTypeExtended, a.damageSource | b.damageSource);
-        public static DamageTypeCombo operator &(DamageTypeCombo a, DamageTypeCombo b) => new DamageTypeCombo(a.damageType & b.damageType, a.damageTypeExtended & b.damageTypeExtended, a.damageSource & b.damageSource);
         public static bool operator ==(DamageTypeCombo a, DamageTypeCombo b) => a.damageType == b.damageType && a.damageTypeExtended == b.damageTypeExtended && a.damageSource == b.damageSource;
         public static bool operator !=(DamageTypeCombo a, DamageTypeCombo b) => !(a == b);
         public override bool Equals(object obj) => obj is DamageTypeCombo c && c == this;
         public override int GetHashCode() => damageType.GetHashCode() ^ damageSource.GetHashCode();
-        public bool IsDamageSourceSkillBased => (damageSource & (DamageSource.Primary | DamageSource.Secondary | DamageSource.Utility | DamageSource.Special)) != 0;
     }
 
-    public enum DamageColorIndex : byte { Default, Bleed, Heal, Item, Fragile, WeakPoint, CritHeal, Poison, DeathMark, Count }
+    public enum DamageColorIndex : byte { Default, DeathMark }
 
     public struct ProcChainMask
     {
-        public uint mask;
-        public void AddProc(int proc) => mask |= 1u << proc;
-        public void RemoveProc(int proc) => mask &= ~(1u << proc);
-        public bool HasProc(int proc) => (mask & (1u << proc)) != 0;
     }
 
     public class DamageInfo
     {
         public float damage, procCoefficient = 1f;
-        public bool crit, rejected, canRejectForce = true;
+        public bool crit, rejected;
         public GameObject attacker, inflictor;
         public Vector3 position, force;
         public DamageTypeCombo damageType;
         public DamageColorIndex damageColorIndex;
         public ProcChainMask procChainMask;
         public DamageInfo() { }
-        public void ModifyDamageInfo(HurtBox.DamageModifier modifier) { if (modifier == HurtBox.DamageModifier.Weak) damageType |= DamageType.WeakPointHit; }
     }
 
     public class DamageReport
@@ -79,8 +68,6 @@ namespace RoR2
         public TeamIndex victimTeamIndex = TeamIndex.None, attackerTeamIndex = TeamIndex.None;
         public GameObject attacker;
         public float damageDealt, combinedHealthBeforeDamage;
-        public bool isFallDamage => (damageInfo.damageType.damageType & DamageType.FallDamage) != 0;
-        public DamageTypeCombo damageType => damageInfo.damageType;
 
         public DamageReport(DamageInfo damageInfo, HealthComponent victim, float damageDealt, float combinedHealthBeforeDamage)
         {
@@ -102,25 +89,18 @@ namespace RoR2
     public class HealthComponent : NetworkBehaviour
     {
         public float health = 100f, shield, barrier;
-        public bool godMode, dontShowHealthbar, isInFrozenState;
-        public float globalDeathEventChanceCoefficient = 1f;
+        public bool godMode, isInFrozenState;
         public CharacterBody body;
         public GameObject lastHitAttacker;
         public float lastHitTime = float.NegativeInfinity;
         private bool deathHandled;
         private float lastFullHealth = -1f;
 
-        public static event Action<HealthComponent, float, ProcChainMask> onCharacterHealServer;
-
         public float fullHealth => body ? body.maxHealth : 100f;
         public float fullShield => body ? body.maxShield : 0f;
-        public float fullBarrier => fullHealth + fullShield;
         public float fullCombinedHealth => fullHealth + fullShield;
         public float combinedHealth => health + shield + barrier;
-        public float combinedHealthFraction => fullCombinedHealth > 0f ? combinedHealth / fullCombinedHealth : 0f;
-        public float missingCombinedHealth => fullCombinedHealth - combinedHealth;
         public bool alive => health > 0f;
-        public bool isHealthLow => fullHealth > 0f && health / fullHealth < 0.25f;
 
         public void Awake() => body = GetComponent<CharacterBody>();
 
@@ -181,18 +161,6 @@ namespace RoR2
             if (death) death.OnDeath();
         }
 
-        public float Heal(float amount, ProcChainMask procChainMask, bool nonRegen = true)
-        {
-            if (!alive || amount <= 0f) return 0f;
-            float before = health;
-            health = Mathf.Min(fullHealth, health + amount);
-            onCharacterHealServer?.Invoke(this, health - before, procChainMask);
-            return health - before;
-        }
-
-        public void AddBarrier(float value) { if (alive) barrier = Mathf.Min(barrier + value, fullBarrier); }
-        public void RechargeShieldFull() => shield = fullShield;
-
         public void Suicide(GameObject killerOverride = null, GameObject inflictorOverride = null, DamageTypeCombo damageType = default)
         {
             if (!alive) return;
@@ -231,27 +199,12 @@ namespace RoR2
         }
     }
 
-    public class SetStateOnHurt : NetworkBehaviour
-    {
-        public EntityStateMachine targetStateMachine;
-        public EntityStateMachine[] idleStateMachine = new EntityStateMachine[0];
-        public SerializableEntityStateType hurtState;
-        public float hitThreshold = 0.1f;
-        public bool canBeHitStunned = true, canBeStunned = true, canBeFrozen = true;
-    }
-
-    public enum TeamIndex : sbyte { None = -1, Neutral, Player, Monster, Lunar, Void, Count }
+    public enum TeamIndex : sbyte { None = -1, Player, Monster }
 
     public class TeamComponent : NetworkBehaviour
     {
-        public bool hideAllyCardDisplay;
         private TeamIndex _teamIndex = TeamIndex.None;
         public TeamIndex teamIndex { get => _teamIndex; set => _teamIndex = value; }
         public CharacterBody body => GetComponent<CharacterBody>();
-        public static TeamIndex GetObjectTeam(GameObject gameObject)
-        {
-            var tc = gameObject ? gameObject.GetComponent<TeamComponent>() : null;
-            return tc ? tc.teamIndex : TeamIndex.None;
-        }
     }
 }

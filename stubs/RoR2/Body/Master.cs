@@ -11,16 +11,13 @@ namespace RoR2
         public GameObject bodyPrefab;
         public TeamIndex teamIndex = TeamIndex.Player;
         public uint money;
-        public bool destroyOnBodyDeath = true, isBoss;
         public Inventory inventory;
         public GameObject bodyInstanceObject;
         public Loadout loadout = new Loadout();
         public event Action<CharacterBody> onBodyStart;
-        public event Action onBodyDeath;
         public static event Action<CharacterMaster> onStartGlobal;
 
         public GameObject resolvedBodyInstance => bodyInstanceObject;
-        public bool hasBody => bodyInstanceObject;
         public PlayerCharacterMasterController playerCharacterMasterController => GetComponent<PlayerCharacterMasterController>();
         public Stats.PlayerStatsComponent playerStatsComponent => GetComponent<Stats.PlayerStatsComponent>();
 
@@ -67,13 +64,11 @@ namespace RoR2
             }
         }
 
-        public void OnBodyDeath(CharacterBody body) => onBodyDeath?.Invoke();
     }
 
     public class MinionOwnership : NetworkBehaviour
     {
         public CharacterMaster ownerMaster;
-        public void SetOwner(CharacterMaster newOwner) => ownerMaster = newOwner;
     }
 
     public class Inventory : NetworkBehaviour
@@ -84,17 +79,10 @@ namespace RoR2
         public void Awake() => items = new Dictionary<ItemDef, int>(items);
 
         public int GetItemCount(ItemDef itemDef) => itemDef && items.TryGetValue(itemDef, out int n) ? n : 0;
-        public int GetItemCount(ItemIndex itemIndex)
-        {
-            int n = 0;
-            foreach (var p in items) if (p.Key && p.Key.itemIndex == itemIndex) n += p.Value;
-            return n;
-        }
         public int GetItemCountPermanent(ItemDef itemDef) => GetItemCount(itemDef);
         public int GetTotalItemCountOfTier(ItemTier itemTier) { int n = 0; foreach (var p in items) if (p.Key && p.Key.tier == itemTier) n += p.Value; return n; }
         public EquipmentIndex currentEquipmentIndex = EquipmentIndex.None;
         public EquipmentIndex GetEquipmentIndex() => currentEquipmentIndex;
-        public int GetItemCountEffective(ItemDef itemDef) => GetItemCount(itemDef);
         public void GiveItem(ItemDef itemDef, int count = 1)
         {
             if (!itemDef || count <= 0) return;

@@ -11,8 +11,8 @@ namespace RoR2
         [SerializeField] private Transform _modelTransform;
         public Transform modelBaseTransform;
         public ChildLocator modelChildLocator;
-        public bool autoUpdateModelTransform = true, dontDetatchFromParent, noCorpse, dontReleaseModelOnDeath, preserveModel, forceCulled, normalizeToFloor;
-        public float normalSmoothdampTime = 0.1f, normalMaxAngleDelta = 90f;
+        public bool autoUpdateModelTransform = true, dontDetatchFromParent, normalizeToFloor;
+        public float normalSmoothdampTime = 0.1f;
         public Vector3 currentNormal = Vector3.up, targetNormal = Vector3.up;
         private Vector3 normalSmoothdampVelocity;
         public event Action<Transform> onModelChanged;
@@ -53,20 +53,14 @@ namespace RoR2
             public Renderer renderer;
             public Material defaultMaterial;
             public ShadowCastingMode defaultShadowCastingMode;
-            public bool ignoreOverlays, hideOnDeath, ignoresMaterialOverrides;
+            public bool ignoreOverlays, ignoresMaterialOverrides;
         }
-
-        [Serializable]
-        public struct LightInfo { public Light light; public Color defaultColor; }
 
         public CharacterBody body;
         public RendererInfo[] baseRendererInfos = new RendererInfo[0];
-        public LightInfo[] baseLightInfos = new LightInfo[0];
-        public bool autoPopulateLightInfos = true, forceUpdate, isGhost, isDoppelganger;
+        public bool autoPopulateLightInfos = true, forceUpdate;
         public ItemDisplayRuleSet itemDisplayRuleSet;
-        public SkinnedMeshRenderer mainSkinnedMeshRenderer;
         public int invisibilityCount;
-        public GameObject gameObjectActivationTransforms;
 
         private readonly Dictionary<UnityEngine.Object, List<GameObject>> shownItemDisplays = new Dictionary<UnityEngine.Object, List<GameObject>>();
 
@@ -144,16 +138,14 @@ namespace RoR2
 
     public class HurtBox : MonoBehaviour
     {
-        public enum DamageModifier { Normal, SniperTarget, Weak, Barrier }
+        public enum DamageModifier { Normal }
 
         public HealthComponent healthComponent;
         public HurtBoxGroup hurtBoxGroup;
-        public bool isBullseye, isSniperTarget;
+        public bool isBullseye;
         public DamageModifier damageModifier;
         public short indexInGroup = -1;
         public Collider collider;
-        public TeamIndex teamIndex => healthComponent && healthComponent.body && healthComponent.body.teamComponent ? healthComponent.body.teamComponent.teamIndex : TeamIndex.None;
-        public Vector3 randomVolumePoint => transform.position;
 
         public void Awake() { if (!collider) collider = GetComponent<Collider>(); }
     }
@@ -163,8 +155,6 @@ namespace RoR2
         public HurtBox[] hurtBoxes = new HurtBox[0];
         public HurtBox mainHurtBox;
         public int bullseyeCount;
-        public int hurtBoxesDeactivatorCounter;
-        public void SetHurtboxesActive(bool active) { foreach (var h in hurtBoxes) if (h) h.gameObject.SetActive(active); }
     }
 
     public class HitBox : MonoBehaviour { }
@@ -177,14 +167,9 @@ namespace RoR2
 
     public class AimAnimator : MonoBehaviour
     {
-        public enum AimType { Direct, Smart }
-        public InputBankTest inputBank;
-        public CharacterDirection directionComponent;
-        public float pitchRangeMin = -70f, pitchRangeMax = 70f, yawRangeMin = -135f, yawRangeMax = 135f, pitchGiveupRange, yawGiveupRange, giveupDuration, raisedApproachSpeed = 720f, loweredApproachSpeed = 360f, smoothTime = 0.1f;
-        public bool fullYaw;
+        public enum AimType { Smart }
+        public float pitchRangeMax = 70f, yawRangeMax = 135f, pitchGiveupRange, yawGiveupRange;
         public AimType aimType;
-        public bool enableAimWeight;
-        public void AimImmediate() { }
     }
 
     public struct BlendableFloat
@@ -205,7 +190,6 @@ namespace RoR2
     {
         public BlendableFloat minPitch, maxPitch, pivotVerticalOffset, wallCushion, fov;
         public BlendableVector3 idealLocalCameraPos;
-        public BlendableFloat overrideFirstPersonFadeDuration;
         public static CharacterCameraParamsData basic = new CharacterCameraParamsData { minPitch = -70f, maxPitch = 70f, pivotVerticalOffset = 1.6f, idealLocalCameraPos = new Vector3(0f, 0f, -12f), wallCushion = 0.1f, fov = 60f };
     }
 
@@ -216,7 +200,7 @@ namespace RoR2
 
     public class CameraTargetParams : MonoBehaviour
     {
-        public enum AimType { Standard, FirstPerson, Aura, Sprinting, OverTheShoulder }
+        public enum AimType { Standard, Aura }
 
         public struct CameraParamsOverrideHandle
         {
@@ -233,15 +217,12 @@ namespace RoR2
         public class CameraParamsOverride
         {
             public CharacterCameraParamsData cameraParamsData;
-            public float priority, enterTransitionDuration, exitTransitionDuration;
+            public float priority, enterTransitionDuration;
         }
 
         public CharacterCameraParams cameraParams;
         public Transform cameraPivotTransform;
-        public float fovOverride = -1f;
-        public bool dontRaycastToPivot;
         public AimType currentAimType;
-        public CharacterCameraParamsData currentCameraParamsData = CharacterCameraParamsData.basic;
         public readonly List<CameraParamsOverride> cameraParamsOverrides = new List<CameraParamsOverride>();
 
         public CameraParamsOverrideHandle AddParamsOverride(CameraParamsOverrideRequest request, float transitionDuration = 0.2f)
@@ -265,20 +246,14 @@ namespace RoR2
         public int intVal;
         public LayerIndex(int intVal) { this.intVal = intVal; }
         public LayerMask mask => intVal >= 0 ? 1 << intVal : 0;
-        public LayerMask collisionMask => mask;
 
-        public static readonly LayerIndex invalidLayer = new LayerIndex(-1), defaultLayer = new LayerIndex(0), transparentFX = new LayerIndex(1), ignoreRaycast = new LayerIndex(2),
-            water = new LayerIndex(4), ui = new LayerIndex(5), fakeActor = new LayerIndex(8), noCollision = new LayerIndex(10), world = new LayerIndex(11), debris = new LayerIndex(13),
-            projectile = new LayerIndex(14), pickups = new LayerIndex(15), ragdoll = new LayerIndex(16), collideWithCharacterHullOnly = new LayerIndex(17), playerBody = new LayerIndex(18),
-            enemyBody = new LayerIndex(19), entityPrecise = new LayerIndex(22), triggerZone = new LayerIndex(23), projectileWorldOnly = new LayerIndex(24), uiWorldSpace = new LayerIndex(26);
+        public static readonly LayerIndex water = new LayerIndex(4), world = new LayerIndex(11), debris = new LayerIndex(10),
+            projectile = new LayerIndex(14), entityPrecise = new LayerIndex(23);
 
         public static class CommonMasks
         {
             public static readonly LayerMask bullet = world.mask.value | entityPrecise.mask.value;
-            public static readonly LayerMask characterBodiesOrDefault = defaultLayer.mask.value | playerBody.mask.value | enemyBody.mask.value;
             public static readonly LayerMask laser = world.mask.value;
-            public static readonly LayerMask interactable = defaultLayer.mask.value | world.mask.value | pickups.mask.value;
-            public static readonly LayerMask fakeActorLayers = world.mask.value | fakeActor.mask.value;
         }
     }
 }
@@ -289,14 +264,8 @@ public class ChildLocator : MonoBehaviour
     public struct NameTransformPair { public string name; public Transform transform; }
 
     public NameTransformPair[] transformPairs = new NameTransformPair[0];
-    public int Count => transformPairs.Length;
 
     public int FindChildIndex(string childName) => Array.FindIndex(transformPairs, p => p.name == childName);
-    public int FindChildIndex(Transform childTransform) => Array.FindIndex(transformPairs, p => p.transform == childTransform);
     public Transform FindChild(string childName) => FindChild(FindChildIndex(childName));
     public Transform FindChild(int childIndex) => childIndex >= 0 && childIndex < transformPairs.Length ? transformPairs[childIndex].transform : null;
-    public GameObject FindChildGameObject(string childName) { var t = FindChild(childName); return t ? t.gameObject : null; }
-    public GameObject FindChildGameObject(int childIndex) { var t = FindChild(childIndex); return t ? t.gameObject : null; }
-    public T FindChildComponent<T>(string childName) { var t = FindChild(childName); return t ? t.GetComponent<T>() : default; }
-    public string FindChildName(int childIndex) => childIndex >= 0 && childIndex < transformPairs.Length ? transformPairs[childIndex].name : null;
 }

@@ -15,18 +15,13 @@ namespace RoR2
         public struct PassiveSkill
         {
             public bool enabled;
-            public string skillNameToken, skillDescriptionToken, keywordToken;
+            public string skillNameToken, skillDescriptionToken;
             public Sprite icon;
         }
 
         public GenericSkill primary, secondary, utility, special;
         public PassiveSkill passiveSkill;
         public GenericSkill[] allSkills = new GenericSkill[0];
-        public int skillSlotCount => allSkills.Length;
-        public GenericSkill primaryBonusStockSkill => primary;
-        public GenericSkill secondaryBonusStockSkill => secondary;
-        public GenericSkill utilityBonusStockSkill => utility;
-        public GenericSkill specialBonusStockSkill => special;
 
         public void Awake() { if (allSkills == null || allSkills.Length == 0) allSkills = GetComponents<GenericSkill>(); }
 
@@ -41,21 +36,15 @@ namespace RoR2
                 default: return null;
             }
         }
-        public GenericSkill GetSkillAtIndex(int index) => index >= 0 && index < allSkills.Length ? allSkills[index] : null;
-        public int GetSkillSlotIndex(GenericSkill skill) => Array.IndexOf(allSkills, skill);
         public SkillSlot FindSkillSlot(GenericSkill skill) => !skill ? SkillSlot.None : skill == primary ? SkillSlot.Primary : skill == secondary ? SkillSlot.Secondary : skill == utility ? SkillSlot.Utility : skill == special ? SkillSlot.Special : SkillSlot.None;
-        public GenericSkill FindSkill(string skillName) => Array.Find(allSkills, s => s && s.skillName == skillName);
-        public GenericSkill FindSkillByFamilyName(string familyName) => Array.Find(allSkills, s => s && s.skillFamily && (s.skillFamily as UnityEngine.Object).name == familyName);
         public GenericSkill FindSkillByDef(SkillDef skillDef) => Array.Find(allSkills, s => s && s.skillDef == skillDef);
-        public void ResetSkills() { foreach (var s in allSkills) if (s) s.Reset(); }
-        public void ApplyAmmoPack() { foreach (var s in allSkills) if (s && s.CanApplyAmmoPack()) s.AddOneStock(); }
         public void DeductCooldownFromAllSkillsAuthority(float deduction) => DeductCooldownFromAllSkillsServer(deduction);
         public void DeductCooldownFromAllSkillsServer(float deduction) { foreach (var s in allSkills) if (s && s.stock < s.maxStock) s.rechargeStopwatch += deduction; }
     }
 
     public class GenericSkill : MonoBehaviour
     {
-        public enum SkillOverridePriority { Default, Loadout, Upgrade, Replacement, Contextual, Network }
+        public enum SkillOverridePriority { Default, Loadout, Upgrade, Contextual, Network }
 
         public string skillName;
         public SkillFamily _skillFamily;
@@ -85,17 +74,10 @@ namespace RoR2
         public float finalRechargeInterval => Mathf.Min(baseRechargeInterval, Mathf.Max(0.5f, baseRechargeInterval * cooldownScale - flatCooldownReduction)) + temporaryCooldownPenalty;
         public float cooldownRemaining => stock >= maxStock ? 0f : finalRechargeInterval - rechargeStopwatch;
         public int rechargeStock => skillDef ? skillDef.GetRechargeStock(this) : 1;
-        public bool isCombatSkill => skillDef && skillDef.isCombatSkill;
         public bool mustKeyPress => skillDef && skillDef.mustKeyPress;
         public bool beginSkillCooldownOnSkillEnd => skillDef && skillDef.beginSkillCooldownOnSkillEnd;
-        public bool canceledFromSprinting => skillDef && skillDef.canceledFromSprinting;
-        public bool cancelSprintingOnActivation => skillDef && skillDef.cancelSprintingOnActivation;
-        public bool forceSprintDuringState => skillDef && skillDef.forceSprintDuringState;
-        public InterruptPriority interruptPriority => skillDef ? skillDef.interruptPriority : InterruptPriority.Any;
         public string skillNameToken => skillDef ? skillDef.GetCurrentNameToken(this) : "";
-        public string skillDescriptionToken => skillDef ? skillDef.GetCurrentDescriptionToken(this) : "";
         public Sprite icon => skillDef ? skillDef.GetCurrentIcon(this) : null;
-        public SkillDef baseSkillDef => _baseSkill;
 
         public void Awake()
         {
@@ -129,8 +111,6 @@ namespace RoR2
             overrides.RemoveAt(i);
             Refresh();
         }
-
-        public bool HasSkillOverrideOfPriority(SkillOverridePriority priority) => overrides.Exists(o => o.priority == priority);
 
         private void Refresh()
         {
@@ -168,10 +148,6 @@ namespace RoR2
 
         public void DeductStock(int count) => stock = Mathf.Max(0, stock - count);
         public void AddOneStock() => stock++;
-        public void RemoveAllStocks() { stock = 0; rechargeStopwatch = 0f; }
-        public void Reset() { rechargeStopwatch = 0f; stock = maxStock; }
-        public bool CanApplyAmmoPack() => skillDef && skillDef.CanApplyAmmoPack() && stock < maxStock;
-        public void ApplyAmmoPack() { if (stock < maxStock) { stock += rechargeStock; if (stock > maxStock) stock = maxStock; } }
 
         public void RunRecharge(float dt)
         {
@@ -205,8 +181,7 @@ namespace RoR2.Skills
         public float baseRechargeInterval = 1f;
         public int baseMaxStock = 1, rechargeStock = 1, requiredStock = 1, stockToConsume = 1;
         public bool beginSkillCooldownOnSkillEnd, fullRestockOnAssign = true, dontAllowPastMaxStocks, resetCooldownTimerOnUse, isCombatSkill = true,
-            cancelSprintingOnActivation = true, forceSprintDuringState, canceledFromSprinting, mustKeyPress, attackSpeedBuffsRestockSpeed, autoHandleLuminousShot = true, hideStockCount;
-        public float attackSpeedBuffsRestockSpeed_Multiplier = 1f;
+            cancelSprintingOnActivation = true, forceSprintDuringState, canceledFromSprinting, mustKeyPress;
         public int skillIndex = -1;
 
         public virtual BaseSkillInstanceData OnAssigned(GenericSkill skillSlot) => null;
@@ -215,9 +190,7 @@ namespace RoR2.Skills
         public virtual float GetRechargeInterval(GenericSkill skillSlot) => baseRechargeInterval;
         public virtual int GetRechargeStock(GenericSkill skillSlot) => rechargeStock;
         public virtual string GetCurrentNameToken(GenericSkill skillSlot) => skillNameToken;
-        public virtual string GetCurrentDescriptionToken(GenericSkill skillSlot) => skillDescriptionToken;
         public virtual Sprite GetCurrentIcon(GenericSkill skillSlot) => icon;
-        public virtual bool CanApplyAmmoPack() => true;
         protected bool HasRequiredStockAndDelay(GenericSkill skillSlot) => skillSlot.stock >= requiredStock;
         public virtual bool IsReady(GenericSkill skillSlot) => HasRequiredStockAndDelay(skillSlot);
         public virtual bool CanExecute(GenericSkill skillSlot) =>
@@ -253,7 +226,6 @@ namespace RoR2.Skills
 
         public int stepCount = 2;
         public float stepGraceDuration = 0.1f;
-        public bool resetStepsOnIdle;
 
         public override BaseSkillInstanceData OnAssigned(GenericSkill skillSlot) => new InstanceData();
 
@@ -272,7 +244,6 @@ namespace RoR2.Skills
 
     public class PassiveItemSkillDef : SkillDef
     {
-        public ItemDef passiveItem;
     }
 
     public class SkillFamily : ScriptableObject
@@ -282,13 +253,11 @@ namespace RoR2.Skills
         {
             public SkillDef skillDef;
             public UnlockableDef unlockableDef;
-            public string unlockableName;
         }
 
         public Variant[] variants = new Variant[0];
         public uint defaultVariantIndex;
         public int catalogIndex = -1;
         public SkillDef defaultSkillDef => variants != null && defaultVariantIndex < variants.Length ? variants[defaultVariantIndex].skillDef : null;
-        public int GetVariantIndex(string skillName) => Array.FindIndex(variants, v => v.skillDef && v.skillDef.skillName == skillName);
     }
 }

@@ -1,12 +1,11 @@
 // Stand-in for RoR2's BulletAttack, BlastAttack and OverlapAttack: they hit the hurt boxes of other teams within reach through TakeDamage.
-using System;
 using System.Collections.Generic;
 using RoR2.Audio;
 using UnityEngine;
 
 namespace RoR2
 {
-    public enum AttackerFiltering { Default, AlwaysHit, NeverHitSelf, AlwaysHitSelf }
+    public enum AttackerFiltering { Default, NeverHitSelf, AlwaysHitSelf }
 
     static class AttackTargets
     {
@@ -111,7 +110,6 @@ namespace RoR2
         public ProcChainMask procChainMask;
         public AttackerFiltering attackerFiltering;
         public FalloffModel falloffModel = FalloffModel.Linear;
-        public bool canRejectForce = true;
 
         public static float FalloffFactor(FalloffModel model, float distance, float radius)
         {
@@ -162,7 +160,6 @@ namespace RoR2
         public DamageTypeCombo damageType;
         public DamageColorIndex damageColorIndex;
         public ProcChainMask procChainMask;
-        public AttackerFiltering attackerFiltering;
         readonly List<HealthComponent> ignored = new List<HealthComponent>();
 
         public void ResetIgnoredHealthComponents() => ignored.Clear();

@@ -6,11 +6,6 @@ using UnityEngine;
 namespace RoR2.Audio
 {
     public enum NetworkSoundEventIndex { Invalid = -1 }
-
-    public class LoopSoundDef : ScriptableObject
-    {
-        public string startSoundName, stopSoundName;
-    }
 }
 
 namespace RoR2

@@ -11,13 +11,10 @@ namespace RoR2
         public Vector3 origin, start;
         public Quaternion rotation = Quaternion.identity;
         public float scale = 1f, genericFloat;
-        public uint genericUInt;
         public Color32 color;
         public GameObject rootObject;
         public HurtBox hurtBox;
         public void SetHurtBoxReference(HurtBox hurtBox) { this.hurtBox = hurtBox; rootObject = hurtBox ? hurtBox.gameObject : null; }
-        public void SetHurtBoxReference(GameObject gameObject) { rootObject = gameObject; }
-        public void SetNetworkedObjectReference(GameObject networkedObject) { rootObject = networkedObject; }
     }
 
     public static class EffectManager
@@ -25,7 +22,6 @@ namespace RoR2
         public static readonly List<string> requested = new List<string>();
 
         public static void SpawnEffect(GameObject effectPrefab, EffectData effectData, bool transmit) => requested.Add(effectPrefab ? effectPrefab.name : "null");
-        public static void SpawnEffect(EffectIndex effectIndex, EffectData effectData, bool transmit) => requested.Add("effect#" + (int)effectIndex);
         public static void SimpleEffect(GameObject effectPrefab, Vector3 position, Quaternion rotation, bool transmit) =>
             SpawnEffect(effectPrefab, new EffectData { origin = position, rotation = rotation }, transmit);
         public static void SimpleImpactEffect(GameObject effectPrefab, Vector3 hitPos, Vector3 normal, bool transmit) =>
@@ -41,24 +37,19 @@ namespace RoR2
 
     public class EffectComponent : MonoBehaviour
     {
-        public EffectIndex effectIndex = EffectIndex.Invalid;
-        public EffectData effectData;
-        public bool positionAtReferencedTransform, parentToReferencedTransform, applyScale, disregardZScale;
+        public bool positionAtReferencedTransform, parentToReferencedTransform, applyScale;
         public string soundName;
     }
 
     public class VFXAttributes : MonoBehaviour
     {
-        public enum VFXPriority { Low, Medium, Always }
-        public enum VFXIntensity { Low, Medium, High }
+        public enum VFXPriority { Always }
         public VFXPriority vfxPriority;
-        public VFXIntensity vfxIntensity;
     }
 
     public class DestroyOnTimer : MonoBehaviour
     {
         public float duration;
-        public bool resetAgeOnDisable;
         float age;
         void FixedUpdate() { age += Time.fixedDeltaTime; if (age >= duration) Destroy(gameObject); }
     }

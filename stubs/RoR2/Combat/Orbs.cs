@@ -11,7 +11,6 @@ namespace RoR2.Orbs
         public float duration;
         internal float arrivalTime;
         public float distanceToTarget => target ? Vector3.Distance(target.transform.position, origin) : 0f;
-        public float timeUntilArrival => arrivalTime - OrbManager.instance.time;
         public virtual void Begin() { }
         public virtual void OnArrival() { }
     }

@@ -7,9 +7,6 @@ namespace RoR2
     public static class Util
     {
         public static uint PlaySound(string soundString, GameObject gameObject) => string.IsNullOrEmpty(soundString) ? 0 : AkSoundEngine.PostEvent(soundString, gameObject);
-        public static uint PlaySound(string soundString, GameObject gameObject, string rtpcName, float rtpcValue) => PlaySound(soundString, gameObject);
-        public static uint PlayAttackSpeedSound(string soundString, GameObject gameObject, float attackSpeedStat) => PlaySound(soundString, gameObject);
-        public static uint PlayScaledSound(string soundString, GameObject gameObject, float playbackRate) => PlaySound(soundString, gameObject);
 
         public static bool CheckRoll(float percentChance, float luck = 0f, CharacterMaster effectOriginMaster = null) =>
             percentChance >= 100f || (percentChance > 0f && Random.Range(0f, 100f) < percentChance);
@@ -30,19 +27,10 @@ namespace RoR2
             return Quaternion.AngleAxis(yaw, up) * (Quaternion.AngleAxis(pitch, right) * aimDirection);
         }
 
-        public static float Remap(float value, float inMin, float inMax, float outMin, float outMax) => outMin + (value - inMin) / (inMax - inMin) * (outMax - outMin);
-
         public static bool HasEffectiveAuthority(GameObject gameObject) => gameObject;
-        public static bool HasEffectiveAuthority(NetworkIdentity networkIdentity) => networkIdentity;
 
         public static GameObject FindNetworkObject(NetworkInstanceId networkInstanceId) =>
             NetworkServer.active ? NetworkServer.FindLocalObject(networkInstanceId) : ClientScene.FindLocalObject(networkInstanceId);
-
-        public static Vector3 GetCorePosition(GameObject gameObject)
-        {
-            var body = gameObject ? gameObject.GetComponent<CharacterBody>() : null;
-            return body ? body.corePosition : gameObject ? gameObject.transform.position : Vector3.zero;
-        }
 
         public static HurtBox FindBodyMainHurtBox(CharacterBody characterBody)
         {

@@ -14,7 +14,6 @@ namespace RoR2
     {
         Action onAvailable;
         public bool available { get; private set; }
-        public void CallWhenAvailable(Action callback) { if (available) callback(); else onAvailable += callback; }
         public void MakeAvailable() { available = true; var a = onAvailable; onAvailable = null; a?.Invoke(); }
     }
 
@@ -53,9 +52,6 @@ namespace RoR2
         public static GameObject[] bodyPrefabs = new GameObject[0];
         public static CharacterBody[] bodyPrefabBodyComponents = new CharacterBody[0];
         public static readonly ResourceAvailability availability = new ResourceAvailability();
-        public static int bodyCount => bodyPrefabs.Length;
-        public static IEnumerable<GameObject> allBodyPrefabs => bodyPrefabs;
-        public static IEnumerable<CharacterBody> allBodyPrefabBodyBodyComponents => bodyPrefabBodyComponents;
 
         internal static void Set(IEnumerable<GameObject> prefabs)
         {
@@ -66,11 +62,9 @@ namespace RoR2
 
         static bool Valid(BodyIndex i) => (int)i >= 0 && (int)i < bodyPrefabs.Length;
         public static BodyIndex FindBodyIndex(string bodyName) { int i = Array.FindIndex(bodyPrefabs, p => p && p.name == bodyName); return (BodyIndex)i; }
-        public static BodyIndex FindBodyIndexCaseInsensitive(string bodyName) { int i = Array.FindIndex(bodyPrefabs, p => p && string.Equals(p.name, bodyName, StringComparison.OrdinalIgnoreCase)); return (BodyIndex)i; }
         public static BodyIndex FindBodyIndex(GameObject bodyObject) => bodyObject && bodyObject.GetComponent<CharacterBody>() ? bodyObject.GetComponent<CharacterBody>().bodyIndex : BodyIndex.None;
         public static GameObject FindBodyPrefab(string bodyName) => GetBodyPrefab(FindBodyIndex(bodyName));
         public static GameObject GetBodyPrefab(BodyIndex bodyIndex) => Valid(bodyIndex) ? bodyPrefabs[(int)bodyIndex] : null;
-        public static CharacterBody GetBodyPrefabBodyComponent(BodyIndex bodyIndex) => Valid(bodyIndex) ? bodyPrefabBodyComponents[(int)bodyIndex] : null;
         public static string GetBodyName(BodyIndex bodyIndex) => Valid(bodyIndex) ? bodyPrefabs[(int)bodyIndex].name : null;
         public static GenericSkill[] GetBodyPrefabSkillSlots(BodyIndex bodyIndex) => Valid(bodyIndex) ? bodyPrefabs[(int)bodyIndex].GetComponents<GenericSkill>() : new GenericSkill[0];
     }
@@ -80,8 +74,6 @@ namespace RoR2
     public static class SurvivorCatalog
     {
         public static SurvivorDef[] survivorDefs = new SurvivorDef[0];
-        public static int survivorCount => survivorDefs.Length;
-        public static IEnumerable<SurvivorDef> allSurvivorDefs => survivorDefs;
         public static IEnumerable<SurvivorDef> orderedSurvivorDefs => survivorDefs.OrderBy(s => s.desiredSortPosition);
 
         internal static void Set(IEnumerable<SurvivorDef> defs)
@@ -91,9 +83,7 @@ namespace RoR2
         }
 
         public static SurvivorDef GetSurvivorDef(SurvivorIndex survivorIndex) => (int)survivorIndex >= 0 && (int)survivorIndex < survivorDefs.Length ? survivorDefs[(int)survivorIndex] : null;
-        public static SurvivorDef FindSurvivorDef(string defName) => survivorDefs.FirstOrDefault(s => s.cachedName == defName);
         public static SurvivorDef FindSurvivorDefFromBody(GameObject body) => survivorDefs.FirstOrDefault(s => s.bodyPrefab == body);
-        public static SurvivorIndex FindSurvivorIndex(string defName) => FindSurvivorDef(defName)?.survivorIndex ?? SurvivorIndex.None;
         public static BodyIndex GetBodyIndexFromSurvivorIndex(SurvivorIndex survivorIndex) { var d = GetSurvivorDef(survivorIndex); return d && d.bodyPrefab ? BodyCatalog.FindBodyIndex(d.bodyPrefab) : BodyIndex.None; }
         public static SurvivorIndex GetSurvivorIndexFromBodyIndex(BodyIndex bodyIndex) => FindSurvivorDefFromBody(BodyCatalog.GetBodyPrefab(bodyIndex))?.survivorIndex ?? SurvivorIndex.None;
     }
@@ -101,8 +91,6 @@ namespace RoR2
     public static class MasterCatalog
     {
         public static GameObject[] masterPrefabs = new GameObject[0];
-        public static IEnumerable<GameObject> allMasters => masterPrefabs;
-        public static GameObject FindMasterPrefab(string name) => masterPrefabs.FirstOrDefault(m => m && m.name == name);
     }
 
     public static class SkillCatalog
@@ -115,16 +103,11 @@ namespace RoR2
             for (int i = 0; i < allSkillDefs.Length; i++) allSkillDefs[i].skillIndex = i;
             for (int i = 0; i < allSkillFamilies.Length; i++) allSkillFamilies[i].catalogIndex = i;
         }
-        public static SkillFamily GetSkillFamily(int skillFamilyIndex) => skillFamilyIndex >= 0 && skillFamilyIndex < allSkillFamilies.Length ? allSkillFamilies[skillFamilyIndex] : null;
-        public static int FindSkillIndexByName(string skillName) => Array.FindIndex(allSkillDefs, s => s.skillName == skillName);
-        public static SkillDef GetSkillDef(int skillDefIndex) => skillDefIndex >= 0 && skillDefIndex < allSkillDefs.Length ? allSkillDefs[skillDefIndex] : null;
     }
 
     public static class ItemCatalog
     {
         public static ItemDef[] itemDefs = new ItemDef[0];
-        public static int itemCount => itemDefs.Length;
-        public static IEnumerable<ItemDef> allItemDefs => itemDefs;
         internal static void Set(IEnumerable<ItemDef> defs) { itemDefs = defs.Distinct().ToArray(); for (int i = 0; i < itemDefs.Length; i++) itemDefs[i].itemIndex = (ItemIndex)i; }
         public static ItemDef GetItemDef(ItemIndex itemIndex) => (int)itemIndex >= 0 && (int)itemIndex < itemDefs.Length ? itemDefs[(int)itemIndex] : null;
         public static ItemIndex FindItemIndex(string itemName) => itemDefs.FirstOrDefault(d => d.name == itemName)?.itemIndex ?? ItemIndex.None;
@@ -133,26 +116,18 @@ namespace RoR2
     public static class EquipmentCatalog
     {
         public static EquipmentDef[] equipmentDefs = new EquipmentDef[0];
-        public static int equipmentCount => equipmentDefs.Length;
         internal static void Set(IEnumerable<EquipmentDef> defs) { equipmentDefs = defs.Distinct().ToArray(); for (int i = 0; i < equipmentDefs.Length; i++) equipmentDefs[i].equipmentIndex = (EquipmentIndex)i; }
-        public static EquipmentDef GetEquipmentDef(EquipmentIndex equipmentIndex) => (int)equipmentIndex >= 0 && (int)equipmentIndex < equipmentDefs.Length ? equipmentDefs[(int)equipmentIndex] : null;
-        public static EquipmentIndex FindEquipmentIndex(string equipmentName) => equipmentDefs.FirstOrDefault(d => d.name == equipmentName)?.equipmentIndex ?? EquipmentIndex.None;
     }
 
     public static class ItemTierCatalog
     {
         public static ItemTierDef[] allItemTierDefs = new ItemTierDef[0];
-        public static ItemTierDef GetItemTierDef(ItemTier itemTier) => allItemTierDefs.FirstOrDefault(t => t.tier == itemTier);
-        public static ItemTierDef FindTierDef(string tierName) => allItemTierDefs.FirstOrDefault(t => t.name == tierName);
     }
 
     public static class BuffCatalog
     {
         public static BuffDef[] buffDefs = new BuffDef[0];
-        public static int buffCount => buffDefs.Length;
         internal static void Set(IEnumerable<BuffDef> defs) => buffDefs = defs.Distinct().ToArray();
-        public static BuffDef GetBuffDef(BuffIndex buffIndex) => buffDefs.FirstOrDefault(d => d.buffIndex == buffIndex);
-        public static BuffIndex FindBuffIndex(string buffName) => buffDefs.FirstOrDefault(d => d.name == buffName)?.buffIndex ?? BuffIndex.None;
     }
 
     public enum UnlockableIndex { None = -1 }
@@ -162,7 +137,6 @@ namespace RoR2
         public static UnlockableDef[] unlockableDefs = new UnlockableDef[0];
         internal static void Set(IEnumerable<UnlockableDef> defs) { unlockableDefs = defs.ToArray(); for (int i = 0; i < unlockableDefs.Length; i++) unlockableDefs[i].index = (UnlockableIndex)i; }
         public static UnlockableDef GetUnlockableDef(string name) => unlockableDefs.FirstOrDefault(u => u.cachedName == name);
-        public static UnlockableDef GetUnlockableDef(UnlockableIndex index) => (int)index >= 0 && (int)index < unlockableDefs.Length ? unlockableDefs[(int)index] : null;
     }
 
     public enum EffectIndex { Invalid = -1 }
@@ -173,7 +147,6 @@ namespace RoR2
         public EffectIndex index = EffectIndex.Invalid;
         public string prefabName, spawnSoundEventName;
         public EffectComponent prefabEffectComponent;
-        public VFXAttributes prefabVfxAttributes;
         public EffectDef() { }
         public EffectDef(GameObject effectPrefab) { prefab = effectPrefab; }
     }
@@ -181,10 +154,7 @@ namespace RoR2
     public static class EffectCatalog
     {
         public static EffectDef[] entries = new EffectDef[0];
-        public static int effectCount => entries.Length;
         internal static void Set(IEnumerable<EffectDef> defs) { entries = defs.ToArray(); for (int i = 0; i < entries.Length; i++) { entries[i].index = (EffectIndex)i; if (entries[i].prefab) { entries[i].prefabName = entries[i].prefab.name; entries[i].prefabEffectComponent = entries[i].prefab.GetComponent<EffectComponent>(); } } }
-        public static EffectIndex FindEffectIndexFromPrefab(GameObject prefab) => entries.FirstOrDefault(e => e.prefab == prefab)?.index ?? EffectIndex.Invalid;
-        public static EffectDef GetEffectDef(EffectIndex index) => (int)index >= 0 && (int)index < entries.Length ? entries[(int)index] : null;
     }
 
     public static class ExpansionCatalog

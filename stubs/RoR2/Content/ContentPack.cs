@@ -12,12 +12,8 @@ namespace RoR2.ContentManagement
     {
         readonly List<T> items = new List<T>();
         public int Count => items.Count;
-        public int Length => items.Count;
-        public T this[int i] => items[i];
         public void Add(T[] assets) { if (assets != null) foreach (var a in assets) if (a != null && !items.Contains(a)) items.Add(a); }
         public void Add(T asset) => Add(new[] { asset });
-        public void Clear() => items.Clear();
-        public T[] ToArray() => items.ToArray();
         public void CopyFrom(NamedAssetCollection<T> other) { items.Clear(); items.AddRange(other.items); }
         public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
@@ -29,11 +25,8 @@ namespace RoR2.ContentManagement
         public NamedAssetCollection<GameObject> bodyPrefabs = new NamedAssetCollection<GameObject>();
         public NamedAssetCollection<GameObject> masterPrefabs = new NamedAssetCollection<GameObject>();
         public NamedAssetCollection<GameObject> projectilePrefabs = new NamedAssetCollection<GameObject>();
-        public NamedAssetCollection<GameObject> gameModePrefabs = new NamedAssetCollection<GameObject>();
-        public NamedAssetCollection<GameObject> networkedObjectPrefabs = new NamedAssetCollection<GameObject>();
         public NamedAssetCollection<SkillDef> skillDefs = new NamedAssetCollection<SkillDef>();
         public NamedAssetCollection<SkillFamily> skillFamilies = new NamedAssetCollection<SkillFamily>();
-        public NamedAssetCollection<SceneDef> sceneDefs = new NamedAssetCollection<SceneDef>();
         public NamedAssetCollection<ItemDef> itemDefs = new NamedAssetCollection<ItemDef>();
         public NamedAssetCollection<ItemTierDef> itemTierDefs = new NamedAssetCollection<ItemTierDef>();
         public NamedAssetCollection<EquipmentDef> equipmentDefs = new NamedAssetCollection<EquipmentDef>();
@@ -52,14 +45,6 @@ namespace RoR2.ContentManagement
                 if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(NamedAssetCollection<>))
                     f.FieldType.GetMethod("CopyFrom").Invoke(f.GetValue(dest), new[] { f.GetValue(src) });
         }
-    }
-
-    public class ReadOnlyContentPack
-    {
-        readonly ContentPack pack;
-        public ReadOnlyContentPack(ContentPack pack) { this.pack = pack; }
-        public string identifier => pack.identifier;
-        public static implicit operator ReadOnlyContentPack(ContentPack pack) => new ReadOnlyContentPack(pack);
     }
 
     public class LoadStaticContentAsyncArgs { public void ReportProgress(float progress) { } }

@@ -1,6 +1,5 @@
 // Stand-in for RoR2's content definitions: survivors, unlockables, items, equipment, item tiers, skins and expansions.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RoR2
@@ -10,7 +9,6 @@ namespace RoR2
         public GameObject bodyPrefab;
         public GameObject displayPrefab;
         public UnlockableDef unlockableDef;
-        public ExpansionManagement.ExpansionDef requiredExpansion;
         public string displayNameToken;
         public string descriptionToken;
         public string outroFlavorToken;
@@ -26,9 +24,7 @@ namespace RoR2
     public class UnlockableDef : ScriptableObject
     {
         public string nameToken;
-        public bool hidden;
         public Sprite achievementIcon;
-        public int sortScore;
         public UnlockableIndex index = UnlockableIndex.None;
         public Func<string> getHowToUnlockString;
         public Func<string> getUnlockedString;
@@ -38,12 +34,12 @@ namespace RoR2
 
     public enum ItemIndex { None = -1 }
     public enum EquipmentIndex { None = -1 }
-    public enum ItemTier { Tier1, Tier2, Tier3, Lunar, Boss, NoTier, VoidTier1, VoidTier2, VoidTier3, VoidBoss, AssignedAtRuntime }
-    public enum ItemTag { Any, Damage, Healing, Utility, OnKillEffect, EquipmentRelated, SprintRelated, WorldUnique, LowHealth, AIBlacklist, Cleansable, BrotherBlacklist, CannotSteal, CannotCopy, CannotDuplicate, HoldoutZoneRelated, InteractableRelated, ObliterationRelated, OnStageBeginEffect }
+    public enum ItemTier { Tier1, Lunar }
+    public enum ItemTag { Damage, Healing, Utility }
 
     public static class ColorCatalog
     {
-        public enum ColorIndex { None, Tier1Item, Tier2Item, Tier3Item, LunarItem, Equipment, Interactable, Teleporter, Money, Blood, Unaffordable, Unlockable, LunarCoin, BossItem, Error, EasyDifficulty, NormalDifficulty, HardDifficulty, Tier1ItemDark, Tier2ItemDark, Tier3ItemDark, LunarItemDark, BossItemDark, WIP, ArtifactCoin, VoidItem, VoidItemDark, VoidCoin }
+        public enum ColorIndex { None, Equipment, Error }
     }
 
     public class ItemTierDef : ScriptableObject
@@ -70,28 +66,18 @@ namespace RoR2
         public bool hidden;
         public bool canRemove = true;
         public ItemTag[] tags = new ItemTag[0];
-        public UnlockableDef unlockableDef;
-        public ExpansionManagement.ExpansionDef requiredExpansion;
         public ItemTier tier { get => _itemTierDef ? _itemTierDef.tier : deprecatedTier; set => deprecatedTier = value; }
-        public bool ContainsTag(ItemTag tag) => tags != null && Array.IndexOf(tags, tag) >= 0;
     }
 
     public class EquipmentDef : ScriptableObject
     {
         public EquipmentIndex equipmentIndex = EquipmentIndex.None;
-        public string nameToken, pickupToken, descriptionToken, loreToken;
-        public GameObject pickupModelPrefab;
-        public Sprite pickupIconSprite;
         public float cooldown;
-        public bool isLunar, isBoss, canDrop = true, enigmaCompatible, appearsInSinglePlayer = true, appearsInMultiPlayer = true;
     }
 
     public class SkinDef : ScriptableObject
     {
         [Serializable] public struct GameObjectActivation { public GameObject gameObject; public bool shouldActivate; }
-        [Serializable] public struct MeshReplacement { public Renderer renderer; public Mesh mesh; }
-        [Serializable] public struct ProjectileGhostReplacement { public GameObject projectilePrefab; public GameObject projectileGhostReplacementPrefab; }
-        [Serializable] public struct MinionSkinReplacement { public GameObject minionBodyPrefab; public SkinDef minionSkin; }
 
         public SkinDef[] baseSkins = new SkinDef[0];
         public Sprite icon;
@@ -100,10 +86,6 @@ namespace RoR2
         public GameObject rootObject;
         public CharacterModel.RendererInfo[] rendererInfos = new CharacterModel.RendererInfo[0];
         public GameObjectActivation[] gameObjectActivations = new GameObjectActivation[0];
-        public MeshReplacement[] meshReplacements = new MeshReplacement[0];
-        public ProjectileGhostReplacement[] projectileGhostReplacements = new ProjectileGhostReplacement[0];
-        public MinionSkinReplacement[] minionSkinReplacements = new MinionSkinReplacement[0];
-        public SkinIndex skinIndex = SkinIndex.None;
 
         public void Apply(GameObject modelObject)
         {
@@ -114,13 +96,10 @@ namespace RoR2
         }
     }
 
-    public enum SkinIndex { None = -1 }
-
     public class ModelSkinController : MonoBehaviour
     {
         public SkinDef[] skins = new SkinDef[0];
         public int currentSkinIndex = -1;
-        public CharacterModel characterModel;
 
         public void ApplySkin(int skinIndex)
         {
@@ -141,6 +120,5 @@ namespace RoR2.ExpansionManagement
         public string descriptionToken;
         public Sprite iconSprite;
         public Sprite disabledIconSprite;
-        public GameObject runBehaviorPrefab;
     }
 }

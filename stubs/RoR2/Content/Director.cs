@@ -7,15 +7,15 @@ namespace RoR2.Navigation
 {
     public class MapNodeGroup : MonoBehaviour
     {
-        public enum GraphType { Ground, Air, Rail }
+        public enum GraphType { Ground }
     }
 
-    [Flags] public enum NodeFlags : byte { None = 0, NoCeiling = 1, TeleporterOK = 2, NoCharacterSpawn = 4, NoChestSpawn = 8, NoShrineSpawn = 16 }
+    [Flags] public enum NodeFlags : byte { None = 0, NoCharacterSpawn = 4 }
 }
 
 namespace RoR2
 {
-    public enum HullClassification { Human, Golem, BeetleQueen, Count }
+    public enum HullClassification { Human }
 
     public class SpawnCard : ScriptableObject
     {
@@ -79,7 +79,7 @@ namespace RoR2
 
     public class DirectorCore : MonoBehaviour
     {
-        public enum MonsterSpawnDistance { Standard, Close, Far }
+        public enum MonsterSpawnDistance { Standard, Far }
     }
 
     [Serializable]
@@ -90,24 +90,14 @@ namespace RoR2
         public DirectorCore.MonsterSpawnDistance spawnDistance;
         public bool preventOverhead;
         public int minimumStageCompletions;
-        public string requiredUnlockable;
-        public string forbiddenUnlockable;
-        public bool IsAvailable() => spawnCard != null && (Run.instance == null || Run.instance.stageClearCount >= minimumStageCompletions);
     }
 
     public class DirectorCardCategorySelection : ScriptableObject
     {
         [Serializable]
-        public struct Category { public string name; public DirectorCard[] cards; public float selectionWeight; }
+        public struct Category { public string name; public DirectorCard[] cards; }
 
         public Category[] categories = new Category[0];
-
-        public int AddCategory(string name, float selectionWeight)
-        {
-            Array.Resize(ref categories, categories.Length + 1);
-            categories[categories.Length - 1] = new Category { name = name, cards = new DirectorCard[0], selectionWeight = selectionWeight };
-            return categories.Length - 1;
-        }
 
         public int AddCard(int categoryIndex, DirectorCard card)
         {
@@ -125,8 +115,6 @@ namespace RoR2
     {
         public struct MasterSummonReport { public CharacterMaster leaderMasterInstance; public CharacterMaster summonMasterInstance; }
         public static event Action<MasterSummonReport> onServerMasterSummonGlobal;
-        // The host's control: reports a summon as the game does when a master summons another.
-        public static void ReportSummon(CharacterMaster leader, CharacterMaster summon) => onServerMasterSummonGlobal?.Invoke(new MasterSummonReport { leaderMasterInstance = leader, summonMasterInstance = summon });
     }
 }
 
@@ -135,13 +123,9 @@ namespace RoR2.CharacterAI
     public class BaseAI : MonoBehaviour
     {
         public bool fullVision;
-        public bool neverRetaliateFriendlies;
-        public float enemyAttentionDuration = 5f;
-        public MapNodeGroupType desiredSpawnNodeGraphType;
         public AISkillDriver[] skillDrivers = new AISkillDriver[0];
         public CharacterMaster master;
         public CharacterBody body;
-        public enum MapNodeGroupType { Ground, Air }
 
         protected virtual void Awake() { master = GetComponent<CharacterMaster>(); skillDrivers = GetComponents<AISkillDriver>(); }
 
@@ -186,8 +170,8 @@ namespace RoR2.CharacterAI
 
     public class AISkillDriver : MonoBehaviour
     {
-        public enum TargetType { CurrentEnemy, NearestFriendlyInSkillRange, CurrentLeader, Custom }
-        public enum AimType { None, AtMoveTarget, AtCurrentEnemy, AtCurrentLeader, MoveDirection }
+        public enum TargetType { CurrentEnemy }
+        public enum AimType { None, AtMoveTarget, AtCurrentEnemy, MoveDirection }
         public enum MovementType { Stop, ChaseMoveTarget, StrafeMovetarget, FleeMoveTarget }
         public enum ButtonPressType { Hold, Abstain, TapContinuous }
 
@@ -195,7 +179,6 @@ namespace RoR2.CharacterAI
         public SkillSlot skillSlot = SkillSlot.None;
         public Skills.SkillDef requiredSkill;
         public bool requireSkillReady;
-        public bool requireEquipmentReady;
         public float minUserHealthFraction = float.NegativeInfinity;
         public float maxUserHealthFraction = float.PositiveInfinity;
         public float minTargetHealthFraction = float.NegativeInfinity;
@@ -204,8 +187,6 @@ namespace RoR2.CharacterAI
         public float maxDistance = float.PositiveInfinity;
         public bool selectionRequiresTargetLoS;
         public bool selectionRequiresOnGround;
-        public bool selectionRequiresAimTarget;
-        public int maxTimesSelected = -1;
         public TargetType moveTargetType;
         public bool activationRequiresTargetLoS;
         public bool activationRequiresAimTargetLoS;
@@ -215,11 +196,8 @@ namespace RoR2.CharacterAI
         public AimType aimType = AimType.AtMoveTarget;
         public bool ignoreNodeGraph;
         public bool shouldSprint;
-        public bool shouldFireEquipment;
         public ButtonPressType buttonPressType;
         public float driverUpdateTimerOverride = -1f;
-        public bool resetCurrentEnemyOnNextDriverSelection;
         public bool noRepeat;
-        public AISkillDriver nextHighPriorityOverride;
     }
 }

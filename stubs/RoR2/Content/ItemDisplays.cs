@@ -4,9 +4,9 @@ using UnityEngine;
 
 namespace RoR2
 {
-    public enum ItemDisplayRuleType { ParentedPrefab, LimbMask }
+    public enum ItemDisplayRuleType { ParentedPrefab }
 
-    [Flags] public enum LimbFlags { None = 0, Head = 1, RightArm = 2, LeftArm = 4, RightCalf = 8, LeftCalf = 16, All = 31 }
+    [Flags] public enum LimbFlags { None = 0, Head = 1, All = 31 }
 
     [Serializable]
     public struct ItemDisplayRule
@@ -25,8 +25,6 @@ namespace RoR2
     {
         public ItemDisplayRule[] rules;
         public static readonly DisplayRuleGroup empty = new DisplayRuleGroup { rules = null };
-        public bool isEmpty => rules == null || rules.Length == 0;
-        public void AddDisplayRule(ItemDisplayRule rule) { var r = rules ?? new ItemDisplayRule[0]; Array.Resize(ref r, r.Length + 1); r[r.Length - 1] = rule; rules = r; }
     }
 
     public class ItemDisplayRuleSet : ScriptableObject
@@ -39,15 +37,5 @@ namespace RoR2
         }
 
         public KeyAssetRuleGroup[] keyAssetRuleGroups = new KeyAssetRuleGroup[0];
-
-        public bool isEmpty => keyAssetRuleGroups == null || keyAssetRuleGroups.Length == 0;
-
-        public DisplayRuleGroup FindDisplayRuleGroup(UnityEngine.Object keyAsset)
-        {
-            if (keyAsset && keyAssetRuleGroups != null) foreach (var g in keyAssetRuleGroups) if (g.keyAsset == keyAsset) return g.displayRuleGroup;
-            return DisplayRuleGroup.empty;
-        }
-
-        public void GenerateRuntimeValues() { }
     }
 }

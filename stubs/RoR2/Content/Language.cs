@@ -15,14 +15,12 @@ namespace RoR2
         public static string currentLanguageName = "en";
         public static Language currentLanguage => Find(currentLanguageName);
 
-        public static Language FindLanguageByName(string languageName) => languages.TryGetValue(languageName ?? "en", out var l) ? l : null;
         static Language Find(string languageName) { languageName = languageName ?? "en"; if (!languages.TryGetValue(languageName, out var l)) languages[languageName] = l = new Language(languageName); return l; }
 
         // The host's store of tokens: LanguageAPI.Add writes here.
         public static void AddToken(string token, string text) => AddToken(token, text, "en");
         public static void AddToken(string token, string text, string language) { if (token != null) Find(language).strings[token] = text; }
 
-        public bool TokenIsRegistered(string token) => token != null && strings.ContainsKey(token);
         public string GetLocalizedStringByToken(string token)
         {
             if (token == null) return null;
@@ -31,11 +29,8 @@ namespace RoR2
             return token;
         }
         public string GetLocalizedFormattedStringByToken(string token, params object[] args) => string.Format(GetLocalizedStringByToken(token), args);
-        public void SetStringByToken(string token, string localizedString) => strings[token] = localizedString;
 
         public static string GetString(string token) => currentLanguage.GetLocalizedStringByToken(token);
-        public static string GetString(string token, string language) => Find(language).GetLocalizedStringByToken(token);
         public static string GetStringFormatted(string token, params object[] args) => currentLanguage.GetLocalizedFormattedStringByToken(token, args);
-        public static bool IsTokenInvalid(string token) => !currentLanguage.TokenIsRegistered(token) && !english.TokenIsRegistered(token);
     }
 }

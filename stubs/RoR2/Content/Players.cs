@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace RoR2
 {
-    public enum DifficultyIndex { Invalid = -1, Easy, Normal, Hard, Eclipse1, Eclipse2, Eclipse3, Eclipse4, Eclipse5, Eclipse6, Eclipse7, Eclipse8, Count }
+    public enum DifficultyIndex { Easy, Normal, Hard }
 
     public class Run : MonoBehaviour
     {
@@ -15,7 +15,6 @@ namespace RoR2
         public static event Action<Run> onRunDestroyGlobal;
         public static event Action<Run, RunReport> onClientGameOverGlobal;
         public bool isGameOverServer { get; private set; }
-        public int stageClearCount;
         public DifficultyIndex selectedDifficulty = DifficultyIndex.Normal;
         public float time => Time.time;
 
@@ -27,7 +26,6 @@ namespace RoR2
     public class GameEndingDef : ScriptableObject
     {
         public bool isWin;
-        public string endingTextToken;
     }
 
     public class RunReport
@@ -48,28 +46,10 @@ namespace RoR2
     {
         static RoR2Application instance;
         static event Action fixedUpdate, update;
-        public static bool isInSinglePlayer => true;
         public static event Action onFixedUpdate { add { Ensure(); fixedUpdate += value; } remove { fixedUpdate -= value; } }
-        public static event Action onUpdate { add { Ensure(); update += value; } remove { update -= value; } }
         static void Ensure() { if (!instance) instance = new GameObject("RoR2Application").AddComponent<RoR2Application>(); }
         void FixedUpdate() => fixedUpdate?.Invoke();
         void Update() => update?.Invoke();
-    }
-
-    public class Stage : MonoBehaviour
-    {
-        public static Stage instance { get; private set; }
-        public SceneDef sceneDef;
-        protected void OnEnable() => instance = this;
-        protected void OnDisable() { if (instance == this) instance = null; }
-    }
-
-    public class SceneDef : ScriptableObject
-    {
-        public string baseSceneNameOverride;
-        public string nameToken;
-        public string cachedName => string.IsNullOrEmpty(baseSceneNameOverride) ? name : baseSceneNameOverride;
-        public string baseSceneName => cachedName;
     }
 
     public class UserProfile
@@ -101,7 +81,6 @@ namespace RoR2
             }
         }
         public bool HasUnlockable(UnlockableDef unlockableDef) => !unlockableDef || unlockables.Contains(unlockableDef.cachedName);
-        public bool HasUnlockable(string unlockableName) => string.IsNullOrEmpty(unlockableName) || unlockables.Contains(unlockableName);
         public void GrantUnlockable(UnlockableDef unlockableDef) { if (unlockableDef && unlockables.Add(unlockableDef.cachedName)) onUnlockableGranted?.Invoke(); }
         public void GrantUnlockable(string unlockableName) { if (unlockableName != null && unlockables.Add(unlockableName)) onUnlockableGranted?.Invoke(); }
         public void RevokeUnlockable(UnlockableDef unlockableDef) { if (unlockableDef) unlockables.Remove(unlockableDef.cachedName); }
@@ -117,7 +96,6 @@ namespace RoR2
         public CharacterMaster cachedMaster => currentNetworkUser ? currentNetworkUser.master : null;
         public CharacterBody cachedBody => cachedMaster ? cachedMaster.GetBody() : null;
         public GameObject cachedBodyObject => cachedBody ? cachedBody.gameObject : null;
-        public static event Action<CharacterBody> onBodyChanged;
     }
 
     public static class LocalUserManager
@@ -133,8 +111,6 @@ namespace RoR2
         public LocalUser localUser;
         public CharacterMaster master;
         public BodyIndex bodyIndexPreference = BodyIndex.None;
-        public string userName = "Player";
-        public bool isLocalPlayer => localUser != null;
         public CharacterBody GetCurrentBody() => master ? master.GetBody() : null;
 
         protected void OnEnable() { readOnlyInstancesList.Add(this); if (localUser != null) readOnlyLocalPlayersList.Add(this); }
@@ -162,22 +138,18 @@ namespace RoR2.Networking
 
 namespace RoR2.Stats
 {
-    public class StatDef { public readonly string name; public StatDef(string name) { this.name = name; } }
-
     public class PerBodyStatDef
     {
         public static readonly PerBodyStatDef totalTimeAlive = new PerBodyStatDef("totalTimeAlive");
         public static readonly PerBodyStatDef totalWins = new PerBodyStatDef("totalWins");
         public readonly string prefix;
         PerBodyStatDef(string prefix) { this.prefix = prefix; }
-        public StatDef FindStatDef(string bodyName) => new StatDef(prefix + "." + bodyName);
     }
 
     public class StatSheet
     {
         readonly Dictionary<string, double> values = new Dictionary<string, double>();
         public double GetStatValueDouble(PerBodyStatDef perBodyStatDef, string bodyName) => values.TryGetValue(perBodyStatDef.prefix + "." + bodyName, out var v) ? v : 0;
-        public void PushStatValue(PerBodyStatDef perBodyStatDef, string bodyName, double value) { var k = perBodyStatDef.prefix + "." + bodyName; values[k] = (values.TryGetValue(k, out var v) ? v : 0) + value; }
     }
 
     public class PlayerStatsComponent : MonoBehaviour

@@ -1,5 +1,4 @@
 // Stand-in for RoR2's EntityState, BaseState and BaseSkillState: the state objects an EntityStateMachine runs.
-using System;
 using RoR2;
 using RoR2.Projectile;
 using UnityEngine;
@@ -7,7 +6,7 @@ using UnityEngine.Networking;
 
 namespace EntityStates
 {
-    public enum InterruptPriority { Any, Skill, PrioritySkill, Pain, Stun, Frozen, Vehicle, Death }
+    public enum InterruptPriority { Any, Skill, PrioritySkill, Death }
 
     public class EntityState
     {
@@ -19,7 +18,6 @@ namespace EntityStates
         public Transform transform => outer ? outer.transform : null;
         protected bool isAuthority => true;
         protected bool isServer => NetworkServer.active;
-        protected bool isClient => true;
 
         T Get<T>() where T : Component => outer ? outer.GetComponent<T>() : null;
         protected CharacterBody characterBody => Get<CharacterBody>();
@@ -32,7 +30,6 @@ namespace EntityStates
         protected TeamComponent teamComponent => Get<TeamComponent>();
         protected CameraTargetParams cameraTargetParams => Get<CameraTargetParams>();
         protected RailMotor railMotor => Get<RailMotor>();
-        protected Rigidbody rigidbody => Get<Rigidbody>();
         protected ProjectileController projectileController => Get<ProjectileController>();
 
         public virtual void OnEnter() { }
@@ -40,12 +37,9 @@ namespace EntityStates
         public virtual void FixedUpdate() { fixedAge += Time.fixedDeltaTime; }
         public virtual void Update() { age += Time.deltaTime; }
         public virtual InterruptPriority GetMinimumInterruptPriority() => InterruptPriority.Any;
-        public virtual void OnSerialize(NetworkWriter writer) { }
-        public virtual void OnDeserialize(NetworkReader reader) { }
         public virtual void ModifyNextState(EntityState nextState) { }
 
         protected T GetComponent<T>() where T : Component => Get<T>();
-        protected Component GetComponent(Type type) => outer ? outer.GetComponent(type) : null;
         public static void Destroy(UnityEngine.Object obj) => UnityEngine.Object.Destroy(obj);
         public static void Destroy(UnityEngine.Object obj, float t) => UnityEngine.Object.Destroy(obj, t);
 
@@ -54,13 +48,6 @@ namespace EntityStates
         protected ChildLocator GetModelChildLocator() { var t = GetModelTransform(); return t ? t.GetComponent<ChildLocator>() : null; }
         protected Transform FindModelChild(string childName) { var cl = GetModelChildLocator(); return cl ? cl.FindChild(childName) : null; }
         protected TeamIndex GetTeam() { var tc = teamComponent; return tc ? tc.teamIndex : TeamIndex.None; }
-
-        protected void PlayAnimation(string layerName, string animationStateName) { var a = GetModelAnimator(); if (a) a.Play(animationStateName); }
-        protected void PlayAnimation(string layerName, string animationStateName, string playbackRateParam, float duration) => PlayAnimation(layerName, animationStateName);
-        protected void PlayCrossfade(string layerName, string animationStateName, float crossfadeDuration) => PlayAnimation(layerName, animationStateName);
-        protected void PlayCrossfade(string layerName, string animationStateName, string playbackRateParam, float duration, float crossfadeDuration) => PlayAnimation(layerName, animationStateName);
-        protected void StartAimMode(float duration = 2f, bool snap = false) { var b = characterBody; if (b) b.SetAimTimer(duration); }
-        protected void StartAimMode(Ray aimRay, float duration = 2f, bool snap = false) => StartAimMode(duration, snap);
     }
 
     public class BaseState : EntityState
@@ -85,12 +72,6 @@ namespace EntityStates
         protected bool RollCrit() { var b = characterBody; return b && Util.CheckRoll(critStat, b.master); }
         protected void AddRecoil(float verticalMin, float verticalMax, float horizontalMin, float horizontalMax) { }
         protected void AttemptToStartSprint() { var b = characterBody; if (b) b.isSprinting = true; }
-        protected void SmallHop(CharacterMotor motor, float verticalVelocity)
-        {
-            if (!motor) return;
-            motor.Motor.ForceUnground();
-            motor.velocity = new Vector3(motor.velocity.x, Mathf.Max(motor.velocity.y, verticalVelocity), motor.velocity.z);
-        }
     }
 
     public class BaseSkillState : BaseState, ISkillState

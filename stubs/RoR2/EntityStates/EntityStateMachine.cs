@@ -10,7 +10,6 @@ namespace EntityStates
     {
         public string typeName;
         public SerializableEntityStateType(Type stateType) { typeName = stateType?.AssemblyQualifiedName ?? ""; }
-        public SerializableEntityStateType(string typeName) { this.typeName = typeName ?? ""; }
         public Type stateType
         {
             get
@@ -37,7 +36,6 @@ namespace RoR2
         public EntityState state { get; private set; }
         public EntityState nextState;
         public bool destroying;
-        public NetworkStateMachine networker;
 
         void Awake() { if (state == null) state = new Uninitialized { outer = this }; }
 
@@ -60,10 +58,6 @@ namespace RoR2
             SetNextState(newNextState);
             return true;
         }
-
-        public bool IsInMainState() => state != null && state.GetType() == mainStateType.stateType;
-
-        public bool HasPendingState() => nextState != null;
 
         public void SetState(EntityState newState)
         {

@@ -5,7 +5,7 @@ namespace EntityStates
 {
     public class AimThrowableBase : BaseSkillState
     {
-        public GameObject arcVisualizerPrefab, endpointVisualizerPrefab, projectilePrefab;
+        public GameObject arcVisualizerPrefab, endpointVisualizerPrefab;
     }
 }
 

@@ -7,15 +7,13 @@ namespace KinematicCharacterController
 
     public struct CharacterGroundingReport
     {
-        public bool FoundAnyGround, IsStableOnGround, SnappingPrevented;
+        public bool FoundAnyGround, IsStableOnGround;
         public Vector3 GroundNormal, InnerGroundNormal, OuterGroundNormal, GroundPoint;
-        public Collider GroundCollider;
     }
 
     public struct HitStabilityReport
     {
-        public bool IsStable, LedgeDetected, IsOnEmptySideOfLedge;
-        public Vector3 InnerNormal, OuterNormal;
+        public bool IsStable;
     }
 
     public interface ICharacterController
@@ -25,27 +23,18 @@ namespace KinematicCharacterController
         void BeforeCharacterUpdate(float deltaTime);
         void PostGroundingUpdate(float deltaTime);
         void AfterCharacterUpdate(float deltaTime);
-        bool IsColliderValidForCollisions(Collider coll);
         void OnGroundHit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport);
-        void OnMovementHit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport);
-        void ProcessHitStabilityReport(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport);
-        void OnDiscreteCollisionDetected(Collider hitCollider);
     }
 
     public abstract class BaseCharacterController : MonoBehaviour, ICharacterController
     {
         public KinematicCharacterMotor Motor { get; set; }
-        public void SetupCharacterMotor(KinematicCharacterMotor motor) { Motor = motor; motor.CharacterController = this; }
         public virtual void UpdateRotation(ref Quaternion currentRotation, float deltaTime) { }
         public virtual void UpdateVelocity(ref Vector3 currentVelocity, float deltaTime) { }
         public virtual void BeforeCharacterUpdate(float deltaTime) { }
         public virtual void PostGroundingUpdate(float deltaTime) { }
         public virtual void AfterCharacterUpdate(float deltaTime) { }
-        public virtual bool IsColliderValidForCollisions(Collider coll) => true;
         public virtual void OnGroundHit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) { }
-        public virtual void OnMovementHit(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, ref HitStabilityReport hitStabilityReport) { }
-        public virtual void ProcessHitStabilityReport(Collider hitCollider, Vector3 hitNormal, Vector3 hitPoint, Vector3 atCharacterPosition, Quaternion atCharacterRotation, ref HitStabilityReport hitStabilityReport) { }
-        public virtual void OnDiscreteCollisionDetected(Collider hitCollider) { }
     }
 
     public class KinematicCharacterMotor : MonoBehaviour
@@ -55,22 +44,13 @@ namespace KinematicCharacterController
         public float CapsuleRadius = 0.5f, CapsuleHeight = 2f, CapsuleYOffset = 0f;
         public Vector3 BaseVelocity;
         public CharacterGroundingReport GroundingStatus, LastGroundingStatus;
-        public float MaxStepHeight = 0.5f, MaxStableSlopeAngle = 60f, MaxStableDenivelationAngle = 60f, MaxVelocityForLedgeSnap, localGroundProbingBackstepDistance;
+        public float MaxStepHeight = 0.5f, MaxStableDenivelationAngle = 60f, MaxVelocityForLedgeSnap, localGroundProbingBackstepDistance;
         public bool AllowSteppingWithoutStableGrounding, LedgeAndDenivelationHandling = true, KillRemainingMovementWhenExceedMaxMovementIterations = true, KillVelocityWhenExceedMaxMovementIterations = true;
-        public bool InteractiveRigidbodyHandling = true, SafeMovement, DiscreteCollisionEvents, playerCharacter;
         public StepHandlingMethod StepHandling = StepHandlingMethod.Standard;
-        public int MaxMovementIterations = 5;
         private float mustUngroundTime;
         private Vector3? movePosition;
 
-        public bool IsStableOnGround => GroundingStatus.IsStableOnGround;
-        public Vector3 CharacterUp => transform.up;
-        public Vector3 CharacterForward => transform.forward;
-        public Vector3 CharacterRight => transform.right;
-        public Vector3 TransientPosition => transform.position;
-        public Quaternion TransientRotation => transform.rotation;
         public Vector3 Velocity => BaseVelocity;
-        public Vector3 InitialSimulationPosition => transform.position;
         private float FootOffset => CapsuleYOffset - CapsuleHeight * 0.5f;
 
         public void Awake()
@@ -86,12 +66,7 @@ namespace KinematicCharacterController
         }
 
         public void ForceUnground(float time = 0.1f) { mustUngroundTime = time; GroundingStatus.IsStableOnGround = false; GroundingStatus.FoundAnyGround = false; }
-        public bool MustUnground() => mustUngroundTime > 0f;
-        public void SetPosition(Vector3 position, bool bypassInterpolation = true) { transform.position = position; movePosition = null; }
-        public void SetRotation(Quaternion rotation, bool bypassInterpolation = true) => transform.rotation = rotation;
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation, bool bypassInterpolation = true) { SetPosition(position); SetRotation(rotation); }
         public void MoveCharacter(Vector3 toPosition) => movePosition = toPosition;
-        public void RotateCharacter(Quaternion toRotation) => transform.rotation = toRotation;
 
         public void FixedUpdate()
         {

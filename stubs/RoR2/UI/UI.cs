@@ -7,14 +7,6 @@ namespace RoR2.UI
 {
     public class HGTextMeshProUGUI : TMPro.TextMeshProUGUI { }
 
-    public class LanguageTextMeshController : MonoBehaviour
-    {
-        public string token;
-        public string formatArgs;
-        public TMPro.TMP_Text textMeshPro;
-        public void Start() { if (textMeshPro && token != null) textMeshPro.text = Language.GetString(token); }
-    }
-
     public class MPEventSystem : UnityEngine.EventSystems.EventSystem
     {
         public LocalUser localUser = LocalUserManager.GetFirstLocalUser();
@@ -25,11 +17,8 @@ namespace RoR2.UI
     {
         public static readonly List<HUD> instancesList = new List<HUD>();
         public GameObject mainContainer;
-        public GameObject mainUIPanel;
         public ExpBar expBar;
-        public GameObject targetBodyObject;
         public CharacterMaster targetMaster;
-        public LocalUser localUserViewer;
         // Builds what the game's HUD prefab holds and the mod reads: the experience cluster (level text, buff row, experience bar).
         protected void Awake()
         {
@@ -59,10 +48,6 @@ namespace RoR2.UI
 
     public class TooltipProvider : MonoBehaviour
     {
-        public string titleToken, bodyToken, overrideTitleText, overrideBodyText;
-        public Color titleColor = Color.white, bodyColor = Color.white;
-        public string titleText => string.IsNullOrEmpty(overrideTitleText) ? Language.GetString(titleToken) : overrideTitleText;
-        public string bodyText => string.IsNullOrEmpty(overrideBodyText) ? Language.GetString(bodyToken) : overrideBodyText;
     }
 
     public class LoadoutPanelController : MonoBehaviour
@@ -72,7 +57,6 @@ namespace RoR2.UI
             public LoadoutPanelController owner;
             public RectTransform rowPanelTransform;
             public RectTransform buttonContainerTransform;
-            public readonly List<MonoBehaviour> buttons = new List<MonoBehaviour>();
         }
 
         public readonly List<Row> rows = new List<Row>();
@@ -137,7 +121,7 @@ namespace RoR2.UI
 
     public static class CrosshairUtils
     {
-        public enum OverridePriority { Skill, PrioritySkill }
+        public enum OverridePriority { Skill }
 
         public class OverrideRequest : IDisposable
         {
@@ -211,7 +195,6 @@ namespace RoR2
     {
         public static readonly List<CameraRigController> instancesList = new List<CameraRigController>();
         public Camera sceneCam;
-        public Camera uiCam;
         public GameObject target;
         public LocalUser localUserViewer;
         public bool doNotOverrideCameraState;

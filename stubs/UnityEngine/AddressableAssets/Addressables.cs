@@ -1,5 +1,4 @@
 // Stand-in for Unity's Addressables: LoadAssetAsync gives the game's asset for a key, already complete.
-using System;
 using UnityEngine.ResourceManagement.AsyncOperations;
 
 namespace UnityEngine.AddressableAssets
@@ -18,29 +17,14 @@ namespace UnityEngine.AddressableAssets
             return default;
         }
     }
-
-    [Serializable]
-    public class AssetReferenceT<T> where T : Object
-    {
-        public string AssetGUID;
-        public AssetReferenceT(string guid) { AssetGUID = guid; }
-        public AsyncOperationHandle<T> LoadAssetAsync() => Addressables.LoadAssetAsync<T>(AssetGUID);
-    }
 }
 
 namespace UnityEngine.ResourceManagement.AsyncOperations
 {
-    public enum AsyncOperationStatus { None, Succeeded, Failed }
-
     public struct AsyncOperationHandle<T>
     {
         public AsyncOperationHandle(T result) { Result = result; }
         public T Result { get; }
-        public bool IsDone => true;
-        public bool IsValid() => true;
-        public float PercentComplete => 1f;
-        public AsyncOperationStatus Status => Result != null ? AsyncOperationStatus.Succeeded : AsyncOperationStatus.Failed;
         public T WaitForCompletion() => Result;
-        public event Action<AsyncOperationHandle<T>> Completed { add { value?.Invoke(this); } remove { } }
     }
 }

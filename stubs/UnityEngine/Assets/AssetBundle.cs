@@ -25,27 +25,13 @@ namespace UnityEngine
             b.path = full;
             return byPath[full] = b;
         }
-        public static AssetBundle LoadFromMemory(byte[] binary) => Read(Encoding.UTF8.GetString(binary), "bundle");
-        public static AssetBundle LoadFromStream(Stream stream) { using (var r = new StreamReader(stream)) return Read(r.ReadToEnd(), "bundle"); }
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() => byPath.Values;
 
-        public bool Contains(string name) => name != null && assets.ContainsKey(name);
-        public string[] GetAllAssetNames() => assets.Keys.Select(k => k.ToLowerInvariant()).ToArray();
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
         public Object LoadAsset(string name, Type type)
         {
             if (name == null || !assets.TryGetValue(name, out var o)) return null;
             if (type.IsInstanceOfType(o)) return o;
             return o is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
-        }
-        public Object[] LoadAllAssets() => assets.Values.ToArray();
-        public T[] LoadAllAssets<T>() where T : Object => assets.Values.OfType<T>().ToArray();
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            if (path != null) byPath.Remove(path);
-            if (unloadAllLoadedObjects) foreach (var o in assets.Values) DestroyImmediate(o);
-            assets.Clear();
         }
 
         // The placeholder format (a bad line is reported and skipped): one directive a line, '#' starts a comment, tokens split on whitespace, "double quotes" keep spaces.

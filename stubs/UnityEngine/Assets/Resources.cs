@@ -17,8 +17,6 @@ namespace UnityEngine
             var name = path.Substring(path.LastIndexOf('/') + 1);
             return loaded[path] = BlankAsset.Make(systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance, name);
         }
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object => Object.FindObjectsOfType<T>();
-        public static void UnloadUnusedAssets() { }
     }
 
     // Blank assets of any Unity type: prefab-state GameObjects, ScriptableObject instances, 1x1 textures, empty materials and meshes.

@@ -4,16 +4,13 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         internal int handle;
         internal string sceneName;
         public string name => sceneName ?? "";
-        public string path => sceneName == null ? "" : "Assets/Scenes/" + sceneName + ".unity";
-        public int buildIndex => handle - 1;
-        public bool isLoaded => handle != 0;
         public bool IsValid() => handle != 0;
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
         public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
@@ -28,7 +25,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, Scene> activeSceneChanged;
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
-        public static int sceneCount => 1;
 
         static Scene Make(string name)
         {
@@ -37,7 +33,6 @@ namespace UnityEngine.SceneManagement
             return new Scene { handle = i + 1, sceneName = name };
         }
         public static Scene GetActiveScene() => active;
-        public static Scene GetSceneByName(string name) => names.Contains(name) ? Make(name) : default;
         public static bool SetActiveScene(Scene scene)
         {
             if (!scene.IsValid()) return false;

@@ -3,26 +3,12 @@ using System;
 
 namespace UnityEngine
 {
-    public class PhysicMaterial : Object
-    {
-        public float dynamicFriction { get; set; } = 0.6f;
-        public float staticFriction { get; set; } = 0.6f;
-        public float bounciness { get; set; }
-        public PhysicMaterial() { }
-        public PhysicMaterial(string name) { this.name = name; }
-    }
-
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public float contactOffset { get; set; } = 0.01f;
-        public PhysicMaterial sharedMaterial { get; set; }
-        public PhysicMaterial material { get => sharedMaterial; set => sharedMaterial = value; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public virtual Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
-        public Vector3 ClosestPointOnBounds(Vector3 position) => bounds.ClosestPoint(position);
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             bool hit = Cast(ray, 0f, maxDistance, out hitInfo);
@@ -127,35 +113,5 @@ namespace UnityEngine
         public override Bounds bounds => BoxBounds(center, Size);
         public override Vector3 ClosestPoint(Vector3 p) => BoxClosest(p, center, Size);
         internal override bool Cast(Ray ray, float r, float maxDistance, out RaycastHit hit) => CastBox(ray, r, maxDistance, center, Size, out hit);
-    }
-
-    public class MeshCollider : Collider
-    {
-        public bool convex { get; set; }
-        public override Bounds bounds => BoxBounds(Vector3.zero, Vector3.one);
-        public override Vector3 ClosestPoint(Vector3 p) => BoxClosest(p, Vector3.zero, Vector3.one);
-        internal override bool Cast(Ray ray, float r, float maxDistance, out RaycastHit hit) => CastBox(ray, r, maxDistance, Vector3.zero, Vector3.one, out hit);
-    }
-
-    public class ContactPoint
-    {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
-        public float separation { get; internal set; }
-    }
-
-    public class Collision
-    {
-        public Collider collider { get; internal set; }
-        public GameObject gameObject => collider ? collider.gameObject : null;
-        public Transform transform => collider ? collider.transform : null;
-        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
-        public Vector3 relativeVelocity { get; internal set; }
-        public Vector3 impulse { get; internal set; }
-        public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-        public int contactCount => contacts.Length;
-        public ContactPoint GetContact(int index) => contacts[index];
     }
 }

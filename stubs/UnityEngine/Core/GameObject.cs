@@ -2,7 +2,6 @@
 using System;
 using System.Reflection;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -16,10 +15,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, typeof(Transform), true) { }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, Type transformType, bool _)
         {
             this.name = name;
@@ -32,8 +27,6 @@ namespace UnityEngine
         public Transform transform => tr;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) => tag == t;
-        public bool isStatic { get; set; }
         internal bool IsLive => !destroyed && !tr.root.gameObject.prefab;
 
         public bool activeSelf { get => activeSelfField; internal set => activeSelfField = value; }
@@ -72,21 +65,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() => tr.GetComponent<T>();
         public Component GetComponent(Type type) => tr.GetComponent(type);
-        public Component GetComponent(string type) => tr.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => tr.TryGetComponent(out component);
-        public bool TryGetComponent(Type type, out Component component) => tr.TryGetComponent(type, out component);
         public T[] GetComponents<T>() => tr.GetComponents<T>();
         public Component[] GetComponents(Type type) => tr.GetComponents(type);
-        public void GetComponents<T>(List<T> results) => tr.GetComponents(results);
         public T GetComponentInChildren<T>(bool includeInactive = false) => tr.GetComponentInChildren<T>(includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => tr.GetComponentInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => tr.GetComponentsInChildren<T>(includeInactive);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => tr.GetComponentsInChildren(includeInactive, results);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => tr.GetComponentsInChildren(type, includeInactive);
-        public T GetComponentInParent<T>() => tr.GetComponentInParent<T>();
-        public T GetComponentInParent<T>(bool includeInactive) => tr.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => tr.GetComponentsInParent<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => tr.SendMessage(methodName, value, options);
 
         public static GameObject Find(string name)
         {
@@ -95,12 +77,7 @@ namespace UnityEngine
                     return go.name == name ? go : go.tr.Find(name.Substring(name.IndexOf('/') + 1)).gameObject;
             return null;
         }
-        public static GameObject FindWithTag(string tag) => all.FirstOrDefault(g => g.IsLive && g.activeInHierarchy && g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => g.IsLive && g.activeInHierarchy && g.tag == tag).ToArray();
-        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
     }
 
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

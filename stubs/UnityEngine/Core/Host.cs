@@ -69,12 +69,6 @@ namespace UnityEngine
             return go;
         }
         public static void SetHeldKeys(params KeyCode[] keys) => Input.held = new HashSet<KeyCode>(keys);
-        public static void Reset()
-        {
-            foreach (var go in GameObject.all.ToArray()) if (!Object.IsNull(go) && go.IsLive && go.transform.parent == null) Object.Destroy(go);
-            coroutines.Clear(); invokers.Clear(); delayedDestroys.Clear();
-            Input.held.Clear(); Input.previous.Clear();
-        }
     }
 
     public static class Time
@@ -87,11 +81,7 @@ namespace UnityEngine
         public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float timeSinceLevelLoad { get; internal set; }
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-        public static float smoothDeltaTime => deltaTime;
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static bool inFixedTimeStep => Host.phase == 1;
     }
 
     static class Lifecycle

@@ -5,13 +5,12 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
+    public enum RigidbodyInterpolation { None, Extrapolate }
+    public enum CollisionDetectionMode { ContinuousDynamic }
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
     }
 
     public class Rigidbody : Component
@@ -23,19 +22,12 @@ namespace UnityEngine
         public float angularDrag { get; set; } = 0.05f;
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public bool detectCollisions { get; set; } = true;
-        public bool freezeRotation { get => (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; set => constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
         public RigidbodyConstraints constraints { get; set; }
         public RigidbodyInterpolation interpolation { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
         public Vector3 centerOfMass { get; set; }
         public Vector3 worldCenterOfMass => transform.TransformPoint(centerOfMass);
-        public Vector3 inertiaTensor { get; set; } = Vector3.one;
-        public Quaternion inertiaTensorRotation { get; set; } = Quaternion.identity;
         public float maxAngularVelocity { get; set; } = 7f;
-        public float maxDepenetrationVelocity { get; set; } = 1e10f;
-        public float sleepThreshold { get; set; } = 0.005f;
-        public int solverIterations { get; set; } = 6;
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
@@ -50,34 +42,7 @@ namespace UnityEngine
             }
         }
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += Delta(force, mass, mode); }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic) angularVelocity += Delta(torque, mass, mode); }
-        public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddTorque(new Vector3(x, y, z), mode);
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(torque), mode);
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
-        {
-            AddForce(force, mode);
-            AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
-        }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
-        {
-            var d = position - explosionPosition; float dist = d.magnitude;
-            if (explosionRadius > 0f && dist > explosionRadius) return;
-            float f = explosionRadius > 0f ? explosionForce * (1f - dist / explosionRadius) : explosionForce;
-            AddForce((d.normalized + Vector3.up * upwardsModifier).normalized * f, mode);
-        }
-        public void MovePosition(Vector3 position) => this.position = position;
-        public void MoveRotation(Quaternion rot) => rotation = rot;
         public Vector3 GetPointVelocity(Vector3 worldPoint) => velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass);
-        public Vector3 GetRelativePointVelocity(Vector3 relativePoint) => GetPointVelocity(transform.TransformPoint(relativePoint));
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
-        public bool IsSleeping() => velocity.sqrMagnitude < sleepThreshold && angularVelocity.sqrMagnitude < sleepThreshold;
-        public void ResetCenterOfMass() => centerOfMass = Vector3.zero;
-        public void ResetInertiaTensor() => inertiaTensor = Vector3.one;
-        public bool SweepTest(Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => Physics.Raycast(position, direction, out hitInfo, maxDistance, Physics.DefaultRaycastLayers, q);
 
         internal void Simulate(float dt)
         {
@@ -107,13 +72,8 @@ namespace UnityEngine
 
     public struct WheelFrictionCurve
     {
-        public float extremumSlip { get; set; }
-        public float extremumValue { get; set; }
-        public float asymptoteSlip { get; set; }
-        public float asymptoteValue { get; set; }
         public float stiffness { get; set; }
     }
-    public struct JointSpring { public float spring, damper, targetPosition; }
     public struct WheelHit
     {
         public Collider collider { get; set; }
@@ -121,9 +81,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public Vector3 forwardDir { get; set; }
         public Vector3 sidewaysDir { get; set; }
-        public float force { get; set; }
-        public float forwardSlip { get; set; }
-        public float sidewaysSlip { get; set; }
     }
 
     public class WheelCollider : Collider
@@ -132,20 +89,14 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float suspensionDistance { get; set; } = 0.3f;
         public float mass { get; set; } = 20f;
-        public float wheelDampingRate { get; set; } = 0.25f;
-        public float forceAppPointDistance { get; set; }
         public float motorTorque { get; set; }
         public float brakeTorque { get; set; }
         public float steerAngle { get; set; }
         public float rpm { get; private set; }
-        public float sprungMass => mass;
-        public JointSpring suspensionSpring { get; set; }
-        public WheelFrictionCurve forwardFriction { get; set; }
         public WheelFrictionCurve sidewaysFriction { get; set; }
         float spin;
 
         internal Vector3 Hub => transform.TransformPoint(center);
-        public bool isGrounded => GetGroundHit(out _);
         public bool GetGroundHit(out WheelHit hit)
         {
             hit = default;
@@ -162,7 +113,6 @@ namespace UnityEngine
             pos = Hub - up * drop;
             quat = transform.rotation * Quaternion.Euler(0f, steerAngle, 0f) * Quaternion.Euler(spin, 0f, 0f);
         }
-        public void ConfigureVehicleSubsteps(float speedThreshold, int stepsBelowThreshold, int stepsAboveThreshold) { }
         public override Bounds bounds => new Bounds(Hub, Vector3.one * (2f * radius));
 
         internal Vector3 Drive(Rigidbody body, float dt, int count)

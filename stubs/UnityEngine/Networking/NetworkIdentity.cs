@@ -10,17 +10,10 @@ namespace UnityEngine.Networking
 
         private NetworkInstanceId m_NetId;
         public bool localPlayerAuthority;
-        public bool serverOnly;
-        public NetworkHash128 assetId;
 
         public NetworkInstanceId netId => m_NetId;
-        public bool isServer => NetworkServer.active;
-        public bool isClient => NetworkClient.active;
         public bool hasAuthority => true;
         public bool isLocalPlayer => true;
-        public NetworkConnection clientAuthorityOwner => NetworkServer.localConnection;
-        public NetworkConnection connectionToClient => NetworkServer.localConnection;
-        public NetworkConnection connectionToServer => NetworkServer.localConnection;
 
         private void Awake()
         {

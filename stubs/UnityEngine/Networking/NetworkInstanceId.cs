@@ -9,8 +9,6 @@ namespace UnityEngine.Networking
         private uint m_Value;
         public NetworkInstanceId(uint value) { m_Value = value; }
         public uint Value => m_Value;
-        public bool IsEmpty() => m_Value == 0;
-        public static NetworkInstanceId Invalid = new NetworkInstanceId(uint.MaxValue);
         public static NetworkInstanceId Zero = new NetworkInstanceId(0);
         public bool Equals(NetworkInstanceId other) => m_Value == other.m_Value;
         public override bool Equals(object obj) => obj is NetworkInstanceId o && Equals(o);

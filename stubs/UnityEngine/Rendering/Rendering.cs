@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum ShadowCastingMode { On }
 }
 
 namespace UnityEngine
@@ -16,11 +16,6 @@ namespace UnityEngine
         {
             if (!found.TryGetValue(name, out var s)) found[name] = s = new Shader { name = name };
             return s;
-        }
-        public static int PropertyToID(string name)
-        {
-            if (!ids.TryGetValue(name, out var id)) ids[name] = id = ids.Count + 1;
-            return id;
         }
     }
 
@@ -47,35 +42,20 @@ namespace UnityEngine
         }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public string[] shaderKeywords { get => new List<string>(keywords).ToArray(); set { keywords.Clear(); if (value != null) keywords.UnionWith(value); } }
-        public bool HasProperty(string name) => props.values.ContainsKey(name);
         public void SetColor(string name, Color value) => props.values[name] = value;
         public Color GetColor(string name) => props.values.TryGetValue(name, out var v) && v is Color c ? c : Color.white;
-        public void SetFloat(string name, float value) => props.values[name] = value;
-        public float GetFloat(string name) => props.Get<float>(name);
-        public void SetInt(string name, int value) => props.values[name] = (float)value;
-        public int GetInt(string name) => (int)props.Get<float>(name);
-        public void SetVector(string name, Vector4 value) => props.values[name] = value;
-        public Vector4 GetVector(string name) => props.Get<Vector4>(name);
         public void SetTexture(string name, Texture value) => props.values[name] = value;
         public Texture GetTexture(string name) => props.Get<Texture>(name);
-        public void EnableKeyword(string keyword) => keywords.Add(keyword);
-        public void DisableKeyword(string keyword) => keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
-        public void CopyPropertiesFromMaterial(Material mat) { props.CopyFrom(mat.props); keywords.UnionWith(mat.keywords); }
     }
 
     public class MaterialPropertyBlock
     {
         internal readonly ShaderProperties props = new ShaderProperties();
-        public bool isEmpty => props.values.Count == 0;
         public void Clear() => props.values.Clear();
         public void SetColor(string name, Color value) => props.values[name] = value;
         public Color GetColor(string name) => props.Get<Color>(name);
         public void SetFloat(string name, float value) => props.values[name] = value;
-        public float GetFloat(string name) => props.Get<float>(name);
         public void SetVector(string name, Vector4 value) => props.values[name] = value;
-        public Vector4 GetVector(string name) => props.Get<Vector4>(name);
         public void SetTexture(string name, Texture value) => props.values[name] = value;
         public Texture GetTexture(string name) => props.Get<Texture>(name);
     }
@@ -86,18 +66,12 @@ namespace UnityEngine
         public virtual int height { get; set; } = 1;
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
     public class Texture2D : Texture
     {
         Color[] pixels = new Color[1];
         Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
-        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         public void SetPixels(Color[] colors) => pixels = (Color[])colors.Clone();
-        public Color[] GetPixels() => (Color[])pixels.Clone();
         public void Apply() { }
     }
 
@@ -107,21 +81,6 @@ namespace UnityEngine
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture ? texture.name : "" };
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot);
-    }
-
-    public class Mesh : Object
-    {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public int[] triangles { get; set; } = new int[0];
-        public Bounds bounds { get; set; }
-        public int vertexCount => vertices.Length;
-    }
-
-    public class MeshFilter : Component
-    {
-        public Mesh sharedMesh;
-        public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
     }
 
     public class Renderer : Component
@@ -129,12 +88,7 @@ namespace UnityEngine
         public bool enabled = true;
         public Material[] sharedMaterials = new Material[0];
         internal MaterialPropertyBlock block;
-        public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
-        public bool receiveShadows = true;
-        public int sortingOrder;
         public Bounds localBounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
-        public Bounds bounds => new Bounds(transform.TransformPoint(localBounds.center), Vector3.Scale(localBounds.size, transform.lossyScale));
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public Material sharedMaterial
         {
             get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null;
@@ -169,15 +123,11 @@ namespace UnityEngine
             block = new MaterialPropertyBlock();
             if (properties != null) block.props.CopyFrom(properties.props);
         }
-        public bool HasPropertyBlock() => block != null && !block.isEmpty;
     }
 
     public class MeshRenderer : Renderer { }
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
-        public Transform[] bones = new Transform[0];
-        public Transform rootBone;
     }
 }
