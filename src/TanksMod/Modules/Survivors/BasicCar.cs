@@ -25,7 +25,7 @@ namespace TanksMod.Modules.Survivors
 
         public override UnlockableDef characterUnlockableDef => null;
 
-        public override System.Type characterMainState => typeof(TanksMod.States.GenericCarMain);
+        public override System.Type characterMainState => typeof(States.GenericCarMain);
 
         public override ItemDisplaysBase itemDisplays => null;
 
@@ -35,7 +35,7 @@ namespace TanksMod.Modules.Survivors
         {
             base.InitializeCharacter();
 
-            Content.AddEntityState(typeof(TanksMod.States.GenericCarMain));
+            Content.AddEntityState(typeof(States.GenericCarMain));
 
             CharacterBody characterBody = bodyPrefab.GetComponent<CharacterBody>();
             UnityEngine.Object.DestroyImmediate(bodyPrefab.GetComponent<CharacterMotor>());
