@@ -158,6 +158,10 @@ namespace TanksMod.Example
         // As the game does before a run: the lobby scene with the character select (its loadout panel) and the mannequins; the local user picks the survivor and loadout.
         public void EnterLobby(string bodyName, params string[] choices)
         {
+            // As the game does when the players leave a run for the character select: the run's users, masters and bodies go.
+            foreach (var o in UnityEngine.Object.FindObjectsOfType<NetworkUser>().Cast<Component>().Concat(UnityEngine.Object.FindObjectsOfType<CharacterMaster>()).Concat(UnityEngine.Object.FindObjectsOfType<CharacterBody>()))
+                UnityEngine.Object.Destroy(o.gameObject);
+            Host.Step();
             SceneManager.LoadScene("lobby");
             var user = UnityEngine.Object.Instantiate(FindPlayerPrefab()).GetComponent<NetworkUser>();
             user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user;

@@ -22,9 +22,9 @@ var game = Game.LoadPlugin(configDir, settings, mods.ToArray());
 if (difficulty != null) Game.StartRun(difficulty);
 foreach (var line in Game.Summary()) Console.WriteLine(line);
 if (rest.Count == 0) return 0;
-if (lobby)
+// The character select: each line "<frames> [row=variant ...]" changes the loadout, steps that many frames and prints the lobby line.
+int Lobby()
 {
-    // The character select: each line "<frames> [row=variant ...]" changes the loadout, steps that many frames and prints the lobby line.
     game.EnterLobby(rest[0], rest.Skip(1).ToArray());
     string line;
     while ((line = Console.ReadLine()) != null)
@@ -36,6 +36,7 @@ if (lobby)
     }
     return 0;
 }
+if (lobby) return Lobby();
 if (mods.Contains("idph")) Console.WriteLine(Game.OpenItemDisplayEditor(rest[0]));
 game.Spawn(rest[0], rest.Skip(1).ToArray());
 Console.WriteLine(game.Status());
@@ -46,7 +47,8 @@ while ((input = Console.ReadLine()) != null)
     if (words.Length > 0 && words[0] == "monster") { game.SpawnMonster(words.Length > 1 ? float.Parse(words[1]) : 30f); continue; }
     if (words.Length > 1 && words[0] == "give") { Console.WriteLine(game.Give(words[1], words.Length > 2 ? int.Parse(words[2]) : 1)); continue; }
     if (words.Length > 1 && words[0] == "hit") { game.Hit(float.Parse(words[1])); continue; }
-    if (words.Length > 1 && words[0] == "end") { game.EndRun(words[1]); continue; }
+    // After the run's end and its report, as in the game, the players go back to the character select, whose lines follow.
+    if (words.Length > 1 && words[0] == "end") { game.EndRun(words[1]); Console.WriteLine(game.Status()); return Lobby(); }
     if (words.Length > 0 && words[0] == "target") { game.SpawnTarget(words.Length > 1 ? float.Parse(words[1]) : 10f, words.Length > 3 ? float.Parse(words[3]) : 10000f, words.Length > 2 ? float.Parse(words[2]) : 0f); continue; }
     if (words.Length == 0 || !int.TryParse(words[0], out int frames)) continue;
     game.Step(frames, words.Skip(1).ToArray());

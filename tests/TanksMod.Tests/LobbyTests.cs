@@ -14,8 +14,6 @@ namespace TanksMod.Tests
         void InLobby(string body, System.Action test)
         {
             var scene = SceneManager.GetActiveScene().name;
-            foreach (var o in Object.FindObjectsOfType<NetworkUser>()) Object.Destroy(o.gameObject);
-            game.Step(1);
             game.EnterLobby(body);
             try { test(); }
             finally
