@@ -137,7 +137,7 @@ namespace TanksMod.Example
                 if (kv[0] == "skin") { loadout.bodyLoadoutManager.SetSkinIndex(bodyIndex, uint.Parse(kv[1])); continue; }
                 int row = int.TryParse(kv[0], out var r) ? r : Array.FindIndex(slots, s => string.Equals(s.skillName, kv[0], StringComparison.OrdinalIgnoreCase)
                     || prefab.GetComponent<SkillLocator>().FindSkillSlot(s).ToString().Equals(kv[0], StringComparison.OrdinalIgnoreCase));
-                if (row < 0) throw new ArgumentException("no loadout row " + kv[0]);
+                if (row < 0 || row >= slots.Length) throw new ArgumentException("no loadout row " + kv[0]);
                 var variants = slots[row].skillFamily.variants;
                 int v = int.TryParse(kv[1], out var n) ? n : Array.FindIndex(variants, x => x.skillDef && (string.Equals(x.skillDef.skillName, kv[1], StringComparison.OrdinalIgnoreCase)
                     || string.Equals(Language.GetString(x.skillDef.skillNameToken), kv[1], StringComparison.OrdinalIgnoreCase)));
