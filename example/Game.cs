@@ -96,7 +96,7 @@ namespace TanksMod.Example
             return text;
         }
 
-        // Spawns the local player's survivor at the origin, from the loadout the local user sets as the game checks it (a locked choice goes back to its row's default);
+        // Spawns the local player's survivor at the origin, from the local user's loadout with the given choices on top, as the game checks it (a locked choice goes back to its row's default);
         // choices are "<row>=<variant>" (row: index or skill slot name, variant: index or skill name) and "skin=<n>".
         public CharacterBody Spawn(string bodyName, params string[] choices)
         {
@@ -108,9 +108,7 @@ namespace TanksMod.Example
             var user = UnityEngine.Object.Instantiate(FindPlayerPrefab()).GetComponent<NetworkUser>();
             user.master = Master; user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user; user.bodyIndexPreference = bodyIndex;
             masterObj.GetComponent<PlayerCharacterMasterController>().networkUser = user;
-            var chosen = new Loadout();
-            Choose(chosen, bodyName, choices);
-            user.localUser.userProfile.SetLoadout(chosen);
+            ChooseChecked(user.localUser.userProfile, bodyName, choices);
             Master.SetLoadoutServer(user.localUser.userProfile.loadout);
             if (RoR2.UI.HUD.instancesList.Count == 0) new GameObject("HUD").AddComponent<RoR2.UI.HUD>().targetMaster = Master;
             var rig = CameraRigController.instancesList.FirstOrDefault() ?? new GameObject("CameraRig").AddComponent<CameraRigController>();
@@ -134,6 +132,7 @@ namespace TanksMod.Example
             foreach (var c in choices)
             {
                 var kv = c.Split('=');
+                if (kv.Length < 2) throw new ArgumentException("no <row>=<variant> in choice " + c);
                 if (kv[0] == "skin") { loadout.bodyLoadoutManager.SetSkinIndex(bodyIndex, uint.Parse(kv[1])); continue; }
                 int row = int.TryParse(kv[0], out var r) ? r : Array.FindIndex(slots, s => string.Equals(s.skillName, kv[0], StringComparison.OrdinalIgnoreCase)
                     || prefab.GetComponent<SkillLocator>().FindSkillSlot(s).ToString().Equals(kv[0], StringComparison.OrdinalIgnoreCase));
@@ -158,10 +157,13 @@ namespace TanksMod.Example
         // As the game does before a run: the lobby scene with the character select (its loadout panel) and the mannequins; the local user picks the survivor and loadout.
         public void EnterLobby(string bodyName, params string[] choices)
         {
-            // As the game does when the players leave a run for the character select: the run's users, masters and bodies go.
-            foreach (var o in UnityEngine.Object.FindObjectsOfType<NetworkUser>().Cast<Component>().Concat(UnityEngine.Object.FindObjectsOfType<CharacterMaster>()).Concat(UnityEngine.Object.FindObjectsOfType<CharacterBody>()))
+            // As the game does when the players leave a run for the character select: the run's users, masters, bodies and HUD go.
+            foreach (var o in UnityEngine.Object.FindObjectsOfType<NetworkUser>().Cast<Component>().Concat(UnityEngine.Object.FindObjectsOfType<CharacterMaster>()).Concat(UnityEngine.Object.FindObjectsOfType<CharacterBody>())
+                .Concat(UnityEngine.Object.FindObjectsOfType<RoR2.UI.HUD>()))
                 UnityEngine.Object.Destroy(o.gameObject);
+            targets.Clear(); monsters.Clear();
             Host.Step();
+            runScene = SceneManager.GetActiveScene().name;
             SceneManager.LoadScene("lobby");
             var user = UnityEngine.Object.Instantiate(FindPlayerPrefab()).GetComponent<NetworkUser>();
             user.localUser = LocalUserManager.GetFirstLocalUser(); user.localUser.currentNetworkUser = user;
@@ -185,7 +187,18 @@ namespace TanksMod.Example
                 mannequin = slot.mannequinInstanceTransform;
             }
         }
-        NetworkUser lobbyUser; string lobbyBody; Transform mannequin; int soundsSeen;
+        NetworkUser lobbyUser; string lobbyBody, runScene; Transform mannequin; int soundsSeen;
+
+        // As the character select's Ready does: the lobby goes, a new run begins at the run's difficulty, and the lobby's survivor spawns from the loadout the lobby left.
+        public CharacterBody Ready()
+        {
+            foreach (var o in UnityEngine.Object.FindObjectsOfType<RoR2.UI.CharacterSelectController>().Cast<Component>().Concat(UnityEngine.Object.FindObjectsOfType<RoR2.SurvivorMannequins.SurvivorMannequinDioramaController>()).Append(lobbyUser))
+                UnityEngine.Object.Destroy(o.gameObject);
+            Host.Step();
+            StartRun(Difficulties[(int)Run.instance.selectedDifficulty]);
+            SceneManager.LoadScene(runScene);
+            return Spawn(lobbyBody);
+        }
 
         // One lobby line: the loadout panel's row labels, the mannequin's hull, turret, paint, glow and texture, its stat sign, and the sounds played.
         public string LobbyStatus()

@@ -22,33 +22,22 @@ var game = Game.LoadPlugin(configDir, settings, mods.ToArray());
 if (difficulty != null) Game.StartRun(difficulty);
 foreach (var line in Game.Summary()) Console.WriteLine(line);
 if (rest.Count == 0) return 0;
-// The character select: each line "<frames> [row=variant ...]" changes the loadout, steps that many frames and prints the lobby line.
-int Lobby()
-{
-    game.EnterLobby(rest[0], rest.Skip(1).ToArray());
-    string line;
-    while ((line = Console.ReadLine()) != null)
-    {
-        var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0 || !int.TryParse(words[0], out int frames)) continue;
-        game.StepLobby(frames, words.Skip(1).ToArray());
-        Console.WriteLine(game.LobbyStatus());
-    }
-    return 0;
-}
-if (lobby) return Lobby();
-if (mods.Contains("idph")) Console.WriteLine(Game.OpenItemDisplayEditor(rest[0]));
-game.Spawn(rest[0], rest.Skip(1).ToArray());
-Console.WriteLine(game.Status());
+// The character select (with --lobby, and after the run's end): each line "<frames> [row=variant ...]" changes the loadout, steps that many frames and prints the lobby line; "ready" starts the next run.
+if (lobby) game.EnterLobby(rest[0], rest.Skip(1).ToArray());
+else if (mods.Contains("idph")) Console.WriteLine(Game.OpenItemDisplayEditor(rest[0]));
+if (!lobby) { game.Spawn(rest[0], rest.Skip(1).ToArray()); Console.WriteLine(game.Status()); }
 string input;
 while ((input = Console.ReadLine()) != null)
 {
     var words = input.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+    if (lobby && words.Length > 0 && words[0] == "ready") { game.Ready(); Console.WriteLine(game.Status()); lobby = false; continue; }
+    if (lobby && words.Length > 0 && int.TryParse(words[0], out int steps)) { game.StepLobby(steps, words.Skip(1).ToArray()); Console.WriteLine(game.LobbyStatus()); }
+    if (lobby) continue;
     if (words.Length > 0 && words[0] == "monster") { game.SpawnMonster(words.Length > 1 ? float.Parse(words[1]) : 30f); continue; }
     if (words.Length > 1 && words[0] == "give") { Console.WriteLine(game.Give(words[1], words.Length > 2 ? int.Parse(words[2]) : 1)); continue; }
     if (words.Length > 1 && words[0] == "hit") { game.Hit(float.Parse(words[1])); continue; }
     // After the run's end and its report, as in the game, the players go back to the character select, whose lines follow.
-    if (words.Length > 1 && words[0] == "end") { game.EndRun(words[1]); Console.WriteLine(game.Status()); return Lobby(); }
+    if (words.Length > 1 && words[0] == "end") { game.EndRun(words[1]); Console.WriteLine(game.Status()); game.EnterLobby(rest[0], rest.Skip(1).ToArray()); lobby = true; continue; }
     if (words.Length > 0 && words[0] == "target") { game.SpawnTarget(words.Length > 1 ? float.Parse(words[1]) : 10f, words.Length > 3 ? float.Parse(words[3]) : 10000f, words.Length > 2 ? float.Parse(words[2]) : 0f); continue; }
     if (words.Length == 0 || !int.TryParse(words[0], out int frames)) continue;
     game.Step(frames, words.Skip(1).ToArray());

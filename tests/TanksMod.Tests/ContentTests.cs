@@ -81,7 +81,11 @@ namespace TanksMod.Tests
             body.RecalculateStats();
             game.Step(2);
             Assert.True(profile.HasUnlockable(bunker));
-            Assert.Equal("Celestial_Cannon", Spawn("BasicTankBody", "secondary=Celestial_Cannon").skillLocator.secondary.baseSkill.skillName);
+            // The character select keeps the earned choice, and its Ready carries it into the next run.
+            game.EnterLobby("BasicTankBody", "secondary=Celestial_Cannon");
+            var ready = game.Ready();
+            made.Add(ready.gameObject); made.Add(game.Master.gameObject);
+            Assert.Equal("Celestial_Cannon", ready.skillLocator.secondary.baseSkill.skillName);
         }
 
         // A tank with that turret, its stats recalculated as the game does when they change.

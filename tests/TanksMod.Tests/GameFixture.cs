@@ -1,4 +1,4 @@
-// Loads the plug-in once per test run, as the start does, and gives each test a fresh survivor and targets.
+// Loads the plug-in once per test run, as the start does, and gives each test a fresh loadout, survivor and targets.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +29,7 @@ namespace TanksMod.Tests
     public abstract class GameTest : IDisposable
     {
         protected readonly Game game;
-        readonly List<GameObject> made = new List<GameObject>();
+        protected readonly List<GameObject> made = new List<GameObject>();
 
         readonly List<string> thrown = new List<string>();
 
@@ -37,6 +37,7 @@ namespace TanksMod.Tests
         protected GameTest(GameFixture fixture)
         {
             game = fixture.Game;
+            LocalUserManager.GetFirstLocalUser().userProfile.loadout = new Loadout();
             Application.logMessageReceived += OnLog;
         }
 
