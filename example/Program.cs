@@ -24,15 +24,22 @@ foreach (var line in Game.Summary()) Console.WriteLine(line);
 if (rest.Count == 0) return 0;
 // The character select (with --lobby, and after the run's end): each line "<frames> [row=variant ...]" changes the loadout, steps that many frames and prints the lobby line; "ready" starts the next run.
 if (lobby) game.EnterLobby(rest[0], rest.Skip(1).ToArray());
-else if (mods.Contains("idph")) Console.WriteLine(Game.OpenItemDisplayEditor(rest[0]));
-if (!lobby) { game.Spawn(rest[0], rest.Skip(1).ToArray()); Console.WriteLine(game.Status()); }
+else
+{
+    if (mods.Contains("idph")) Console.WriteLine(Game.OpenItemDisplayEditor(rest[0]));
+    game.Spawn(rest[0], rest.Skip(1).ToArray());
+    Console.WriteLine(game.Status());
+}
 string input;
 while ((input = Console.ReadLine()) != null)
 {
     var words = input.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-    if (lobby && words.Length > 0 && words[0] == "ready") { game.Ready(); Console.WriteLine(game.Status()); lobby = false; continue; }
-    if (lobby && words.Length > 0 && int.TryParse(words[0], out int steps)) { game.StepLobby(steps, words.Skip(1).ToArray()); Console.WriteLine(game.LobbyStatus()); }
-    if (lobby) continue;
+    if (lobby)
+    {
+        if (words.Length > 0 && words[0] == "ready") { game.Ready(); Console.WriteLine(game.Status()); lobby = false; }
+        else if (words.Length > 0 && int.TryParse(words[0], out int steps)) { game.StepLobby(steps, words.Skip(1).ToArray()); Console.WriteLine(game.LobbyStatus()); }
+        continue;
+    }
     if (words.Length > 0 && words[0] == "monster") { game.SpawnMonster(words.Length > 1 ? float.Parse(words[1]) : 30f); continue; }
     if (words.Length > 1 && words[0] == "give") { Console.WriteLine(game.Give(words[1], words.Length > 2 ? int.Parse(words[2]) : 1)); continue; }
     if (words.Length > 1 && words[0] == "hit") { game.Hit(float.Parse(words[1])); continue; }

@@ -83,9 +83,7 @@ namespace TanksMod.Tests
             Assert.True(profile.HasUnlockable(bunker));
             // The character select keeps the earned choice, and its Ready carries it into the next run.
             game.EnterLobby("BasicTankBody", "secondary=Celestial_Cannon");
-            var ready = game.Ready();
-            made.Add(ready.gameObject); made.Add(game.Master.gameObject);
-            Assert.Equal("Celestial_Cannon", ready.skillLocator.secondary.baseSkill.skillName);
+            Assert.Equal("Celestial_Cannon", Made(game.Ready()).skillLocator.secondary.baseSkill.skillName);
         }
 
         // A tank with that turret, its stats recalculated as the game does when they change.

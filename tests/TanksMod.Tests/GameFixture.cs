@@ -29,7 +29,7 @@ namespace TanksMod.Tests
     public abstract class GameTest : IDisposable
     {
         protected readonly Game game;
-        protected readonly List<GameObject> made = new List<GameObject>();
+        readonly List<GameObject> made = new List<GameObject>();
 
         readonly List<string> thrown = new List<string>();
 
@@ -43,9 +43,11 @@ namespace TanksMod.Tests
 
         void OnLog(string condition, string trace, LogType type) { if (type == LogType.Exception) thrown.Add(condition + "\n" + trace); }
 
-        protected CharacterBody Spawn(string body, params string[] choices)
+        protected CharacterBody Spawn(string body, params string[] choices) => Made(game.Spawn(body, choices));
+
+        // A survivor the game spawned: it and its master go after the test; one frame is stepped.
+        protected CharacterBody Made(CharacterBody b)
         {
-            var b = game.Spawn(body, choices);
             made.Add(b.gameObject); made.Add(game.Master.gameObject);
             game.Step(1);
             return b;
