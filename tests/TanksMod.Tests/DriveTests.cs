@@ -52,6 +52,24 @@ namespace TanksMod.Tests
             finally { option.Value = false; }
         }
 
+        // A hull whose tracks have fewer points than it has wheels: each point follows its wheel, the wheels are still set up.
+        [Fact]
+        public void WheelsSetUpWithFewerTrackPointsThanWheels()
+        {
+            var hull = new GameObject("Wheels");
+            try
+            {
+                for (int i = 0; i < 2; i++) new GameObject("Wheel").AddComponent<Modules.Components.User.Wheel>().transform.SetParent(hull.transform, false);
+                var track = new GameObject("TrackPoint").AddComponent<Modules.Components.User.TrackPoint>();
+                track.transform.SetParent(hull.transform, false);
+                var manager = hull.AddComponent<Modules.Components.User.WheelsManager>();
+                game.Step(1);
+                Assert.Equal(2, manager.initialWheelPoses.Length);
+                Assert.Same(manager.wheels[0], track.wheelToFollow);
+            }
+            finally { Object.Destroy(hull); }
+        }
+
         [Fact]
         public void DrivingAcceleratesTurnsTowardMoveAndSprintsFaster()
         {

@@ -59,7 +59,7 @@ namespace TanksMod.Modules.Components.User
                     {
                         initialWheelPoses[i] = wheels[i].transform.localPosition;
 
-                        if (trackPoints.Count > 0)
+                        if (trackPoints.Count > i)
                         {
                             trackPoints[i].wheelToFollow = wheels[i];
                         }
@@ -98,7 +98,7 @@ namespace TanksMod.Modules.Components.User
                 {
                     initialWheelPoses[i] = wheels[i].transform.localPosition;
 
-                    if (trackPoints.Count > 0) trackPoints[i].wheelToFollow = wheels[i];
+                    if (trackPoints.Count > i) trackPoints[i].wheelToFollow = wheels[i];
                 }
             }
         }
@@ -138,6 +138,8 @@ namespace TanksMod.Modules.Components.User
                     {
                         if (!wheel.isSteeringReversed)
                             wheels[i].transform.rotation = steerRotation * Quaternion.AngleAxis(spin, Vector3.right);
+                        else
+                            wheels[i].transform.rotation = transform.rotation * Quaternion.Inverse(steerRotation) * transform.rotation * Quaternion.AngleAxis(spin, Vector3.right);
                     }
                     else
                     {
