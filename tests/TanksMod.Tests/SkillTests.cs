@@ -103,6 +103,18 @@ namespace TanksMod.Tests
             Assert.True(use.back, string.Join(">", use.states));
         }
 
+        // With Self Destruct, each ally the tank summons gets a Dio's Best Friend.
+        [Fact]
+        public void SelfDestructGivesTheAlliesTheTankSummonsAnExtraLife()
+        {
+            var body = Spawn("BasicTankBody", "special=Self_Destruct");
+            var prefab = LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterMasters/BeetleGuardAllyMaster");
+            prefab.GetComponent<CharacterMaster>().bodyPrefab = LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterBodies/BeetleGuardAllyBody");
+            var ally = new MasterSummon { masterPrefab = prefab, position = body.transform.position + Vector3.right * 5f, rotation = Quaternion.identity, summonerBodyObject = body.gameObject }.Perform();
+            try { Assert.Equal(1, ally.inventory.GetItemCount(RoR2Content.Items.ExtraLife)); }
+            finally { Object.Destroy(ally.GetBodyObject()); Object.Destroy(ally.gameObject); }
+        }
+
         // The Splash Cannon's shell splashes, where it hits, into 10 pellets, each at the pellet share (5%) of its damage.
         [Fact]
         public void SplashCannonShellSplashesIntoTenPelletsAtTheirShareOfItsDamage()

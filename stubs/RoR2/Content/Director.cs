@@ -111,10 +111,26 @@ namespace RoR2
         }
     }
 
-    public static class MasterSummon
+    public class MasterSummon
     {
         public struct MasterSummonReport { public CharacterMaster leaderMasterInstance; public CharacterMaster summonMasterInstance; }
         public static event Action<MasterSummonReport> onServerMasterSummonGlobal;
+
+        public GameObject masterPrefab;
+        public Vector3 position;
+        public Quaternion rotation;
+        public GameObject summonerBodyObject;
+
+        // As an ally is summoned (a drone bought, a Queen's Gland's beetle): the master on its summoner's team with its body there, reported with the summoner's master as leader.
+        public CharacterMaster Perform()
+        {
+            var leader = summonerBodyObject ? summonerBodyObject.GetComponent<CharacterBody>().master : null;
+            var master = UnityEngine.Object.Instantiate(masterPrefab).GetComponent<CharacterMaster>();
+            if (leader) master.teamIndex = leader.teamIndex;
+            master.SpawnBody(position, rotation);
+            onServerMasterSummonGlobal?.Invoke(new MasterSummonReport { leaderMasterInstance = leader, summonMasterInstance = master });
+            return master;
+        }
     }
 }
 

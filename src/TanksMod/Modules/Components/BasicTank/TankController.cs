@@ -355,6 +355,7 @@ namespace TanksMod.Modules.Components.BasicTank
                             if (ai == null)
                             {
                                 TryGrantItemOnSpawn(RoR2Content.Items.ExtraLife);
+                                if (cheese != null) MasterSummon.onServerMasterSummonGlobal += Skill_SelfDestruct_OnServerMasterSummonGlobal;
                             }
                         }
                     }
