@@ -102,6 +102,29 @@ namespace TanksMod.Tests
             Assert.True(Fuel > landed, $"recharged {landed} -> {Fuel}");
         }
 
+        // A dash in the air fires the ground thrusters; the flight that follows still fires the jump thrusters.
+        [Fact]
+        public void JumpThrustersFireInAFlightAfterADashInTheAir()
+        {
+            var body = Spawn("BasicTankBody", "utility=Turbo");
+            var model = body.modelLocator.modelTransform; // the placeholder model has no jump thruster: one is fitted as the model's are
+            var thruster = new GameObject("JumpThruster").AddComponent<ParticleSystem>();
+            thruster.transform.SetParent(model, false);
+            thruster.Stop();
+            var identifier = thruster.gameObject.AddComponent<Modules.Components.User.ParticleIdentifier>();
+            identifier.type = Modules.Components.User.ParticleIdentifier.ParticleType.ThrusterJump;
+            identifier.particleSystem = thruster;
+            model.GetComponent<ComponentsHandler>().GetAllTypesOfComponents();
+            game.Step(70);
+            body.transform.position = new Vector3(0f, 30f, 0f);
+            game.Step(5);
+            Assert.Equal("InAir", TankState);
+            game.Step(5, "utility");
+            game.Step(10, "jump");
+            Assert.Equal("Flight", TankState);
+            Assert.True(thruster.isPlaying);
+        }
+
         [Fact]
         public void FuelRunningOutMidFlightDropsTheTank()
         {

@@ -133,6 +133,27 @@ namespace TanksMod.Tests
             Assert.NotEqual(paint, maus.GetComponent<ColorRuntime>().currentBodyColor);
         }
 
+        // Item effects on the hurt box and on the body are shrunk to the tank's scale when its stats change (sprinting); charge sparks go off.
+        [Fact]
+        public void ItemEffectsOnTheTankAreShrunkToItsScale()
+        {
+            var body = Spawn("BasicTankBody");
+            var model = body.modelLocator.modelTransform;
+            model.SetParent(null, true); // as the game's model locator, which keeps the model apart from its body
+            try
+            {
+                var onHurtBox = new GameObject("ItemEffect").AddComponent<ParticleSystem>();
+                onHurtBox.transform.SetParent(model.GetComponent<ChildLocator>().FindChild("MainHurtbox"), false);
+                var sparks = new GameObject("ChargeSparks").AddComponent<ParticleSystem>();
+                sparks.transform.SetParent(body.transform, false);
+                game.Step(2, "forward", "sprint");
+                Assert.Equal(Vector3.one * 0.01f, onHurtBox.transform.localScale);
+                Assert.Equal(Vector3.one * 0.01f, sparks.transform.localScale);
+                Assert.False(sparks.gameObject.activeSelf);
+            }
+            finally { Object.Destroy(model.gameObject); }
+        }
+
         [Fact]
         public void HudShowsFuelAndTheGaugesUnlessShowGaugesIsOff()
         {

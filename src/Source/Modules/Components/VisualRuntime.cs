@@ -317,7 +317,7 @@ namespace TanksMod.Modules.Components.BasicTank
                 foreach (ParticleSystem hurtboxparticleSystem in m_hurtboxParticleSystem)
                 {
                     if (hurtboxparticleSystem == null) continue;
-                    if (hurtboxparticleSystem.transform.localScale != Vector3.one * 0.01f) continue;
+                    if (hurtboxparticleSystem.transform.localScale == Vector3.one * 0.01f) continue;
 
                     hurtboxparticleSystem.transform.localScale = Vector3.one * 0.01f; // prevent the particle system from resizing itself based on your character radius
 
@@ -337,7 +337,7 @@ namespace TanksMod.Modules.Components.BasicTank
                 foreach (ParticleSystem runtimeParticle in runtimeParticleSystems)
                 {
                     if (runtimeParticle == null) continue;
-                    if (runtimeParticle.transform.localScale != Vector3.one * 0.01f) continue;
+                    if (runtimeParticle.transform.localScale == Vector3.one * 0.01f) continue;
 
                     runtimeParticle.transform.localScale = Vector3.one * 0.01f;
                     var main = runtimeParticle.main;
@@ -683,8 +683,6 @@ namespace TanksMod.Modules.Components.BasicTank
                     if (particle.isPlaying) particle.Stop();
                 }
             }
-
-            playingJumpThrusters = true;
         }
 
         // Jump thrusters
