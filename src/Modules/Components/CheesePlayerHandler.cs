@@ -154,7 +154,7 @@ namespace TanksMod.Modules.Components
         {
             BodyIndex me = BodyIndex.None;
             if (isLobby) me = this.myTankDisplaySlotBodyIndex;
-            else if (this.localUser.cachedBody) me = this.localUser.cachedBody.bodyIndex;
+            else if (this.myUser.GetCurrentBody()) me = this.myUser.GetCurrentBody().bodyIndex;
             return Helpers.GetTankIndex(me);
         }
 

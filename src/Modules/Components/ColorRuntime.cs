@@ -34,6 +34,7 @@ namespace TanksMod    .Modules.Components
 
         private System.Collections.Generic.List<UnityEngine.Renderer> renderers = new System.Collections.Generic.List<UnityEngine.Renderer>();
         private System.Collections.Generic.List<MaterialPropertyBlock> _matProperties = new System.Collections.Generic.List<MaterialPropertyBlock>();
+        private System.Collections.Generic.List<int> _matOffsets = new System.Collections.Generic.List<int>();
 
         private bool colorCorrected;
 
@@ -44,6 +45,7 @@ namespace TanksMod    .Modules.Components
             {
                 ModelIdentifier component = configurableModels[i];
                 component.Init();
+                _matOffsets.Add(_matProperties.Count);
 
                 if(component.colorType == ModelIdentifier.ColorType.Colorable || component.colorType == ModelIdentifier.ColorType.ColorableEmissionOnly)
                 {
@@ -77,9 +79,7 @@ namespace TanksMod    .Modules.Components
             }
 
             previousGlowColor = Color.black;
-            currentGlowColor = Color.white;
             previousBodyColor = Color.black;
-            currentBodyColor = Color.white;
 
             currentTexture = StaticTextures.textures[0];
             
@@ -107,8 +107,8 @@ namespace TanksMod    .Modules.Components
                 for (int j = 0; j < component.materials.Length; j++)
                 {
 
-                    if (texture) _matProperties[j].SetTexture("_MainTex", texture);
-                    renderers[i].SetPropertyBlock(this._matProperties[j]);
+                    if (texture) _matProperties[_matOffsets[i] + j].SetTexture("_MainTex", texture);
+                    renderers[i].SetPropertyBlock(this._matProperties[_matOffsets[i] + j]);
                 }
             }
             previousTexture = texture;
@@ -125,11 +125,11 @@ namespace TanksMod    .Modules.Components
                 ModelIdentifier component = configurableModels[i];
                 for (int j = 0; j < component.materials.Length; j++)
                 {
-                    if (component.colorType == ModelIdentifier.ColorType.Colorable) _matProperties[j].SetColor("_Color", color); 
-                    _matProperties[j].SetFloat("_SpecularStrength", currentSpecularStrength);
-                    _matProperties[j].SetFloat("_SpecularExponent", currentSpecularExponent);
-                    _matProperties[j].SetFloat("_Smoothness", currentSmoothness);
-                    renderers[i].SetPropertyBlock(this._matProperties[j]);
+                    if (component.colorType == ModelIdentifier.ColorType.Colorable) _matProperties[_matOffsets[i] + j].SetColor("_Color", color); 
+                    _matProperties[_matOffsets[i] + j].SetFloat("_SpecularStrength", currentSpecularStrength);
+                    _matProperties[_matOffsets[i] + j].SetFloat("_SpecularExponent", currentSpecularExponent);
+                    _matProperties[_matOffsets[i] + j].SetFloat("_Smoothness", currentSmoothness);
+                    renderers[i].SetPropertyBlock(this._matProperties[_matOffsets[i] + j]);
                 }
             }
             previousBodyColor = color;
@@ -149,17 +149,17 @@ namespace TanksMod    .Modules.Components
                     case ModelIdentifier.ColorType.Colorable:
                         for (int j = 0; j < component.materials.Length; j++)
                         {
-                            _matProperties[j].SetColor("_Color", currentBodyColor);
-                            _matProperties[j].SetColor("_EmColor", color);
-                            renderers[i].SetPropertyBlock(this._matProperties[j]);
+                            _matProperties[_matOffsets[i] + j].SetColor("_Color", currentBodyColor);
+                            _matProperties[_matOffsets[i] + j].SetColor("_EmColor", color);
+                            renderers[i].SetPropertyBlock(this._matProperties[_matOffsets[i] + j]);
                         }
                         break;
                     case ModelIdentifier.ColorType.ColorableEmissionOnly:
                         for (int j = 0; j < component.materials.Length; j++)
                         {
-                            _matProperties[j].SetColor("_Color", Color.white);
-                            _matProperties[j].SetColor("_EmColor", color);
-                            renderers[i].SetPropertyBlock(this._matProperties[j]);
+                            _matProperties[_matOffsets[i] + j].SetColor("_Color", Color.white);
+                            _matProperties[_matOffsets[i] + j].SetColor("_EmColor", color);
+                            renderers[i].SetPropertyBlock(this._matProperties[_matOffsets[i] + j]);
                         }
                         break;
                 }

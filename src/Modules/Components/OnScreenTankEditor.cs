@@ -79,7 +79,7 @@ namespace TanksMod.Modules.Components
             randomDirection = transform.forward;
             yield return new WaitForSeconds(UnityEngine.Random.Range(5f, 15f));
 
-            randomDirection = transform.position + new Vector3(UnityEngine.Random.Range(-15f, 15f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-15f, 15f));
+            randomDirection = new Vector3(UnityEngine.Random.Range(-15f, 15f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-15f, 15f));
             yield return new WaitForSeconds(UnityEngine.Random.Range(0.5f, 1f));
 
             randomDirection += new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f));
@@ -88,7 +88,7 @@ namespace TanksMod.Modules.Components
             randomDirection += new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f));
             yield return new WaitForSeconds(UnityEngine.Random.Range(0.5f, 1f));
 
-            randomDirection = transform.position + new Vector3(UnityEngine.Random.Range(-15f, 15f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-15f, 15f));
+            randomDirection = new Vector3(UnityEngine.Random.Range(-15f, 15f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-15f, 15f));
             yield return new WaitForSeconds(UnityEngine.Random.Range(1f, 3f));
 
             randomDirection += new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f), UnityEngine.Random.Range(-0.1f, 0.1f));

@@ -102,6 +102,7 @@ namespace TanksMod.Modules.Components.BasicTank
         void OnDestroy()
         {
             Stop_EngineSound(true);
+            Stop_ThrusterLoop();
         }
     }
 }

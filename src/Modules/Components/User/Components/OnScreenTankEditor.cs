@@ -112,7 +112,8 @@ namespace TanksMod.Modules.Components.User
         private void OnDestroy()
         {
             if (parameters) parameters.applyButton.onClick.RemoveAllListeners();
-            animatorParameters.SetActive(true);
+            if (parameters) Destroy(parameters.gameObject);
+            if (animatorParameters) animatorParameters.SetActive(true);
         }
     }
 }
