@@ -22,7 +22,7 @@ namespace TanksMod.Modules.Components.User.CustomPerks
 
         public void Update()
         {
-            if (generate && master != null)
+            if (generate && master != null && master.GetBody() != null)
             {
                 generateTimer -= Time.deltaTime;
                 if (generateTimer < 0f)

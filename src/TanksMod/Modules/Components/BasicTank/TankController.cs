@@ -68,9 +68,9 @@ namespace TanksMod.Modules.Components.BasicTank
         /// </summary>
         public Vector3 velocity;
 
-        static Color blinkColor;
+        Color blinkColor;
 
-        public static float blinkTime;
+        public float blinkTime;
 
         public float baseJumpThrustMultiplier = 40f;
 
@@ -590,7 +590,7 @@ namespace TanksMod.Modules.Components.BasicTank
             generatedVelocity = (transform.position - previousPosition) / Time.deltaTime;
             previousPosition = transform.position;
 
-            yAngularVelocity = (transform.localEulerAngles.y - previousYAngle) / Time.deltaTime * Mathf.Deg2Rad;
+            yAngularVelocity = Mathf.DeltaAngle(previousYAngle, transform.localEulerAngles.y) / Time.deltaTime * Mathf.Deg2Rad;
             previousYAngle = transform.localEulerAngles.y;
 
             groundVelocity = motor.velocity;
@@ -731,7 +731,7 @@ namespace TanksMod.Modules.Components.BasicTank
                 CurrentFuel() += gain;
                 BlinkFuel(Color.green);
             }
-            if (CurrentFuel() >= GetNewFuelAmount())
+            else if (CurrentFuel() >= GetNewFuelAmount())
             {
                 CurrentFuel() += gain;
                 BlinkFuel(Color.yellow);

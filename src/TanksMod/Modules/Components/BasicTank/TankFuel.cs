@@ -34,9 +34,9 @@ namespace TanksMod.Modules.Components.BasicTank
         {
             controller = GetComponent<TankController>();
 
+            newFuelAmount = 1000;
             previousFuelAmount = newFuelAmount;
             expectedFuelAmount = newFuelAmount;
-            newFuelAmount = 1000;
 
             currentFuelAmount = newFuelAmount;
 
