@@ -9,8 +9,8 @@ var mods = new List<string>(); var settings = new List<string>(); var rest = new
 string configDir = Path.Combine(Path.GetTempPath(), "TanksModExample", "config");
 for (int i = 0; i < args.Length; i++)
 {
-    if (args[i] == "--config") configDir = args[++i];
-    else if (args[i] == "--set") settings.Add(args[++i]);
+    if (args[i] == "--config" && i + 1 < args.Length) configDir = args[++i];
+    else if (args[i] == "--set" && i + 1 < args.Length) settings.Add(args[++i]);
     else if (args[i] == "--lobby") lobby = true;
     else if (args[i] == "--difficulty" && i + 1 < args.Length && Game.Difficulties.Contains(args[i + 1])) difficulty = args[++i];
     else if (args[i].StartsWith("--") && Game.OptionalMods.ContainsKey(args[i].Substring(2))) mods.Add(args[i].Substring(2));
@@ -40,12 +40,12 @@ while ((input = Console.ReadLine()) != null)
         else if (words.Length > 0 && int.TryParse(words[0], out int steps)) { game.StepLobby(steps, words.Skip(1).ToArray()); Console.WriteLine(game.LobbyStatus()); }
         continue;
     }
-    if (words.Length > 0 && words[0] == "monster") { game.SpawnMonster(words.Length > 1 ? float.Parse(words[1]) : 30f); continue; }
-    if (words.Length > 1 && words[0] == "give") { Console.WriteLine(game.Give(words[1], words.Length > 2 ? int.Parse(words[2]) : 1)); continue; }
-    if (words.Length > 1 && words[0] == "hit") { game.Hit(float.Parse(words[1])); continue; }
+    if (words.Length > 0 && words[0] == "monster") { float distance = 30f; if (words.Length < 2 || float.TryParse(words[1], out distance)) game.SpawnMonster(distance); continue; }
+    if (words.Length > 1 && words[0] == "give") { int count = 1; if (words.Length < 3 || int.TryParse(words[2], out count)) Console.WriteLine(game.Give(words[1], count)); continue; }
+    if (words.Length > 1 && words[0] == "hit") { if (float.TryParse(words[1], out float damage)) game.Hit(damage); continue; }
     // After the run's end and its report, as in the game, the players go back to the character select, whose lines follow.
     if (words.Length > 1 && words[0] == "end") { game.EndRun(words[1]); Console.WriteLine(game.Status()); game.EnterLobby(rest[0], rest.Skip(1).ToArray()); lobby = true; continue; }
-    if (words.Length > 0 && words[0] == "target") { game.SpawnTarget(words.Length > 1 ? float.Parse(words[1]) : 10f, words.Length > 3 ? float.Parse(words[3]) : 10000f, words.Length > 2 ? float.Parse(words[2]) : 0f); continue; }
+    if (words.Length > 0 && words[0] == "target") { float distance = 10f, height = 0f, health = 10000f; if ((words.Length < 2 || float.TryParse(words[1], out distance)) && (words.Length < 3 || float.TryParse(words[2], out height)) && (words.Length < 4 || float.TryParse(words[3], out health))) game.SpawnTarget(distance, health, height); continue; }
     if (words.Length == 0 || !int.TryParse(words[0], out int frames)) continue;
     game.Step(frames, words.Skip(1).ToArray());
     Console.WriteLine(game.Status());

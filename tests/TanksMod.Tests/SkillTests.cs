@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using RoR2;
+using RoR2.ContentManagement;
 using RoR2.Projectile;
 using TanksMod.Modules.Components.BasicTank;
 using UnityEngine;
@@ -82,7 +83,7 @@ namespace TanksMod.Tests
         [InlineData("BasicTankBody", "special", "MiniLandmines", "BasicTankMiniLandmine", 7.5f)]
         [InlineData("BasicTankBody", "special", "PELMETIX_BASICTANK_BODY_SPECIAL_BARREL_NAME", "FireBarrel", 65f)]
         [InlineData("BasicTankBody", "special", "Missle_Launcher", "BasicLargeTankMissile", 9f)]
-        [InlineData("BasicXtraTankBody", "primary", "Calliope", "BasicTank_RogueCannon_Projectile", 12f)]
+        [InlineData("BasicXtraTankBody", "primary", "Calliope", "BasicTank_CalliopeMissile_Projectile", 12f)]
         [InlineData("BasicXtraTankBody", "primary", "Rapid_Auto_Cannon", "BasicTank_RapidAutoCannon_Projectile", 5f)]
         [InlineData("BasicXtraTankBody", "secondary", "Artillary_Cannon", "BasicTank_ArtilleryCannon_Projectile", 70f)]
         [InlineData("BasicXtraTankBody", "secondary", "Cryo_Cannon", "BasicTank_CryoCannon_Projectile", 15f)]
@@ -134,6 +135,26 @@ namespace TanksMod.Tests
             var pellets = shots.Where(s => s.name.StartsWith("SplashCannonPellet")).ToList();
             Assert.Equal(10, pellets.Count);
             Assert.All(pellets, p => Assert.Equal(shell * 0.05f, p.damage, 2));
+        }
+
+        // The fire barrel bursts where it lands into its fire zone; each is a projectile that the content pack hands to the game.
+        [Fact]
+        public void FireBarrelBurstsIntoAFireZoneThatTheContentPackRegisters()
+        {
+            Spawn("BasicTankBody", "special=PELMETIX_BASICTANK_BODY_SPECIAL_BARREL_NAME");
+            game.Step(30);
+            Target(12f);
+            int fired = ProjectileManager.fired.Count;
+            var shots = new List<string>();
+            for (int i = 0; i < 120; i++)
+            {
+                game.Step(1, i < 5 ? new[] { "special" } : new string[0]);
+                shots.AddRange(FiredSince(fired).Select(o => o.name.Replace("(Clone)", "")));
+                fired = ProjectileManager.fired.Count;
+            }
+            var registered = ContentManager.allLoadedContentPacks.SelectMany(p => p.projectilePrefabs).Select(p => p.name).ToList();
+            Assert.Contains("FireBarrelZoneProjectile", shots);
+            Assert.All(shots, s => Assert.Contains(s, registered));
         }
 
         [Theory]

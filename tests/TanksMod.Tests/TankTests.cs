@@ -113,6 +113,10 @@ namespace TanksMod.Tests
             game.Step(60, "forward", "right");
             Assert.True(Vector3.SignedAngle(heading, car.transform.forward, Vector3.up) > 20f, "turned to " + car.transform.forward);
             Assert.True(car.transform.position.x > 1f, "steered to " + car.transform.position);
+            game.Step(10, "forward", "sprint");
+            Assert.True(car.isSprinting);
+            game.Step(10, "forward");
+            Assert.False(car.isSprinting, "still sprinting once sprint is let go");
         }
 
         [Fact]

@@ -84,18 +84,18 @@ namespace TanksMod.Modules.Achievements
         public override void OnInstall()
         {
             base.OnInstall();
-            GlobalEventManager.onServerDamageDealt += OnDamageDealt;
+            GlobalEventManager.onClientDamageNotified += OnDamageDealt;
         }
 
         public override void OnUninstall()
         {
-            GlobalEventManager.onServerDamageDealt -= OnDamageDealt;
+            GlobalEventManager.onClientDamageNotified -= OnDamageDealt;
             base.OnUninstall();
         }
 
-        private void OnDamageDealt(DamageReport damageReport)
+        private void OnDamageDealt(DamageDealtMessage damageDealtMessage)
         {
-            if (isTank && damageReport.attackerBody == localUser.cachedBody && damageReport.damageDealt >= 1000000f) Grant();
+            if (isTank && damageDealtMessage.attacker == localUser.cachedBody.gameObject && damageDealtMessage.damage >= 1000000f) Grant();
         }
     }
 

@@ -319,6 +319,7 @@ namespace TanksMod.Modules
             lProjectile.explosionEffect.transform.localScale = Vector3.one * (lProjectile.blastRadius / 2);
 
             CreateFireBarrelProjectileZone();
+            AddProjectile(fireBarrelZonePrefab);
             lProjectile.childrenProjectilePrefab = fireBarrelZonePrefab;
             return CreateProjectile(targetAsset);
         }
@@ -413,7 +414,7 @@ namespace TanksMod.Modules
 
         private static void CreateCalliopeProjectile()
         {
-            calliopeMissilePrefab = CreateBaseProjectile(10f, Assets.largeMissleImpactEffect, "RogueCannon", CreateGhostPrefab("CalliopeMissileGhost", false), 200f, 0.6f, 0.25f);
+            calliopeMissilePrefab = CreateBaseProjectile(10f, Assets.largeMissleImpactEffect, "CalliopeMissile", CreateGhostPrefab("CalliopeMissileGhost", false), 200f, 0.6f, 0.25f);
 
             TravelDamageIncrease cwhTDI = calliopeMissilePrefab.gameObject.AddComponent<TravelDamageIncrease>();
             cwhTDI.maxDamageCoefficient = 24;

@@ -124,7 +124,7 @@ namespace TanksMod.Modules
         {
             string colorString = ColorUtility.ToHtmlStringRGB(color);
 
-            return "<color=" + colorString + ">" + keyword + "</color>";
+            return "<color=#" + colorString + ">" + keyword + "</color>";
         }
 
         internal static string isPowerAbility(string keyword)

@@ -137,7 +137,7 @@ namespace TanksMod.States
 
 		public void ApplyJumpVelocity(CharacterMotor characterMotor, CharacterBody characterBody, float horizontalBonus, float verticalBonus, bool vault = false)
 		{
-			Vector3 normalized = Vector3.up;
+			Vector3 normalized = characterMotor.moveDirection.normalized;
 			if (vault)
 			{
 				characterMotor.velocity = normalized;
@@ -147,7 +147,7 @@ namespace TanksMod.States
 				normalized.y = 0f;
 				Vector3 a = normalized * characterBody.moveSpeed * horizontalBonus;
 				a.y = characterBody.jumpPower * verticalBonus;
-				characterMotor.velocity += a;
+				characterMotor.velocity = a;
 			}
 			characterMotor.Motor.ForceUnground(0.1f);
 		}
@@ -166,7 +166,7 @@ namespace TanksMod.States
 			{
 				moveVector = base.inputBank.moveVector;
 				jumpInputReceived = base.inputBank.jump.justPressed;
-				sprintInputReceived |= base.inputBank.sprint.down;
+				sprintInputReceived = base.inputBank.sprint.down;
 				aimDirection = base.inputBank.aimDirection;
 			}
 		}

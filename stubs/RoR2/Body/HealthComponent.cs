@@ -80,6 +80,13 @@ namespace RoR2
         }
     }
 
+    // The hit as each client hears of it.
+    public class DamageDealtMessage
+    {
+        public GameObject attacker;
+        public float damage;
+    }
+
     public interface IOnIncomingDamageServerReceiver { void OnIncomingDamageServer(DamageInfo damageInfo); }
     public interface IOnTakeDamageServerReceiver { void OnTakeDamageServer(DamageReport damageReport); }
     public interface IOnDamageDealtServerReceiver { void OnDamageDealtServer(DamageReport damageReport); }
@@ -145,6 +152,7 @@ namespace RoR2
             foreach (var r in GetComponents<IOnTakeDamageServerReceiver>()) r.OnTakeDamageServer(report);
             if (damageInfo.attacker) foreach (var r in damageInfo.attacker.GetComponents<IOnDamageDealtServerReceiver>()) r.OnDamageDealtServer(report);
             GlobalEventManager.RaiseDamageDealt(report);
+            GlobalEventManager.RaiseClientDamageNotified(new DamageDealtMessage { attacker = damageInfo.attacker, damage = damage });
             if (!alive) Die(report);
         }
 
@@ -177,10 +185,13 @@ namespace RoR2
         public static GlobalEventManager instance;
         public static event Action<DamageReport> onCharacterDeathGlobal;
         public static event Action<DamageReport> onServerDamageDealt;
+        public static event Action<DamageDealtMessage> onClientDamageNotified;
         public void Awake() => instance = this;
         public void OnCharacterDeath(DamageReport damageReport) => RaiseDeath(damageReport);
         internal static void RaiseDeath(DamageReport report) => onCharacterDeathGlobal?.Invoke(report);
         internal static void RaiseDamageDealt(DamageReport report) => onServerDamageDealt?.Invoke(report);
+        // The server sends each hit to every client, the host's own included, which raise this.
+        internal static void RaiseClientDamageNotified(DamageDealtMessage message) => onClientDamageNotified?.Invoke(message);
     }
 
     public class CharacterDeathBehavior : MonoBehaviour

@@ -42,6 +42,7 @@ namespace TanksMod.Modules.Components.BasicCar
         void Update()
         {
             velocity = GetComponent<Rigidbody>().velocity;
+            currentVelocity = velocity;
         }
 
         public override void BeforeCharacterUpdate(float deltaTime)

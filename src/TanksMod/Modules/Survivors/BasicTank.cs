@@ -1272,6 +1272,8 @@ namespace TanksMod.Modules.Survivors
                     Log.Warning("H&T Varient: " + skillDef.skillName + " unlockable is " + variant.unlockableDef.cachedName + ".");
                 }
                 else { Log.Info("H&T Varient: " + skillDef.skillName + " unlockable is null."); }
+
+                bodyOptionsFamily.variants[i] = variant;
             }
 
             turretOptions = TanksMod.Modules.Components.StaticBasicModels.CreateTurretModelFamily(prefix, bodyPrefab);

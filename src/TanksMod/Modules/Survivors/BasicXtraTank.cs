@@ -240,7 +240,7 @@ namespace TanksMod.Modules.Survivors
                 Log.Warning("Entity State Machine " + customName + " already exists.  Replacing state types.");
                 var stateMachine = bodyPrefab.GetComponents<EntityStateMachine>().ToList().Find(x => x.customName == customName);
                 var netstateMachines = bodyPrefab.GetComponent<NetworkStateMachine>();
-                netstateMachines.stateMachines = netstateMachines.stateMachines.Append(stateMachine).ToArray();
+                if (!netstateMachines.stateMachines.Contains(stateMachine)) netstateMachines.stateMachines = netstateMachines.stateMachines.Append(stateMachine).ToArray();
                 stateMachine.initialStateType = initial;
                 stateMachine.mainStateType = main;
             }

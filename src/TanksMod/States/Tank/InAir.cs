@@ -50,9 +50,8 @@ namespace TanksMod.States.Tank
                     {
                         tank.previousMoveDirection = characterDirection.moveVector;
                 Type utilSkill = GetGenericSkillStateType(skillLocator.utility);
-                if (utilSkill == typeof(Burrow)) return;
                         // NetSynced
-                        if (isAuthority) tankStateMachine.SetNextState(new Flight());
+                        if (isAuthority && utilSkill != typeof(Burrow)) tankStateMachine.SetNextState(new Flight());
                     }
                 }
 
