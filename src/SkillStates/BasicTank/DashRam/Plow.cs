@@ -174,6 +174,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
                         addFuel = true;
                     }
                 }
+                victimsStruck.Clear();
             }
         }
 

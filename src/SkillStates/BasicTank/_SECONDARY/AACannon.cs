@@ -89,11 +89,10 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY
             if (base.isAuthority)
             {
                 Ray aimRay = base.GetAimRay();
+                aimRay = ModifyProjectileAimRay(aimRay);
                 Vector3 armForward = this.controller.config.currentActiveTurret.mainGun.transform.forward;
                 Vector3 combinedRay = armForward + aimRay.direction * 0.5f;
                 Vector3 spreadRay = Util.ApplySpread(combinedRay, this.minSpread, this.maxSpread, 1f, 1f, 0f, this.projectilePitchBonus);
-
-                aimRay = ModifyProjectileAimRay(aimRay);
 
                 aimRay.direction = spreadRay;
 

@@ -30,7 +30,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
 
         private ParticleSystem flameParticle;
 
-        public static float waitTime = 0f;
+        public float waitTime = 0f;
 
         private float rateOfFire;
 

@@ -67,7 +67,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
                 {
                     for (int i = 0; i < 2; i++)
                     {
-                        FireProjectile(1f, 2f, num - 1);
+                        FireProjectile(1f, 2f, num);
                     }
                 }
                 FireProjectile(0f, 0f, 0);

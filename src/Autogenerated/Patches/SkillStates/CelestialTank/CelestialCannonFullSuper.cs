@@ -29,7 +29,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
 
         public override void FixedUpdate()
         {
-            if (base.fixedAge > 0.25f)
+            if (base.isAuthority && base.fixedAge > 0.25f)
             {
                 outer.SetNextState(new CelestialCannonCoolOff());
             }

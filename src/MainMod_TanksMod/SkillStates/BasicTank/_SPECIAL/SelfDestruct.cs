@@ -71,9 +71,9 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL
             attack.radius = 35f;
             attack.position = base.transform.position;
             attack.damageType.damageSource = DamageSource.Special;
-            attack.Fire();
+            if (isAuthority) attack.Fire();
             if (NetworkServer.active) healthComponent.Suicide(gameObject, gameObject, default(DamageTypeCombo));
-            if (explosionEffectPrefab)
+            if (isAuthority && explosionEffectPrefab)
             {
                 EffectManager.SpawnEffect(explosionEffectPrefab, new EffectData
                 {

@@ -161,6 +161,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
                         }
                     }
                 }
+                this.victimsStruck.Clear();
             }
         }
 

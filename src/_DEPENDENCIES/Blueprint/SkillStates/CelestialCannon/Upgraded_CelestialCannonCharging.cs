@@ -35,7 +35,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.CelestialC
 
                     chargeTime += Time.deltaTime * attackSpeedStat;
 
-                    if (chargeTime >= baseChargeTime) outer.SetNextState(firing);
+                    if (chargeTime >= baseChargeTime && controller.HasSufficientFuel(100f)) outer.SetNextState(firing);
                     else
                         if (isAuthority && !inputBank.skill2.down) outer.SetNextStateToMain();
 

@@ -73,7 +73,7 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL.MissleLauncher
                         string muzzleName = "SpecialMuzzle0";
                         if (moreMissleCount >= 1)
                         {
-                            for (int i = 0; i < 2; i++) { FireMissle(muzzleName, moreMissleCount - 1); }
+                            for (int i = 0; i < 2; i++) { FireMissle(muzzleName, moreMissleCount); }
                         }
                         
                         FireMissle(muzzleName, 0);
@@ -84,7 +84,7 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL.MissleLauncher
                         string muzzleName = "SpecialMuzzle1";
                         if (moreMissleCount >= 1)
                         {
-                            for (int i = 0; i < 2; i++) { FireMissle(muzzleName, moreMissleCount - 1); }
+                            for (int i = 0; i < 2; i++) { FireMissle(muzzleName, moreMissleCount); }
                         }
 
                         FireMissle(muzzleName, 0);
