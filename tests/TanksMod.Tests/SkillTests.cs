@@ -221,5 +221,40 @@ namespace TanksMod.Tests
             var use = Press("BasicTankBody", "utility", "Turbo", 60, 0, fuel: 0f);
             Assert.True(use.moved < 1f, "moved " + use.moved);
         }
+
+        // A burrow that fails for want of fuel rams nothing.
+        [Fact]
+        public void TrencherWithoutFuelDoesNotRamWhatIsInFront()
+        {
+            var b = Spawn("BasicTankBody", "utility=Trencher");
+            game.Step(30);
+            var target = Target(3f);
+            game.Step(5);
+            b.GetComponent<TankController>().CurrentFuel() = 0f;
+            game.Step(30, "utility");
+            Assert.Equal(target.fullHealth, target.health);
+        }
+
+        // A victim of an earlier push, now far from the tank, is not pushed again when the bulldozer strikes another.
+        [Fact]
+        public void BulldozerPushesOnlyWhatItStrikes()
+        {
+            var b = Spawn("BasicTankBody", "utility=Bull_Dozer");
+            game.Step(30);
+            var first = Target(4f);
+            Target(14f);
+            Vector3 left = default;
+            for (int i = 0; i < 120; i++)
+            {
+                game.Step(1, "utility");
+                if (left == default && first.health < first.fullHealth - 40f) // rammed, then pushed
+                {
+                    first.transform.position = left = new Vector3(b.transform.position.x + 30f, first.transform.position.y, b.transform.position.z - 20f);
+                    first.GetComponent<CharacterMotor>().velocity = Vector3.zero;
+                }
+            }
+            Assert.True(left != default, "not pushed");
+            Assert.True(Vector3.ProjectOnPlane(first.transform.position - left, Vector3.up).magnitude < 0.1f, "moved to " + first.transform.position);
+        }
     }
 }

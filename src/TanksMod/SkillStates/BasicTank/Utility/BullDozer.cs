@@ -186,6 +186,7 @@ namespace TanksMod.SkillStates.BasicTank.Utility
             }
 
             pushAttack.ResetIgnoredHealthComponents();
+            this.victimsStruck.Clear();
         }
 
         public override void OnExit()

@@ -112,7 +112,7 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.RipDozer
             characterMotor.velocity = forward * moveSpeedStat * 3f + new Vector3(0f, characterMotor.velocity.y, 0f);
 
             //come at me bro
-            ramAttack.Fire();
+            if (isAuthority) ramAttack.Fire();
 
             if (isAuthority)
             {

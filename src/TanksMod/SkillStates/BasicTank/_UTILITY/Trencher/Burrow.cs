@@ -75,7 +75,7 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.Trencher
             };
             attack.damageType.damageSource = DamageSource.Utility;
 
-            attack.Fire();
+            if (isAuthority && controller.CurrentFuel() > 0f && isGrounded) attack.Fire();
         }
 
         public override void FixedUpdate()
