@@ -188,10 +188,10 @@ namespace TanksMod.SkillStates.BasicTank._BASE
         {
             //tries to get the exact muzzle in the transforms first. if it does, it sets it to that
             var muzzle = FindModelChild($"{name}{id}");
-            //if the model doesnt have that model or doesnt have a gun at all, set it to barrel ending
+            //if the model doesnt have that model, set it to barrel ending, or to the entire model transform if it doesnt have a gun at all
             if (muzzle == null)
             {
-                muzzle = GetMainGun().transform;
+                muzzle = GetMainGun() ? GetMainGun().transform : transform;
             }
 
             return muzzle;
@@ -206,10 +206,10 @@ namespace TanksMod.SkillStates.BasicTank._BASE
         {
             //tries to get the exact muzzle in the transforms first. if it does, it sets it to that
             var muzzle = FindModelChild($"SmallGunMuzzle{id}");
-            //if the model doesnt have that model or doesnt have a gun at all, set it to barrel ending
+            //if the model doesnt have that model, set it to barrel ending, or to the entire model transform if it doesnt have a gun at all
             if (muzzle == null)
             {
-                muzzle = GetMainGun().transform;
+                muzzle = GetMainGun() ? GetMainGun().transform : transform;
             }
 
             return muzzle;

@@ -70,12 +70,12 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.Minigun
                     controller.minigun_BeginCooldown = false;
                     controller.minigunHeatLevel += (Time.deltaTime * 0.35f) / (1f + (float)base.characterBody.inventory.GetItemCount(RoR2.RoR2Content.Items.SecondarySkillMagazine) * 0.33f);
 
-                    if (controller.minigunHeatLevel < 0.75f)
+                    if (controller.minigunHeatLevel < 0.75f && base.isAuthority)
                     {
                         Fire(fireDamageCoeficient);
                     }
 
-                    if (controller.minigunHeatLevel >= 0.75f)
+                    if (controller.minigunHeatLevel >= 0.75f && base.isAuthority)
                     {
                         FireDouble(fireDamageCoeficient);
                     }
@@ -171,7 +171,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.Minigun
             base.AddRecoil(-1f * Minigun_Fire.recoil, -2f * Minigun_Fire.recoil, -0.5f * Minigun_Fire.recoil, 0.5f * Minigun_Fire.recoil);
             this.attack = new BulletAttack();
             this.attack.bulletCount = 1;
-            this.attack.aimVector = aimRay.direction;
+            this.attack.aimVector = GetMainGunDirection(aimRay);
             this.attack.origin = aimRay.origin;
             this.attack.damage = damageCoefficient * 2f * base.characterBody.damage;
             this.attack.damageColorIndex = DamageColorIndex.Default;

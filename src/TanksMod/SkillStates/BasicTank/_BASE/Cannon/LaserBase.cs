@@ -272,7 +272,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE.Cannon
                     isCrit = base.RollCrit(),
                     owner = base.gameObject,
                     radius = hitScanRadius,
-                    sniper = false,
+                    sniper = sniper,
                     smartCollision = smartCollision,
                     stopperMask = stopperMask,
                     weapon = null,
@@ -395,7 +395,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE.Cannon
                 laserEffectHandler.muzzle.GetComponent<Recolor>().newColor = laserColor;
                 laserEffectHandler.muzzle.transform.localScale = Vector3.one * laserMuzzleSize;
                 laserEffectHandler.muzzle.GetComponent<ParticleSystem>().loop = true;
-                laserEffectHandler.muzzle.GetComponent<ParticleSystem>().startColor = laserColor * (Color.black * 2);
+                laserEffectHandler.muzzle.GetComponent<ParticleSystem>().startColor = laserColor + (Color.black * 2);
             }
             else
             {

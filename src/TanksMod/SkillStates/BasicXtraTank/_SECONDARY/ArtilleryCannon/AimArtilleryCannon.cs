@@ -48,9 +48,9 @@ namespace TanksMod.SkillStates.BasicXtraTank._SECONDARY.ArtilleryCannon {
         {
             base.FixedUpdate();
 
-            Camera mainCam = CameraRigController.instancesList[0].sceneCam;
+            Camera mainCam = CameraRigController.instancesList.Find(c => c.target == gameObject)?.sceneCam;
 
-            this.UpdateTrajectoryInfo(out this.currentTrajectoryInfo, new Ray(mainCam.transform.position, mainCam.transform.forward));
+            this.UpdateTrajectoryInfo(out this.currentTrajectoryInfo, mainCam ? new Ray(mainCam.transform.position, mainCam.transform.forward) : GetAimRay());
 
             EntityStates.AimThrowableBaseAimOnly.TrajectoryInfo trajectoryInfo = currentTrajectoryInfo;
 
@@ -99,7 +99,8 @@ namespace TanksMod.SkillStates.BasicXtraTank._SECONDARY.ArtilleryCannon {
                     cameraParamsOverrideHandle = default;
                 }
 
-                CameraRigController.instancesList[0].doNotOverrideCameraState = false;
+                CameraRigController rig = CameraRigController.instancesList.Find(c => c.target == gameObject);
+                if (rig) rig.doNotOverrideCameraState = false;
             }
 
             controller.currentInterclipReloadTime = 0f;
@@ -143,9 +144,9 @@ namespace TanksMod.SkillStates.BasicXtraTank._SECONDARY.ArtilleryCannon {
             }
             duration = baseDuration / attackSpeedStat;
 
-            Camera mainCam = CameraRigController.instancesList[0].sceneCam;
+            Camera mainCam = CameraRigController.instancesList.Find(c => c.target == gameObject)?.sceneCam;
 
-            this.UpdateTrajectoryInfo(out this.currentTrajectoryInfo, new Ray(mainCam.transform.position, mainCam.transform.forward));
+            this.UpdateTrajectoryInfo(out this.currentTrajectoryInfo, mainCam ? new Ray(mainCam.transform.position, mainCam.transform.forward) : GetAimRay());
 
             var trajectoryInfo = currentTrajectoryInfo;
 
