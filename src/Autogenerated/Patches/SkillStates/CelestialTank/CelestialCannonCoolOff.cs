@@ -15,7 +15,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
         public override void FixedUpdate()
         {
             base.FixedUpdate();
-            if (base.fixedAge > 0.75f)
+            if (base.isAuthority && base.fixedAge > 0.75f)
             {
                 outer.SetNextStateToMain();
             }

@@ -188,7 +188,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE
         {
             //tries to get the exact muzzle in the transforms first. if it does, it sets it to that
             var muzzle = FindModelChild($"{name}{id}");
-            //if the model doesnt have that model, set it to barrel ending, or to the entire model transform if it doesnt have a gun at all
+            //if the model doesnt have that model, set it to barrel ending, or to the tank itself if it doesnt have a gun at all
             if (muzzle == null)
             {
                 muzzle = GetMainGun() ? GetMainGun().transform : transform;
@@ -206,7 +206,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE
         {
             //tries to get the exact muzzle in the transforms first. if it does, it sets it to that
             var muzzle = FindModelChild($"SmallGunMuzzle{id}");
-            //if the model doesnt have that model, set it to barrel ending, or to the entire model transform if it doesnt have a gun at all
+            //if the model doesnt have that model, set it to barrel ending, or to the tank itself if it doesnt have a gun at all
             if (muzzle == null)
             {
                 muzzle = GetMainGun() ? GetMainGun().transform : transform;

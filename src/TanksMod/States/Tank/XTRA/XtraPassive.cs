@@ -36,8 +36,9 @@ namespace TanksMod.States.Tank.XTRA
             {
                 base.characterMotor.onHitGroundAuthority += OnHitGroundAuthority;
 
-                CameraRigController.instancesList[0].fadeEndDistance = 7;
-                CameraRigController.instancesList[0].fadeStartDistance = 5;
+                CameraRigController rig = CameraRigController.instancesList.Find(c => c.target == gameObject);
+                if (rig) rig.fadeEndDistance = 7;
+                if (rig) rig.fadeStartDistance = 5;
             }
         }
 

@@ -125,6 +125,7 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.RipDozer
                         newDirection = Vector3.Cross(root.transform.right, Vector3.up);
                     }
                 }
+                victimsStruck.Clear();
             }
         }
 
