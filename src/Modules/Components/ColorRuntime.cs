@@ -64,6 +64,9 @@ namespace TanksMod    .Modules.Components
             if (GetComponent<RoR2.ModelLocator>())
                 handler = GetComponent<RoR2.ModelLocator>().modelTransform.GetComponent<ComponentsHandler>();
 
+            currentGlowColor = Color.white;
+            currentBodyColor = Color.white;
+
             if (GetComponent<RoR2.Items.MinionLeashBodyBehavior>() != null)
             {
                 RoR2.ModelSkinController controller = GetComponent<RoR2.ModelLocator>().modelTransform.GetComponent<RoR2.ModelSkinController>();
