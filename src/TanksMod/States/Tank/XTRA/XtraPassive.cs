@@ -37,8 +37,11 @@ namespace TanksMod.States.Tank.XTRA
                 base.characterMotor.onHitGroundAuthority += OnHitGroundAuthority;
 
                 CameraRigController rig = CameraRigController.instancesList.Find(c => c.target == gameObject);
-                if (rig) rig.fadeEndDistance = 7;
-                if (rig) rig.fadeStartDistance = 5;
+                if (rig)
+                {
+                    rig.fadeEndDistance = 7;
+                    rig.fadeStartDistance = 5;
+                }
             }
         }
 
