@@ -21,9 +21,7 @@ using static TanksMod.Modules.Components.User.ObjectHandler;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Networking;
-using TanksMod.Modules.Components.Toggles.ExtraStateMachines.TankController;
 using TanksMod.Modules.Components.BasicTank;
-using TanksMod.Modules.Components.XTRA;
 
 namespace TanksMod.Modules.Components.BasicTank
 {

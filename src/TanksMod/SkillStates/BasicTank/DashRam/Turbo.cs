@@ -8,7 +8,6 @@ using RoR2.Orbs;
 using UnityEngine.Networking;
 using R2API.Networking;
 using R2API.Networking.Interfaces;
-using TanksMod.Modules.Controllers;
 using RoR2.Navigation;
 using RoR2.Projectile;
 using RoR2.Audio;

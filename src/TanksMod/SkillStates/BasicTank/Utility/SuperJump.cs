@@ -2,7 +2,6 @@ using EntityStates;
 using RoR2;
 using RoR2.Networking;
 using TanksMod.Modules.Components.BasicTank;
-using TanksMod.Modules.Controllers;
 using TanksMod.Modules.Components;
 using UnityEngine;
 using TanksMod.Modules;

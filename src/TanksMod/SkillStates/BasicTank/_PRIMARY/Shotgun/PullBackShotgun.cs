@@ -2,7 +2,6 @@ using EntityStates;
 using TanksMod.SkillStates.BasicTank._BASE;
 using UnityEngine;
 using RoR2;
-using TanksMod.Modules.Components.Shotgun;
 using TanksMod.Modules;
 using TanksMod.Modules.Components.User;
 
