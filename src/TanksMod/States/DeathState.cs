@@ -12,10 +12,10 @@ namespace TanksMod.States
         {
             TankController tc = base.GetComponent<TankController>();
             base.OnEnter();
-            Vector3 velocity3 = Vector3.up * 3f;
+            Vector3 ragdollVelocity = Vector3.up * 3f;
             if (base.characterMotor)
             {
-                velocity3 += base.characterMotor.velocity;
+                ragdollVelocity += base.characterMotor.velocity;
             }
             if (base.cachedModelTransform)
             {
@@ -23,7 +23,7 @@ namespace TanksMod.States
                 if (ragdoll)
                 {
 
-                    ragdoll.BeginRagdoll(velocity3);
+                    ragdoll.BeginRagdoll(ragdollVelocity);
                     foreach (Transform t in ragdoll.bones)
                     {
                         UnityEngine.Object.Destroy(t.gameObject, 10f);
@@ -31,8 +31,8 @@ namespace TanksMod.States
                     UnityEngine.Object.Destroy(ragdoll.gameObject, 10f);
                 }
             }
-            var dot = base.modelLocator.modelTransform.gameObject.AddComponent<DestroyOnTimer>();
-            dot.duration = 25f;
+            var destroyOnTimer = base.modelLocator.modelTransform.gameObject.AddComponent<DestroyOnTimer>();
+            destroyOnTimer.duration = 25f;
 
             if (base.FindModelChild("DeathEffects")) base.FindModelChild("DeathEffects").gameObject.SetActive(true);
             if (base.FindModelChild("CrashDust")) base.FindModelChild("CrashDust").gameObject.SetActive(false);

@@ -28,7 +28,7 @@ namespace TanksMod.States
 			if (modelTransform)
 			{
 				aimAnimator = modelTransform.GetComponent<AimAnimator>();
-				if ((bool)aimAnimator)
+				if (aimAnimator)
 				{
 					aimAnimator.enabled = true;
 				}
@@ -77,33 +77,33 @@ namespace TanksMod.States
 			{
 				return;
 			}
-			bool flag = false;
-			bool flag2 = false;
-			bool flag3 = ignoreRequirements || base.characterMotor.jumpCount < base.characterBody.maxJumpCount;
-			if (jumpInputReceived && (bool)base.characterBody && flag3)
+			bool playEffect = false;
+			bool boostJump = false;
+			bool canJump = ignoreRequirements || base.characterMotor.jumpCount < base.characterBody.maxJumpCount;
+			if (jumpInputReceived && base.characterBody && canJump)
 			{
 				int itemCount = base.characterBody.inventory.GetItemCount(RoR2Content.Items.JumpBoost);
 				float horizontalMultiplier = 1f;
-				float verticalMutiplier = 1f;
+				float verticalMultiplier = 1f;
 				if (base.characterMotor.jumpCount >= base.characterBody.baseJumpCount)
 				{
-					flag = true;
+					playEffect = true;
 					horizontalMultiplier = 1.5f;
-					verticalMutiplier = 1.5f;
+					verticalMultiplier = 1.5f;
 				}
 				else if (itemCount > 0f && base.characterBody.isSprinting)
 				{
-					float num4 = base.characterBody.acceleration * base.characterMotor.airControl;
-					if (base.characterBody.moveSpeed > 0f && num4 > 0f)
+					float airAcceleration = base.characterBody.acceleration * base.characterMotor.airControl;
+					if (base.characterBody.moveSpeed > 0f && airAcceleration > 0f)
 					{
-						flag2 = true;
-						float num5 = Mathf.Sqrt(10f * (float)itemCount / num4);
-						float num6 = base.characterBody.moveSpeed / num4;
-						horizontalMultiplier = (num5 + num6) / num6;
+						boostJump = true;
+						float boostTime = Mathf.Sqrt(10f * itemCount / airAcceleration);
+						float speedUpTime = base.characterBody.moveSpeed / airAcceleration;
+						horizontalMultiplier = (boostTime + speedUpTime) / speedUpTime;
 					}
 				}
-				ApplyJumpVelocity(base.characterMotor, base.characterBody, horizontalMultiplier, verticalMutiplier);
-				if (flag)
+				ApplyJumpVelocity(base.characterMotor, base.characterBody, horizontalMultiplier, verticalMultiplier);
+				if (playEffect)
 				{
 					EffectManager.SpawnEffect(LegacyResourcesAPI.Load<GameObject>("Prefabs/Effects/FeatherEffect"), new EffectData
 					{
@@ -118,7 +118,7 @@ namespace TanksMod.States
 						scale = base.characterBody.radius
 					}, true);
 				}
-				if (flag2)
+				if (boostJump)
 				{
 					EffectManager.SpawnEffect(LegacyResourcesAPI.Load<GameObject>("Prefabs/Effects/BoostJumpEffect"), new EffectData
 					{
@@ -145,9 +145,9 @@ namespace TanksMod.States
 			else
 			{
 				normalized.y = 0f;
-				Vector3 a = normalized * characterBody.moveSpeed * horizontalBonus;
-				a.y = characterBody.jumpPower * verticalBonus;
-				characterMotor.velocity = a;
+				Vector3 jumpVelocity = normalized * characterBody.moveSpeed * horizontalBonus;
+				jumpVelocity.y = characterBody.jumpPower * verticalBonus;
+				characterMotor.velocity = jumpVelocity;
 			}
 			characterMotor.Motor.ForceUnground(0.1f);
 		}
@@ -188,8 +188,7 @@ namespace TanksMod.States
 			}
 			if (CanExecuteSkill(skillSlot))
 			{
-				bool flag = skillSlot.ExecuteIfReady();
-				if (flag)
+				if (skillSlot.ExecuteIfReady())
 				{
 					buttonState.hasPressBeenClaimed = true;
 				}
@@ -199,21 +198,21 @@ namespace TanksMod.States
 		public override void OnExit()
 		{
 			Transform modelTransform = GetModelTransform();
-			if ((bool)modelTransform)
+			if (modelTransform)
 			{
 				AimAnimator component = modelTransform.GetComponent<AimAnimator>();
-				if ((bool)component)
+				if (component)
 				{
 					component.enabled = false;
 				}
 			}
 			if (isAuthority)
 			{
-				if ((bool)base.characterMotor)
+				if (base.characterMotor)
 				{
 					base.characterMotor.moveDirection = Vector3.zero;
 				}
-				if ((bool)base.railMotor)
+				if (base.railMotor)
 				{
 					base.railMotor.inputMoveVector = Vector3.zero;
 				}

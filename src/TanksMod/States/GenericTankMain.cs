@@ -33,10 +33,10 @@ namespace TanksMod.States
             tank = base.GetComponent<TankController>();
             
             Transform modelTransform = GetModelTransform();
-            if ((bool)modelTransform)
+            if (modelTransform)
             {
                 aimAnimator = modelTransform.GetComponent<AimAnimator>();
-                if ((bool)aimAnimator)
+                if (aimAnimator)
                 {
                     aimAnimator.enabled = true;
                 }
@@ -134,23 +134,23 @@ namespace TanksMod.States
 
         private float SetNewRechargeRate() 
         {
-            float baseMixMaxFuelAmount = tank.GetBaseFuelRechargeRate() * base.characterBody.attackSpeed;
-            return baseMixMaxFuelAmount;
+            float rechargeRate = tank.GetBaseFuelRechargeRate() * base.characterBody.attackSpeed;
+            return rechargeRate;
         }
         
         private float SetNewJumpThrustMultiplier() 
         {
-            float baseMixMaxFuelAmount = tank.baseJumpThrustMultiplier +
+            float jumpThrustMultiplier = tank.baseJumpThrustMultiplier +
                                         (4 * base.characterBody.inventory.GetItemCount(RoR2Content.Items.UtilitySkillMagazine)) +
                                         (2 * base.characterBody.inventory.GetItemCount(RoR2Content.Items.ShinyPearl));
-            return baseMixMaxFuelAmount;
+            return jumpThrustMultiplier;
         }
 
         private float SetNewDelayRecharge() 
         {
-            float baseMixMaxFuelAmount = tank.GetBaseFuelDelayRechargeTime() - (base.characterBody.attackSpeed - 1);
+            float delayRechargeTime = tank.GetBaseFuelDelayRechargeTime() - (base.characterBody.attackSpeed - 1);
 
-            return baseMixMaxFuelAmount;
+            return delayRechargeTime;
         }
         #endregion
 
@@ -168,10 +168,8 @@ namespace TanksMod.States
             {
                 if (hasAimAnimator && aimAnimator.aimType == AimAnimator.AimType.Smart)
                 {
-                    Vector3 normalized = ((moveVector == Vector3.zero) ? base.characterDirection.forward : moveVector);
-                    float value = Vector3.Angle(aimDirection, normalized);
-                    float num = Mathf.Max(aimAnimator.pitchRangeMax + aimAnimator.pitchGiveupRange, aimAnimator.yawRangeMax + aimAnimator.yawGiveupRange);
-                    base.characterDirection.moveVector = normalized;
+                    Vector3 direction = ((moveVector == Vector3.zero) ? base.characterDirection.forward : moveVector);
+                    base.characterDirection.moveVector = direction;
                 }
                 else
                 {
@@ -186,12 +184,12 @@ namespace TanksMod.States
                     if (skillLocator.FindSkillByDef(Modules.Survivors.BasicTank.burstThrustersDef))
                         if (tank.CurrentFuel() >= 25) ProcessJump(false);
 
-                    bool value = sprintInputReceived;
+                    bool isSprinting = sprintInputReceived;
                     if (moveVector.magnitude <= 0.5f)
                     {
-                        value = false;
+                        isSprinting = false;
                     }
-                    base.characterBody.isSprinting = value;
+                    base.characterBody.isSprinting = isSprinting;
                 }
             }
         }
@@ -202,8 +200,8 @@ namespace TanksMod.States
             {
                 bool playEffect = false;
                 bool boostJump = false;
-                bool flag = ignoreRequirements || base.characterMotor.jumpCount < base.characterBody.maxJumpCount;
-                if (jumpInputReceived && (bool)base.characterBody && flag)
+                bool canJump = ignoreRequirements || base.characterMotor.jumpCount < base.characterBody.maxJumpCount;
+                if (jumpInputReceived && base.characterBody && canJump)
                 {
                     int itemCount = base.characterBody.inventory.GetItemCount(RoR2Content.Items.JumpBoost);
                     float horizontalBonus = 1f;
@@ -216,13 +214,13 @@ namespace TanksMod.States
                     }
                     else if (itemCount > 0 && base.characterBody.isSprinting)
                     {
-                        float num = base.characterBody.acceleration * base.characterMotor.airControl;
-                        if (base.characterBody.moveSpeed > 0f && num > 0f)
+                        float airAcceleration = base.characterBody.acceleration * base.characterMotor.airControl;
+                        if (base.characterBody.moveSpeed > 0f && airAcceleration > 0f)
                         {
                             boostJump = true;
-                            float num2 = Mathf.Sqrt(10f * (float)itemCount / num);
-                            float num3 = base.characterBody.moveSpeed / num;
-                            horizontalBonus = (num2 + num3) / num3;
+                            float boostTime = Mathf.Sqrt(10f * itemCount / airAcceleration);
+                            float speedUpTime = base.characterBody.moveSpeed / airAcceleration;
+                            horizontalBonus = (boostTime + speedUpTime) / speedUpTime;
                         }
                     }
                     ApplyJumpVelocity(base.characterMotor, base.characterBody, horizontalBonus, verticalBonus);
@@ -261,17 +259,17 @@ namespace TanksMod.States
 
         public void ApplyJumpVelocity(CharacterMotor characterMotor, CharacterBody characterBody, float horizontalBonus, float verticalBonus, bool vault = false)
         {
-            Vector3 normalized = tank.root.up;
+            Vector3 jumpDirection = tank.root.up;
             if (vault)
             {
-                characterMotor.velocity = normalized;
+                characterMotor.velocity = jumpDirection;
             }
             else
             {
-                normalized.y = 0f;
-                Vector3 vector = normalized * characterBody.moveSpeed * horizontalBonus;
-                vector.y = characterBody.jumpPower * verticalBonus;
-                characterMotor.velocity += vector;
+                jumpDirection.y = 0f;
+                Vector3 jumpVelocity = jumpDirection * characterBody.moveSpeed * horizontalBonus;
+                jumpVelocity.y = characterBody.jumpPower * verticalBonus;
+                characterMotor.velocity += jumpVelocity;
             }
             characterMotor.Motor.ForceUnground(0.1f);
             tank.ReduceFuel(25);
@@ -449,21 +447,21 @@ namespace TanksMod.States
         {
             new PerformThrusterLoopSoundNetworkRequest(base.characterBody.netId, false).Send(NetworkDestination.Clients);
             Transform modelTransform = GetModelTransform();
-            if ((bool)modelTransform)
+            if (modelTransform)
             {
                 AimAnimator component = modelTransform.GetComponent<AimAnimator>();
-                if ((bool)component)
+                if (component)
                 {
                     component.enabled = false;
                 }
             }
             if (isAuthority)
             {
-                if ((bool)characterMotor)
+                if (characterMotor)
                 {
                     characterMotor.moveDirection = Vector3.zero;
                 }
-                if ((bool)railMotor)
+                if (railMotor)
                 {
                     railMotor.inputMoveVector = Vector3.zero;
                 }

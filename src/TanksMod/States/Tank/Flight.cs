@@ -287,8 +287,8 @@ namespace TanksMod.States.Tank
                         }
 
                         Vector3 newHoverDirectionMovement = Vector3.ProjectOnPlane(Root.up, Vector3.up) * tank.powerToWeightRatio;
-                        Vector3 vector = newHoverDirectionMovement + new Vector3(0, characterBody.moveSpeed * speedMultiplier, 0);
-                        tank.lerpedMoveVector = Vector3.Lerp(tank.lerpedMoveVector, vector, 2f * tank.powerToWeightRatio * Time.deltaTime);
+                        Vector3 targetMoveVector = newHoverDirectionMovement + new Vector3(0, characterBody.moveSpeed * speedMultiplier, 0);
+                        tank.lerpedMoveVector = Vector3.Lerp(tank.lerpedMoveVector, targetMoveVector, 2f * tank.powerToWeightRatio * Time.deltaTime);
                         characterMotor.velocity += tank.lerpedMoveVector - new Vector3(0, characterMotor.velocity.y / 2, 0);
 
                         // Speed caps here

@@ -51,7 +51,7 @@ namespace TanksMod.States.Tank.XTRA
             {
                 HitBoxGroup passiveRamHitboxGroup = Array.Find(GetActiveHull().GetComponents<HitBoxGroup>(), g => g.groupName == "PassiveRam");
 
-                OverlapAttack passiveRamAttack = new OverlapAttack
+                passiveRamAttack = new OverlapAttack
                 {
                     damageType = DamageType.Stun1s,
                     attacker = gameObject,
@@ -64,8 +64,6 @@ namespace TanksMod.States.Tank.XTRA
                     isCrit = RollCrit(),
                     impactSound = Sounds.dashRamImpactEvent.index
                 };
-
-                this.passiveRamAttack = passiveRamAttack;
             }
         }
 
