@@ -35,9 +35,9 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(netId);
-            if (!obj) return;
-            TankController controller = obj.GetComponent<TankController>();
+            GameObject bodyObject = Util.FindNetworkObject(netId);
+            if (!bodyObject) return;
+            TankController controller = bodyObject.GetComponent<TankController>();
             if (controller) controller.CurrentFuel() = currentFuel;
         }
     }

@@ -34,9 +34,9 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(netId);
-            if (!obj) return;
-            ModelLocator modelLocator = obj.GetComponent<ModelLocator>();
+            GameObject bodyObject = Util.FindNetworkObject(netId);
+            if (!bodyObject) return;
+            ModelLocator modelLocator = bodyObject.GetComponent<ModelLocator>();
             ChildLocator childLocator = modelLocator && modelLocator.modelTransform ? modelLocator.modelTransform.GetComponent<ChildLocator>() : null;
             Transform crashDust = childLocator ? childLocator.FindChild("CrashDust") : null;
             if (crashDust) crashDust.gameObject.SetActive(play);

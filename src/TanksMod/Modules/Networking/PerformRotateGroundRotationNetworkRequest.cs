@@ -35,9 +35,9 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(netId);
-            if (!obj) return;
-            TankController tank = obj.GetComponent<TankController>();
+            GameObject bodyObject = Util.FindNetworkObject(netId);
+            if (!bodyObject) return;
+            TankController tank = bodyObject.GetComponent<TankController>();
             if (!tank) return;
             tank.groundRotation *= Quaternion.Euler(eulerDelta);
             if (tank.root) tank.root.rotation = tank.groundRotation;

@@ -34,9 +34,9 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(netId);
-            if (!obj) return;
-            Util.PlaySound(soundEvent, obj);
+            GameObject bodyObject = Util.FindNetworkObject(netId);
+            if (!bodyObject) return;
+            Util.PlaySound(soundEvent, bodyObject);
         }
     }
 }

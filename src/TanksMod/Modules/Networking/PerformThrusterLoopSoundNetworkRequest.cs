@@ -35,9 +35,9 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(netId);
-            if (!obj) return;
-            SoundRuntime sound = obj.GetComponent<SoundRuntime>();
+            GameObject bodyObject = Util.FindNetworkObject(netId);
+            if (!bodyObject) return;
+            SoundRuntime sound = bodyObject.GetComponent<SoundRuntime>();
             if (sound) sound.PerformThrusterLoopSound(play);
         }
     }

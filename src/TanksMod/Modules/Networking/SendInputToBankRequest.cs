@@ -42,10 +42,10 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(netId);
-            if (!obj) return;
-            InputBankTest inputBank = obj.GetComponent<InputBankTest>();
-            if (!inputBank || Util.HasEffectiveAuthority(obj)) return;
+            GameObject bodyObject = Util.FindNetworkObject(netId);
+            if (!bodyObject) return;
+            InputBankTest inputBank = bodyObject.GetComponent<InputBankTest>();
+            if (!inputBank || Util.HasEffectiveAuthority(bodyObject)) return;
             inputBank.jump.PushState(jump);
             inputBank.sprint.PushState(sprint);
             inputBank.skill3.PushState(skill3);

@@ -35,9 +35,9 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(netId);
-            if (!obj) return;
-            TankController tank = obj.GetComponent<TankController>();
+            GameObject bodyObject = Util.FindNetworkObject(netId);
+            if (!bodyObject) return;
+            TankController tank = bodyObject.GetComponent<TankController>();
             if (tank) tank.stunt = stunt;
         }
     }

@@ -47,9 +47,9 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(netId);
-            if (!obj) return;
-            VisualRuntime visual = obj.GetComponent<VisualRuntime>();
+            GameObject bodyObject = Util.FindNetworkObject(netId);
+            if (!bodyObject) return;
+            VisualRuntime visual = bodyObject.GetComponent<VisualRuntime>();
             if (visual) visual.ThrusterEffects(play, loop, scale, open);
         }
     }

@@ -33,11 +33,11 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(charId);
-            if ((bool)obj)
+            GameObject bodyObject = Util.FindNetworkObject(charId);
+            if (bodyObject)
             {
-                Components.BasicTank.TankNetwork tankNetwork = obj.GetComponent<Components.BasicTank.TankNetwork>();
-                if((bool)tankNetwork && !tankNetwork.hasAuthority)
+                Components.BasicTank.TankNetwork tankNetwork = bodyObject.GetComponent<Components.BasicTank.TankNetwork>();
+                if(tankNetwork && !tankNetwork.hasAuthority)
                 {
                     tankNetwork.rootRot = angle;
                 }

@@ -33,10 +33,10 @@ namespace TanksMod.Modules.Networking
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(charId);
-            if (obj != null)
+            GameObject bodyObject = Util.FindNetworkObject(charId);
+            if (bodyObject != null)
             {
-                Components.BasicTank.TankController controller = obj.GetComponent<Components.BasicTank.TankController>();
+                Components.BasicTank.TankController controller = bodyObject.GetComponent<Components.BasicTank.TankController>();
                 controller.networkVelocity = velocity;
             }
         }

@@ -37,19 +37,19 @@ namespace TanksMod.Modules.Networking.Skills
 
         public void OnReceived()
         {
-            GameObject obj = Util.FindNetworkObject(charId);
-            if (obj != null)
+            GameObject bodyObject = Util.FindNetworkObject(charId);
+            if (bodyObject != null)
             {
-                Components.BasicTank.VisualRuntime visualRuntime = obj.GetComponent<Components.BasicTank.VisualRuntime>();
-                GameObject barrel = obj.GetComponent<RoR2.ModelLocator>().modelTransform.GetComponent<ChildLocator>().FindChild("MinigunBarrel").gameObject;
-                Components.BasicTank.TankController controller = obj.GetComponent<Components.BasicTank.TankController>();
+                Components.BasicTank.VisualRuntime visualRuntime = bodyObject.GetComponent<Components.BasicTank.VisualRuntime>();
+                GameObject barrel = bodyObject.GetComponent<RoR2.ModelLocator>().modelTransform.GetComponent<ChildLocator>().FindChild("MinigunBarrel").gameObject;
+                Components.BasicTank.TankController controller = bodyObject.GetComponent<Components.BasicTank.TankController>();
 
                 controller.minigun_barrelSpinSpeed = barrelSpeed;
                 controller.minigunHeatLevel = heatLevel;   
 
-                barrel.transform.Rotate(new Vector3(0f, 0f, (float)barrelSpeed), Space.Self); 
+                barrel.transform.Rotate(new Vector3(0f, 0f, barrelSpeed), Space.Self); 
 
-                visualRuntime.MinigunOverheatEffect((float)heatLevel);
+                visualRuntime.MinigunOverheatEffect(heatLevel);
             }
         }
     }
