@@ -14,9 +14,9 @@ namespace TanksMod.Modules
         {
             if (destroyExisting)
             {
-                foreach (GenericSkill obj in targetPrefab.GetComponentsInChildren<GenericSkill>())
+                foreach (GenericSkill genericSkill in targetPrefab.GetComponentsInChildren<GenericSkill>())
                 {
-                    UnityEngine.Object.DestroyImmediate(obj);
+                    UnityEngine.Object.DestroyImmediate(genericSkill);
                 }
             }
 
@@ -36,7 +36,7 @@ namespace TanksMod.Modules
             skill.hideInCharacterSelect = !showInLoadout;
 
             SkillFamily newFamily = ScriptableObject.CreateInstance<SkillFamily>();
-            (newFamily as ScriptableObject).name = targetPrefab.name + familyName + "Family";
+            newFamily.name = targetPrefab.name + familyName + "Family";
             newFamily.variants = new SkillFamily.Variant[0];
 
             skill._skillFamily = newFamily;
@@ -120,7 +120,7 @@ namespace TanksMod.Modules
             T skillDef = ScriptableObject.CreateInstance<T>();
 
             skillDef.skillName = skillDefInfo.skillName;
-            (skillDef as ScriptableObject).name = skillDefInfo.skillName;
+            skillDef.name = skillDefInfo.skillName;
             skillDef.skillNameToken = skillDefInfo.skillNameToken;
             skillDef.skillDescriptionToken = skillDefInfo.skillDescriptionToken;
             skillDef.icon = skillDefInfo.skillIcon;

@@ -10,7 +10,7 @@ namespace TanksMod.Modules
         public static SkinDef CreateSkinColor(CharacterModel model, CharacterModel.RendererInfo[] defaultRendererInfos, string tokenPrefix, string nameSuffix, string textureName, Color color)
         {
             SkinDef skinDef = ScriptableObject.CreateInstance<SkinDef>();
-            (skinDef as ScriptableObject).name = tokenPrefix + nameSuffix;
+            skinDef.name = tokenPrefix + nameSuffix;
             skinDef.nameToken = tokenPrefix + nameSuffix;
             skinDef.icon = CreateRecolorIcon(color);
             skinDef.rootObject = model.gameObject;

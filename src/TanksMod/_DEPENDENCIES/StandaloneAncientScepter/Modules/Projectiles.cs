@@ -56,7 +56,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
 
         private static GameObject CreateRainCannonProjectile(GameObject projectileAsset)
         {
-            ((RoR2.Projectile.ProjectileExplosion) projectileAsset.GetComponent<RoR2.Projectile.ProjectileImpactExplosion>()).childrenProjectilePrefab = TanksMod.Modules.Projectiles.cannonMKIIPelletPrefab;
+            projectileAsset.GetComponent<RoR2.Projectile.ProjectileImpactExplosion>().childrenProjectilePrefab = TanksMod.Modules.Projectiles.cannonMKIIPelletPrefab;
             projectileAsset.GetComponent<RoR2.Projectile.ProjectileDamage>().damageType = DamageType.AOE;
 
             return TanksMod.Modules.Projectiles.CreateProjectile(projectileAsset);
