@@ -19,13 +19,13 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
             SkillDef knocker;
             SkillDef frenchGun;
             SkillDef t62Cannon;
-            SkillDef tbd2;
+            SkillDef basicCannon;
             SkillDef AACannon;
             SkillDef cannonMKII;
             SkillDef obliteratorCannon;
             SkillDef celestialCannon;
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "Doctor's Cannon",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_CANNON_NAME",
@@ -48,11 +48,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                critCannon = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                critCannon = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
 
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "Fatman's Cannon",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_HOWITZER_CANNON_NAME",
@@ -77,11 +77,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                howitzerCannon = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                howitzerCannon = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
 
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "Laser Minigun",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_MINIGUN_NAME",
@@ -105,11 +105,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                minigun = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                minigun = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
 
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "Boxer's Cannon",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_CROMWELL_CANNON_NAME",
@@ -132,11 +132,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                knocker = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                knocker = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
 
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "French Fries",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_FRENCHGUN_NAME",
@@ -159,11 +159,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                frenchGun = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                frenchGun = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
 
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "Billy's Cannon",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_T62_CANNON_NAME",
@@ -186,11 +186,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                t62Cannon = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                t62Cannon = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
 
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "Fractured Cannon",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_MAUS_NAME",
@@ -213,11 +213,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                tbd2 = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                basicCannon = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
 
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "G/A Cannon",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_AA_NAME",
@@ -240,11 +240,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                AACannon = TanksMod.Modules.Skills.CreateSkillDef<SteppedSkillDef>(skillDef);
+                AACannon = TanksMod.Modules.Skills.CreateSkillDef<SteppedSkillDef>(skillDefInfo);
             }
 
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "Cannon MK II",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_CANNON_MKII_NAME",
@@ -267,11 +267,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                cannonMKII = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                cannonMKII = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
 
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "Oppenheimer’s Unreleased Experimental",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_OBLITERATOR_CANNON_NAME",
@@ -296,10 +296,10 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 1,
                     stockToConsume = 1
                 };
-                obliteratorCannon = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                obliteratorCannon = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
             {
-                var skillDef = new SkillDefInfo
+                var skillDefInfo = new SkillDefInfo
                 {
                     skillName = "Super Laser Cannon",
                     skillNameToken = prefix + "_BASICTANK_BODY_SECONDARY_SCEPTER_CELESTIAL_CANNON_NAME",
@@ -323,7 +323,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                     requiredStock = 0,
                     stockToConsume = 0
                 };
-                celestialCannon = TanksMod.Modules.Skills.CreateSkillDef(skillDef);
+                celestialCannon = TanksMod.Modules.Skills.CreateSkillDef(skillDefInfo);
             }
 
             AncientScepterItem.instance.RegisterScepterSkill(critCannon, "BasicTankBody",
@@ -338,7 +338,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
                 SkillSlot.Secondary, 4);
             AncientScepterItem.instance.RegisterScepterSkill(minigun, "BasicTankBody",
                 SkillSlot.Secondary, 5);
-            AncientScepterItem.instance.RegisterScepterSkill(tbd2, "BasicTankBody",
+            AncientScepterItem.instance.RegisterScepterSkill(basicCannon, "BasicTankBody",
                 SkillSlot.Secondary, 6);
             AncientScepterItem.instance.RegisterScepterSkill(AACannon, "BasicTankBody",
                 SkillSlot.Secondary, 7);
