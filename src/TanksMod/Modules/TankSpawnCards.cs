@@ -44,13 +44,11 @@ namespace TanksMod.Modules
                 spawnDistance = DirectorCore.MonsterSpawnDistance.Far
             };
 
-            DirectorAPI.DirectorCardHolder tankDirectorCardHolder = new DirectorAPI.DirectorCardHolder
+            tankSpawnCard = new DirectorAPI.DirectorCardHolder
             {
                 Card = directorCard,
                 MonsterCategory = DirectorAPI.MonsterCategory.BasicMonsters
             };
-
-            tankSpawnCard = tankDirectorCardHolder;
 
             //Making LoopSpawnCard
             DirectorCard tankLoopDirectorCard = new DirectorCard
@@ -63,13 +61,11 @@ namespace TanksMod.Modules
 
             };
 
-            DirectorAPI.DirectorCardHolder tankLoopDirectorCardHolder = new DirectorAPI.DirectorCardHolder
+            tankLoopSpawnCard = new DirectorAPI.DirectorCardHolder
             {
                 Card = tankLoopDirectorCard,
                 MonsterCategory = DirectorAPI.MonsterCategory.BasicMonsters
             };
-
-            tankLoopSpawnCard = tankLoopDirectorCardHolder;
 
             DirectorCardCategorySelection dccs = Addressables.LoadAssetAsync<DirectorCardCategorySelection>("RoR2/Base/MixEnemy/dccsMixEnemy.asset").WaitForCompletion();
             dccs.AddCard(3, tankSpawnCard.Card);
