@@ -227,16 +227,16 @@ namespace TanksMod.Modules
         {
             GameObject projectile = CloneProjectilePrefab("ToolbotGrenadeLauncherProjectile", "BasicTank_" + newProjectileName + "_Projectile");
 
-            ProjectileImpactExplosion explosionPrefab = projectile.GetComponent<ProjectileImpactExplosion>();
-            explosionPrefab.blastRadius = blastRadius;
-            explosionPrefab.impactEffect = impactExplosion;
+            ProjectileImpactExplosion projectileImpactExplosion = projectile.GetComponent<ProjectileImpactExplosion>();
+            projectileImpactExplosion.blastRadius = blastRadius;
+            projectileImpactExplosion.impactEffect = impactExplosion;
 
             projectile.GetComponent<Rigidbody>().interpolation = RigidbodyInterpolation.Extrapolate;
             projectile.GetComponent<Rigidbody>().collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
 
             projectile.GetComponent<ProjectileSimple>().desiredForwardSpeed = speed;
             projectile.GetComponent<ProjectileSimple>().lifetime = 10000;
-            explosionPrefab.lifetime = 10000;
+            projectileImpactExplosion.lifetime = 10000;
 
             projectile.GetComponent<TeamFilter>().defaultTeam = team;
 
@@ -261,16 +261,16 @@ namespace TanksMod.Modules
         {
             GameObject projectile = CloneProjectilePrefab("ToolbotGrenadeLauncherProjectile", "BasicTank_" + newProjectileName + "_Projectile");
 
-            ProjectileImpactExplosion explosionPrefab = projectile.GetComponent<ProjectileImpactExplosion>();
-            explosionPrefab.blastRadius = blastRadius;
-            explosionPrefab.impactEffect = impactExplosion;
+            ProjectileImpactExplosion projectileImpactExplosion = projectile.GetComponent<ProjectileImpactExplosion>();
+            projectileImpactExplosion.blastRadius = blastRadius;
+            projectileImpactExplosion.impactEffect = impactExplosion;
 
             projectile.GetComponent<Rigidbody>().interpolation = RigidbodyInterpolation.Extrapolate;
             projectile.GetComponent<Rigidbody>().collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
 
             projectile.GetComponent<ProjectileSimple>().desiredForwardSpeed = speed;
             projectile.GetComponent<ProjectileSimple>().lifetime = 10000;
-            explosionPrefab.lifetime = 10000;
+            projectileImpactExplosion.lifetime = 10000;
             projectile.GetComponent<SphereCollider>().radius = radius;
 
             if (ghostPrefab)
@@ -289,16 +289,16 @@ namespace TanksMod.Modules
         {
             GameObject projectile = CloneProjectilePrefab("ToolbotGrenadeLauncherProjectile", "BasicTank_" + newProjectileName + "_Projectile");
 
-            ProjectileImpactExplosion explosionPrefab = projectile.GetComponent<ProjectileImpactExplosion>();
-            explosionPrefab.blastRadius = blastRadius;
-            explosionPrefab.impactEffect = Assets.mainCannonImpactExplosionEffect;
+            ProjectileImpactExplosion projectileImpactExplosion = projectile.GetComponent<ProjectileImpactExplosion>();
+            projectileImpactExplosion.blastRadius = blastRadius;
+            projectileImpactExplosion.impactEffect = Assets.mainCannonImpactExplosionEffect;
 
             projectile.GetComponent<Rigidbody>().interpolation = RigidbodyInterpolation.Extrapolate;
             projectile.GetComponent<Rigidbody>().collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
 
             projectile.GetComponent<ProjectileSimple>().desiredForwardSpeed = speed;
             projectile.GetComponent<ProjectileSimple>().lifetime = 10000;
-            explosionPrefab.lifetime = 10000;
+            projectileImpactExplosion.lifetime = 10000;
             projectile.GetComponent<SphereCollider>().radius = radius;
 
             if (ghostPrefab)
@@ -315,30 +315,30 @@ namespace TanksMod.Modules
 
         private static GameObject CreateFireBarrelProjectile(GameObject targetAsset)
         {
-            ProjectileImpactExplosion lProjectile = targetAsset.GetComponent<ProjectileImpactExplosion>();
-            lProjectile.explosionEffect.transform.localScale = Vector3.one * (lProjectile.blastRadius / 2);
+            ProjectileImpactExplosion impactExplosion = targetAsset.GetComponent<ProjectileImpactExplosion>();
+            impactExplosion.explosionEffect.transform.localScale = Vector3.one * (impactExplosion.blastRadius / 2);
 
             CreateFireBarrelProjectileZone();
             AddProjectile(fireBarrelZonePrefab);
-            lProjectile.childrenProjectilePrefab = fireBarrelZonePrefab;
+            impactExplosion.childrenProjectilePrefab = fireBarrelZonePrefab;
             return CreateProjectile(targetAsset);
         }
 
         private static void CreateFireBarrelProjectileZone()
         {
             fireBarrelZonePrefab = CloneProjectilePrefab("SporeGrenadeProjectileDotZone", "FireBarrelZoneProjectile", false, 0, true);
-            ProjectileDotZone lProjectile = fireBarrelZonePrefab.GetComponent<ProjectileDotZone>();
-            lProjectile.impactEffect = null;
-            lProjectile.attackerFiltering = AttackerFiltering.NeverHitSelf;
-            lProjectile.lifetime = .5f * 6;
-            lProjectile.resetFrequency = .5f;
-            lProjectile.damageCoefficient = .14f;
+            ProjectileDotZone dotZone = fireBarrelZonePrefab.GetComponent<ProjectileDotZone>();
+            dotZone.impactEffect = null;
+            dotZone.attackerFiltering = AttackerFiltering.NeverHitSelf;
+            dotZone.lifetime = .5f * 6;
+            dotZone.resetFrequency = .5f;
+            dotZone.damageCoefficient = StaticValues.barrel_Zone_Total_Damage_Multiplier;
             ProjectileDamage pd = fireBarrelZonePrefab.GetComponent<ProjectileDamage>();
             pd.damageType = DamageType.IgniteOnHit | DamageType.ClayGoo;
-            if (lProjectile.transform.Find("FX"))
+            if (dotZone.transform.Find("FX"))
             {
-                Transform fxChild = lProjectile.transform.Find("FX");
-                fxChild.transform.localScale = Vector3.one * 8;
+                Transform fxChild = dotZone.transform.Find("FX");
+                fxChild.transform.localScale = Vector3.one * StaticValues.barrel_Zone_Radius;
                 if (fxChild.Find("ScaledOnImpact"))
                 {
                     if (fxChild.Find("ScaledOnImpact").Find("Spores"))
@@ -362,7 +362,7 @@ namespace TanksMod.Modules
             entityStateMachine.initialStateType = new SerializableEntityStateType(typeof(BurnNearbyTargets));
             entityStateMachine.mainStateType = new SerializableEntityStateType(typeof(BurnNearbyTargets));
 
-            float range = 1.5f;
+            float range = StaticValues.flamethrower_Burn_Range;
             ProjectileSphereTargetFinder projectileSphereTargetFinder = projectile.gameObject.AddComponent<ProjectileSphereTargetFinder>();
             projectileSphereTargetFinder.lookRange = range;
             projectileSphereTargetFinder.targetSearchInterval = 0f;
@@ -379,69 +379,69 @@ namespace TanksMod.Modules
 
         private static void CreateRogueProjectile()
         {
-            rogueCannonProjectilePrefab = CreateBaseProjectile(12.5f, Assets.mainCannonImpactExplosionEffect, "RogueCannon", CreateGhostPrefab("CWH_RogueCannonBullet", false), 120f, 0.6f, 0.25f);
+            rogueCannonProjectilePrefab = CreateBaseProjectile(StaticValues.rogueCannon_BlastRadius, Assets.mainCannonImpactExplosionEffect, "RogueCannon", CreateGhostPrefab("CWH_RogueCannonBullet", false), StaticValues.rogueCannon_ProjectileSpeed, 0.6f, 0.25f);
         }
 
         private static void CreateArtilleryProjectile()
         {
-            artilleryProjectilePrefab = CreateBaseProjectile(8f, Assets.mainCannonImpactExplosionEffect, "ArtilleryCannon", CreateGhostPrefab("CWH_ArtilleryCannonBullet", false), 200f, 0.6f, 10f);
+            artilleryProjectilePrefab = CreateBaseProjectile(StaticValues.artillery_Min_BlastRange, Assets.mainCannonImpactExplosionEffect, "ArtilleryCannon", CreateGhostPrefab("CWH_ArtilleryCannonBullet", false), StaticValues.artillery_Projectile_Speed, 0.6f, StaticValues.artillery_Projectile_DropPower);
             Rigidbody rb = artilleryProjectilePrefab.GetComponent<Rigidbody>();
             rb.useGravity = true;
             TravelDamageIncrease cwhTDI = artilleryProjectilePrefab.AddComponent<TravelDamageIncrease>();
-            cwhTDI.maxDamageCoefficient = 140;
-            cwhTDI.minDamageCoefficient = 70;
+            cwhTDI.maxDamageCoefficient = StaticValues.artillery_Max_Damage_Coefficient;
+            cwhTDI.minDamageCoefficient = StaticValues.artillery_Min_Damage_Coefficient;
             cwhTDI.useDynamicBlastRadius = true;
-            cwhTDI.maxBlastRadius = 16;
-            cwhTDI.minBlastRadius = 8f;
-            cwhTDI.maxLifeTime = 2f;
+            cwhTDI.maxBlastRadius = StaticValues.artillery_Max_BlastRange;
+            cwhTDI.minBlastRadius = StaticValues.artillery_Min_BlastRange;
+            cwhTDI.maxLifeTime = StaticValues.artillery_MaxDamage_Time;
 
         }
 
         private static void CreateOppensNukeProjectile()
         {
-            oppensNukeProjectilePrefab = CreateBaseProjectile(18f, Assets.mainCannonImpactExplosionEffect, "OppensNuke", CreateGhostPrefab("CWH_OppensNuke", false), 150f, 0.6f, 0.5f);
+            oppensNukeProjectilePrefab = CreateBaseProjectile(StaticValues.PA_OppensNuke_BlastRadius, Assets.mainCannonImpactExplosionEffect, "OppensNuke", CreateGhostPrefab("CWH_OppensNuke", false), 150f, 0.6f, 0.5f);
         }
 
         private static void CreateCryoCannonProjectile()
         {
-            cryoCannonProjectilePrefab = CreateBaseProjectile(10f, Assets.snowImpactEffect, "CryoCannon", CreateGhostPrefab("CryoCannonBullet", false), 150f, 0.6f, 0.25f);
+            cryoCannonProjectilePrefab = CreateBaseProjectile(StaticValues.cryoCannon_Blast_Radius, Assets.snowImpactEffect, "CryoCannon", CreateGhostPrefab("CryoCannonBullet", false), StaticValues.cryoCannon_ProjectileSpeed, 0.6f, 0.25f);
         }
 
         private static void CreateRapidAutoCannonProjectile()
         {
-            rapidAutoCannonProjectilePrefab = CreateBaseProjectile(5f, Assets.mainCannonImpactExplosionEffect, "RapidAutoCannon", CreateGhostPrefab("AutoCannonBullet", false), 200f, 0.3f, 0.25f);
+            rapidAutoCannonProjectilePrefab = CreateBaseProjectile(StaticValues.rapidAutoCannon_Blast_Radius, Assets.mainCannonImpactExplosionEffect, "RapidAutoCannon", CreateGhostPrefab("AutoCannonBullet", false), StaticValues.rapidAutoCannon_ProjectileSpeed, 0.3f, 0.25f);
         }
 
         private static void CreateCalliopeProjectile()
         {
-            calliopeMissilePrefab = CreateBaseProjectile(10f, Assets.largeMissleImpactEffect, "CalliopeMissile", CreateGhostPrefab("CalliopeMissileGhost", false), 200f, 0.6f, 0.25f);
+            calliopeMissilePrefab = CreateBaseProjectile(StaticValues.calliope_Blast_Radius, Assets.largeMissleImpactEffect, "CalliopeMissile", CreateGhostPrefab("CalliopeMissileGhost", false), StaticValues.calliope_Projectile_Speed, 0.6f, 0.25f);
 
             TravelDamageIncrease cwhTDI = calliopeMissilePrefab.gameObject.AddComponent<TravelDamageIncrease>();
-            cwhTDI.maxDamageCoefficient = 24;
-            cwhTDI.minDamageCoefficient = 12;
-            cwhTDI.maxLifeTime = 1.5f;
+            cwhTDI.maxDamageCoefficient = StaticValues.calliope_Max_Damage_Coefficient;
+            cwhTDI.minDamageCoefficient = StaticValues.calliope_Min_Damage_Coefficient;
+            cwhTDI.maxLifeTime = StaticValues.calliope_Max_Damage_FlightTime;
         }
 
         private static void CreateDBProjectile()
         {
-            doubleBarrelCannonProjectilePrefab = CreateBaseProjectile(9f, Assets.mainCannonImpactExplosionEffect, "DoubleBarrelCannon", CreateGhostPrefab("CWH_DoubleBarrelBullet", false), 125f, 0.6f, 0.25f);
+            doubleBarrelCannonProjectilePrefab = CreateBaseProjectile(StaticValues.doubleBarrelCannon_BlastRadius, Assets.mainCannonImpactExplosionEffect, "DoubleBarrelCannon", CreateGhostPrefab("CWH_DoubleBarrelBullet", false), StaticValues.doubleBarrelCannon_ProjectileSpeed, 0.6f, 0.25f);
         }
 
         private static void CreateBlasticularProjectile()
         {
-            blasticularProjectilePrefab = CreateBaseProjectile(10f, Assets.mainCannonImpactExplosionEffect, "BlasticularCannon", CreateGhostPrefab("CWH_BlasticularBullet", false), 125f, 0.6f, 0.25f);
+            blasticularProjectilePrefab = CreateBaseProjectile(StaticValues.blast_BlastRadius, Assets.mainCannonImpactExplosionEffect, "BlasticularCannon", CreateGhostPrefab("CWH_BlasticularBullet", false), StaticValues.blast_ProjectileSpeed, 0.6f, 0.25f);
         }
 
         private static void CreateBritProjectile()
         {
-            britCannonProjectilePrefab = CreateBaseProjectile(3f, Assets.mainCannonImpactExplosionEffect, "BritCannon", CreateGhostPrefab("BritCannonBullet", false), 200f, 0.6f, 0.25f);
+            britCannonProjectilePrefab = CreateBaseProjectile(StaticValues.britCannon_Blast_Radius, Assets.mainCannonImpactExplosionEffect, "BritCannon", CreateGhostPrefab("BritCannonBullet", false), StaticValues.britCannon_ProjectileSpeed, 0.6f, 0.25f);
             ProjectileController pc = britCannonProjectilePrefab.GetComponent<ProjectileController>();
             pc.procCoefficient = 0.001f;
         }
 
         private static void CreateBigBadProjectile()
         {
-            bigBadCannonProjectilePrefab = CreateBaseProjectile(10f, Assets.mainCannonImpactExplosionEffect, "BigBadCannon", CreateGhostPrefab("BigBadCannonBullet", false), 50f, 0.6f, 0.25f);
+            bigBadCannonProjectilePrefab = CreateBaseProjectile(StaticValues.bigBadCannon_Min_BlastRadius, Assets.mainCannonImpactExplosionEffect, "BigBadCannon", CreateGhostPrefab("BigBadCannonBullet", false), StaticValues.bigBadCannon_Min_ProjectileSpeed, 0.6f, 0.25f);
             bigBadCannonProjectilePrefab.gameObject.GetComponent<ProjectileImpactExplosion>().bonusBlastForce = Vector3.one * 1000f;
             bigBadCannonProjectilePrefab.gameObject.GetComponent<ProjectileImpactExplosion>().falloffModel = BlastAttack.FalloffModel.SweetSpot;
 
