@@ -399,8 +399,8 @@ namespace TanksMod.Modules.Survivors
 
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._PRIMARY.Shotgun.IdleShotgun)),
                 activationStateMachineName = "Weapon",
-                baseMaxStock = 6,
-                baseRechargeInterval = 1f,
+                baseMaxStock = StaticValues.shotgun_Ammo_Count,
+                baseRechargeInterval = StaticValues.shotgun_Reload_Time,
                 beginSkillCooldownOnSkillEnd = false,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -428,7 +428,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._PRIMARY.GrenadeLauncher)),
                 activationStateMachineName = "Weapon",
                 baseMaxStock = 5,
-                baseRechargeInterval = 4f,
+                baseRechargeInterval = StaticValues.grenade_launcher_reload_time,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -456,7 +456,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._PRIMARY.MicroMissleLauncher)),
                 activationStateMachineName = "Weapon",
                 baseMaxStock = 2,
-                baseRechargeInterval = 3f,
+                baseRechargeInterval = StaticValues.micro_missle_launcher_reload_time,
                 dontAllowPastMaxStocks = true,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
@@ -512,7 +512,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._PRIMARY.Ultrantenna.ActivateSelfShock)),
                 activationStateMachineName = "Weapon",
                 baseMaxStock = 1,
-                baseRechargeInterval = 7,
+                baseRechargeInterval = StaticValues.ultrantenna_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -543,7 +543,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SECONDARY.CritCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 7f,
+                baseRechargeInterval = StaticValues.mainCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -570,7 +570,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SECONDARY.HowitzerCannon.ChargeHowitzerCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 16f,
+                baseRechargeInterval = StaticValues.howitzerCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -598,7 +598,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SECONDARY.KnockerCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 3f,
+                baseRechargeInterval = StaticValues.cromwellCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -625,7 +625,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SECONDARY.PiercingCannon.CalibratePiercingCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 5f,
+                baseRechargeInterval = StaticValues.tSixtyTwoCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -705,7 +705,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SECONDARY.BasicCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 12f,
+                baseRechargeInterval = StaticValues.mausCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -761,7 +761,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SECONDARY.ArtilleryCannon.ShootSplashCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 10f,
+                baseRechargeInterval = StaticValues.cannonMKII_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -815,7 +815,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SECONDARY.ObliteratorCannon.ChargeObliteratorCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 21f,
+                baseRechargeInterval = StaticValues.obliteratorCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -842,7 +842,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SECONDARY.AutoCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 4,
-                baseRechargeInterval = 14f,
+                baseRechargeInterval = StaticValues.autoCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -872,7 +872,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank.DashRam.Plow)),
                 activationStateMachineName = "Dash",
                 baseMaxStock = 2,
-                baseRechargeInterval = 2f,
+                baseRechargeInterval = StaticValues.dashRam_Cooldown,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = true,
@@ -926,7 +926,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank.DashRam.Turbo)),
                 activationStateMachineName = "Dash",
                 baseMaxStock = 1,
-                baseRechargeInterval = 1f,
+                baseRechargeInterval = StaticValues.dashRam_Constant_Cooldown,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = true,
@@ -980,7 +980,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank.Utility.BullDozer)),
                 activationStateMachineName = "Dash",
                 baseMaxStock = 1,
-                baseRechargeInterval = 1f,
+                baseRechargeInterval = StaticValues.ma_Cooldown,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = true,
@@ -1008,7 +1008,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._UTILITY.RipDozer.RipDozerCharging)),
                 activationStateMachineName = "Dash",
                 baseMaxStock = 1,
-                baseRechargeInterval = 7f,
+                baseRechargeInterval = StaticValues.rd_Cooldown,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = true,
@@ -1065,7 +1065,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SPECIAL.DropLandmine)),
                 activationStateMachineName = "Weapon3",
                 baseMaxStock = 1,
-                baseRechargeInterval = 10f,
+                baseRechargeInterval = StaticValues.landmine_CooldownTime,
                 beginSkillCooldownOnSkillEnd = false,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -1092,7 +1092,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SPECIAL.MiniLandmines.AimMiniMines)),
                 activationStateMachineName = "Weapon3",
                 baseMaxStock = 6,
-                baseRechargeInterval = 3f,
+                baseRechargeInterval = StaticValues.landmine_Mini_CooldownTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -1120,7 +1120,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SPECIAL.BarrelLauncher)),
                 activationStateMachineName = "Weapon3",
                 baseMaxStock = 1,
-                baseRechargeInterval = 14f,
+                baseRechargeInterval = StaticValues.barrel_CooldownTime,
                 beginSkillCooldownOnSkillEnd = false,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -1174,7 +1174,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SPECIAL.MissleLauncher.AimMissleLauncher)),
                 activationStateMachineName = "Weapon3",
                 baseMaxStock = 1,
-                baseRechargeInterval = 30f,
+                baseRechargeInterval = StaticValues.ml_CooldownTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -1201,7 +1201,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new EntityStates.SerializableEntityStateType(typeof(SkillStates.BasicTank._SPECIAL.Evade)),
                 activationStateMachineName = "Weapon3",
                 baseMaxStock = 1,
-                baseRechargeInterval = 12f,
+                baseRechargeInterval = StaticValues.evade_CooldownTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -1223,7 +1223,7 @@ namespace TanksMod.Modules.Survivors
             Skills.AddUtilitySkills(bodyPrefab, emptyUtilitySkillDef);
             Skills.AddSpecialSkills(bodyPrefab, emptySpecialSkillDef);
 
-            GenericSkill passive2floats = Skills.CreateGenericSkillWithSkillFamily(bodyPrefab, "BodyEnginePassiveFamily", true);
+            GenericSkill enginePassive = Skills.CreateGenericSkillWithSkillFamily(bodyPrefab, "BodyEnginePassiveFamily", true);
 
             flightThrustersDef = Skills.CreateSkillDef(new SkillDefInfo
             {
@@ -1232,7 +1232,7 @@ namespace TanksMod.Modules.Survivors
                 skillDescriptionToken = prefix + "_BASICTANK_BODY_FLIGHT_PASSIVE_DESCRIPTION",
                 skillIcon = Assets.mainAssetBundle.LoadAsset<Sprite>("Passive_Thrust")
             });
-            Skills.AddSkillToFamily(passive2floats._skillFamily, flightThrustersDef);
+            Skills.AddSkillToFamily(enginePassive._skillFamily, flightThrustersDef);
 
             burstThrustersDef = Skills.CreateSkillDef(new SkillDefInfo
             {
@@ -1241,7 +1241,7 @@ namespace TanksMod.Modules.Survivors
                 skillDescriptionToken = prefix + "_BASICTANK_BODY_BURST_PASSIVE_DESCRIPTION",
                 skillIcon = Assets.mainAssetBundle.LoadAsset<Sprite>("Passive_PulseJump")
             });
-            Skills.AddSkillToFamily(passive2floats._skillFamily, burstThrustersDef);
+            Skills.AddSkillToFamily(enginePassive._skillFamily, burstThrustersDef);
 
             hoverThrustersDef = Skills.CreateSkillDef(new SkillDefInfo
             {
@@ -1250,7 +1250,7 @@ namespace TanksMod.Modules.Survivors
                 skillDescriptionToken = prefix + "_BASICTANK_BODY_HOVER_PASSIVE_DESCRIPTION",
                 skillIcon = Assets.mainAssetBundle.LoadAsset<Sprite>("Passive_Hover")
             });
-            Skills.AddSkillToFamily(passive2floats._skillFamily, hoverThrustersDef);
+            Skills.AddSkillToFamily(enginePassive._skillFamily, hoverThrustersDef);
 
             bodyOptions = TanksMod.Modules.Components.StaticBasicModels.CreateBodyModelFamily(prefix, bodyPrefab);
             SkillFamily bodyOptionsFamily = bodyOptions.skillFamily;

@@ -435,7 +435,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new SerializableEntityStateType(typeof(Calliope)),
                 activationStateMachineName = "Weapon",
                 baseMaxStock = 22,
-                baseRechargeInterval = 5,
+                baseRechargeInterval = StaticValues.calliope_Reload_Time_Per_Rocket,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -468,8 +468,8 @@ namespace TanksMod.Modules.Survivors
                 skillIcon = Assets.LoadIcon("AutoCannonTurret"),
                 activationState = new SerializableEntityStateType(typeof(RapidAutoCannon)),
                 activationStateMachineName = "Weapon",
-                baseMaxStock = 12,
-                baseRechargeInterval = 4,
+                baseMaxStock = StaticValues.rapidAutoCannon_AmmoCount,
+                baseRechargeInterval = StaticValues.rapidAutoCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -535,7 +535,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new SerializableEntityStateType(typeof(RogueCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 16,
+                baseRechargeInterval = StaticValues.rogueCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -566,7 +566,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new SerializableEntityStateType(typeof(AimArtilleryCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 20,
+                baseRechargeInterval = StaticValues.artillery_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -596,7 +596,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new SerializableEntityStateType(typeof(CryoCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 5,
+                baseRechargeInterval = StaticValues.cryoCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -627,7 +627,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new SerializableEntityStateType(typeof(DoubleBarrelCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 13,
+                baseRechargeInterval = StaticValues.doubleBarrelCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -659,7 +659,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new SerializableEntityStateType(typeof(BritishCannon)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 3,
+                baseRechargeInterval = StaticValues.britCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -691,7 +691,7 @@ namespace TanksMod.Modules.Survivors
                 activationState = new SerializableEntityStateType(typeof(SkillStates.BasicXtraTank._SECONDARY.GigaCannon.Idle)),
                 activationStateMachineName = "Weapon2",
                 baseMaxStock = 1,
-                baseRechargeInterval = 15,
+                baseRechargeInterval = StaticValues.bigBadCannon_ReloadTime,
                 beginSkillCooldownOnSkillEnd = true,
                 canceledFromSprinting = false,
                 forceSprintDuringState = false,
@@ -1057,9 +1057,9 @@ namespace TanksMod.Modules.Survivors
 
             foreach (string colorName in Enum.GetNames(typeof(BodyColors)))
             {
-                BodyColors val = (BodyColors)Enum.Parse(typeof(BodyColors), colorName);
+                BodyColors bodyColor = (BodyColors)Enum.Parse(typeof(BodyColors), colorName);
 
-                Color col = StaticColors.ColorBodyValue(val);
+                Color col = StaticColors.ColorBodyValue(bodyColor);
 
                 skins.Add(Modules.Skins.CreateSkinColor(prefabCharacterModel, defaultRendererinfos, BASICTANK_PREFIX, colorName + "_SKIN_NAME", "BaseNewDirty", col));
             }
