@@ -320,7 +320,7 @@ namespace TanksMod.Modules
             LanguageAPI.Add(prefix + "FLIGHT_PASSIVE_NAME", "Flight Thrusters");
             LanguageAPI.Add(prefix + "FLIGHT_PASSIVE_DESCRIPTION", "Hold " + isUtility("Jump") + " to begin flight. Direction of flight depends on the angle of your tank. " + isUtility("Most versatile flight") + ", but may be hard to use.");
             LanguageAPI.Add(prefix + "BURST_PASSIVE_NAME", "Pulse Thrusters");
-            LanguageAPI.Add(prefix + "BURST_PASSIVE_DESCRIPTION", "Allows the tank to " + isUtility("jump") + " normally like other survivors. Tank tilt can be activated on 2nd jump. Each jump consumes " + isFuel(25f.ToString()) + " fuel.");
+            LanguageAPI.Add(prefix + "BURST_PASSIVE_DESCRIPTION", "Allows the tank to " + isUtility("jump") + " normally like other survivors. Tank tilt can be activated on 2nd jump. Each jump consumes " + isFuel(StaticValues.burstThrusters_Jump_FuelConsumption.ToString()) + " fuel.");
             LanguageAPI.Add(prefix + "HOVER_PASSIVE_NAME", "Hover Thrusters");
             LanguageAPI.Add(prefix + "HOVER_PASSIVE_DESCRIPTION", "Allows the tank to hover off the ground. Hold " + isUtility("Jump") + " to ascend; hold " + isUtility(Config.hoverMode_DescendKey.Value.MainKey.ToString()) + " to descend. Ascending consumes more fuel.");
             #endregion
@@ -330,32 +330,32 @@ namespace TanksMod.Modules
             LanguageAPI.Add(prefix + "PRIMARY_MACHINEGUNS_DESCRIPTION", "Constantly fire for " + isDamage("2x40% damage")+"." + TanksMod.Modules.Tokens.SkillStats(0f, 0f, "", new string[] { "MachineGun" }));
 
             LanguageAPI.Add(prefix + "PRIMARY_SHOTGUN_NAME", "Shotgun");
-            LanguageAPI.Add(prefix + "PRIMARY_SHOTGUN_DESCRIPTION", "Fire for "+isDamage("12x75% damage")+".  "+isFuel("Burn fuel") + " to "+isUtility("gain extra stock") + "; "+StuntIsGood("land a stunt") + " to temporarily gain a power shot for " + isDamage("18x150% damage") + "." + TanksMod.Modules.Tokens.SkillStats(1f, 0f, "", new string[] { "Shotgun" }));
+            LanguageAPI.Add(prefix + "PRIMARY_SHOTGUN_DESCRIPTION", "Fire for "+isDamage("12x75% damage")+".  "+isFuel("Burn fuel") + " to "+isUtility("gain extra stock") + "; "+StuntIsGood("land a stunt") + " to temporarily gain a power shot for " + isDamage("18x150% damage") + "." + TanksMod.Modules.Tokens.SkillStats(StaticValues.shotgun_Reload_Time, 0f, "", new string[] { "Shotgun" }));
 
             LanguageAPI.Add(prefix + "PRIMARY_GRENADELAUNCHER_NAME", "Grenade Launcher");
-            LanguageAPI.Add(prefix + "PRIMARY_GRENADELAUNCHER_DESCRIPTION", "Fire inaccurate shells for "+isDamage("4x250% damage") + ".  Shells are explosive and heavy."+ TanksMod.Modules.Tokens.SkillStats(4f, 5f, "", new string[] { "GrenadeLauncher" }));
+            LanguageAPI.Add(prefix + "PRIMARY_GRENADELAUNCHER_DESCRIPTION", "Fire inaccurate shells for "+isDamage("4x250% damage") + ".  Shells are explosive and heavy."+ TanksMod.Modules.Tokens.SkillStats(StaticValues.grenade_launcher_reload_time, StaticValues.grenade_launcher_blast_radius, "", new string[] { "GrenadeLauncher" }));
 
             LanguageAPI.Add(prefix + "PRIMARY_MICRO_MISSLE_NAME", "Missile Launcher");
-            LanguageAPI.Add(prefix + "PRIMARY_MICRO_MISSLE_DESCRIPTION", "Fire accurate missiles for "+isDamage("1000% damage") + ". Missiles are not affected by gravity." + TanksMod.Modules.Tokens.SkillStats(3f, 8f, "", new string[] { "MicroMissleLauncher" }));
+            LanguageAPI.Add(prefix + "PRIMARY_MICRO_MISSLE_DESCRIPTION", "Fire accurate missiles for "+isDamage("1000% damage") + ". Missiles are not affected by gravity." + TanksMod.Modules.Tokens.SkillStats(StaticValues.micro_missle_launcher_reload_time, StaticValues.micro_missle_launcher_blast_radius, "", new string[] { "MicroMissleLauncher" }));
 
             LanguageAPI.Add(prefix + "PRIMARY_FLAMETHROWER_NAME", "Flamethrower");
             LanguageAPI.Add(prefix + "PRIMARY_FLAMETHROWER_DESCRIPTION", "Spew fire for "+isFire("25% burning damage") +" every " + isFuel("15 fuel per second") + ".  Damage increases with stacks; "+isUtility("Attack speed increases range")+"." + TanksMod.Modules.Tokens.SkillStats(0f, 0f, FuelKeyword(), new string[] { "Flamethrower" }));
 
             LanguageAPI.Add(prefix + "PRIMARY_ULTRANTENNA_NAME", "Ultrantenna");
-            LanguageAPI.Add(prefix + "PRIMARY_ULTRANTENNA_DESCRIPTION", BadKeyword("Electrocute yourself")+ " and "+isUtility("activate on-kill items") + ".  "+isUtility("Touching enemies also electrocutes them")+", and they recieve "+isDamage("250% damage")+ " per " +isUtility("on-kill") + " item." + TanksMod.Modules.Tokens.SkillStats(7f, 5f, "", new string[] { "Ultrantenna" }));
+            LanguageAPI.Add(prefix + "PRIMARY_ULTRANTENNA_DESCRIPTION", BadKeyword("Electrocute yourself")+ " and "+isUtility("activate on-kill items") + ".  "+isUtility("Touching enemies also electrocutes them")+", and they recieve "+isDamage("250% damage")+ " per " +isUtility("on-kill") + " item." + TanksMod.Modules.Tokens.SkillStats(StaticValues.ultrantenna_ReloadTime, StaticValues.ultrantenna_BlastRadius, "", new string[] { "Ultrantenna" }));
             #endregion
             #region Secondaries
             LanguageAPI.Add(prefix + "SECONDARY_CANNON_NAME", "Critical Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_CANNON_DESCRIPTION", "Fire for " + isCritDamage("1200% crit damage")+". Critical chance increases damage of the cannon."+ TanksMod.Modules.Tokens.SkillStats(7f, 10f, "", new string[] { "CritCannon" }));
+            LanguageAPI.Add(prefix + "SECONDARY_CANNON_DESCRIPTION", "Fire for " + isCritDamage("1200% crit damage")+". Critical chance increases damage of the cannon."+ TanksMod.Modules.Tokens.SkillStats(StaticValues.mainCannon_ReloadTime, StaticValues.mainCannon_BlastRadius, "", new string[] { "CritCannon" }));
 
             LanguageAPI.Add(prefix + "SECONDARY_HOWITZER_CANNON_NAME", "Howitzer Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_HOWITZER_CANNON_DESCRIPTION", "Charge to fire for a splashy " + isDamage("7000% damage")+". " + isUtility("Can launch tank if in the air.") + TanksMod.Modules.Tokens.SkillStats(16f, 15f, "", new string[] { "Howitzer" }));
+            LanguageAPI.Add(prefix + "SECONDARY_HOWITZER_CANNON_DESCRIPTION", "Charge to fire for a splashy " + isDamage("7000% damage")+". " + isUtility("Can launch tank if in the air.") + TanksMod.Modules.Tokens.SkillStats(StaticValues.howitzerCannon_ReloadTime, StaticValues.howitzerCannon_BlastRadius, "", new string[] { "Howitzer" }));
 
             LanguageAPI.Add(prefix + "SECONDARY_CROMWELL_CANNON_NAME", "Knocker Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_CROMWELL_CANNON_DESCRIPTION", "Fire inaccurately for "+isDamage("1700% damage")+". "+isDamage("Damage decreases as it travels")+"; "+isDamage("Proc items instead increase damage")+"." + TanksMod.Modules.Tokens.SkillStats(3f, 5f, "", new string[] { "KnockerCannon" }));
+            LanguageAPI.Add(prefix + "SECONDARY_CROMWELL_CANNON_DESCRIPTION", "Fire inaccurately for "+isDamage("1700% damage")+". "+isDamage("Damage decreases as it travels")+"; "+isDamage("Proc items instead increase damage")+"." + TanksMod.Modules.Tokens.SkillStats(StaticValues.cromwellCannon_ReloadTime, StaticValues.cromwellCannon_BlastRadius, "", new string[] { "KnockerCannon" }));
 
             LanguageAPI.Add(prefix + "SECONDARY_T62_CANNON_NAME", "Piercing Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_T62_CANNON_DESCRIPTION", "Fire for " + isDamage("2500% damage")+ ".  Hold to calibrate and deal " + isDamage("3500% damage") + ", capable of " + isUtility("hitting weak points") +".  When calibrated, " +BadKeyword("moving worsens accuracy")+"." + TanksMod.Modules.Tokens.SkillStats(5f, 2f, "", new string[] { "PiercingCannon" }));
+            LanguageAPI.Add(prefix + "SECONDARY_T62_CANNON_DESCRIPTION", "Fire for " + isDamage("2500% damage")+ ".  Hold to calibrate and deal " + isDamage("3500% damage") + ", capable of " + isUtility("hitting weak points") +".  When calibrated, " +BadKeyword("moving worsens accuracy")+"." + TanksMod.Modules.Tokens.SkillStats(StaticValues.tSixtyTwoCannon_ReloadTime, StaticValues.tSixtyTwoCannon_BlastRadius, "", new string[] { "PiercingCannon" }));
 
             LanguageAPI.Add(prefix + "SECONDARY_FRENCHGUN_NAME", "French Gun");
             LanguageAPI.Add(prefix + "SECONDARY_FRENCHGUN_DESCRIPTION", "Fire for a measly " + isDamage("550% damage")+". For some reason, "+isUtility("has too much proc")+"." + TanksMod.Modules.Tokens.SkillStats(1f, 0f, "", new string[] { "FrenchGun" }));
@@ -364,69 +364,69 @@ namespace TanksMod.Modules
             LanguageAPI.Add(prefix + "SECONDARY_MINIGUN_DESCRIPTION", "Spew for " + isDamage("50% damage")+". At 75% overheat deals "+ isFire("fire") +"; "+BadKeyword("overheating locks up the gun")+"." +" "+isUtility("Cooldown items increases cooldown rate")+"; "+isUtility("Backup magazines prevents overheat")+"." + TanksMod.Modules.Tokens.SkillStats(0f, 0f, "", new string[] { "Minigun" }));
             
             LanguageAPI.Add(prefix + "SECONDARY_MAUS_NAME", "Basic Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_MAUS_DESCRIPTION", "Fire a speedy shell for " + isDamage("5400% damage")+"." + TanksMod.Modules.Tokens.SkillStats(12f, 7f, "", new string[] { "BasicCannon" }));
+            LanguageAPI.Add(prefix + "SECONDARY_MAUS_DESCRIPTION", "Fire a speedy shell for " + isDamage("5400% damage")+"." + TanksMod.Modules.Tokens.SkillStats(StaticValues.mausCannon_ReloadTime, StaticValues.mausCannon_BlastRadius, "", new string[] { "BasicCannon" }));
             
             LanguageAPI.Add(prefix + "SECONDARY_AA_NAME", "AA Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_AA_DESCRIPTION", "Fire for " + isDamage("300% damage")+".  Projectile detonates near air targets, dealing "+isDamage($"{2.5f}x damage")+".  "+BadKeyword("Tank slows down to fire")+"." + TanksMod.Modules.Tokens.SkillStats(0f, 5.5f, "", new string[] { "AACannon" }));
+            LanguageAPI.Add(prefix + "SECONDARY_AA_DESCRIPTION", "Fire for " + isDamage("300% damage")+".  Projectile detonates near air targets, dealing "+isDamage($"{StaticValues.aaCannon_Blast_Damage_Multiplier}x damage")+".  "+BadKeyword("Tank slows down to fire")+"." + TanksMod.Modules.Tokens.SkillStats(0f, StaticValues.aaCannon_blastRadius, "", new string[] { "AACannon" }));
             LanguageAPI.Add(prefix + "SECONDARY_CANNON_MKII_NAME", "Splash Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_CANNON_MKII_DESCRIPTION", "Fire for "+ isDamage("2200% damage") + " in a " + isUtility("great arc") + ", splashing for "+isDamage($"10x{4.9999995f}% total damage") + ".  Damage increases the further it travels, up to "+isDamage("5500% damage")+"."+ TanksMod.Modules.Tokens.SkillStats(10f, 16f, "", new string[] { "ArtilleryCannon" }));
+            LanguageAPI.Add(prefix + "SECONDARY_CANNON_MKII_DESCRIPTION", "Fire for "+ isDamage("2200% damage") + " in a " + isUtility("great arc") + ", splashing for "+isDamage($"10x{4.9999995f}% total damage") + ".  Damage increases the further it travels, up to "+isDamage("5500% damage")+"."+ TanksMod.Modules.Tokens.SkillStats(StaticValues.cannonMKII_ReloadTime, StaticValues.cannonMKII_BlastRadius, "", new string[] { "ArtilleryCannon" }));
 
             LanguageAPI.Add(prefix + "SECONDARY_CELESTIAL_CANNON_NAME", "Celestial Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_CELESTIAL_CANNON_DESCRIPTION", "Consume " + isFuel(40f.ToString()) + "/" + isFuel(100f.ToString()) + "/" + isFuel(145f.ToString()) + 
+            LanguageAPI.Add(prefix + "SECONDARY_CELESTIAL_CANNON_DESCRIPTION", "Consume " + isFuel(StaticValues.celestialCannon_Fuel_Min_Consumption.ToString()) + "/" + isFuel(StaticValues.celestialCannon_Fuel_Max_Consumption.ToString()) + "/" + isFuel(145f.ToString()) + 
                 " fuel for " + isFire(1800f.ToString()+"%") + "/" + isFire(4500f.ToString()+"%") + "/" + isFire(9000f.ToString()+"%") + 
                 " " + isFire("damage") + ".  Charged lasers pierce; " + BadKeyword("Insufficient fuel kills the weapon.") + TanksMod.Modules.Tokens.SkillStats(0f, 0f, TanksMod.Modules.Tokens.FuelKeyword(), new string[] { "CelestialCannon" }));
             LanguageAPI.Add(prefix + "SECONDARY_OBLITERATOR_CANNON_NAME", "Obliterator Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_OBLITERATOR_CANNON_DESCRIPTION", "Charge to auto-fire a " + isFire("kill-triggering shell") + " for " + isDamage("12000% damage") + ".  Afterward, " +BadKeyword("abilites are disabled for 4 seconds.  Shell may hurt allies") + "." + TanksMod.Modules.Tokens.SkillStats(21f, 5f, "", new string[] { "ObliteratorCannon" }));
+            LanguageAPI.Add(prefix + "SECONDARY_OBLITERATOR_CANNON_DESCRIPTION", "Charge to auto-fire a " + isFire("kill-triggering shell") + " for " + isDamage("12000% damage") + ".  Afterward, " +BadKeyword("abilites are disabled for 4 seconds.  Shell may hurt allies") + "." + TanksMod.Modules.Tokens.SkillStats(StaticValues.obliteratorCannon_ReloadTime, StaticValues.obliteratorCannon_BlastRadius, "", new string[] { "ObliteratorCannon" }));
 
             LanguageAPI.Add(prefix + "SECONDARY_AUTO_CANNON_NAME", "Auto Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_AUTO_CANNON_DESCRIPTION", "Fire up to 4 shells that deal " + isDamage("2000% damage") +" each. Last shell deals "+ isDamage("2x damage") + " in a fixed point." + TanksMod.Modules.Tokens.SkillStats(14f, 7f, "", new string[] { "AutoCannon" }));
+            LanguageAPI.Add(prefix + "SECONDARY_AUTO_CANNON_DESCRIPTION", "Fire up to 4 shells that deal " + isDamage("2000% damage") +" each. Last shell deals "+ isDamage("2x damage") + " in a fixed point." + TanksMod.Modules.Tokens.SkillStats(StaticValues.autoCannon_ReloadTime, StaticValues.autoCannon_Projectile_BlastRadius, "", new string[] { "AutoCannon" }));
             #endregion
             #region Utilities
             LanguageAPI.Add(prefix + "UTILITY_DASHRAM_NAME", "Plow");
-            LanguageAPI.Add(prefix + "UTILITY_DASHRAM_DESCRIPTION", "<style=cIsUtility>Dash a small distance</style> for " + isFuel(50f.ToString("0")) + " fuel. Can knockback " + isUtility("any enemy") + " for " + isDamage("1000% damage") + " and replenish " +isFuel(40f.ToString()) + " fuel."+ TanksMod.Modules.Tokens.SkillStats(2f, 0f, "", new string[] { "Plow" }));
+            LanguageAPI.Add(prefix + "UTILITY_DASHRAM_DESCRIPTION", "<style=cIsUtility>Dash a small distance</style> for " + isFuel(StaticValues.dashRam_FuelConsumption_Min.ToString("0")) + " fuel. Can knockback " + isUtility("any enemy") + " for " + isDamage("1000% damage") + " and replenish " +isFuel(StaticValues.dashRam_FuelGain.ToString()) + " fuel."+ TanksMod.Modules.Tokens.SkillStats(StaticValues.dashRam_Cooldown, 0f, "", new string[] { "Plow" }));
 
             LanguageAPI.Add(prefix + "UTILITY_DASHRAM_BLEED_NAME", "Spikes");
             LanguageAPI.Add(prefix + "UTILITY_DASHRAM_BLEED_DESCRIPTION", "<style=cIsUtility>Dash a great distance</style> for " + isFuel(50f.ToString()) + " fuel. Ram enemies for " + isBleed("550% bleed damage") + ".  "+isUtility("Has no cooldown") + "."+ TanksMod.Modules.Tokens.SkillStats(0f, 0f, "", new string[] { "Spikes" }));
 
             LanguageAPI.Add(prefix + "UTILITY_DASHRAM_CONSTANT_NAME", "Turbo");
-            LanguageAPI.Add(prefix + "UTILITY_DASHRAM_CONSTANT_DESCRIPTION", $"<style=cIsUtility>Zoom</style> and consume {isFuel(30f.ToString())} fuel per second.  Can ram for <style=cIsDamage>250% damage</style>. Ramming adds {isFuel(20f.ToString())} fuel." + TanksMod.Modules.Tokens.SkillStats(1f, 0f, "", new string[] { "BoostTank" }));
+            LanguageAPI.Add(prefix + "UTILITY_DASHRAM_CONSTANT_DESCRIPTION", $"<style=cIsUtility>Zoom</style> and consume {isFuel(StaticValues.dashRam_Constant_FuelConsumption_Drain.ToString())} fuel per second.  Can ram for <style=cIsDamage>250% damage</style>. Ramming adds {isFuel(StaticValues.dashRam_Constant_FuelConsumption_RamGain.ToString())} fuel." + TanksMod.Modules.Tokens.SkillStats(StaticValues.dashRam_Constant_Cooldown, 0f, "", new string[] { "BoostTank" }));
 
             LanguageAPI.Add(prefix + "UTILITY_SUPERJUMP_NAME", "Super Jump");
-            LanguageAPI.Add(prefix + "UTILITY_SUPERJUMP_DESCRIPTION", "Launch up for " + isFuel(50f.ToString()) + " fuel.  While sprinting, instead launch forward for " + isFuel(75f.ToString()) + " fuel and flail your tank for " + isDamage("2500% damage")+".  Tank weight increases damage.");
+            LanguageAPI.Add(prefix + "UTILITY_SUPERJUMP_DESCRIPTION", "Launch up for " + isFuel(StaticValues.superJumpRam_FuelConsumption_Min.ToString()) + " fuel.  While sprinting, instead launch forward for " + isFuel(StaticValues.superJumpRam_FuelConsumption_Max.ToString()) + " fuel and flail your tank for " + isDamage("2500% damage")+".  Tank weight increases damage.");
 
             LanguageAPI.Add(prefix + "UTILITY_MA_NAME", "Bulldozer");
-            LanguageAPI.Add(prefix + "UTILITY_MA_DESCRIPTION", $"<style=cIsUtility>Boost</style> and consume {TanksMod.Modules.Tokens.isFuel(20f.ToString())} fuel per second.  Can plow <style=cIsUtility>any enemy</style> for constant <style=cIsDamage>200% damage</style>.  Deal <style=cIsDamage>350% damage</style> on impact." + TanksMod.Modules.Tokens.SkillStats(1f, 0f, "", new string[] { "Plow", "BoostTank" }));
+            LanguageAPI.Add(prefix + "UTILITY_MA_DESCRIPTION", $"<style=cIsUtility>Boost</style> and consume {TanksMod.Modules.Tokens.isFuel(StaticValues.ma_FuelConsumption.ToString())} fuel per second.  Can plow <style=cIsUtility>any enemy</style> for constant <style=cIsDamage>200% damage</style>.  Deal <style=cIsDamage>350% damage</style> on impact." + TanksMod.Modules.Tokens.SkillStats(StaticValues.ma_Cooldown, 0f, "", new string[] { "Plow", "BoostTank" }));
             
             LanguageAPI.Add(prefix + "UTILITY_RIP_DOZER_NAME", "Ripdozer");
-            LanguageAPI.Add(prefix + "UTILITY_RIP_DOZER_DESCRIPTION", "Charge to "+isUtility("dash the greatest distance")+" for " + isFuel(100f.ToString()) + " fuel.  "+isUtility("Pierce crowds") + " for " + isBleed("4000% bleed damage") + " and "+isUtility("prolong dash") + "; Turn to end dash; "+StuntIsGood("land a stunt")+" to "+isUtility("skip the charge") +"."+ TanksMod.Modules.Tokens.SkillStats(7f, 0f, "", new string[] { "Spikes", "BoostTank" }));
+            LanguageAPI.Add(prefix + "UTILITY_RIP_DOZER_DESCRIPTION", "Charge to "+isUtility("dash the greatest distance")+" for " + isFuel(StaticValues.rd_FuelConsumption.ToString()) + " fuel.  "+isUtility("Pierce crowds") + " for " + isBleed("4000% bleed damage") + " and "+isUtility("prolong dash") + "; Turn to end dash; "+StuntIsGood("land a stunt")+" to "+isUtility("skip the charge") +"."+ TanksMod.Modules.Tokens.SkillStats(StaticValues.rd_Cooldown, 0f, "", new string[] { "Spikes", "BoostTank" }));
             
             LanguageAPI.Add(prefix + "UTILITY_TRENCHER_NAME", "Trencher");
-            LanguageAPI.Add(prefix + "UTILITY_TRENCHER_DESCRIPTION", isUtility("Hold to burrow")+", consuming " + isFuel(20f.ToString()) + " fuel per second, "+isUtility("protecting your tank while under")+".  Release to pop out and deal "+ isDamage("900% damage")+" to nearby enemies.  Cannot engage while under." + TanksMod.Modules.Tokens.SkillStats(0f, 10f, "", new string[] { "Trencher" }));
+            LanguageAPI.Add(prefix + "UTILITY_TRENCHER_DESCRIPTION", isUtility("Hold to burrow")+", consuming " + isFuel(StaticValues.trench_FuelConsumptionPerSecond.ToString()) + " fuel per second, "+isUtility("protecting your tank while under")+".  Release to pop out and deal "+ isDamage("900% damage")+" to nearby enemies.  Cannot engage while under." + TanksMod.Modules.Tokens.SkillStats(0f, StaticValues.trench_BlastRadius, "", new string[] { "Trencher" }));
             #endregion
             #region Specials
             LanguageAPI.Add(prefix + "SPECIAL_LANDMINE_NAME", "King Mine");
-            LanguageAPI.Add(prefix + "SPECIAL_LANDMINE_DESCRIPTION", "Drop a landmine that deals " + isDamage("3000% damage")+".  <style=cIsDamage>Proc items instead increase damage</style>." + TanksMod.Modules.Tokens.SkillStats(10f, 10f, "", new string[] { "Landmine" }));
+            LanguageAPI.Add(prefix + "SPECIAL_LANDMINE_DESCRIPTION", "Drop a landmine that deals " + isDamage("3000% damage")+".  <style=cIsDamage>Proc items instead increase damage</style>." + TanksMod.Modules.Tokens.SkillStats(StaticValues.landmine_CooldownTime, StaticValues.landmine_Explosion_Radius, "", new string[] { "Landmine" }));
             
             LanguageAPI.Add(prefix + "SPECIAL_MINDFIELD_WALL_NAME", "Mini Mines");
-            LanguageAPI.Add(prefix + "SPECIAL_MINDFIELD_WALL_DESCRIPTION", "Aim and expend all miniature landmines that deal " + isDamage("750% damage") + " each.  Stock and interactable-induced items increase max mines.  " + isFuel("Burn fuel") + " to " + isUtility("gain extra stock")+"." + TanksMod.Modules.Tokens.SkillStats(3f, 10f, "", new string[] { "MiniMineLauncher" }));
+            LanguageAPI.Add(prefix + "SPECIAL_MINDFIELD_WALL_DESCRIPTION", "Aim and expend all miniature landmines that deal " + isDamage("750% damage") + " each.  Stock and interactable-induced items increase max mines.  " + isFuel("Burn fuel") + " to " + isUtility("gain extra stock")+"." + TanksMod.Modules.Tokens.SkillStats(StaticValues.landmine_Mini_CooldownTime, 10f, "", new string[] { "MiniMineLauncher" }));
 
             LanguageAPI.Add(prefix + "SPECIAL_BARREL_NAME", "Barrelling");
             LanguageAPI.Add(prefix + "SPECIAL_BARREL_DESCRIPTION", string.Format("Launch a barrel for {0} fuel that ignites on collision for {1}, and leaves a {2}.  {3} causes this ability to be temporarily {4}, which {5}.", 
-                isFuel(25f.ToString()), 
+                isFuel(StaticValues.barrel_Fuel_Consumption.ToString()), 
                 isDamage("6500% damage"), 
                 isFire("burning puddle"), 
                 StuntIsGood("Landing a stunt"), 
                 BadKeyword("unstable"),
-                isUtility("sends your tank flailing")) + TanksMod.Modules.Tokens.SkillStats(14f, 18f, isDamage(string.Format("Zone Radius: {0}", 8f)), new string[] { "BarrelLauncher" }));
+                isUtility("sends your tank flailing")) + TanksMod.Modules.Tokens.SkillStats(StaticValues.barrel_CooldownTime, StaticValues.barrel_Blast_Radius, isDamage(string.Format("Zone Radius: {0}", StaticValues.barrel_Zone_Radius)), new string[] { "BarrelLauncher" }));
 
             LanguageAPI.Add(prefix + "SPECIAL_SELF_DESTRUCT_NAME", "Self Destruct");
-            LanguageAPI.Add(prefix + "SPECIAL_SELF_DESTRUCT_DESCRIPTION", $"Annihilate {ReallyBadKeyword("ALL")} in a 35m for <style=cIsDamage>100000% damage</style>.  Start with a {GoodKeyword("Dio's Best Friend")} on new run." + TanksMod.Modules.Tokens.SkillStats(0f, 35f, "", new string[] { "SelfDestructBomb" }));
+            LanguageAPI.Add(prefix + "SPECIAL_SELF_DESTRUCT_DESCRIPTION", $"Annihilate {ReallyBadKeyword("ALL")} in a 35m for <style=cIsDamage>100000% damage</style>.  Start with a {GoodKeyword("Dio's Best Friend")} on new run." + TanksMod.Modules.Tokens.SkillStats(0f, StaticValues.sd_Range, "", new string[] { "SelfDestructBomb" }));
 
             LanguageAPI.Add(prefix + "SPECIAL_MISSLE_LAUNCHER_NAME", "REIGN");
-            LanguageAPI.Add(prefix + "SPECIAL_MISSLE_LAUNCHER_DESCRIPTION", "Slow down and charge to fire a barrage of missiles.  Damage increases the further it travels, up to "+isDamage("12x3000% damage.") + TanksMod.Modules.Tokens.SkillStats(30f, 10f, "", new string[] { "MissleLauncher" }));
+            LanguageAPI.Add(prefix + "SPECIAL_MISSLE_LAUNCHER_DESCRIPTION", "Slow down and charge to fire a barrage of missiles.  Damage increases the further it travels, up to "+isDamage("12x3000% damage.") + TanksMod.Modules.Tokens.SkillStats(StaticValues.ml_CooldownTime, StaticValues.ml_Blast_Radius, "", new string[] { "MissleLauncher" }));
 
             LanguageAPI.Add(prefix + "SPECIAL_EVADE_NAME", "Evade");
-            LanguageAPI.Add(prefix + "SPECIAL_EVADE_DESCRIPTION", "Emit smoke, stunning nearby enemies for "+isDamage("150% damage")+" and conceal.  "+isUtility("Become immune")+" to damage for 1 second." + TanksMod.Modules.Tokens.SkillStats(12f, 10f, "", new string[] { "SmokeGrenadeLauncher" }));
+            LanguageAPI.Add(prefix + "SPECIAL_EVADE_DESCRIPTION", "Emit smoke, stunning nearby enemies for "+isDamage("150% damage")+" and conceal.  "+isUtility("Become immune")+" to damage for 1 second." + TanksMod.Modules.Tokens.SkillStats(StaticValues.evade_CooldownTime, StaticValues.evade_BlastRadius, "", new string[] { "SmokeGrenadeLauncher" }));
             #endregion
             #region Empties
             LanguageAPI.Add(prefix + "EMPTY_PRIMARY_NAME", "Passive: Berserk");
@@ -647,7 +647,7 @@ namespace TanksMod.Modules
             LanguageAPI.Add(prefix + "EMPTY_UTILITY_NAME", "None");
             LanguageAPI.Add(prefix + "EMPTY_UTILITY_DESCRIPTION", "Removes this skill.  Increases the following stats:\n\nSpeed: "+GoodKeyword("+1") +" m/s" + "\nThruster Power: "+GoodKeyword("+10%"));
             LanguageAPI.Add(prefix + "EMPTY_SPECIAL_NAME", "None");
-            LanguageAPI.Add(prefix + "EMPTY_SPECIAL_DESCRIPTION", "Removes this skill.  Increases armor by "+GoodKeyword(30f.ToString("0")) + " and increases fuel capacity by "+GoodKeyword(200f.ToString("0")));
+            LanguageAPI.Add(prefix + "EMPTY_SPECIAL_DESCRIPTION", "Removes this skill.  Increases armor by "+GoodKeyword(30f.ToString("0")) + " and increases fuel capacity by "+GoodKeyword(StaticValues.SPECIAL_Empty_FuelBonus.ToString("0")));
 
             LanguageAPI.Add(prefix + "PRIMARY_BOBSEMPLETURRET_NAME", "Mini Cannon");
             LanguageAPI.Add(prefix + "PRIMARY_BOBSEMPLETURRET_DESCRIPTION", "Inaccurately fire for " + isDamage("200% damage."));
@@ -661,17 +661,17 @@ namespace TanksMod.Modules
             LanguageAPI.Add(prefix + "PRIMARY_AUTOCANNONTURRET_NAME", $"Rapid Auto Cannon");
             LanguageAPI.Add(prefix + "PRIMARY_AUTOCANNONTURRET_DESCRIPTION", string.Format("Shoot explosive shells at enemies for {0}. " + "Must reload every {1} seconds.",
                     isDamage("500% damage"),
-                    4f));
+                    StaticValues.rapidAutoCannon_ReloadTime));
 
             //secondary
             LanguageAPI.Add(prefix + "SECONDARY_ROGUECANNON_NAME", "Mighty Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_ROGUECANNON_DESCRIPTION", "Fire for " + isDamage("7500% damage")+ ", knocking foes." + TanksMod.Modules.Tokens.SkillStats(16f, 12.5f));
+            LanguageAPI.Add(prefix + "SECONDARY_ROGUECANNON_DESCRIPTION", "Fire for " + isDamage("7500% damage")+ ", knocking foes." + TanksMod.Modules.Tokens.SkillStats(StaticValues.rogueCannon_ReloadTime, StaticValues.rogueCannon_BlastRadius));
 
             LanguageAPI.Add(prefix + "SECONDARY_ARTCANNON_NAME", "Artillery Cannon");
             LanguageAPI.Add(prefix + "SECONDARY_ARTCANNON_DESCRIPTION", isUtility("Hold to aim")+", and release to fire a powerful shell for " + isDamage("7000% damage")+ ".  Damage increases the further it travels up to "+ isDamage("14000% damage") +"." + TanksMod.Modules.Tokens.SkillStats(16f, 12.5f));
 
             LanguageAPI.Add(prefix + "SECONDARY_CRYOCANNON_NAME", "Cryo Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_CRYOCANNON_DESCRIPTION", "Shoot a giant snowball for " + isCryo("1500% damage")+" and freeze enemies." + TanksMod.Modules.Tokens.SkillStats(5f, 10f));
+            LanguageAPI.Add(prefix + "SECONDARY_CRYOCANNON_DESCRIPTION", "Shoot a giant snowball for " + isCryo("1500% damage")+" and freeze enemies." + TanksMod.Modules.Tokens.SkillStats(StaticValues.cryoCannon_ReloadTime, StaticValues.cryoCannon_Blast_Radius));
 
             LanguageAPI.Add(prefix + "SECONDARY_DOUBLEBARREL_NAME", "Duo Cannon");
             LanguageAPI.Add(prefix + "SECONDARY_DOUBLEBARREL_DESCRIPTION", "Fire for " + isDamage(5400f.ToString("0") + "% damage") + $". Hold to fire 2 shells, which {BadKeyword("increases skill cooldown")} afterward. Firing a double {GoodKeyword("greatly decreases")} the next charge time for 2 seconds.");

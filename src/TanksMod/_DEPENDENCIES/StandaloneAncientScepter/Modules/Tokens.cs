@@ -32,7 +32,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.Modules
             LanguageAPI.Add(prefix + "SECONDARY_SCEPTER_MAUS_DESCRIPTION", $"Fire the gun for <style=cIsDamage>{8100f}% damage</style>.  Hitting a enemy deals {TanksMod.Modules.Tokens.isFire("fire")}, {TanksMod.Modules.Tokens.isBleed("bleed")}, and {TanksMod.Modules.Tokens.isWeakness("weakness")}.  Possesses the <style=cIsUtility>fastest projectile</style>, allowing for ease of use.");
 
             LanguageAPI.Add(prefix + "SECONDARY_SCEPTER_AA_NAME", "G/A Cannon");
-            LanguageAPI.Add(prefix + "SECONDARY_SCEPTER_AA_DESCRIPTION", $"Fire the gun for <style=cIsDamage>{405f}% damage</style>. Projectile detonates <style=cIsDamage>{5.5f}m</style> near <style=cIsUtility>any</style> targets for an extra <style=cIsDamage>{2.5f}x</style> base damage.  While firing, {TanksMod.Modules.Tokens.BadKeyword("speed is penalized")}.");
+            LanguageAPI.Add(prefix + "SECONDARY_SCEPTER_AA_DESCRIPTION", $"Fire the gun for <style=cIsDamage>{405f}% damage</style>. Projectile detonates <style=cIsDamage>{5.5f}m</style> near <style=cIsUtility>any</style> targets for an extra <style=cIsDamage>{StaticValues.aaCannon_Blast_Damage_Multiplier}x</style> base damage.  While firing, {TanksMod.Modules.Tokens.BadKeyword("speed is penalized")}.");
 
             //montron
             LanguageAPI.Add(prefix + "SECONDARY_SCEPTER_CANNON_MKII_NAME", "RAIN");
