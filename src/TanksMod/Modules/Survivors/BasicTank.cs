@@ -1321,9 +1321,9 @@ namespace TanksMod.Modules.Survivors
             string[] enumNames = System.Enum.GetNames(typeof(TanksMod.Modules.Components.StaticColors.BodyColors));
             for (int i = 0; i < enumNames.Length; i++)
             {
-                TanksMod.Modules.Components.StaticColors.BodyColors type = (TanksMod.Modules.Components.StaticColors.BodyColors)System.Enum.Parse(typeof(TanksMod.Modules.Components.StaticColors.BodyColors), enumNames[i]);
+                TanksMod.Modules.Components.StaticColors.BodyColors bodyColor = (TanksMod.Modules.Components.StaticColors.BodyColors)System.Enum.Parse(typeof(TanksMod.Modules.Components.StaticColors.BodyColors), enumNames[i]);
 
-                Color color = TanksMod.Modules.Components.StaticColors.ColorBodyValue(type);
+                Color color = TanksMod.Modules.Components.StaticColors.ColorBodyValue(bodyColor);
                 skins.Add(Skins.CreateSkinColor(prefabCharacterModel, defaultRendererinfos, BASICTANK_PREFIX, enumNames[i] + "_SKIN_NAME", "BaseNewDirty", color));
             }
 
