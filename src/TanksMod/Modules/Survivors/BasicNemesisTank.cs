@@ -256,24 +256,24 @@ namespace TanksMod.Modules.Survivors
         }
         private GameObject CreateDoppelganger(GameObject bodyPrefab, string masterName, string masterToCopy)
         {
-            GameObject gameObject = R2API.PrefabAPI.InstantiateClone(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterMasters/" + masterToCopy + "MonsterMaster"), masterName, true);
+            GameObject masterPrefab = R2API.PrefabAPI.InstantiateClone(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterMasters/" + masterToCopy + "MonsterMaster"), masterName, true);
 
-            gameObject.GetComponent<CharacterMaster>().bodyPrefab = bodyPrefab;
+            masterPrefab.GetComponent<CharacterMaster>().bodyPrefab = bodyPrefab;
 
-            foreach (RoR2.CharacterAI.AISkillDriver aiskillDriver in gameObject.GetComponentsInChildren<RoR2.CharacterAI.AISkillDriver>())
+            foreach (RoR2.CharacterAI.AISkillDriver aiskillDriver in masterPrefab.GetComponentsInChildren<RoR2.CharacterAI.AISkillDriver>())
             {
                 UnityEngine.Object.DestroyImmediate(aiskillDriver);
             }
-            RoR2.CharacterAI.BaseAI baseAI = gameObject.GetComponent<RoR2.CharacterAI.BaseAI>();
+            RoR2.CharacterAI.BaseAI baseAI = masterPrefab.GetComponent<RoR2.CharacterAI.BaseAI>();
             baseAI.fullVision = true;
 
-            gameObject.AddComponent<TankAIMaster>();
+            masterPrefab.AddComponent<TankAIMaster>();
 
-            gameObject.gameObject.name = "Tank" + masterName + "Master";
+            masterPrefab.gameObject.name = "Tank" + masterName + "Master";
 
-            Content.AddMasterPrefab(gameObject);
+            Content.AddMasterPrefab(masterPrefab);
 
-            return gameObject;
+            return masterPrefab;
         }
     }
 }

@@ -1351,17 +1351,17 @@ namespace TanksMod.Modules.Survivors
 
         private GameObject CreateDoppelganger(GameObject bodyPrefab, string masterName, string masterToCopy, bool isMonster)
         {
-            GameObject gameObject = PrefabAPI.InstantiateClone(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterMasters/" + masterToCopy + "MonsterMaster"), masterName, true);
-            gameObject.GetComponent<CharacterMaster>().bodyPrefab = bodyPrefab;
-            foreach (RoR2.CharacterAI.AISkillDriver ai in gameObject.GetComponentsInChildren<RoR2.CharacterAI.AISkillDriver>())
+            GameObject masterPrefab = PrefabAPI.InstantiateClone(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterMasters/" + masterToCopy + "MonsterMaster"), masterName, true);
+            masterPrefab.GetComponent<CharacterMaster>().bodyPrefab = bodyPrefab;
+            foreach (RoR2.CharacterAI.AISkillDriver ai in masterPrefab.GetComponentsInChildren<RoR2.CharacterAI.AISkillDriver>())
             {
                 Object.DestroyImmediate(ai);
             }
-            RoR2.CharacterAI.BaseAI baseAI = gameObject.GetComponent<RoR2.CharacterAI.BaseAI>();
+            RoR2.CharacterAI.BaseAI baseAI = masterPrefab.GetComponent<RoR2.CharacterAI.BaseAI>();
             baseAI.fullVision = true;
-            Components.BasicTank.TankAIMaster tankAI = gameObject.AddComponent<Components.BasicTank.TankAIMaster>();
+            Components.BasicTank.TankAIMaster tankAI = masterPrefab.AddComponent<Components.BasicTank.TankAIMaster>();
             if (isMonster) tankAI.isMonster = true;
-            RoR2.CharacterAI.AISkillDriver shootSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver shootSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             shootSkillDriver.customName = "Machine Gun";
             shootSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             shootSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1383,7 +1383,7 @@ namespace TanksMod.Modules.Survivors
             shootSkillDriver.noRepeat = true;
             shootSkillDriver.skillSlot = SkillSlot.Primary;
             shootSkillDriver.requiredSkill = shootSkillDef;
-            RoR2.CharacterAI.AISkillDriver shootShotgunSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver shootShotgunSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             shootShotgunSkillDriver.customName = "Shotgun";
             shootShotgunSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             shootShotgunSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1405,7 +1405,7 @@ namespace TanksMod.Modules.Survivors
             shootShotgunSkillDriver.noRepeat = true;
             shootShotgunSkillDriver.skillSlot = SkillSlot.Primary;
             shootShotgunSkillDriver.requiredSkill = shootShotgunSkillDef;
-            RoR2.CharacterAI.AISkillDriver grenadeLauncherSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver grenadeLauncherSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             grenadeLauncherSkillDriver.customName = "Grenade Launcher";
             grenadeLauncherSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             grenadeLauncherSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1427,7 +1427,7 @@ namespace TanksMod.Modules.Survivors
             grenadeLauncherSkillDriver.noRepeat = true;
             grenadeLauncherSkillDriver.skillSlot = SkillSlot.Primary;
             grenadeLauncherSkillDriver.requiredSkill = grenadeLauncherSkillDef;
-            RoR2.CharacterAI.AISkillDriver microMissleLauncherSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver microMissleLauncherSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             microMissleLauncherSkillDriver.customName = "Micro Missle Launcher";
             microMissleLauncherSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             microMissleLauncherSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1449,7 +1449,7 @@ namespace TanksMod.Modules.Survivors
             microMissleLauncherSkillDriver.noRepeat = true;
             microMissleLauncherSkillDriver.skillSlot = SkillSlot.Primary;
             microMissleLauncherSkillDriver.requiredSkill = microMissleLauncherSkillDef;
-            RoR2.CharacterAI.AISkillDriver flamethrowerSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver flamethrowerSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             flamethrowerSkillDriver.customName = "Flamethrower";
             flamethrowerSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             flamethrowerSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1471,7 +1471,7 @@ namespace TanksMod.Modules.Survivors
             flamethrowerSkillDriver.noRepeat = true;
             flamethrowerSkillDriver.skillSlot = SkillSlot.Primary;
             flamethrowerSkillDriver.requiredSkill = flamethrowerSkillDef;
-            RoR2.CharacterAI.AISkillDriver ultrantennaSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver ultrantennaSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             ultrantennaSkillDriver.customName = "Ultrantenna";
             ultrantennaSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             ultrantennaSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1493,7 +1493,7 @@ namespace TanksMod.Modules.Survivors
             ultrantennaSkillDriver.noRepeat = true;
             ultrantennaSkillDriver.skillSlot = SkillSlot.Primary;
             ultrantennaSkillDriver.requiredSkill = ultrantennaSkillDef;
-            RoR2.CharacterAI.AISkillDriver fireCannonSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireCannonSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireCannonSkillDriver.customName = "Crit Cannon";
             fireCannonSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireCannonSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1514,7 +1514,7 @@ namespace TanksMod.Modules.Survivors
             fireCannonSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             fireCannonSkillDriver.skillSlot = SkillSlot.Secondary;
             fireCannonSkillDriver.requiredSkill = cannonSkillDef;
-            RoR2.CharacterAI.AISkillDriver fireHowitzerCannonSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireHowitzerCannonSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireHowitzerCannonSkillDriver.customName = "Howitzer Cannon";
             fireHowitzerCannonSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireHowitzerCannonSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1535,7 +1535,7 @@ namespace TanksMod.Modules.Survivors
             fireHowitzerCannonSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             fireHowitzerCannonSkillDriver.skillSlot = SkillSlot.Secondary;
             fireHowitzerCannonSkillDriver.requiredSkill = howitzerCannonSkillDef;
-            RoR2.CharacterAI.AISkillDriver fireKnockerCannonSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireKnockerCannonSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireKnockerCannonSkillDriver.customName = "Knocker Cannon";
             fireKnockerCannonSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireKnockerCannonSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1556,7 +1556,7 @@ namespace TanksMod.Modules.Survivors
             fireKnockerCannonSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             fireKnockerCannonSkillDriver.skillSlot = SkillSlot.Secondary;
             fireKnockerCannonSkillDriver.requiredSkill = knockerCannonSkillDef;
-            RoR2.CharacterAI.AISkillDriver firePiercingCannonSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver firePiercingCannonSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             firePiercingCannonSkillDriver.customName = "Piercing Cannon";
             firePiercingCannonSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             firePiercingCannonSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1577,7 +1577,7 @@ namespace TanksMod.Modules.Survivors
             firePiercingCannonSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             firePiercingCannonSkillDriver.skillSlot = SkillSlot.Secondary;
             firePiercingCannonSkillDriver.requiredSkill = piercingCannonSkillDef;
-            RoR2.CharacterAI.AISkillDriver fireFrenchGunSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireFrenchGunSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireFrenchGunSkillDriver.customName = "French Gun";
             fireFrenchGunSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireFrenchGunSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1598,7 +1598,7 @@ namespace TanksMod.Modules.Survivors
             fireFrenchGunSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             fireFrenchGunSkillDriver.skillSlot = SkillSlot.Secondary;
             fireFrenchGunSkillDriver.requiredSkill = frenchGunSkillDef;
-            RoR2.CharacterAI.AISkillDriver fireMinigunSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireMinigunSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireMinigunSkillDriver.customName = "Minigun";
             fireMinigunSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireMinigunSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1620,7 +1620,7 @@ namespace TanksMod.Modules.Survivors
             fireMinigunSkillDriver.skillSlot = SkillSlot.Secondary;
             fireMinigunSkillDriver.requiredSkill = minigunSkillDef;
             fireMinigunSkillDriver.noRepeat = true;
-            RoR2.CharacterAI.AISkillDriver fireBasicCannonSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireBasicCannonSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireBasicCannonSkillDriver.customName = "Basic Cannon";
             fireBasicCannonSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireBasicCannonSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1641,7 +1641,7 @@ namespace TanksMod.Modules.Survivors
             fireBasicCannonSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             fireBasicCannonSkillDriver.skillSlot = SkillSlot.Secondary;
             fireBasicCannonSkillDriver.requiredSkill = basicCannonSkillDef;
-            RoR2.CharacterAI.AISkillDriver fireAACannonSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireAACannonSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireAACannonSkillDriver.customName = "AA Cannon";
             fireAACannonSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireAACannonSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1663,7 +1663,7 @@ namespace TanksMod.Modules.Survivors
             fireAACannonSkillDriver.skillSlot = SkillSlot.Secondary;
             fireAACannonSkillDriver.requiredSkill = aaCannonSkillDef;
             fireAACannonSkillDriver.noRepeat = true;
-            RoR2.CharacterAI.AISkillDriver fireArtillaryCannonSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireArtillaryCannonSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireArtillaryCannonSkillDriver.customName = "Artillary Cannon";
             fireArtillaryCannonSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireArtillaryCannonSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1684,7 +1684,7 @@ namespace TanksMod.Modules.Survivors
             fireArtillaryCannonSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             fireArtillaryCannonSkillDriver.skillSlot = SkillSlot.Secondary;
             fireArtillaryCannonSkillDriver.requiredSkill = artillaryCannonSkillDef;
-            RoR2.CharacterAI.AISkillDriver fireCelestialCannonTapSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireCelestialCannonTapSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireCelestialCannonTapSkillDriver.customName = "Celestial Cannon Tap";
             fireCelestialCannonTapSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireCelestialCannonTapSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1706,7 +1706,7 @@ namespace TanksMod.Modules.Survivors
             fireCelestialCannonTapSkillDriver.skillSlot = SkillSlot.Secondary;
             fireCelestialCannonTapSkillDriver.requiredSkill = celestialCannonSkillDef;
             fireCelestialCannonTapSkillDriver.noRepeat = true;
-            RoR2.CharacterAI.AISkillDriver fireCelestialCannonHoldSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireCelestialCannonHoldSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireCelestialCannonHoldSkillDriver.customName = "Celestial Cannon Hold";
             fireCelestialCannonHoldSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             fireCelestialCannonHoldSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1727,7 +1727,7 @@ namespace TanksMod.Modules.Survivors
             fireCelestialCannonHoldSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             fireCelestialCannonHoldSkillDriver.skillSlot = SkillSlot.Secondary;
             fireCelestialCannonHoldSkillDriver.requiredSkill = celestialCannonSkillDef;
-            RoR2.CharacterAI.AISkillDriver fireObliteratorCannonSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireObliteratorCannonSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireObliteratorCannonSkillDriver.customName = "Obliterator Cannon";
             fireObliteratorCannonSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             fireObliteratorCannonSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1748,7 +1748,7 @@ namespace TanksMod.Modules.Survivors
             fireObliteratorCannonSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             fireObliteratorCannonSkillDriver.skillSlot = SkillSlot.Secondary;
             fireObliteratorCannonSkillDriver.requiredSkill = obliteratorCannonSkillDef;
-            RoR2.CharacterAI.AISkillDriver fireAutoCannonSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver fireAutoCannonSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             fireAutoCannonSkillDriver.customName = "Auto Cannon";
             fireAutoCannonSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             fireAutoCannonSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1769,7 +1769,7 @@ namespace TanksMod.Modules.Survivors
             fireAutoCannonSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             fireAutoCannonSkillDriver.skillSlot = SkillSlot.Secondary;
             fireAutoCannonSkillDriver.requiredSkill = autoCannonSkillDef;
-            RoR2.CharacterAI.AISkillDriver plowSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver plowSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             plowSkillDriver.customName = "Plow";
             plowSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             plowSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1791,7 +1791,7 @@ namespace TanksMod.Modules.Survivors
             plowSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             plowSkillDriver.skillSlot = SkillSlot.Utility;
             plowSkillDriver.requiredSkill = plowSkillDef;
-            RoR2.CharacterAI.AISkillDriver spikesSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver spikesSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             spikesSkillDriver.customName = "Spikes";
             spikesSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             spikesSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1813,7 +1813,7 @@ namespace TanksMod.Modules.Survivors
             spikesSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             spikesSkillDriver.skillSlot = SkillSlot.Utility;
             spikesSkillDriver.requiredSkill = spikesSkillDef;
-            RoR2.CharacterAI.AISkillDriver turboSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver turboSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             turboSkillDriver.customName = "Turbo";
             turboSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             turboSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1835,7 +1835,7 @@ namespace TanksMod.Modules.Survivors
             turboSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             turboSkillDriver.skillSlot = SkillSlot.Utility;
             turboSkillDriver.requiredSkill = turboSkillDef;
-            RoR2.CharacterAI.AISkillDriver superJumpNearSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver superJumpNearSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             superJumpNearSkillDriver.customName = "Super Jump No Sprint";
             superJumpNearSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.Stop;
             superJumpNearSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1858,7 +1858,7 @@ namespace TanksMod.Modules.Survivors
             superJumpNearSkillDriver.skillSlot = SkillSlot.Utility;
             superJumpNearSkillDriver.requiredSkill = superJumpSkillDef;
             superJumpNearSkillDriver.shouldSprint = false;
-            RoR2.CharacterAI.AISkillDriver superJumpTowardSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver superJumpTowardSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             superJumpTowardSkillDriver.customName = "Super Jump Toward";
             superJumpTowardSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             superJumpTowardSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1881,7 +1881,7 @@ namespace TanksMod.Modules.Survivors
             superJumpTowardSkillDriver.skillSlot = SkillSlot.Utility;
             superJumpTowardSkillDriver.requiredSkill = superJumpSkillDef;
             superJumpTowardSkillDriver.shouldSprint = true;
-            RoR2.CharacterAI.AISkillDriver superJumpAwaySkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver superJumpAwaySkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             superJumpAwaySkillDriver.customName = "Super Jump Away";
             superJumpAwaySkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.FleeMoveTarget;
             superJumpAwaySkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1904,7 +1904,7 @@ namespace TanksMod.Modules.Survivors
             superJumpAwaySkillDriver.skillSlot = SkillSlot.Utility;
             superJumpAwaySkillDriver.requiredSkill = superJumpSkillDef;
             superJumpAwaySkillDriver.shouldSprint = true;
-            RoR2.CharacterAI.AISkillDriver bullDozerSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver bullDozerSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             bullDozerSkillDriver.customName = "BullDozer";
             bullDozerSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             bullDozerSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1926,7 +1926,7 @@ namespace TanksMod.Modules.Survivors
             bullDozerSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             bullDozerSkillDriver.skillSlot = SkillSlot.Utility;
             bullDozerSkillDriver.requiredSkill = bullDozerSkillDef;
-            RoR2.CharacterAI.AISkillDriver ripDozerSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver ripDozerSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             ripDozerSkillDriver.customName = "RipDozer";
             ripDozerSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             ripDozerSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1948,7 +1948,7 @@ namespace TanksMod.Modules.Survivors
             ripDozerSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             ripDozerSkillDriver.skillSlot = SkillSlot.Utility;
             ripDozerSkillDriver.requiredSkill = ripDozerSkillDef;
-            RoR2.CharacterAI.AISkillDriver trencherSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver trencherSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             trencherSkillDriver.customName = "Trencher";
             trencherSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             trencherSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1970,7 +1970,7 @@ namespace TanksMod.Modules.Survivors
             trencherSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             trencherSkillDriver.skillSlot = SkillSlot.Utility;
             trencherSkillDriver.requiredSkill = trencherSkillDef;
-            RoR2.CharacterAI.AISkillDriver landmineNearSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver landmineNearSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             landmineNearSkillDriver.customName = "Drop Landmine";
             landmineNearSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             landmineNearSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -1991,7 +1991,7 @@ namespace TanksMod.Modules.Survivors
             landmineNearSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             landmineNearSkillDriver.skillSlot = SkillSlot.Special;
             landmineNearSkillDriver.requiredSkill = landmineSkillDef;
-            RoR2.CharacterAI.AISkillDriver mineFieldWallNearSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver mineFieldWallNearSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             mineFieldWallNearSkillDriver.customName = "Drop Mini Landmines";
             mineFieldWallNearSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             mineFieldWallNearSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -2012,7 +2012,7 @@ namespace TanksMod.Modules.Survivors
             mineFieldWallNearSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             mineFieldWallNearSkillDriver.skillSlot = SkillSlot.Special;
             mineFieldWallNearSkillDriver.requiredSkill = mineFieldWallSkillDef;
-            RoR2.CharacterAI.AISkillDriver barrelLauncherSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver barrelLauncherSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             barrelLauncherSkillDriver.customName = "Send Barrel";
             barrelLauncherSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.StrafeMovetarget;
             barrelLauncherSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -2033,7 +2033,7 @@ namespace TanksMod.Modules.Survivors
             barrelLauncherSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             barrelLauncherSkillDriver.skillSlot = SkillSlot.Special;
             barrelLauncherSkillDriver.requiredSkill = barrelLauncherSkillDef;
-            RoR2.CharacterAI.AISkillDriver explodeSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver explodeSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             explodeSkillDriver.customName = "Explode";
             explodeSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             explodeSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -2054,7 +2054,7 @@ namespace TanksMod.Modules.Survivors
             explodeSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             explodeSkillDriver.skillSlot = SkillSlot.Special;
             explodeSkillDriver.requiredSkill = selfDestructSkillDef;
-            RoR2.CharacterAI.AISkillDriver missleLauncherSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver missleLauncherSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             missleLauncherSkillDriver.customName = "Fire Missles";
             missleLauncherSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.FleeMoveTarget;
             missleLauncherSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -2075,7 +2075,7 @@ namespace TanksMod.Modules.Survivors
             missleLauncherSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             missleLauncherSkillDriver.skillSlot = SkillSlot.Special;
             missleLauncherSkillDriver.requiredSkill = missleLauncherSkillDef;
-            RoR2.CharacterAI.AISkillDriver evadeSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver evadeSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             evadeSkillDriver.customName = "Evade";
             evadeSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.FleeMoveTarget;
             evadeSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -2096,7 +2096,7 @@ namespace TanksMod.Modules.Survivors
             evadeSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             evadeSkillDriver.skillSlot = SkillSlot.Special;
             evadeSkillDriver.requiredSkill = evadeSkillDef;
-            RoR2.CharacterAI.AISkillDriver chaseSkillDriver = gameObject.AddComponent<RoR2.CharacterAI.AISkillDriver>();
+            RoR2.CharacterAI.AISkillDriver chaseSkillDriver = masterPrefab.AddComponent<RoR2.CharacterAI.AISkillDriver>();
             chaseSkillDriver.customName = "Chase";
             chaseSkillDriver.movementType = RoR2.CharacterAI.AISkillDriver.MovementType.ChaseMoveTarget;
             chaseSkillDriver.moveTargetType = RoR2.CharacterAI.AISkillDriver.TargetType.CurrentEnemy;
@@ -2114,11 +2114,11 @@ namespace TanksMod.Modules.Survivors
             chaseSkillDriver.minUserHealthFraction = float.NegativeInfinity;
             chaseSkillDriver.maxUserHealthFraction = float.PositiveInfinity;
             chaseSkillDriver.skillSlot = SkillSlot.None;
-            gameObject.name = "Tank" + masterName + "Master";
+            masterPrefab.name = "Tank" + masterName + "Master";
 
-            Content.AddMasterPrefab(gameObject);
+            Content.AddMasterPrefab(masterPrefab);
 
-            return gameObject;
+            return masterPrefab;
         }
         #endregion
 

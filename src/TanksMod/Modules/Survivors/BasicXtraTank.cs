@@ -1076,21 +1076,21 @@ namespace TanksMod.Modules.Survivors
         private GameObject CreateDoppelganger(GameObject bodyPrefab, string masterName, string masterToCopy) //puts our tank in an ai teams body prefab
         {
 
-            GameObject gameObject = PrefabAPI.InstantiateClone(RoR2.LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterMasters/" + masterToCopy + "MonsterMaster"), masterName, true);
-            gameObject.GetComponent<CharacterMaster>().bodyPrefab = bodyPrefab;
+            GameObject masterPrefab = PrefabAPI.InstantiateClone(RoR2.LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterMasters/" + masterToCopy + "MonsterMaster"), masterName, true);
+            masterPrefab.GetComponent<CharacterMaster>().bodyPrefab = bodyPrefab;
 
-            foreach (AISkillDriver aiskilldriver in gameObject.GetComponentsInChildren<AISkillDriver>())
+            foreach (AISkillDriver aiskilldriver in masterPrefab.GetComponentsInChildren<AISkillDriver>())
             {
                 UnityEngine.Object.DestroyImmediate(aiskilldriver);
             }
-            BaseAI ai = gameObject.GetComponent<BaseAI>();
+            BaseAI ai = masterPrefab.GetComponent<BaseAI>();
             ai.fullVision = true;
 
-            gameObject.AddComponent<TankAIMaster>();
-            gameObject.gameObject.name = "Tank" + masterName + "Master";
-            Content.AddMasterPrefab(gameObject);
+            masterPrefab.AddComponent<TankAIMaster>();
+            masterPrefab.gameObject.name = "Tank" + masterName + "Master";
+            Content.AddMasterPrefab(masterPrefab);
 
-            return gameObject;
+            return masterPrefab;
         }
     }
 }
