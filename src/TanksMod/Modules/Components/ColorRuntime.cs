@@ -4,7 +4,7 @@ using TanksMod.Modules.Components.User;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-namespace TanksMod    .Modules.Components
+namespace TanksMod.Modules.Components
 {
     public class ColorRuntime : MonoBehaviour
     {
