@@ -63,7 +63,7 @@ namespace TanksMod.Modules.Components
             info.skillDescriptionToken = prefix + "_BASICTANK_" + modelType + "_" + modelName + "_DESCRIPTION";
             info.skillIcon = icon;
             result = Skills.CreateSkillDef(info);
-            ((Object)result).name = Helpers.ConvertStringToPrefixReadable(modelType + "_" + modelName);
+            result.name = Helpers.ConvertStringToPrefixReadable(modelType + "_" + modelName);
             return result;
         }
 

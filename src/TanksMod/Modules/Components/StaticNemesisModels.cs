@@ -62,7 +62,7 @@ namespace TanksMod.Modules.Components
             info.skillDescriptionToken = prefix + "_BASIC_NEMESIS_TANK_" + modelType + "_" + modelName + "_DESCRIPTION";
             info.skillIcon = icon;
             result = Skills.CreateSkillDef(info);
-            ((Object)result).name = modelType + "_" + modelName;
+            result.name = modelType + "_" + modelName;
             return result;
         }
 

@@ -66,7 +66,7 @@ namespace TanksMod.Modules.Components
             info.skillDescriptionToken = prefix + "_BASICTANK_XTRA_" + modelType + "_" + modelName + "_DESCRIPTION";
             info.skillIcon = icon;
             result = Skills.CreateSkillDef(info);
-            ((Object)result).name = modelType + "_" + modelName;
+            result.name = modelType + "_" + modelName;
             return result;
         }
 

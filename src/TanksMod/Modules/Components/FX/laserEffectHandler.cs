@@ -14,9 +14,9 @@ namespace TanksMod.Modules.Components.FX
 
         private void OnDestroy()
         {
-            if ((bool)this.laserLine) UnityEngine.Object.Destroy(this.laserLine.gameObject);
-            if ((bool)this.muzzle) UnityEngine.Object.Destroy(this.muzzle.gameObject);
-            if ((bool)this.impact) UnityEngine.Object.Destroy(this.impact.gameObject);
+            if (this.laserLine) UnityEngine.Object.Destroy(this.laserLine.gameObject);
+            if (this.muzzle) UnityEngine.Object.Destroy(this.muzzle.gameObject);
+            if (this.impact) UnityEngine.Object.Destroy(this.impact.gameObject);
         }
     }
 }
