@@ -60,19 +60,18 @@ namespace TanksMod.Modules.Components.BasicCar
         {
             if (hasEffectiveAuthority)
             {
-                float num = acceleration;
+                float currentAcceleration = acceleration;
                 if (isAirControlForced || !isGrounded)
                 {
-                    num *= disableAirControlUntilCollision ? 0 : airControl;
+                    currentAcceleration *= disableAirControlUntilCollision ? 0 : airControl;
                 }
-                var val3 = currentVelocity;
-                velocity = Vector3.MoveTowards(velocity, val3, num * deltaTime);
+                velocity = Vector3.MoveTowards(velocity, currentVelocity, currentAcceleration * deltaTime);
                 if (useGravity)
                 {
                     ref float y = ref velocity.y;
-                    float num2 = Physics.gravity.y * deltaTime;
-                    ModifyGravity(ref y, ref num2, deltaTime);
-                    y += num2;
+                    float gravityStep = Physics.gravity.y * deltaTime;
+                    ModifyGravity(ref y, ref gravityStep, deltaTime);
+                    y += gravityStep;
                     if (isGrounded)
                     {
                         y = Mathf.Max(y, 0f);

@@ -77,11 +77,11 @@ namespace TanksMod.Modules.Components.BasicTank
                 currentSpeed = Mathf.Lerp(currentSpeed, 0, 100 * Time.deltaTime);
             }
 
-            Vector3 normalizedDir = Vector3.ProjectOnPlane(root.forward, Vector3.up);
+            Vector3 flatForward = Vector3.ProjectOnPlane(root.forward, Vector3.up);
 
             Vector3 velocityAngled = root.forward * currentSpeed;
 
-            float angle = Vector3.Angle(normalizedDir, moveDirection);
+            float angle = Vector3.Angle(flatForward, moveDirection);
 
             if (controller.config.currentActiveHull)
             {
@@ -101,9 +101,9 @@ namespace TanksMod.Modules.Components.BasicTank
         {
             if (this.rootMotion != Vector3.zero)
             {
-                Vector3 a = this.rootMotion;
+                Vector3 appliedRootMotion = this.rootMotion;
                 this.rootMotion = Vector3.zero;
-                this.Motor.MoveCharacter(base.transform.position + a);
+                this.Motor.MoveCharacter(base.transform.position + appliedRootMotion);
             }
             this.PreMove(deltaTime);
         }
@@ -112,22 +112,20 @@ namespace TanksMod.Modules.Components.BasicTank
         {
             if (base.hasEffectiveAuthority)
             {
-                float num = this.acceleration;
+                float currentAcceleration = this.acceleration;
                 if (this.isAirControlForced || !this.isGrounded)
                 {
-                    num *= (this.disableAirControlUntilCollision ? 0f : this.airControl);
+                    currentAcceleration *= (this.disableAirControlUntilCollision ? 0f : this.airControl);
                 }
 
-                Vector3 vector = currentVelocity;
-
-                this.velocity = Vector3.MoveTowards(this.velocity, vector, num * deltaTime);
+                this.velocity = Vector3.MoveTowards(this.velocity, currentVelocity, currentAcceleration * deltaTime);
                 if (this.useGravity)
                 {
                     Vector3 gravity = Physics.gravity;
-                    ref float ptr = ref this.velocity.y;
-                    float num2 = gravity.y * deltaTime;
-                    this.ModifyGravity(ref ptr, ref num2, deltaTime);
-                    ptr += num2;
+                    ref float verticalVelocity = ref this.velocity.y;
+                    float gravityStep = gravity.y * deltaTime;
+                    this.ModifyGravity(ref verticalVelocity, ref gravityStep, deltaTime);
+                    verticalVelocity += gravityStep;
                     if (this.isGrounded)
                     {
                         this.velocity.y = Mathf.Max(this.velocity.y, 0f);
