@@ -67,8 +67,8 @@ namespace TanksMod.Modules.Components.BasicTank
 
         private void Update()
         {
-            var isFrozen = transform.GetComponent<HealthComponent>();
-            if (!isFrozen.isInFrozenState && isFrozen.alive && gameObject.GetComponent<CharacterBody>().currentVehicle == null)
+            var healthComponent = transform.GetComponent<HealthComponent>();
+            if (!healthComponent.isInFrozenState && healthComponent.alive && gameObject.GetComponent<CharacterBody>().currentVehicle == null)
             {
                 Vector3 _worldVelocity = new Vector3(tank.generatedVelocity.x, 0f,  tank.generatedVelocity.z);
                 lerpedMoveVelocity = Vector3.Lerp(lerpedMoveVelocity, _worldVelocity, lerpSpeed * Time.deltaTime);

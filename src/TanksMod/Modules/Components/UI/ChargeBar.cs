@@ -38,7 +38,7 @@ namespace TanksMod.Modules.Components.UI
         public float thinSize;
 
         private Text textUI;
-        private GameObject obj;
+        private GameObject barObj;
         private GameObject thinObj;
 
         private Image bar;
@@ -53,10 +53,10 @@ namespace TanksMod.Modules.Components.UI
         void Start()
         {
             textUI = transform.Find("text").GetComponent<Text>();
-            obj = transform.Find("bar").gameObject;
+            barObj = transform.Find("bar").gameObject;
             thinObj = transform.Find("thin_bar").gameObject;
 
-            bar = obj.GetComponent<Image>();
+            bar = barObj.GetComponent<Image>();
             thinBar = thinObj.GetComponent<Image>();
 
             color = startColor;
@@ -66,7 +66,7 @@ namespace TanksMod.Modules.Components.UI
         void Update()
         {
 
-            if (obj)
+            if (barObj)
             {
                 Bar();
             }
@@ -95,7 +95,7 @@ namespace TanksMod.Modules.Components.UI
                     break;
             }
 
-            obj.transform.localScale = new Vector3(Mathf.Clamp(size, 0, 1), 1, 1);
+            barObj.transform.localScale = new Vector3(Mathf.Clamp(size, 0, 1), 1, 1);
             bar.color = color;
         }
 

@@ -35,9 +35,9 @@ namespace TanksMod.Modules.Components.UI
 
         static T NewPart<T>(string name, Transform parent) where T : Component
         {
-            GameObject obj = new GameObject(name);
-            obj.transform.SetParent(parent, false);
-            return obj.AddComponent<T>();
+            GameObject part = new GameObject(name);
+            part.transform.SetParent(parent, false);
+            return part.AddComponent<T>();
         }
 
         void Update()

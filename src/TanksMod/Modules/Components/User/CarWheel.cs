@@ -29,8 +29,8 @@ namespace TanksMod.Modules.Components.User
         {
             if (isMotor)
             {
-                float radius = 2 * Mathf.PI * wheel.radius;
-                float curSpeed = wheel.rpm * radius / 60;
+                float circumference = 2 * Mathf.PI * wheel.radius;
+                float curSpeed = wheel.rpm * circumference / 60;
                 wheel.motorTorque = power * (1f - Mathf.Abs(curSpeed / speed));
             }
             

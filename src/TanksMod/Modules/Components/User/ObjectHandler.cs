@@ -64,14 +64,13 @@ namespace TanksMod.Modules.Components.User
 
         bool GetMatchingId(int id)
         {
-            bool invoke = false;
-            int[] array = activeOnIds;
-            foreach (int val in array)
+            bool matches = false;
+            foreach (int activeId in activeOnIds)
             {
-                if (id == val) invoke = true;
+                if (id == activeId) matches = true;
             }
 
-            return invoke;
+            return matches;
         }
     }
 }

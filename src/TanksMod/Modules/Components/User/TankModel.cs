@@ -98,18 +98,18 @@ namespace TanksMod.Modules.Components.User
 
         public bool CheckFor_NoEmptyTurretObj_Or_Turretless_Requirements()
         {
-            bool invoke = false;
+            bool requirementsMet = false;
 
             if (turretless && mainTurret == null)
             {
-                invoke = true;
+                requirementsMet = true;
             }
             else
             {
                 Log.Warning("Tank Model: " + name + " does not have a unassigned main turret or marked for turretless.  Skipping!");
             }
 
-            return invoke;
+            return requirementsMet;
         }
     }
 }

@@ -45,10 +45,10 @@ namespace TanksMod.Modules.Components.Projectile.Ghost
         {
             if (projectileGhostController == null) projectileGhostController = GetComponent<global::RoR2.Projectile.ProjectileGhostController>();
 
-            bool flag = this.IsArmed();
-            if (flag != this.cachedArmed)
+            bool armed = this.IsArmed();
+            if (armed != this.cachedArmed)
             {
-                this.cachedArmed = flag;
+                this.cachedArmed = armed;
             }
         }
 
