@@ -608,8 +608,8 @@ namespace TanksMod.Modules.Components.BasicTank
                 Quaternion rotation = mLocator.modelParentTransform.rotation;
                 mLocator.UpdateTargetNormal();
                 mLocator.SmoothNormals(Time.deltaTime);
-                Quaternion quaternion = Quaternion.FromToRotation(Vector3.up, mLocator.currentNormal) * rotation;
-                mLocator.modelTransform.SetPositionAndRotation(position + offsetVector3, quaternion);
+                Quaternion modelRotation = Quaternion.FromToRotation(Vector3.up, mLocator.currentNormal) * rotation;
+                mLocator.modelTransform.SetPositionAndRotation(position + offsetVector3, modelRotation);
             }
 
             if (mLocator)
@@ -633,14 +633,14 @@ namespace TanksMod.Modules.Components.BasicTank
             {
                 if (damageInfo.attacker)
                 {
-                    float _angle = 40f;
+                    float plowAngle = 40f;
                     Vector3 direction = config.mesh.currentActiveHull.transform.forward;
-                    float dot = Vector3.Angle((damageInfo.attacker.transform.position - transform.position).normalized, direction);
-                    float dot2 = Vector3.Angle((damageInfo.position - transform.position).normalized, direction);
-                    if (dot2 < _angle)
+                    float attackerAngle = Vector3.Angle((damageInfo.attacker.transform.position - transform.position).normalized, direction);
+                    float hitAngle = Vector3.Angle((damageInfo.position - transform.position).normalized, direction);
+                    if (hitAngle < plowAngle)
                     {
-                        var num = body.healthComponent.fullCombinedHealth * 0.03f;
-                        if (damageInfo.damage <= num)
+                        var smallHitDamage = body.healthComponent.fullCombinedHealth * 0.03f;
+                        if (damageInfo.damage <= smallHitDamage)
                         {
                             EffectManager.SimpleSoundEffect(Sounds.tankDozerPlowSmallSound.index, transform.position, true);
                         }
@@ -1090,9 +1090,9 @@ namespace TanksMod.Modules.Components.BasicTank
                     Transform target = visual.FindHandler("MicroMissleLauncher", ObjectHandler.SkillType.Primary);
                     if (target.GetComponent<MicroMissileLauncherVisuals>())
                     {
-                        MicroMissileLauncherVisuals uhoh = target.GetComponent<MicroMissileLauncherVisuals>();
+                        MicroMissileLauncherVisuals missileVisuals = target.GetComponent<MicroMissileLauncherVisuals>();
 
-                        uhoh.currentMissileCount = sLocator.primary.stock;
+                        missileVisuals.currentMissileCount = sLocator.primary.stock;
                     }
                 }
             }
@@ -1100,19 +1100,19 @@ namespace TanksMod.Modules.Components.BasicTank
 
         private void Skill_Howitzer()
         {
-            ChargeBar chargecheck = null;
+            ChargeBar chargeBar = null;
             if (crosshair)
             {
-                chargecheck = crosshair.GetChargeBar("HOWITZER");
+                chargeBar = crosshair.GetChargeBar("HOWITZER");
             }
-            if (chargecheck)
+            if (chargeBar)
             {
                 if (howitzerCharge >= 1) {
-                    chargecheck.color = Color.green;
+                    chargeBar.color = Color.green;
                 }
                 else
                 {
-                    chargecheck.color = chargecheck.startColor;
+                    chargeBar.color = chargeBar.startColor;
                 }
             }
         }
@@ -1121,10 +1121,10 @@ namespace TanksMod.Modules.Components.BasicTank
         {
             if (visual)
             {
-                ChargeBar chargecheck = null;
+                ChargeBar chargeBar = null;
                 if (crosshair)
                 {
-                    chargecheck = crosshair.GetChargeBar("MINIGUN");
+                    chargeBar = crosshair.GetChargeBar("MINIGUN");
                 }
                 if (visual.minigunBarrel != null)
                 {
@@ -1145,18 +1145,18 @@ namespace TanksMod.Modules.Components.BasicTank
                     {
                         minigun_Overheated = true;
                     }
-                    if (crosshair && chargecheck && body.hasEffectiveAuthority) chargecheck.color = Color.Lerp(chargecheck.startColor, Color.red, minigunHeatLevel);
+                    if (crosshair && chargeBar && body.hasEffectiveAuthority) chargeBar.color = Color.Lerp(chargeBar.startColor, Color.red, minigunHeatLevel);
                 }
                 else
                 {
                     minigunHeatLevel -= Time.deltaTime * 0.1f * Skill_Minigun_ItemCooldownRate();
                     if (minigunHeatLevel <= 0) minigun_Overheated = false;
-                    if (crosshair && chargecheck && body.hasEffectiveAuthority) chargecheck.color = Color.Lerp(chargecheck.startColor, Color.red, Mathf.PingPong(Time.time * 5f, 1f));
+                    if (crosshair && chargeBar && body.hasEffectiveAuthority) chargeBar.color = Color.Lerp(chargeBar.startColor, Color.red, Mathf.PingPong(Time.time * 5f, 1f));
                 }
 
                 minigunHeatLevel = Mathf.Clamp(minigunHeatLevel, 0f, 1f);
 
-                if (chargecheck && body.hasEffectiveAuthority) chargecheck.size = minigunHeatLevel;
+                if (chargeBar && body.hasEffectiveAuthority) chargeBar.size = minigunHeatLevel;
 
                 visual.MinigunOverheatEffect(minigunHeatLevel);
             }
@@ -1247,10 +1247,10 @@ namespace TanksMod.Modules.Components.BasicTank
                 {
                     if (target.GetComponent<MicroMissileLauncherVisuals>())
                     {
-                        MicroMissileLauncherVisuals uhoh = target.GetComponent<MicroMissileLauncherVisuals>();
+                        MicroMissileLauncherVisuals missileVisuals = target.GetComponent<MicroMissileLauncherVisuals>();
                         if (sLocator.primary)
                         {
-                            uhoh.currentMissileCount = sLocator.primary.stock;
+                            missileVisuals.currentMissileCount = sLocator.primary.stock;
                         }
                     }
                 }
@@ -1261,10 +1261,10 @@ namespace TanksMod.Modules.Components.BasicTank
         {
             if (visual)
             {
-                ChargeBar chargecheck = null;
+                ChargeBar chargeBar = null;
                 if (crosshair)
                 {
-                    chargecheck = crosshair.GetChargeBar("BLASTICULAR");
+                    chargeBar = crosshair.GetChargeBar("BLASTICULAR");
                 }
                 if (!blasticularOverheated)
                 {
@@ -1281,18 +1281,18 @@ namespace TanksMod.Modules.Components.BasicTank
                     {
                         blasticularOverheated = true;
                     }
-                    if (crosshair && chargecheck && body.hasEffectiveAuthority) chargecheck.color = Color.Lerp(chargecheck.startColor, Color.red, blasticularHeatLevel);
+                    if (crosshair && chargeBar && body.hasEffectiveAuthority) chargeBar.color = Color.Lerp(chargeBar.startColor, Color.red, blasticularHeatLevel);
                 }
                 else
                 {
                     blasticularHeatLevel -= Time.deltaTime * 0.1f;
                     if (blasticularHeatLevel <= 0) blasticularOverheated = false;
-                    if (crosshair && chargecheck && body.hasEffectiveAuthority) chargecheck.color = Color.Lerp(chargecheck.startColor, Color.red, Mathf.PingPong(Time.time * 5f, 1f));
+                    if (crosshair && chargeBar && body.hasEffectiveAuthority) chargeBar.color = Color.Lerp(chargeBar.startColor, Color.red, Mathf.PingPong(Time.time * 5f, 1f));
                 }
 
                 blasticularHeatLevel = Mathf.Clamp(blasticularHeatLevel, 0f, 1f);
 
-                if (chargecheck && body.hasEffectiveAuthority) chargecheck.size = blasticularHeatLevel;
+                if (chargeBar && body.hasEffectiveAuthority) chargeBar.size = blasticularHeatLevel;
             }
         }
 
