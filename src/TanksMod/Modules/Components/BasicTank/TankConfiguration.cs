@@ -359,7 +359,7 @@ namespace TanksMod.Modules.Components.BasicTank
             //Speed Bonus
             float engineBonusSpeed = 0;
             float accelerationBonusSpeed = 0;
-            float jumpPowerSpeed = 0;
+            float jumpPowerBonus = 0;
             float attackSpeedBonus = 0;
             float armorBonus = 0;
             float traverseSpeedBonus = 0;
@@ -390,7 +390,7 @@ namespace TanksMod.Modules.Components.BasicTank
                         if (characterBody.skillLocator.utility.skillNameToken.Contains("EMPTY"))
                         {
                             engineBonusSpeed++;
-                            jumpPowerSpeed += 0.5f;
+                            jumpPowerBonus += 0.5f;
                             thrustPowerBonus += 0.1f;
                             hoverPowerBonus += 0.01f;
                         }
@@ -448,7 +448,7 @@ namespace TanksMod.Modules.Components.BasicTank
             //Buffs
             tank.speedBonus = engineBonusSpeed;
             tank.accelerationBonus = accelerationBonusSpeed;
-            tank.jumpPowerBonus = jumpPowerSpeed;
+            tank.jumpPowerBonus = jumpPowerBonus;
             tank.attackSpeedBonus = attackSpeedBonus;
             tank.armorBonus = armorBonus;
             tank.baseAttackSpeed = 1f;
@@ -480,14 +480,14 @@ namespace TanksMod.Modules.Components.BasicTank
                 //Scaling per stage 
                 float ratio = addedHealth / TanksMod.Modules.Survivors.BasicTank.baseHealth;
                 //Health
-                AnimationCurve h1 = new AnimationCurve(new Keyframe[] {
+                AnimationCurve healthCurve = new AnimationCurve(new Keyframe[] {
                 new Keyframe(0, 1.4f),
                 new Keyframe(0.25f, 0.45f),
                 new Keyframe(1f, 0.225f),
                 new Keyframe(1.5f, 0.225f),
                 new Keyframe(2, 0.3f)
             });
-                float scalingProgress = h1.Evaluate(ratio);
+                float scalingProgress = healthCurve.Evaluate(ratio);
                 characterBody.levelMaxHealth = addedHealth * scalingProgress;
             }
             if (Helpers.HasRequiredXtraTankBody(characterBody))
@@ -496,14 +496,14 @@ namespace TanksMod.Modules.Components.BasicTank
                 //Scaling per stage 
                 float ratio = addedHealth / TanksMod.Modules.Survivors.BasicXtraTank.baseHealth;
                 //Health
-                AnimationCurve h1 = new AnimationCurve(new Keyframe[] {
+                AnimationCurve healthCurve = new AnimationCurve(new Keyframe[] {
                     new Keyframe(0, 1f),
                     new Keyframe(0.25f, 0.2f),
                     new Keyframe(1f, 0.1f),
                     new Keyframe(1.5f, 0.1f),
                     new Keyframe(2, 0.2f)
                     });
-                float scalingProgress = h1.Evaluate(ratio);
+                float scalingProgress = healthCurve.Evaluate(ratio);
                 characterBody.levelMaxHealth = addedHealth * scalingProgress;
             }
 
@@ -563,7 +563,7 @@ namespace TanksMod.Modules.Components.BasicTank
 
                 //Jump Power
                 float jumpBasePower = StaticValues.baseJumpPower - (StaticValues.baseJumpPower * (tm.mass / 1000));
-                characterBody.baseJumpPower = jumpBasePower + jumpPowerSpeed;
+                characterBody.baseJumpPower = jumpBasePower + jumpPowerBonus;
 
                 float actualSpeed = 1;
                 if (hull.masslessSpeed)
@@ -665,11 +665,11 @@ namespace TanksMod.Modules.Components.BasicTank
 
                 if (Helpers.HasRequiredXtraTankBody(characterBody))
                 {
-                    EntityStateMachine finalESM = Array.Find(characterBody.GetComponents<EntityStateMachine>(), (EntityStateMachine g) => g.customName == "PowerCycle");
-                    if (finalESM)
+                    EntityStateMachine powerCycleMachine = Array.Find(characterBody.GetComponents<EntityStateMachine>(), (EntityStateMachine g) => g.customName == "PowerCycle");
+                    if (powerCycleMachine)
                     {
                         //Mobility (Blue)
-                        if (finalESM.state.GetType() == typeof(Mobility))
+                        if (powerCycleMachine.state.GetType() == typeof(Mobility))
                         {
                             //Convert some Offensive and Defensive power into Mobility
                             characterBody.baseMoveSpeed += characterBody.baseMoveSpeed * 0.5f;
@@ -684,7 +684,7 @@ namespace TanksMod.Modules.Components.BasicTank
                             characterBody.skillLocator.special.cooldownOverride = characterBody.skillLocator.special.baseSkill.baseRechargeInterval + (characterBody.skillLocator.special.baseSkill.baseRechargeInterval * 0.5f);
                         }
                         //Defense (Yellow)
-                        if (finalESM.state.GetType() == typeof(Defense))
+                        if (powerCycleMachine.state.GetType() == typeof(Defense))
                         {
                             //Convert some Offensive and Mobility power into Defense
                             characterBody.baseMoveSpeed -= characterBody.baseMoveSpeed * 0.7f;
@@ -692,7 +692,7 @@ namespace TanksMod.Modules.Components.BasicTank
                             characterBody.baseArmor += 500f;
                         }
                         //Offense (Red)
-                        if (finalESM.state.GetType() == typeof(Offense))
+                        if (powerCycleMachine.state.GetType() == typeof(Offense))
                         {
                             //Convert some Defensive and Mobility power into Offense
                             characterBody.baseDamage += TanksMod.Modules.Survivors.BasicXtraTank.baseDamage * 1f;
@@ -840,9 +840,8 @@ namespace TanksMod.Modules.Components.BasicTank
             {
                 if (glowId == i)
                 {
-                    StaticColors.GlowColors theEnum = (StaticColors.GlowColors)Enum.Parse(typeof(StaticColors.GlowColors), glowNames[i]);
-                    Color val = StaticColors.ColorGlowValue(theEnum);
-                    passColorGlow = val;
+                    StaticColors.GlowColors glowColor = (StaticColors.GlowColors)Enum.Parse(typeof(StaticColors.GlowColors), glowNames[i]);
+                    passColorGlow = StaticColors.ColorGlowValue(glowColor);
                     break;
                 }
             }
@@ -850,9 +849,8 @@ namespace TanksMod.Modules.Components.BasicTank
             {
                 if (paintId == i)
                 {
-                    StaticColors.BodyColors theEnum = (StaticColors.BodyColors)Enum.Parse(typeof(StaticColors.BodyColors), paintNames[i]);
-                    Color val = StaticColors.ColorBodyValue(theEnum);
-                    passColorPaint = val;
+                    StaticColors.BodyColors paintColor = (StaticColors.BodyColors)Enum.Parse(typeof(StaticColors.BodyColors), paintNames[i]);
+                    passColorPaint = StaticColors.ColorBodyValue(paintColor);
                     break;
                 }
             }

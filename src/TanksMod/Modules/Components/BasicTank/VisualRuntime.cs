@@ -626,22 +626,22 @@ namespace TanksMod.Modules.Components.BasicTank
 
         public void GroundFireTrailEffect(bool play)
         {
-            foreach (ParticleSystem dustEffect in GetParticles("FireTrail", ParticleIdentifier.ParticleType.Weapon, ParticleIdentifier.SkillType.Utility))
+            foreach (ParticleSystem fireTrailEffect in GetParticles("FireTrail", ParticleIdentifier.ParticleType.Weapon, ParticleIdentifier.SkillType.Utility))
             {
-                if (dustEffect == null) continue;
+                if (fireTrailEffect == null) continue;
 
                 if (play)
                 {
-                    if (!dustEffect.isPlaying) 
+                    if (!fireTrailEffect.isPlaying) 
                     { 
-                        dustEffect.Play();
+                        fireTrailEffect.Play();
                     }
                 }
                 else
                 {
-                    if (dustEffect.isPlaying)
+                    if (fireTrailEffect.isPlaying)
                     {
-                        dustEffect.Stop();
+                        fireTrailEffect.Stop();
                     }
                 }
             }
