@@ -615,7 +615,7 @@ namespace TanksMod.Modules.Components.BasicTank
                     {
                         if (sLocator.special.baseSkill.skillName == "Empty")
                         {
-                            tank.fuel.baseFuelAmount += 200f;
+                            tank.fuel.baseFuelAmount += StaticValues.SPECIAL_Empty_FuelBonus;
                         }
                     }
                 }
@@ -689,7 +689,7 @@ namespace TanksMod.Modules.Components.BasicTank
                             //Convert some Offensive and Mobility power into Defense
                             characterBody.baseMoveSpeed -= characterBody.baseMoveSpeed * 0.7f;
                             controller.baseJumpThrustMultiplier -= controller.baseJumpThrustMultiplier * 1f;
-                            characterBody.baseArmor += 500f;
+                            characterBody.baseArmor += StaticValues.power_Cycle_Defense_Armor_Increase;
                         }
                         //Offense (Red)
                         if (powerCycleMachine.state.GetType() == typeof(Offense))

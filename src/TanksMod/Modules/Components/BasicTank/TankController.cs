@@ -70,11 +70,11 @@ namespace TanksMod.Modules.Components.BasicTank
 
         public float blinkTime;
 
-        public float baseJumpThrustMultiplier = 40f;
+        public float baseJumpThrustMultiplier = StaticValues.passive_jumpThrust_Multiplier;
 
         public float newJumpThrustMultiplier;
 
-        public float baseJumpHoverMultiplier = 1f;
+        public float baseJumpHoverMultiplier = StaticValues.passive_jumpHover_Multiplier;
 
         public float newJumpHoverMultiplier;
 
@@ -1071,7 +1071,7 @@ namespace TanksMod.Modules.Components.BasicTank
 
         private void Skill_Shotgun()
         {
-            if (GetFuelBurnedAmount() >= 30)
+            if (GetFuelBurnedAmount() >= StaticValues.shotgun_AddOneStock_FuelAmount_Requirement)
             {
                 if (sLocator.primary.stock < sLocator.primary.maxStock)
                 {
@@ -1137,7 +1137,7 @@ namespace TanksMod.Modules.Components.BasicTank
                 {
                     if (minigun_BeginCooldown)
                     {
-                        minigunHeatLevel -= Time.deltaTime * 0.25f * Skill_Minigun_ItemCooldownRate();
+                        minigunHeatLevel -= Time.deltaTime * StaticValues.minigun_Heat_Cooldown_Rate * Skill_Minigun_ItemCooldownRate();
                     }
 
 
@@ -1149,7 +1149,7 @@ namespace TanksMod.Modules.Components.BasicTank
                 }
                 else
                 {
-                    minigunHeatLevel -= Time.deltaTime * 0.1f * Skill_Minigun_ItemCooldownRate();
+                    minigunHeatLevel -= Time.deltaTime * StaticValues.minigun_Overheat_Punish_Cooldown_Rate * Skill_Minigun_ItemCooldownRate();
                     if (minigunHeatLevel <= 0) minigun_Overheated = false;
                     if (crosshair && chargeBar && body.hasEffectiveAuthority) chargeBar.color = Color.Lerp(chargeBar.startColor, Color.red, Mathf.PingPong(Time.time * 5f, 1f));
                 }
@@ -1174,7 +1174,7 @@ namespace TanksMod.Modules.Components.BasicTank
 
         private void Skill_MiniLandmines()
         {
-            if (GetFuelBurnedAmount() >= 30)
+            if (GetFuelBurnedAmount() >= StaticValues.landmine_Mini_AddOneStock_FuelAmount_Requirement)
             {
                 if (sLocator.special.stock < sLocator.special.maxStock)
                 {
@@ -1270,7 +1270,7 @@ namespace TanksMod.Modules.Components.BasicTank
                 {
                     if (blasticularBeginCooldown)
                     {
-                        blasticularHeatLevel -= Time.deltaTime * 0.3f;
+                        blasticularHeatLevel -= Time.deltaTime * StaticValues.blast_CooldownRate;
                     }
                     if (blasticularHeatLevel <= 0f)
                     {
@@ -1285,7 +1285,7 @@ namespace TanksMod.Modules.Components.BasicTank
                 }
                 else
                 {
-                    blasticularHeatLevel -= Time.deltaTime * 0.1f;
+                    blasticularHeatLevel -= Time.deltaTime * StaticValues.blast_Overheat_Punish_CooldownRate;
                     if (blasticularHeatLevel <= 0) blasticularOverheated = false;
                     if (crosshair && chargeBar && body.hasEffectiveAuthority) chargeBar.color = Color.Lerp(chargeBar.startColor, Color.red, Mathf.PingPong(Time.time * 5f, 1f));
                 }

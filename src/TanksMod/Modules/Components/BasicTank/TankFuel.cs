@@ -13,10 +13,10 @@ namespace TanksMod.Modules.Components.BasicTank
         public float previousFuelAmountForBurnRate;
 
         //base stats
-        public float baseFuelAmount = 100f;
-        public float baseJumpFuelConsumption = 75f;
-        public float baseFuelRechargeRate = 25f;
-        public float baseDelayRechargeTime = 2f;
+        public float baseFuelAmount = StaticValues.fuelAmount;
+        public float baseJumpFuelConsumption = StaticValues.passive_jumpThrust_FuelConsumption;
+        public float baseFuelRechargeRate = StaticValues.refuelRate;
+        public float baseDelayRechargeTime = StaticValues.delayRefuelTime;
 
         public float newJumpFuelConsumption;
         public float newFuelRechargeRate;
