@@ -128,13 +128,13 @@ namespace TanksMod.Modules.Components.BasicTank
                 }
 
             turrets = cLocator.GetComponentsInChildren<Turret>(true).Where(t => t.type == Turret.TurretType.Main).ToArray();
-            foreach (var i in turrets)
+            foreach (var turret in turrets)
             {
                 if (!currentActiveHull) continue;
 
                 var turretPos = currentActiveHull.transform.Find("TurretPosRef");
                 if (turretPos)
-                    i.transform.localPosition = turretPos.localPosition;
+                    turret.transform.localPosition = turretPos.localPosition;
             }
         }
 
@@ -338,31 +338,31 @@ namespace TanksMod.Modules.Components.BasicTank
         private void CreateTransformPairGroup(Transform targetModel, List<GameObject> objs, string pairName,
             List<ChildLocator.NameTransformPair> pairs)
         {
-            var transformPairs = targetModel.GetComponentsInChildren<PointIdentifier>();
-            var freshPairs = new List<PointIdentifier>();
+            var points = targetModel.GetComponentsInChildren<PointIdentifier>();
+            var muzzlePoints = new List<PointIdentifier>();
 
-            foreach (var i in transformPairs)
+            foreach (var point in points)
             {
-                if (i == null)
+                if (point == null)
                     continue;
 
-                if (i.name != pairName)
+                if (point.name != pairName)
                     continue;
 
-                if (i.type != PointIdentifier.PointType.Muzzle)
+                if (point.type != PointIdentifier.PointType.Muzzle)
                     continue;
 
-                if (!i.gameObject.activeInHierarchy)
+                if (!point.gameObject.activeInHierarchy)
                     continue;
 
-                freshPairs.Add(i);
+                muzzlePoints.Add(point);
             }
 
-            for (var j = 0; j < freshPairs.Count; j++)
+            for (var j = 0; j < muzzlePoints.Count; j++)
             {
-                if (freshPairs[j] == null)
+                if (muzzlePoints[j] == null)
                     continue;
-                objs.Add(CreateTransformPair(pairName + j, pairs, freshPairs[j].gameObject));
+                objs.Add(CreateTransformPair(pairName + j, pairs, muzzlePoints[j].gameObject));
             }
         }
 
