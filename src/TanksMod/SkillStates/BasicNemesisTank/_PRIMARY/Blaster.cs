@@ -94,7 +94,7 @@ namespace TanksMod.SkillStates.BasicNemesisTank._PRIMARY
                     target = null,
                     speedOverride = -1,
                     fuseOverride = -1,
-                    damageTypeOverride = (DamageTypeCombo)damageType
+                    damageTypeOverride = damageType
                 };
                 ProjectileManager.instance.FireProjectile(fireProjectileInfo);
 

@@ -36,10 +36,10 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
 
         public override void OnEnter()
         {
-            GameObject root = ((UnityEngine.Component)modelLocator.modelTransform).GetComponent<ChildLocator>().FindChild("ROOT").gameObject; ;
+            GameObject root = modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject; ;
             previousDirection = Vector3.Cross(root.transform.right, Vector3.up);
 
-            var visual = ((UnityEngine.Component)base.characterBody).GetComponent<VisualRuntime>();
+            var visual = base.characterBody.GetComponent<VisualRuntime>();
 
             base.OnEnter();
 
@@ -116,7 +116,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
                 consumeOneStock = true;
             }
 
-            GameObject root = ((UnityEngine.Component)modelLocator.modelTransform).GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
+            GameObject root = modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
 
             if (characterMotor.isGrounded && controller.IsNotInFlight())
             {

@@ -126,7 +126,7 @@ namespace TanksMod.SkillStates.BasicTank.Utility
             AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0.5f), new Keyframe(1f, 1f), new Keyframe(2f, 3f));
 
             this.attack = new OverlapAttack();
-            this.attack.damageType = (DamageTypeCombo)this.damageType;
+            this.attack.damageType = this.damageType;
             this.attack.attacker = base.gameObject;
             this.attack.inflictor = base.gameObject;
             this.attack.teamIndex = GetTeam();

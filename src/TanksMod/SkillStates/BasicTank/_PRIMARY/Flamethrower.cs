@@ -48,7 +48,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
             {
                 muzzleString = "SmallGunMuzzle0";
                 flameParticle = visual.GetParticle("FireEffect", TanksMod.Modules.Components.User.ParticleIdentifier.ParticleType.Weapon, TanksMod.Modules.Components.User.ParticleIdentifier.SkillType.Primary);
-                if ((bool)flameParticle)
+                if (flameParticle)
                     flameParticle.Play();
                 Util.PlaySound(Sounds.flamethrowerStart.eventName, base.gameObject);
                 loop = Util.PlaySound(Sounds.flamethrowerLoop.eventName, base.gameObject);
@@ -87,7 +87,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
             }
             Ray aimRay = base.GetAimRay();
 
-            if ((bool)flameParticle)
+            if (flameParticle)
             {
                 flameParticle.transform.forward = GetPrimaryMuzzleForwardDirection(aimRay);
                 flameParticle.startSpeed = flameSpeed + (flameBonusSpeed * (attackSpeedStat - 1f));
@@ -128,7 +128,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
         {
             base.OnExit();
             AkSoundEngine.StopPlayingID(loop);
-            if ((bool)flameParticle)
+            if (flameParticle)
                 flameParticle.Stop();
         }
     }

@@ -85,7 +85,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
                 aimRay = ModifyProjectileAimRay(aimRay);
                 aimRay.direction = Util.ApplySpread(GetPrimaryMuzzleForwardDirection(aimRay), minSpread, maxSpread, 1f, 1f, 0f, projectilePitchBonus);
 
-                ProjectileManager.instance.FireProjectile(projectilePrefab, aimRay.origin, Util.QuaternionSafeLookRotation(aimRay.direction), base.gameObject, damageStat * damageCoefficient, force, RollCrit(), DamageColorIndex.Default, null, -1f, new RoR2.DamageTypeCombo?(DamageTypeCombo.GenericPrimary));
+                ProjectileManager.instance.FireProjectile(projectilePrefab, aimRay.origin, Util.QuaternionSafeLookRotation(aimRay.direction), base.gameObject, damageStat * damageCoefficient, force, RollCrit(), DamageColorIndex.Default, null, -1f, DamageTypeCombo.GenericPrimary);
             }
             this.controller.visual.FindAnimator("GrenadeLauncher", TanksMod.Modules.Components.User.AnimationIdentifier.AnimationType.Weapon).Play("GrenadeLauncherFire", -1, 0f);
         }

@@ -102,7 +102,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
 
                 EffectManager.SimpleMuzzleFlash(FirePistol2.muzzleEffectPrefab, base.gameObject, muzzleString, true);
                 EffectManager.SimpleMuzzleFlash(FirePistol2.muzzleEffectPrefab, base.gameObject, muzzleString2, true);
-                if ((bool)animator)
+                if (animator)
                     animator.Play("MachineGunFire", -1, 0f);
             }
         }

@@ -95,7 +95,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
                 }
                 float damage = damageStat * damageCoefficient + num;
 
-                ProjectileManager.instance.FireProjectile(projectilePrefab, GetPrimaryMuzzle().position, Util.QuaternionSafeLookRotation(aimRay.direction), base.gameObject, damage, force, RollCrit(), DamageColorIndex.Default, null, -1f, new RoR2.DamageTypeCombo?(DamageTypeCombo.GenericPrimary));
+                ProjectileManager.instance.FireProjectile(projectilePrefab, GetPrimaryMuzzle().position, Util.QuaternionSafeLookRotation(aimRay.direction), base.gameObject, damage, force, RollCrit(), DamageColorIndex.Default, null, -1f, DamageTypeCombo.GenericPrimary);
             }
         }
 

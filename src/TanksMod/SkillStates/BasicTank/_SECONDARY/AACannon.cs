@@ -99,7 +99,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY
                 aimRay.origin = base.FindModelChild(muzzleString).position;
 
                 // Fire Projectile
-                ProjectileManager.instance.FireProjectile(this.projectilePrefab, this.controller.config.currentActiveTurret.transform.position, Util.QuaternionSafeLookRotation(aimRay.direction), base.gameObject, this.damageStat * this.damageCoefficient, this.force, base.RollCrit(), DamageColorIndex.Default, null, -1f, new DamageTypeCombo?(DamageTypeCombo.GenericSecondary));
+                ProjectileManager.instance.FireProjectile(this.projectilePrefab, this.controller.config.currentActiveTurret.transform.position, Util.QuaternionSafeLookRotation(aimRay.direction), base.gameObject, this.damageStat * this.damageCoefficient, this.force, base.RollCrit(), DamageColorIndex.Default, null, -1f, DamageTypeCombo.GenericSecondary);
 
                 // Fire effects
 

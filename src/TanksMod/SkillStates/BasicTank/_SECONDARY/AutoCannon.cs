@@ -60,7 +60,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY
                 target = null,
                 speedOverride = -1f,
                 fuseOverride = -1f,
-                damageTypeOverride = new DamageTypeCombo?((DamageTypeCombo)damageType),
+                damageTypeOverride = damageType,
             };
 
             ProjectileManager.instance.FireProjectile(info);

@@ -168,7 +168,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE.Cannon
                     target = null,
                     speedOverride = -1f,
                     fuseOverride = -1f,
-                    damageTypeOverride = (DamageTypeCombo?)(damageType | comboType),
+                    damageTypeOverride = damageType | comboType,
                 };
                 
                 ProjectileManager.instance.FireProjectile(fireProjectileInfo);

@@ -196,14 +196,14 @@ namespace TanksMod.SkillStates.BasicTank._BASE.Cannon
             {
                 new BulletAttack
                 {
-                    bulletCount = (uint)1,
+                    bulletCount = 1,
                     aimVector = GetMainGunDirection(aimRay),
                     origin = aimRay.origin,
 
                     //damage
                     damage = damageCoefficient * base.characterBody.damage,
                     damageColorIndex = DamageColorIndex.Default,
-                    damageType = (DamageTypeCombo)damageType,
+                    damageType = damageType,
 
                     procChainMask = new ProcChainMask(),
                     procCoefficient = procCoefficient,
@@ -249,14 +249,14 @@ namespace TanksMod.SkillStates.BasicTank._BASE.Cannon
             {
                 new BulletAttack
                 {
-                    bulletCount = (uint)1,
+                    bulletCount = 1,
                     aimVector = GetMainGunDirection(aimRay),
                     origin = aimRay.origin,
 
                     //damage
                     damage = damageCoefficient * base.characterBody.damage,
                     damageColorIndex = DamageColorIndex.Default,
-                    damageType = (DamageTypeCombo)damageType,
+                    damageType = damageType,
 
                     procChainMask = new ProcChainMask(),
                     procCoefficient = procCoefficient,

@@ -91,7 +91,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.ArtilleryCannon
                     target = null,
                     speedOverride = -1f,
                     fuseOverride = -1f,
-                    damageTypeOverride = new DamageTypeCombo?(DamageTypeCombo.GenericSecondary),
+                    damageTypeOverride = DamageTypeCombo.GenericSecondary,
 
                 };
 

@@ -28,7 +28,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
             }
             base.characterMotor.walkSpeedPenaltyCoefficient = 0.5f;
             electricEffect = visual.GetParticle("Lightning", TanksMod.Modules.Components.User.ParticleIdentifier.ParticleType.Weapon, TanksMod.Modules.Components.User.ParticleIdentifier.SkillType.Secondary);
-            if ((bool)electricEffect)
+            if (electricEffect)
                 electricEffect.Play();
         }
 
@@ -105,7 +105,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
             controller.celestialOverCharge = 0f;
 
             AkSoundEngine.StopPlayingID(chargeSound);
-            if ((bool)electricEffect)
+            if (electricEffect)
                 electricEffect.Stop();
             SetEmissionRate(electricEffect, 0f);
             SetEmissionTrailColor(electricEffect, Color.white);

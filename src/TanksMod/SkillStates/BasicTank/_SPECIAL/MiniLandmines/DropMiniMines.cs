@@ -116,7 +116,7 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL.MiniLandmines
                     owner = base.gameObject,
                     position = base.FindModelChild(targetMuzzle).transform.position,
                     projectilePrefab = this.projectilePrefab,
-                    damageTypeOverride = new DamageTypeCombo?(DamageTypeCombo.GenericSpecial),
+                    damageTypeOverride = DamageTypeCombo.GenericSpecial,
                     rotation = Util.QuaternionSafeLookRotation(this.currentTrajectoryInfo.finalRay.direction+new Vector3(UnityEngine.Random.Range(-1f,1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f))*0.049999997f* 2f,Vector3.up),
                     speedOverride = this.currentTrajectoryInfo.speedOverride,
                     damage = this.damageCoefficient * this.damageStat

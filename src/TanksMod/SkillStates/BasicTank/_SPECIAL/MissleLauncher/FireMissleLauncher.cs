@@ -138,7 +138,7 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL.MissleLauncher
                 owner = base.gameObject,
                 position = base.FindModelChild(muzzle).transform.position,
                 projectilePrefab = this.projectilePrefab,
-                damageTypeOverride = new DamageTypeCombo?(DamageTypeCombo.GenericSpecial),
+                damageTypeOverride = DamageTypeCombo.GenericSpecial,
                 rotation = Util.QuaternionSafeLookRotation(this.currentTrajectoryInfo.finalRay.direction + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * spread, Vector3.up),
                 speedOverride = base.currentTrajectoryInfo.speedOverride,
                 damage = this.damageCoefficient * this.damageStat + damageMult
