@@ -63,8 +63,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
         {
             HitBoxGroup hitBoxGroup = null;
             Transform modelTransform = GetModelTransform();
-            bool flag = modelTransform;
-            if (flag)
+            if (modelTransform)
             {
                 hitBoxGroup = Array.Find(modelTransform.GetComponents<HitBoxGroup>(), (HitBoxGroup element) => element.groupName == "DashRam");
             }
@@ -88,8 +87,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
         {
             GameObject gameObject = FindModelChild("DashRam").gameObject;
             base.FixedUpdate();
-            bool flag = isAuthority;
-            if (flag)
+            if (isAuthority)
             {
                 currentSpeedMultiplier = Mathf.SmoothStep(initialSpeedMultiplier, finalSpeedMultiplier, fixedAge / baseDuration);
                 if (isFuelAtMinimum)
@@ -109,8 +107,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
         public void Dash()
         {
             GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
-            bool flag = base.characterMotor.isGrounded && controller.IsNotInFlight();
-            if (flag)
+            if (base.characterMotor.isGrounded && controller.IsNotInFlight())
             {
                 previousDirection = Vector3.Lerp(previousDirection, Vector3.Cross(gameObject.transform.right, Vector3.up), 2f * Time.deltaTime);
                 base.characterMotor.velocity = previousDirection * moveSpeedStat * currentSpeedMultiplier + new Vector3(0f, base.characterMotor.velocity.y, 0f);
@@ -118,8 +115,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
             }
             else
             {
-                bool flag2 = !dashed;
-                if (flag2)
+                if (!dashed)
                 {
                     base.characterMotor.velocity += gameObject.transform.forward * moveSpeedStat * 5f;
                     dashed = true;
@@ -133,20 +129,17 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
 
         private void RamAttack()
         {
-            bool flag = ramAttack.Fire(this.victimsStruck);
-            if (flag)
+            if (ramAttack.Fire(this.victimsStruck))
             {
                 GetModelAnimator().Play("Ram Impact");
                 AddRecoil(-1f, -1f, -1f, 1f);
                 for (int i = 0; i < this.victimsStruck.Count; i++)
                 {
                     HurtBox hurtBox = this.victimsStruck[i];
-                    bool flag2 = hurtBox.healthComponent;
-                    if (flag2)
+                    if (hurtBox.healthComponent)
                     {
                         CharacterMotor characterMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
-                        bool flag4 = characterMotor;
-                        if (flag4)
+                        if (characterMotor)
                         {
                             float weightMultiplier = base.characterMotor.mass / characterMotor.mass;
                             if (weightMultiplier >= 1f)

@@ -52,8 +52,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
         {
             HitBoxGroup hitBoxGroup = null;
             Transform modelTransform = GetModelTransform();
-            bool flag = modelTransform;
-            if (flag)
+            if (modelTransform)
             {
                 hitBoxGroup = Array.Find(modelTransform.GetComponents<HitBoxGroup>(), (HitBoxGroup element) => element.groupName == "DashRam");
             }
@@ -79,16 +78,14 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
         {
             base.FixedUpdate();
             GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
-            bool flag = isAuthority;
-            if (flag)
+            if (isAuthority)
             {
                 if (controller.CurrentFuel() > 0f)
                 {
                     currentSuspendedTime -= Time.deltaTime;
                     if (IsKeyDownAuthority())
                     {
-                        bool flag2 = base.characterMotor.isGrounded && controller.IsNotInFlight();
-                        if (flag2)
+                        if (base.characterMotor.isGrounded && controller.IsNotInFlight())
                         {
                             previousDirection = Vector3.Lerp(previousDirection, Vector3.Cross(gameObject.transform.right, Vector3.up), 4f * Time.deltaTime);
                             base.characterMotor.velocity = previousDirection * moveSpeedStat * speedMultiplier + new Vector3(0f, base.characterMotor.velocity.y, 0f);
@@ -124,20 +121,17 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
 
         private void RamAttack()
         {
-            bool flag = ramAttack.Fire(this.victimsStruck);
-            if (flag)
+            if (ramAttack.Fire(this.victimsStruck))
             {
                 GetModelAnimator().Play("Ram Impact");
                 AddRecoil(-1f, -1f, -1f, 1f);
                 for (int i = 0; i < this.victimsStruck.Count; i++)
                 {
                     HurtBox hurtBox = this.victimsStruck[i];
-                    bool flag2 = hurtBox.healthComponent;
-                    if (flag2)
+                    if (hurtBox.healthComponent)
                     {
                         CharacterMotor characterMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
-                        bool flag4 = characterMotor;
-                        if (flag4)
+                        if (characterMotor)
                         {
                             controller.AddFuel(20f);
                             new TanksMod.Modules.Networking.PerformRamForceNetworkRequest(base.characterBody.netId, hurtBox.healthComponent.gameObject, Vector3.zero, 15f).Send(NetworkDestination.Clients);

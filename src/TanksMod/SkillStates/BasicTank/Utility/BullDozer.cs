@@ -60,8 +60,7 @@ namespace TanksMod.SkillStates.BasicTank.Utility
         {
             HitBoxGroup hitBoxGroup = null;
             Transform modelTransform = GetModelTransform();
-            bool flag = modelTransform;
-            if (flag)
+            if (modelTransform)
             {
                 hitBoxGroup = Array.Find(modelTransform.GetComponents<HitBoxGroup>(), (HitBoxGroup element) => element.groupName == "DashRam");
             }
@@ -85,8 +84,7 @@ namespace TanksMod.SkillStates.BasicTank.Utility
         {
             HitBoxGroup hitBoxGroup = null;
             Transform modelTransform = GetModelTransform();
-            bool flag = modelTransform;
-            if (flag)
+            if (modelTransform)
             {
                 hitBoxGroup = Array.Find(modelTransform.GetComponents<HitBoxGroup>(), (HitBoxGroup element) => element.groupName == "DashRam");
             }
@@ -155,8 +153,7 @@ namespace TanksMod.SkillStates.BasicTank.Utility
 
         private void RamAttack()
         {
-            bool flag = ramAttack.Fire();
-            if (flag)
+            if (ramAttack.Fire())
             {
                 GetModelAnimator().Play("Ram Impact");
                 AddRecoil(-1f, -1f, -1f, 1f);
@@ -165,18 +162,15 @@ namespace TanksMod.SkillStates.BasicTank.Utility
 
         private void PushAttack()
         {
-            bool flag = pushAttack.Fire(this.victimsStruck);
-            if (flag)
+            if (pushAttack.Fire(this.victimsStruck))
             {
                 for (int i = 0; i < this.victimsStruck.Count; i++)
                 {
                     HurtBox hurtBox = this.victimsStruck[i];
-                    bool flag2 = hurtBox.healthComponent;
-                    if (flag2)
+                    if (hurtBox.healthComponent)
                     {
                         CharacterMotor characterMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
-                        bool flag4 = characterMotor;
-                        if (flag4)
+                        if (characterMotor)
                         {
                             new TanksMod.Modules.Networking.PerformRamForceNetworkRequest(base.characterBody.netId, hurtBox.healthComponent.gameObject, base.characterMotor.velocity, 0f).Send(NetworkDestination.Clients);
                         }

@@ -68,8 +68,7 @@ namespace TanksMod.SkillStates.BasicTank.Utility
                             base.characterMotor.Motor.ForceUnground(0.1f);
                             Vector3 a = base.inputBank.moveVector * this.moveSpeedStat;
                             this.visual.JumpThrusterEffects(true, false);
-                            Vector3 vector = new Vector3(a.x, base.characterBody.baseJumpPower * this.jumpPowerMultiplier, a.z);
-                            base.characterMotor.velocity = vector;
+                            base.characterMotor.velocity = new Vector3(a.x, base.characterBody.baseJumpPower * this.jumpPowerMultiplier, a.z);
                             this.inAirMoveVector = a;
                             if (base.isAuthority)
                             {
@@ -91,8 +90,7 @@ namespace TanksMod.SkillStates.BasicTank.Utility
                             this.visual.GroundThrusterEffects(true, false);
                             this.visual.JumpThrusterEffects(true, false);
 
-                            Vector3 vector = new Vector3(a.x * this.sprintMultiplier, base.characterBody.baseJumpPower * (this.jumpPowerMultiplier/ this.sprintJumpReductionMultiplier), a.z * this.sprintMultiplier);
-                            base.characterMotor.velocity = vector;
+                            base.characterMotor.velocity = new Vector3(a.x * this.sprintMultiplier, base.characterBody.baseJumpPower * (this.jumpPowerMultiplier/ this.sprintJumpReductionMultiplier), a.z * this.sprintMultiplier);
                             this.sprintedBeforeJump = true;
                             this.inAirMoveVector = a * this.sprintMultiplier;
                             if (base.isAuthority)

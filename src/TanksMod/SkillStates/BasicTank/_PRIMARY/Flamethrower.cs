@@ -71,8 +71,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
 
                         waitTime = rateOfFire;
                     }
-                    ref float currentFuel = ref controller.CurrentFuel();
-                    currentFuel -= Time.deltaTime * 15f;
+                    controller.CurrentFuel() -= Time.deltaTime * 15f;
                     if (!base.IsKeyDownAuthority())
                     {
                         outer.SetNextStateToMain();

@@ -100,8 +100,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
         {
             AddRecoil(-2f * recoilAmplitude, -3f * recoilAmplitude, -1f * recoilAmplitude, 1f * recoilAmplitude);
             EffectManager.SimpleMuzzleFlash(effectPrefab, base.gameObject, targetMuzzle, true);
-            RoR2.CharacterBody body = base.characterBody;
-            body.AddSpreadBloom(bloom);
+            base.characterBody.AddSpreadBloom(bloom);
         }
 
         public override InterruptPriority GetMinimumInterruptPriority()

@@ -47,19 +47,17 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
         public override void FixedUpdate()
         {
             base.FixedUpdate();
-            string smallGunMuzzle0 = "SmallGunMuzzle0";
-            string smallGunMuzzle1 = "SmallGunMuzzle1";
 
             stopwatch += Time.fixedDeltaTime;
             if (stopwatch >= delayBeforeFiringProjectile && !firedProjectile)
             {
                 if (base.skillLocator.primary.stock >= 2)
                 {
-                    targetMuzzle = smallGunMuzzle0;
+                    targetMuzzle = "SmallGunMuzzle0";
                 }
                 if (base.skillLocator.primary.stock == 1)
                 {
-                    targetMuzzle = smallGunMuzzle1;
+                    targetMuzzle = "SmallGunMuzzle1";
                 }
                 firedProjectile = true;
                 int num = base.characterBody.inventory.GetItemCount(RoR2.DLC1Content.Items.MoreMissile);
@@ -109,8 +107,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
             if (isAuthority)
                 EffectManager.SimpleSoundEffect(Sounds.microMissileLauncher.index, transform.position, true);
             AddRecoil(-2f * recoilAmplitude, -3f * recoilAmplitude, -1f * recoilAmplitude, 1f * recoilAmplitude);
-            RoR2.CharacterBody characterBody = base.characterBody;
-            characterBody.AddSpreadBloom(bloom);
+            base.characterBody.AddSpreadBloom(bloom);
         }
 
         public override InterruptPriority GetMinimumInterruptPriority()

@@ -16,8 +16,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.ArtilleryCannon
 
         public override void OnEnter()
         {
-            bool flag = goodState == null;
-            if (flag)
+            if (goodState == null)
             {
                 goodState = new EntityStates.Treebot.Weapon.AimMortar();
             }

@@ -66,8 +66,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
                 float num2 = 1f - chargeTime / baseChargeTime;
                 num2 = Mathf.Clamp(num2, 0.1f, 0.5f);
                 base.characterMotor.walkSpeedPenaltyCoefficient = num2;
-                ref float currentFuel = ref controller.CurrentFuel();
-                currentFuel -= Time.deltaTime * 15f;
+                controller.CurrentFuel() -= Time.deltaTime * 15f;
                 controller.celestialOverCharge = chargeTime / baseChargeTime;
                 controller.celestialCharge = 1f + controller.celestialOverCharge;
             }

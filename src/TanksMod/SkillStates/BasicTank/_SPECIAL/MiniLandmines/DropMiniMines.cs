@@ -45,8 +45,7 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL.MiniLandmines
         private int launcherId;
         public override void OnEnter()
         {
-            bool flag = goodState == null;
-            if (flag)
+            if (goodState == null)
             {
                 goodState = new EntityStates.Toolbot.AimStunDrone();
             }

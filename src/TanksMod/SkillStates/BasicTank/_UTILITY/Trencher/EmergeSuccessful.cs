@@ -95,14 +95,12 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.Trencher
                     if (controller.CurrentFuel() <= 0f && characterMotor.isGrounded)
                     {
                         //just move forward "normally" instead of hyperdashing
-                        float result = moveSpeedStat;
-                        float second = moveSpeedStat;
 
                         float num;
 
                         float speedPercentage = characterMotor.moveDirection.normalized.magnitude;
 
-                        num = Mathf.Lerp(result, second * speedPercentage, fixedAge / emergeTime);
+                        num = Mathf.Lerp(moveSpeedStat, moveSpeedStat * speedPercentage, fixedAge / emergeTime);
 
                         //move forward
                         characterMotor.velocity = Vector3.Cross(FindModelChild("ROOT").transform.right, Vector3.up) * num + new Vector3(0f, characterMotor.velocity.y, 0f);

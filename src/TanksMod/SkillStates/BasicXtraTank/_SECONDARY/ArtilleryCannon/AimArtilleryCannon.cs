@@ -15,8 +15,7 @@ namespace TanksMod.SkillStates.BasicXtraTank._SECONDARY.ArtilleryCannon {
 
         public override void OnEnter()
         {
-            bool flag = goodState == null;
-            if (flag)
+            if (goodState == null)
             {
                 goodState = new EntityStates.Toolbot.AimStunDrone();
             }
@@ -121,8 +120,7 @@ namespace TanksMod.SkillStates.BasicXtraTank._SECONDARY.ArtilleryCannon {
         private float duration;
 
         public override void OnEnter() {
-            bool flag = goodState == null;
-            if (flag) {
+            if (goodState == null) {
                 goodState = new EntityStates.Toolbot.AimStunDrone();
             }
             this.maxDistance = 1000f;

@@ -86,16 +86,14 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.Minigun
 
                 if (!base.inputBank.skill2.down && base.isAuthority)
                 {
-                    Minigun_WhineDown w;
                     controller.minigun_barrelSpinSpeed = 20f;
-                    outer.SetNextState(w = new Minigun_WhineDown());
+                    outer.SetNextState(new Minigun_WhineDown());
                 }
             }
             else
             {
-                Minigun_WhineDown w;
                 controller.minigun_barrelSpinSpeed = 20f;
-                outer.SetNextState(w = new Minigun_WhineDown());
+                outer.SetNextState(new Minigun_WhineDown());
             }
 
             color = new Color(1, 0, 0.4f);
@@ -159,8 +157,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.Minigun
             this.attack.hitEffectPrefab = MinigunFire.bulletHitEffectPrefab;
             this.attack.damageType.damageSource = DamageSource.Secondary;
             this.attack.Fire();
-            Vector3 vector = aimRay.direction * 0.5f;
-            base.characterMotor.velocity -= vector;
+            base.characterMotor.velocity -= aimRay.direction * 0.5f;
         }
 
         public void FireDouble(float damageCoefficient)
@@ -199,8 +196,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.Minigun
             this.attack.hitEffectPrefab = MinigunFire.bulletHitEffectPrefab;
             this.attack.damageType.damageSource = DamageSource.Secondary;
             this.attack.Fire();
-            Vector3 vector = aimRay.direction * 0.5f;
-            base.characterMotor.velocity -= vector;
+            base.characterMotor.velocity -= aimRay.direction * 0.5f;
         }
 
         public override void OnExit()
