@@ -149,17 +149,17 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
                     HurtBox hurtBox = victimsStruck[i];
                     if (hurtBox.healthComponent)
                     {
-                        CharacterMotor component = hurtBox.healthComponent.GetComponent<CharacterMotor>();
+                        CharacterMotor victimMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
 
-                        if (component)
+                        if (victimMotor)
                         {
-                            float mass = this.characterMotor.mass / component.mass;
+                            float massRatio = this.characterMotor.mass / victimMotor.mass;
 
-                            if (mass >= 1f)
+                            if (massRatio >= 1f)
                             {
                                 new PerformRamForceNetworkRequest(characterBody.netId, hurtBox.healthComponent.gameObject, this.characterMotor.velocity * 1.25f, 20f).Send(R2API.Networking.NetworkDestination.Clients);
                             }
-                            if (mass < 1f)
+                            if (massRatio < 1f)
                             {
                                 new PerformRamForceNetworkRequest(characterBody.netId, hurtBox.healthComponent.gameObject, this.characterMotor.velocity * 0.8f, 10f).Send(R2API.Networking.NetworkDestination.Clients);
 

@@ -39,8 +39,8 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
 
         public override void OnEnter()
         {
-            GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
-            previousDirection = Vector3.Cross(gameObject.transform.right, Vector3.up);
+            GameObject rootObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
+            previousDirection = Vector3.Cross(rootObject.transform.right, Vector3.up);
             previousStock = skillLocator.utility.stock;
 
 	    VisualRuntime VisualRuntime = base.characterBody.GetComponent<VisualRuntime>();
@@ -85,7 +85,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
 
         public override void FixedUpdate()
         {
-            GameObject gameObject = FindModelChild("DashRam").gameObject;
+            GameObject dashRamObject = FindModelChild("DashRam").gameObject;
             base.FixedUpdate();
             if (isAuthority)
             {
@@ -106,10 +106,10 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
 
         public void Dash()
         {
-            GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
+            GameObject rootObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
             if (base.characterMotor.isGrounded && controller.IsNotInFlight())
             {
-                previousDirection = Vector3.Lerp(previousDirection, Vector3.Cross(gameObject.transform.right, Vector3.up), 2f * Time.deltaTime);
+                previousDirection = Vector3.Lerp(previousDirection, Vector3.Cross(rootObject.transform.right, Vector3.up), 2f * Time.deltaTime);
                 base.characterMotor.velocity = previousDirection * moveSpeedStat * currentSpeedMultiplier + new Vector3(0f, base.characterMotor.velocity.y, 0f);
                 dashed = true;
             }
@@ -117,7 +117,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
             {
                 if (!dashed)
                 {
-                    base.characterMotor.velocity += gameObject.transform.forward * moveSpeedStat * 5f;
+                    base.characterMotor.velocity += rootObject.transform.forward * moveSpeedStat * 5f;
                     dashed = true;
                 }
             }
@@ -138,10 +138,10 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
                     HurtBox hurtBox = this.victimsStruck[i];
                     if (hurtBox.healthComponent)
                     {
-                        CharacterMotor characterMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
-                        if (characterMotor)
+                        CharacterMotor victimMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
+                        if (victimMotor)
                         {
-                            float weightMultiplier = base.characterMotor.mass / characterMotor.mass;
+                            float weightMultiplier = base.characterMotor.mass / victimMotor.mass;
                             if (weightMultiplier >= 1f)
                             {
                                 new TanksMod.Modules.Networking.PerformRamForceNetworkRequest(base.characterBody.netId, hurtBox.healthComponent.gameObject, base.characterMotor.velocity, 0f).Send(NetworkDestination.Clients);

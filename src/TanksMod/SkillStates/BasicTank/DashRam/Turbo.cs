@@ -33,8 +33,8 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
         {
 	    VisualRuntime VisualRuntime = base.characterBody.GetComponent<VisualRuntime>();
             base.OnEnter();
-            GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
-            previousDirection = Vector3.Cross(gameObject.transform.right, Vector3.up);
+            GameObject rootObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
+            previousDirection = Vector3.Cross(rootObject.transform.right, Vector3.up);
             if (controller.CurrentFuel() > 0f)
             {
                 Util.PlaySound("Play_ThrusterSound", base.gameObject);
@@ -77,7 +77,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
         public override void FixedUpdate()
         {
             base.FixedUpdate();
-            GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
+            GameObject rootObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
             if (isAuthority)
             {
                 if (controller.CurrentFuel() > 0f)
@@ -87,12 +87,12 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
                     {
                         if (base.characterMotor.isGrounded && controller.IsNotInFlight())
                         {
-                            previousDirection = Vector3.Lerp(previousDirection, Vector3.Cross(gameObject.transform.right, Vector3.up), 4f * Time.deltaTime);
+                            previousDirection = Vector3.Lerp(previousDirection, Vector3.Cross(rootObject.transform.right, Vector3.up), 4f * Time.deltaTime);
                             base.characterMotor.velocity = previousDirection * moveSpeedStat * speedMultiplier + new Vector3(0f, base.characterMotor.velocity.y, 0f);
                         }
                         else
                         {
-                            base.characterMotor.velocity += gameObject.transform.forward * moveSpeedStat * 0.025f * Mathf.Clamp(controller.weightRatio, 0, 1.01f);
+                            base.characterMotor.velocity += rootObject.transform.forward * moveSpeedStat * 0.025f * Mathf.Clamp(controller.weightRatio, 0, 1.01f);
                         }
 
                         controller.CurrentFuel() -= Time.deltaTime * 30f;
@@ -130,8 +130,8 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
                     HurtBox hurtBox = this.victimsStruck[i];
                     if (hurtBox.healthComponent)
                     {
-                        CharacterMotor characterMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
-                        if (characterMotor)
+                        CharacterMotor victimMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
+                        if (victimMotor)
                         {
                             controller.AddFuel(20f);
                             new TanksMod.Modules.Networking.PerformRamForceNetworkRequest(base.characterBody.netId, hurtBox.healthComponent.gameObject, Vector3.zero, 15f).Send(NetworkDestination.Clients);

@@ -38,8 +38,8 @@ namespace TanksMod.SkillStates.BasicTank.Utility
         {
 	    VisualRuntime VisualRuntime = base.characterBody.GetComponent<VisualRuntime>();
             base.OnEnter();
-            GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
-            previousDirection = Vector3.Cross(gameObject.transform.right, Vector3.up);
+            GameObject rootObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
+            previousDirection = Vector3.Cross(rootObject.transform.right, Vector3.up);
             if (controller.CurrentFuel() > 0f)
             {
                 Util.PlaySound("Play_ThrusterSound", base.gameObject);
@@ -105,7 +105,7 @@ namespace TanksMod.SkillStates.BasicTank.Utility
         public override void FixedUpdate()
         {
             base.FixedUpdate();
-            GameObject gameObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
+            GameObject rootObject = base.modelLocator.modelTransform.GetComponent<ChildLocator>().FindChild("ROOT").gameObject;
             if (isAuthority)
             {
 
@@ -115,13 +115,13 @@ namespace TanksMod.SkillStates.BasicTank.Utility
                     {
                         if (base.characterMotor.isGrounded && controller.IsNotInFlight())
                         {
-                            previousDirection = Vector3.Lerp(previousDirection, Vector3.Cross(gameObject.transform.right, Vector3.up), 10f * Time.deltaTime);
+                            previousDirection = Vector3.Lerp(previousDirection, Vector3.Cross(rootObject.transform.right, Vector3.up), 10f * Time.deltaTime);
 
                             base.characterMotor.velocity = previousDirection * moveSpeedStat * speedMultiplier + new Vector3(0f, base.characterMotor.velocity.y, 0f);
                         }
                         else
                         {
-                            base.characterMotor.velocity += gameObject.transform.forward * moveSpeedStat * 0.015f * Mathf.Clamp(controller.weightRatio, 0, 1.01f);
+                            base.characterMotor.velocity += rootObject.transform.forward * moveSpeedStat * 0.015f * Mathf.Clamp(controller.weightRatio, 0, 1.01f);
                         }
 
                         controller.CurrentFuel() -= Time.deltaTime * 20f;
@@ -169,8 +169,8 @@ namespace TanksMod.SkillStates.BasicTank.Utility
                     HurtBox hurtBox = this.victimsStruck[i];
                     if (hurtBox.healthComponent)
                     {
-                        CharacterMotor characterMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
-                        if (characterMotor)
+                        CharacterMotor victimMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
+                        if (victimMotor)
                         {
                             new TanksMod.Modules.Networking.PerformRamForceNetworkRequest(base.characterBody.netId, hurtBox.healthComponent.gameObject, base.characterMotor.velocity, 0f).Send(NetworkDestination.Clients);
                         }

@@ -66,10 +66,10 @@ namespace TanksMod.SkillStates.BasicTank.Utility
                         if (this.controller.ReduceFuel(minRequiredFuel))
                         {
                             base.characterMotor.Motor.ForceUnground(0.1f);
-                            Vector3 a = base.inputBank.moveVector * this.moveSpeedStat;
+                            Vector3 moveVelocity = base.inputBank.moveVector * this.moveSpeedStat;
                             this.visual.JumpThrusterEffects(true, false);
-                            base.characterMotor.velocity = new Vector3(a.x, base.characterBody.baseJumpPower * this.jumpPowerMultiplier, a.z);
-                            this.inAirMoveVector = a;
+                            base.characterMotor.velocity = new Vector3(moveVelocity.x, base.characterBody.baseJumpPower * this.jumpPowerMultiplier, moveVelocity.z);
+                            this.inAirMoveVector = moveVelocity;
                             if (base.isAuthority)
                             {
                                 EffectManager.SimpleEffect(Assets.smokeRing, gameObject.transform.position, FindModelChild("ROOT").transform.rotation, true);
@@ -86,13 +86,13 @@ namespace TanksMod.SkillStates.BasicTank.Utility
                         {
                             Util.PlaySound("Play_ThrusterSound", gameObject);
                             base.characterMotor.Motor.ForceUnground(0.1f);
-                            Vector3 a = base.inputBank.moveVector * this.moveSpeedStat;
+                            Vector3 moveVelocity = base.inputBank.moveVector * this.moveSpeedStat;
                             this.visual.GroundThrusterEffects(true, false);
                             this.visual.JumpThrusterEffects(true, false);
 
-                            base.characterMotor.velocity = new Vector3(a.x * this.sprintMultiplier, base.characterBody.baseJumpPower * (this.jumpPowerMultiplier/ this.sprintJumpReductionMultiplier), a.z * this.sprintMultiplier);
+                            base.characterMotor.velocity = new Vector3(moveVelocity.x * this.sprintMultiplier, base.characterBody.baseJumpPower * (this.jumpPowerMultiplier/ this.sprintJumpReductionMultiplier), moveVelocity.z * this.sprintMultiplier);
                             this.sprintedBeforeJump = true;
-                            this.inAirMoveVector = a * this.sprintMultiplier;
+                            this.inAirMoveVector = moveVelocity * this.sprintMultiplier;
                             if (base.isAuthority)
                             {
                                 EffectManager.SimpleEffect(Assets.smokeRing, gameObject.transform.position, FindModelChild("ROOT").transform.rotation, true);

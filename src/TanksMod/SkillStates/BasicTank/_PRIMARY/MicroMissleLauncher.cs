@@ -60,12 +60,12 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
                     targetMuzzle = "SmallGunMuzzle1";
                 }
                 firedProjectile = true;
-                int num = base.characterBody.inventory.GetItemCount(RoR2.DLC1Content.Items.MoreMissile);
-                if (num >= 1)
+                int moreMissleCount = base.characterBody.inventory.GetItemCount(RoR2.DLC1Content.Items.MoreMissile);
+                if (moreMissleCount >= 1)
                 {
                     for (int i = 0; i < 2; i++)
                     {
-                        FireProjectile(1f, 2f, num);
+                        FireProjectile(1f, 2f, moreMissleCount);
                     }
                 }
                 FireProjectile(0f, 0f, 0);
@@ -86,12 +86,12 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
                 aimRay = ModifyProjectileAimRay(aimRay);
                 aimRay.direction = Util.ApplySpread(GetPrimaryMuzzleForwardDirection(aimRay), minSpread, maxSpread, 1f, 1f, 0f, projectilePitchBonus);
 
-                float num = 0;
+                float bonusDamage = 0;
                 if (missleCount > 1)
                 {
-                    num = damageStat / 2 * (missleCount - 1);
+                    bonusDamage = damageStat / 2 * (missleCount - 1);
                 }
-                float damage = damageStat * damageCoefficient + num;
+                float damage = damageStat * damageCoefficient + bonusDamage;
 
                 ProjectileManager.instance.FireProjectile(projectilePrefab, GetPrimaryMuzzle().position, Util.QuaternionSafeLookRotation(aimRay.direction), base.gameObject, damage, force, RollCrit(), DamageColorIndex.Default, null, -1f, DamageTypeCombo.GenericPrimary);
             }

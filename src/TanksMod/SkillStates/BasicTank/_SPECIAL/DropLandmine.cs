@@ -34,7 +34,7 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL
 
         private float duration;
         public bool forceFullCrit;
-        bool critChance;
+        bool isCrit;
         public override void OnEnter()
         {
             base.OnEnter();
@@ -49,11 +49,11 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL
             }
             if(!forceFullCrit)
             {
-                critChance = Util.CheckRoll(critStat, base.characterBody.master);
+                isCrit = Util.CheckRoll(critStat, base.characterBody.master);
             }
             else
             {
-                critChance = true;
+                isCrit = true;
             }
             FireProjectile();
         }
@@ -64,7 +64,7 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL
                 Ray aimRay = base.GetAimRay();
                 aimRay = ModifyProjectileAimRay(aimRay);
 
-                ProjectileManager.instance.FireProjectile(this.projectilePrefab, aimRay.origin, Util.QuaternionSafeLookRotation(aimRay.direction), base.gameObject, damageStat * (this.damageCoefficient + GetBonusDamageFromItems()), this.force, critChance, DamageColorIndex.Default, null, -1f, DamageTypeCombo.GenericSpecial);
+                ProjectileManager.instance.FireProjectile(this.projectilePrefab, aimRay.origin, Util.QuaternionSafeLookRotation(aimRay.direction), base.gameObject, damageStat * (this.damageCoefficient + GetBonusDamageFromItems()), this.force, isCrit, DamageColorIndex.Default, null, -1f, DamageTypeCombo.GenericSpecial);
             }
         }
         private float GetBonusDamageFromItems()

@@ -238,7 +238,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE.Cannon
 
         private void FireLaser()
         {
-            Transform modelTransform = targetMuzzle;
+            Transform muzzle = targetMuzzle;
             Ray aimRay = GetAimRay();
 
             AddRecoil(-1f * recoilAmplitude, -2f * recoilAmplitude, -0.5f * recoilAmplitude, 0.5f * recoilAmplitude);
@@ -327,7 +327,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE.Cannon
             {
                 if (!newMuzzlePrefab)
                 {
-                    newMuzzlePrefab = GameObject.Instantiate(laserMuzzlePrefab, modelTransform.position, modelTransform.rotation);
+                    newMuzzlePrefab = GameObject.Instantiate(laserMuzzlePrefab, muzzle.position, muzzle.rotation);
                     if (newMuzzlePrefab.GetComponent<Recolor>())
                         newMuzzlePrefab.GetComponent<Recolor>().newColor = laserColor;
                     newMuzzlePrefab.transform.localScale *= laserMuzzleSize;

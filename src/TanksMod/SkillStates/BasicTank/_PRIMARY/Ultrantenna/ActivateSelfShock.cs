@@ -97,33 +97,33 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY.Ultrantenna
 
         private int GetDamageFromItems()
         {
-            int num = 0;
+            int total = 0;
 
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.IgniteOnKill);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.Tooth);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.ExplodeOnDeath);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.Talisman);
-            num += GetBonusFromItemInInventory(RoR2.DLC2Content.Items.IncreaseDamageOnMultiKill);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.WarCryOnMultiKill);
-            num += GetBonusFromItemInInventory(RoR2.DLC1Content.Items.MoveSpeedOnKill);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.BonusGoldPackOnKill);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.Bandolier);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.KillEliteFrenzy);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.HeadHunter);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.GhostOnKill);
-            num += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.BarrierOnKill);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.IgniteOnKill);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.Tooth);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.ExplodeOnDeath);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.Talisman);
+            total += GetBonusFromItemInInventory(RoR2.DLC2Content.Items.IncreaseDamageOnMultiKill);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.WarCryOnMultiKill);
+            total += GetBonusFromItemInInventory(RoR2.DLC1Content.Items.MoveSpeedOnKill);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.BonusGoldPackOnKill);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.Bandolier);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.KillEliteFrenzy);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.HeadHunter);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.GhostOnKill);
+            total += GetBonusFromItemInInventory(RoR2.RoR2Content.Items.BarrierOnKill);
 
-            return num;
+            return total;
         }
 
         private int GetBonusFromItemInInventory(ItemDef item)
         {
-            int num = 0;
+            int bonus = 0;
             int itemCount = this.characterBody.inventory.GetItemCount(item);
 
-            num += itemCount;
+            bonus += itemCount;
 
-            return num;
+            return bonus;
         }
     }
 }

@@ -53,10 +53,10 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
                         }
                     }
 
-                    float aaa = 1.0f - (chargeTime / baseChargeTime);
-                    aaa = Mathf.Clamp(aaa, 0.5f, 1f);
+                    float walkSpeedPenalty = 1.0f - (chargeTime / baseChargeTime);
+                    walkSpeedPenalty = Mathf.Clamp(walkSpeedPenalty, 0.5f, 1f);
                     
-                    characterMotor.walkSpeedPenaltyCoefficient = aaa;
+                    characterMotor.walkSpeedPenaltyCoefficient = walkSpeedPenalty;
                 }
                 else
                 {

@@ -36,9 +36,9 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
         {
             base.FixedUpdate();
             chargeTime += Time.deltaTime * attackSpeedStat;
-            float num = chargeTime / baseChargeTime;
-            SetEmissionRate(electricEffect, num * 100f);
-            SetEmissionTrailColor(electricEffect, Color.Lerp(Color.red, Color.green, num));
+            float chargeFraction = chargeTime / baseChargeTime;
+            SetEmissionRate(electricEffect, chargeFraction * 100f);
+            SetEmissionTrailColor(electricEffect, Color.Lerp(Color.red, Color.green, chargeFraction));
 
             if (chargeSound == 0)
             {
@@ -63,9 +63,9 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
                 {
                     outer.SetNextState(new CelestialCannonCoolOff());
                 }
-                float num2 = 1f - chargeTime / baseChargeTime;
-                num2 = Mathf.Clamp(num2, 0.1f, 0.5f);
-                base.characterMotor.walkSpeedPenaltyCoefficient = num2;
+                float walkSpeedPenalty = 1f - chargeTime / baseChargeTime;
+                walkSpeedPenalty = Mathf.Clamp(walkSpeedPenalty, 0.1f, 0.5f);
+                base.characterMotor.walkSpeedPenaltyCoefficient = walkSpeedPenalty;
                 controller.CurrentFuel() -= Time.deltaTime * 15f;
                 controller.celestialOverCharge = chargeTime / baseChargeTime;
                 controller.celestialCharge = 1f + controller.celestialOverCharge;

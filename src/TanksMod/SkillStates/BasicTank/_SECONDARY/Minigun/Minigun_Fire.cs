@@ -120,12 +120,12 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.Minigun
         {
             base.characterBody.AddSpreadBloom(this.spreadBloom);
             EffectManager.SimpleMuzzleFlash(FirePistol2.muzzleEffectPrefab, base.gameObject, muzzleString, true);
-            Vector3 vector = controller.config.currentActiveTurret.mainGun.transform.forward;
+            Vector3 gunForward = controller.config.currentActiveTurret.mainGun.transform.forward;
             Ray aimRay = base.GetAimRay();
             base.AddRecoil(-1f * Minigun_Fire.recoil, -2f * Minigun_Fire.recoil, -0.5f * Minigun_Fire.recoil, 0.5f * Minigun_Fire.recoil);
             attack = new RoR2.BulletAttack();
             attack.bulletCount = 1u;
-            attack.aimVector = vector + aimRay.direction * 0.5f;
+            attack.aimVector = gunForward + aimRay.direction * 0.5f;
             attack.origin = aimRay.origin;
             attack.damage = damageCoefficient * base.characterBody.damage;
             attack.damageColorIndex = DamageColorIndex.Default;
@@ -162,12 +162,12 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.Minigun
         {
             base.characterBody.AddSpreadBloom(this.spreadBloom);
             EffectManager.SimpleMuzzleFlash(FirePistol2.muzzleEffectPrefab, base.gameObject, muzzleString, true);
-            Vector3 vector = controller.config.currentActiveTurret.mainGun.transform.forward;
+            Vector3 gunForward = controller.config.currentActiveTurret.mainGun.transform.forward;
             Ray aimRay = base.GetAimRay();
             base.AddRecoil(-1f * Minigun_Fire.recoil, -2f * Minigun_Fire.recoil, -0.5f * Minigun_Fire.recoil, 0.5f * Minigun_Fire.recoil);
             attack = new RoR2.BulletAttack();
             attack.bulletCount = 1u;
-            attack.aimVector = vector + aimRay.direction * 0.5f;
+            attack.aimVector = gunForward + aimRay.direction * 0.5f;
             attack.origin = aimRay.origin;
             attack.damage = damageCoefficient * base.characterBody.damage;
             attack.damageColorIndex = DamageColorIndex.Default;

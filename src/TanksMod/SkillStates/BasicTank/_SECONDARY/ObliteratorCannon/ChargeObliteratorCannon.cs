@@ -93,25 +93,25 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.ObliteratorCannon
             fvChargeLightOn3.SetActive(false);
             fvChargeLightOn4.SetActive(false);
 
-            int iron = 5;
+            int lightCount = 5;
 
-            if (Mathf.Abs(chargeAmount - 1) > 1 / iron)
+            if (Mathf.Abs(chargeAmount - 1) > 1 / lightCount)
             {
                 fvChargeLightOn0.SetActive(true);
             }
-            if (Mathf.Abs(chargeAmount - 1) > 2 / iron)
+            if (Mathf.Abs(chargeAmount - 1) > 2 / lightCount)
             {
                 fvChargeLightOn1.SetActive(true);
             }
-            if (Mathf.Abs(chargeAmount - 1) > 3 / iron)
+            if (Mathf.Abs(chargeAmount - 1) > 3 / lightCount)
             {
                 fvChargeLightOn2.SetActive(true);
             }
-            if (Mathf.Abs(chargeAmount - 1) > 4 / iron)
+            if (Mathf.Abs(chargeAmount - 1) > 4 / lightCount)
             {
                 fvChargeLightOn3.SetActive(true);
             }
-            if (Mathf.Abs(chargeAmount - 1) > 5 / iron)
+            if (Mathf.Abs(chargeAmount - 1) > 5 / lightCount)
             {
                 fvChargeLightOn4.SetActive(true);
             }

@@ -33,13 +33,13 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.PiercingCannon
                     }
                     if (!cameraParamsOverrideHandle.isValid)
                     {
-                        CameraTargetParams.CameraParamsOverrideRequest r = new CameraTargetParams.CameraParamsOverrideRequest
+                        CameraTargetParams.CameraParamsOverrideRequest overrideRequest = new CameraTargetParams.CameraParamsOverrideRequest
                         {
                             cameraParamsData = {
                             fov = 40,
                         },
                         };
-                        cameraParamsOverrideHandle = base.cameraTargetParams.AddParamsOverride(r, 1f);
+                        cameraParamsOverrideHandle = base.cameraTargetParams.AddParamsOverride(overrideRequest, 1f);
                     }
                     if (base.fixedAge > 1.5f) {
                         if (!playClickSound)

@@ -67,12 +67,12 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.PiercingCannon
 			{
 				base.characterBody.AddSpreadBloom(this.spreadBloom);
 
-				Vector3 vector = controller.config.currentActiveTurret.mainGun.transform.forward;
+				Vector3 gunForward = controller.config.currentActiveTurret.mainGun.transform.forward;
 
 				new BulletAttack
 				{
 					bulletCount = 1U,
-					aimVector = vector + aimRay.direction * 0.5f,
+					aimVector = gunForward + aimRay.direction * 0.5f,
 					origin = aimRay.origin,
 					damage = damageStat * (this.damageCoefficient + base.characterBody.crit / 10f),
 					damageColorIndex = DamageColorIndex.Default,

@@ -52,13 +52,13 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL.MissleLauncher
         {
             base.FixedUpdate();
             GameObject Turrets = this.FindModelChild("Turrets").gameObject;
-            Vector3 mainTurretDir = this.currentTrajectoryInfo.finalRay.direction;
+            Vector3 aimDirection = this.currentTrajectoryInfo.finalRay.direction;
 
             GameObject missleRotLeft = this.visual.missileLauncherLeft.gameObject;
             GameObject missleRotRight = this.visual.missileLauncherRight.gameObject;
 
-            this.visual.RotateTowardVectorDirection(missleRotLeft.transform.position + mainTurretDir, Turrets, missleRotLeft, new Vector3(0f, 1f, 1f), new Vector3(45f, 0f, 0f), "Right", 10f, false, false);
-            this.visual.RotateTowardVectorDirection(missleRotRight.transform.position + mainTurretDir, Turrets, missleRotRight, new Vector3(0f, 1f, 1f), new Vector3(45f, 0f, 0f), "Right", 10f, false, false);
+            this.visual.RotateTowardVectorDirection(missleRotLeft.transform.position + aimDirection, Turrets, missleRotLeft, new Vector3(0f, 1f, 1f), new Vector3(45f, 0f, 0f), "Right", 10f, false, false);
+            this.visual.RotateTowardVectorDirection(missleRotRight.transform.position + aimDirection, Turrets, missleRotRight, new Vector3(0f, 1f, 1f), new Vector3(45f, 0f, 0f), "Right", 10f, false, false);
 
             if(controller != null && base.isAuthority)
             {
@@ -127,10 +127,10 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL.MissleLauncher
         public void FireMissle(string muzzle, int missleCount)
         {
             this.UpdateTrajectoryInfo(out this.currentTrajectoryInfo);
-            float damageMult = 0f;
+            float bonusDamage = 0f;
             if(missleCount > 1)
             {
-                damageMult = damageStat / 2f * (missleCount - 1);
+                bonusDamage = damageStat / 2f * (missleCount - 1);
             }
             FireProjectileInfo fireProjectileInfo = new FireProjectileInfo
             {
@@ -141,7 +141,7 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL.MissleLauncher
                 damageTypeOverride = DamageTypeCombo.GenericSpecial,
                 rotation = Util.QuaternionSafeLookRotation(this.currentTrajectoryInfo.finalRay.direction + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * spread, Vector3.up),
                 speedOverride = base.currentTrajectoryInfo.speedOverride,
-                damage = this.damageCoefficient * this.damageStat + damageMult
+                damage = this.damageCoefficient * this.damageStat + bonusDamage
             };
             
             if (this.setFuse)

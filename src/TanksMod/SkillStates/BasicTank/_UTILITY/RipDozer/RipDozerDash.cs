@@ -111,13 +111,13 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.RipDozer
                     HurtBox hurtBox = victimsStruck[i];
                     if (hurtBox.healthComponent)
                     {
-                        float x = 25f;
+                        float knockback = 25f;
 
-                        CharacterMotor component = hurtBox.healthComponent.GetComponent<CharacterMotor>();
+                        CharacterMotor victimMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
 
-                        if (component)
+                        if (victimMotor)
                         {
-                            new PerformRamForceNetworkRequest(characterBody.netId, hurtBox.healthComponent.gameObject, new Vector3(UnityEngine.Random.Range(-x, x), 0f, UnityEngine.Random.Range(-x, x)), x).Send(R2API.Networking.NetworkDestination.Clients);
+                            new PerformRamForceNetworkRequest(characterBody.netId, hurtBox.healthComponent.gameObject, new Vector3(UnityEngine.Random.Range(-knockback, knockback), 0f, UnityEngine.Random.Range(-knockback, knockback)), knockback).Send(R2API.Networking.NetworkDestination.Clients);
                         }
 
                         fixedAge = 0f; //i'll kill you if you get away

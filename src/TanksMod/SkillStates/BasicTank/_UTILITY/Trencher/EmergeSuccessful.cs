@@ -47,8 +47,8 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.Trencher
 
                 GameObject emergeEffect = UnityEngine.Object.Instantiate(Assets.trencherEmergeEffect, transform.position, root.rotation);
 
-                ParticleSystem[] other = emergeEffect.GetComponentsInChildren<ParticleSystem>();
-                foreach (ParticleSystem p in other)
+                ParticleSystem[] particles = emergeEffect.GetComponentsInChildren<ParticleSystem>();
+                foreach (ParticleSystem p in particles)
                 {
                     p.startColor = controller.visual.groundColor + Color.black;
                 }
@@ -96,14 +96,14 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.Trencher
                     {
                         //just move forward "normally" instead of hyperdashing
 
-                        float num;
+                        float speed;
 
                         float speedPercentage = characterMotor.moveDirection.normalized.magnitude;
 
-                        num = Mathf.Lerp(moveSpeedStat, moveSpeedStat * speedPercentage, fixedAge / emergeTime);
+                        speed = Mathf.Lerp(moveSpeedStat, moveSpeedStat * speedPercentage, fixedAge / emergeTime);
 
                         //move forward
-                        characterMotor.velocity = Vector3.Cross(FindModelChild("ROOT").transform.right, Vector3.up) * num + new Vector3(0f, characterMotor.velocity.y, 0f);
+                        characterMotor.velocity = Vector3.Cross(FindModelChild("ROOT").transform.right, Vector3.up) * speed + new Vector3(0f, characterMotor.velocity.y, 0f);
                     }
                 }
             }

@@ -61,9 +61,9 @@ namespace TanksMod.SkillStates.BasicXtraTank._SECONDARY.ArtilleryCannon {
             if (isAuthority) {
                 if (!cameraParamsOverrideHandle.isValid)
                 {
-                    var illusionPod = new CameraTargetParams.CameraParamsOverrideRequest();
-                    illusionPod.cameraParamsData.pivotVerticalOffset = 12.5f;
-                    cameraParamsOverrideHandle = cameraTargetParams.AddParamsOverride(illusionPod, 1f);
+                    var overrideRequest = new CameraTargetParams.CameraParamsOverrideRequest();
+                    overrideRequest.cameraParamsData.pivotVerticalOffset = 12.5f;
+                    cameraParamsOverrideHandle = cameraTargetParams.AddParamsOverride(overrideRequest, 1f);
                 }
 
                 if (!KeyIsDown())

@@ -39,10 +39,10 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.CelestialC
                     else
                         if (isAuthority && !inputBank.skill2.down) outer.SetNextStateToMain();
 
-                    var v = 1f - chargeTime / baseChargeTime;
-                    v = Mathf.Clamp(v, 0.5f, 1f);
+                    var walkSpeedPenalty = 1f - chargeTime / baseChargeTime;
+                    walkSpeedPenalty = Mathf.Clamp(walkSpeedPenalty, 0.5f, 1f);
 
-                    characterMotor.walkSpeedPenaltyCoefficient = v;
+                    characterMotor.walkSpeedPenaltyCoefficient = walkSpeedPenalty;
                 }
 
                 if (!inputBank.skill2.down) outer.SetNextStateToMain();

@@ -109,15 +109,15 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.Minigun
             {
                 Ray aimRay = GetAimRay();
                 Vector3 startPosition = FindModelChild("CannonMuzzle0").transform.position;
-                Vector3 vector = aimRay.origin + (GetMainGunDirection(aimRay).normalized * 1000);
+                Vector3 endPosition = aimRay.origin + (GetMainGunDirection(aimRay).normalized * 1000);
 
                 if (Physics.Raycast(startPosition, GetMainGunDirection(aimRay), out var raycastHit))
                 {
-                    if (raycastHit.transform != transform) vector = raycastHit.point;
+                    if (raycastHit.transform != transform) endPosition = raycastHit.point;
                 }
 
                 laserLine.SetPosition(0, startPosition);
-                laserLine.SetPosition(1, vector);
+                laserLine.SetPosition(1, endPosition);
             }
         }
 
