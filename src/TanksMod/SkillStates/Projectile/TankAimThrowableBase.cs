@@ -23,7 +23,7 @@ namespace TanksMod.SkillStates.Projectile
 
         public Vector3 GetMainTurretDirection(Ray aimRay)
         {
-            Vector3 dir = GetMainTurret().transform.forward + aimRay.direction * 0.5f;
+            Vector3 dir = GetMainTurret().transform.forward + aimRay.direction * StaticValues.mainTurretDirectionGraceConeFactor;
             if (Config.enableHardcore.Value) dir = GetMainTurret().transform.forward;
 
             return dir;

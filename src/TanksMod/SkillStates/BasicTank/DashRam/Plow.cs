@@ -43,7 +43,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
 
             base.OnEnter();
 
-            if (controller.ReduceFuel(50f))
+            if (controller.ReduceFuel(StaticValues.dashRam_FuelConsumption_Min))
             {
                 isFuelAtMinimum = true;
 
@@ -72,7 +72,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
             ramAttack.attacker = this.gameObject;
             ramAttack.inflictor = this.gameObject;
             ramAttack.teamIndex = this.GetTeam();
-            ramAttack.damage = 10f * damageStat;
+            ramAttack.damage = StaticValues.dashRam_Damage_Coefficient * damageStat;
             ramAttack.procCoefficient = 1f;
             ramAttack.hitEffectPrefab = Assets.aaGunFireEffect;
             ramAttack.forceVector = Vector3.up * 100f;
@@ -98,7 +98,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
 
                 if (addFuel && !alreadyAddedFuel)
                 {
-                    controller.AddFuel(40f);
+                    controller.AddFuel(StaticValues.dashRam_FuelGain);
                     alreadyAddedFuel = true;
                 }
 

@@ -95,7 +95,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
                             base.characterMotor.velocity += rootObject.transform.forward * moveSpeedStat * 0.025f * Mathf.Clamp(controller.weightRatio, 0, 1.01f);
                         }
 
-                        controller.CurrentFuel() -= Time.deltaTime * 30f;
+                        controller.CurrentFuel() -= Time.deltaTime * StaticValues.dashRam_Constant_FuelConsumption_Drain;
                     }
                     else
                     {
@@ -133,7 +133,7 @@ namespace TanksMod.SkillStates.BasicTank.DashRam
                         CharacterMotor victimMotor = hurtBox.healthComponent.GetComponent<CharacterMotor>();
                         if (victimMotor)
                         {
-                            controller.AddFuel(20f);
+                            controller.AddFuel(StaticValues.dashRam_Constant_FuelConsumption_RamGain);
                             new TanksMod.Modules.Networking.PerformRamForceNetworkRequest(base.characterBody.netId, hurtBox.healthComponent.gameObject, Vector3.zero, 15f).Send(NetworkDestination.Clients);
                         }
                     }

@@ -222,7 +222,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE
 
         public Vector3 GetPrimaryMuzzleForwardDirection(Ray aimRay, int id)
         {
-            Vector3 dir = GetPrimaryMuzzle(id).forward + aimRay.direction * 0.75f;
+            Vector3 dir = GetPrimaryMuzzle(id).forward + aimRay.direction * StaticValues.primaryForwardDirectionGraceConeFactor;
             if (Config.enableHardcore.Value) dir = GetPrimaryMuzzle(id).forward;
 
             return dir;
@@ -269,7 +269,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE
 
         public Vector3 GetSpecialMuzzleForwardDirection(Ray aimRay, int id)
         {
-            Vector3 dir = GetSpecialMuzzle(id).forward + aimRay.direction * 0.7f;
+            Vector3 dir = GetSpecialMuzzle(id).forward + aimRay.direction * StaticValues.specialForwardDirectionGraceConeFactor;
             if (Config.enableHardcore.Value) dir = GetSpecialMuzzle(id).forward;
 
             return dir;
@@ -287,7 +287,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE
 
         public Vector3 GetMainTurretDirection(Ray aimRay)
         {
-            Vector3 dir = GetMainTurret().transform.forward + aimRay.direction * 0.5f;
+            Vector3 dir = GetMainTurret().transform.forward + aimRay.direction * StaticValues.mainTurretDirectionGraceConeFactor;
             if (Config.enableHardcore.Value) dir = GetMainTurret().transform.forward;
 
             return dir;
@@ -310,7 +310,7 @@ namespace TanksMod.SkillStates.BasicTank._BASE
 
         public Vector3 GetMainGunDirection(Ray aimRay)
         {
-            Vector3 dir = GetMainGun().transform.forward + aimRay.direction * 0.75f;
+            Vector3 dir = GetMainGun().transform.forward + aimRay.direction * StaticValues.mainGunDirectionGraceConeFactor;
             if (Config.enableHardcore.Value) dir = GetMainGun().transform.forward;//stop looking up/down
             
             return dir;

@@ -71,7 +71,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
 
                         waitTime = rateOfFire;
                     }
-                    controller.CurrentFuel() -= Time.deltaTime * 15f;
+                    controller.CurrentFuel() -= Time.deltaTime * StaticValues.flamethrower_Fuel_Consumption;
                     if (!base.IsKeyDownAuthority())
                     {
                         outer.SetNextStateToMain();

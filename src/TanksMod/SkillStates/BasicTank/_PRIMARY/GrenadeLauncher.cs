@@ -63,7 +63,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY
             if (stopwatch >= delayBeforeFiringProjectile && !firedProjectile)
             {
                 firedProjectile = true;
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < StaticValues.grenade_launcher_Pellet_Count; i++)
                 {
                     FireProjectile();
                 }

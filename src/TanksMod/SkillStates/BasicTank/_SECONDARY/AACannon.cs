@@ -69,7 +69,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY
         {
             base.FixedUpdate();
 
-            base.characterMotor.walkSpeedPenaltyCoefficient = 0.6f;
+            base.characterMotor.walkSpeedPenaltyCoefficient = StaticValues.aaCannon_walkSpeedPenalty_Coefficient;
 
             if (!fired)
             {

@@ -32,7 +32,7 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL
         {
             previousStock = skillLocator.special.stock;
             base.OnEnter();
-            if (controller.ReduceFuel(25))
+            if (controller.ReduceFuel(StaticValues.barrel_Fuel_Consumption))
             {
                 if (!controller.IsStuntSuccess())
                 {
@@ -72,9 +72,9 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL
                 attack.inflictor = gameObject;
                 attack.teamIndex = this.GetTeam();
                 attack.position = transform.position;
-                attack.radius = 18f;
+                attack.radius = StaticValues.barrel_Blast_Radius;
                 attack.falloffModel = RoR2.BlastAttack.FalloffModel.Linear;
-                attack.baseDamage = 55f * damageStat;
+                attack.baseDamage = StaticValues.barrel_Stunt_Damage_Coefficient * damageStat;
                 attack.crit = RollCrit();
                 attack.damageType = DamageType.Freeze2s;
                 attack.procCoefficient = 1f;

@@ -20,12 +20,12 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL
                 attack.attacker = gameObject;
                 attack.inflictor = gameObject;
                 attack.damageType = DamageType.Shock5s;
-                attack.baseDamage = (damageStat * 1.5f);
+                attack.baseDamage = (damageStat * StaticValues.evade_Damage_Coefficient);
                 attack.procCoefficient = 1f;
                 attack.teamIndex = base.characterBody.teamComponent.teamIndex;
                 attack.crit = base.RollCrit();
                 attack.falloffModel = RoR2.BlastAttack.FalloffModel.None;
-                attack.radius = 10f;
+                attack.radius = StaticValues.evade_BlastRadius;
                 attack.position = base.transform.position;
                 attack.damageType.damageSource = DamageSource.Special;
                 attack.Fire();

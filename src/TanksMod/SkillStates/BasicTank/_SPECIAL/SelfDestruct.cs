@@ -63,12 +63,12 @@ namespace TanksMod.SkillStates.BasicTank._SPECIAL
             attack.attacker = gameObject;
             attack.inflictor = gameObject;
             attack.teamIndex = TeamIndex.None;
-            attack.baseDamage = damageStat * 1000f;
+            attack.baseDamage = damageStat * StaticValues.sd_Damage_Coefficient;
             attack.damageType = DamageType.BonusToLowHealth;
             attack.baseForce = 100;
             attack.falloffModel = RoR2.BlastAttack.FalloffModel.None;
             attack.crit = Util.CheckRoll(100f, base.characterBody.master);
-            attack.radius = 35f;
+            attack.radius = StaticValues.sd_Range;
             attack.position = base.transform.position;
             attack.damageType.damageSource = DamageSource.Special;
             if (isAuthority) attack.Fire();

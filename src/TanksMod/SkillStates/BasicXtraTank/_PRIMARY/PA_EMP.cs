@@ -16,11 +16,11 @@ namespace TanksMod.SkillStates.BasicXtraTank._PRIMARY {
                 blastAttack.attacker = this.gameObject;
                 blastAttack.inflictor = this.gameObject;
                 blastAttack.teamIndex = base.characterBody.teamComponent.teamIndex;
-                blastAttack.baseDamage = this.damageStat * 20f;
+                blastAttack.baseDamage = this.damageStat * StaticValues.PA_EMP_Damage_Coefficient;
                 blastAttack.damageType = DamageType.Shock5s;
                 blastAttack.falloffModel = BlastAttack.FalloffModel.None;
                 blastAttack.crit = this.RollCrit();
-                blastAttack.radius = 25f;
+                blastAttack.radius = StaticValues.PA_EMP_BlastRadius;
                 blastAttack.position = base.transform.position;
 
                 blastAttack.Fire();

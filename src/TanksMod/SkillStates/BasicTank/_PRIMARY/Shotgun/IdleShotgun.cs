@@ -31,13 +31,13 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY.Shotgun
 
                 if (base.skillLocator.primary.stock < base.skillLocator.primary.maxStock)
                 {
-                    if (base.fixedAge > (2f / attackSpeedStat))
+                    if (base.fixedAge > (Modules.StaticValues.shotgun_noFire_waitTime / attackSpeedStat))
                     {
                         outer.SetNextState(new ReloadShotgun());
                     }
                     else
                     {
-                        controller.shotgunReloadTime = base.fixedAge / (2f / attackSpeedStat);
+                        controller.shotgunReloadTime = base.fixedAge / (Modules.StaticValues.shotgun_noFire_waitTime / attackSpeedStat);
                     }
                 }
                 else

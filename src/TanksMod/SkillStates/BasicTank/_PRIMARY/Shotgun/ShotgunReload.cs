@@ -20,7 +20,7 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY.Shotgun
         {
             base.FixedUpdate();
 
-            if (base.fixedAge > 1f / attackSpeedStat)
+            if (base.fixedAge > Modules.StaticValues.shotgun_Reload_Time / attackSpeedStat)
             {
                 ReloadOneBullet();
             }

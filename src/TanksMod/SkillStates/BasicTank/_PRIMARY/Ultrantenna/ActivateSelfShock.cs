@@ -69,9 +69,9 @@ namespace TanksMod.SkillStates.BasicTank._PRIMARY.Ultrantenna
                 attack.inflictor = this.gameObject;
                 attack.teamIndex = this.characterBody.teamComponent.teamIndex;
                 attack.position = this.gameObject.transform.position;
-                attack.radius = 5;
+                attack.radius = StaticValues.ultrantenna_BlastRadius;
                 attack.falloffModel = BlastAttack.FalloffModel.None;
-                attack.baseDamage = damageStat * 2.5f * GetDamageFromItems();
+                attack.baseDamage = damageStat * StaticValues.ultrantenna_Damage_Coefficient * GetDamageFromItems();
                 attack.crit = base.RollCrit();
                 attack.damageType = DamageType.Shock5s;
                 attack.procCoefficient = 1;

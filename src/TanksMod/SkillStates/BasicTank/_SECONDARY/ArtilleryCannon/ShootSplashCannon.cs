@@ -82,7 +82,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.ArtilleryCannon
                 {
                     projectilePrefab = this.projectilePrefab,
                     position = this.controller.config.currentActiveTurret.transform.position,
-                    rotation = Util.QuaternionSafeLookRotation(armForward + aimRay.direction * 0.75f),
+                    rotation = Util.QuaternionSafeLookRotation(armForward + aimRay.direction * StaticValues.splashCannonDirectionGraceConeFactor),
                     owner = base.gameObject,
                     damage = this.damageStat * this.damageCoefficient,
                     force = this.force,

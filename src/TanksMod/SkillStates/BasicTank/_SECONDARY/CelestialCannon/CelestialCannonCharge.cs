@@ -78,7 +78,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
 
         void FireNonChargeShot()
         {
-            bool sufficientFuel = controller.ReduceFuel(40f);
+            bool sufficientFuel = controller.ReduceFuel(Modules.StaticValues.celestialCannon_Fuel_Min_Consumption);
 
             if (sufficientFuel)
             {
@@ -92,7 +92,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
 
         void FireFullChargeShot()
         {
-            bool sufficientFuel = controller.ReduceFuel(100f);
+            bool sufficientFuel = controller.ReduceFuel(Modules.StaticValues.celestialCannon_Fuel_Max_Consumption);
 
             if (sufficientFuel)
             {

@@ -66,7 +66,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
                 float walkSpeedPenalty = 1f - chargeTime / baseChargeTime;
                 walkSpeedPenalty = Mathf.Clamp(walkSpeedPenalty, 0.1f, 0.5f);
                 base.characterMotor.walkSpeedPenaltyCoefficient = walkSpeedPenalty;
-                controller.CurrentFuel() -= Time.deltaTime * 15f;
+                controller.CurrentFuel() -= Time.deltaTime * Modules.StaticValues.celestialCannon_Fuel_DrainRate;
                 controller.celestialOverCharge = chargeTime / baseChargeTime;
                 controller.celestialCharge = 1f + controller.celestialOverCharge;
             }
@@ -74,7 +74,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.CelestialCannon
 
         private void FireFullChargeShot()
         {
-            if (controller.ReduceFuel(100f))
+            if (controller.ReduceFuel(Modules.StaticValues.celestialCannon_Fuel_Max_Consumption))
             {
                 outer.SetNextState(new CelestialCannonFull());
             }

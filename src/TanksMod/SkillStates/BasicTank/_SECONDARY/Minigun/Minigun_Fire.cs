@@ -69,12 +69,12 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.Minigun
                     if (this.fireTime <= 0f)
                     {
                         controller.minigun_BeginCooldown = false;
-                        controller.minigunHeatLevel += Time.deltaTime * 0.35f / (1 + GetItemOverHeatTime(this.characterBody));
-                        if (this.controller.minigunHeatLevel < 0.75)
+                        controller.minigunHeatLevel += Time.deltaTime * StaticValues.minigun_Heat_BuildUp_PerShot / (1 + GetItemOverHeatTime(this.characterBody));
+                        if (this.controller.minigunHeatLevel < StaticValues.minigun_HeatPercentage_Trigger_Threshold)
                         {
                             this.FireBallistic(this.ballisticDamageCoeficient);
                         }
-                        if (controller.minigunHeatLevel >= 0.75f)
+                        if (controller.minigunHeatLevel >= StaticValues.minigun_HeatPercentage_Trigger_Threshold)
                         {
                             this.FireFire(this.fireDamageCoeficient);
                         }

@@ -19,7 +19,7 @@ namespace TanksMod.SkillStates.BasicTank._SECONDARY.ObliteratorCannon
 
             if (isAuthority)
             {
-                if (base.fixedAge >= 4f)
+                if (base.fixedAge >= Modules.StaticValues.obliteratorCannon_CooldownTime)
                 {
                     controller.obliteratorCannon.disableAllSkills = false;
                     this.outer.SetNextStateToMain();

@@ -64,7 +64,7 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.Trencher
                 attacker = gameObject,
                 inflictor = gameObject,
                 teamIndex = GetTeam(),
-                damage = (9f) * damageStat,
+                damage = (StaticValues.trench_Damage_Coefficient) * damageStat,
                 procCoefficient = 1f,
                 hitEffectPrefab = Assets.aaGunFireEffect,
                 forceVector = Vector3.up * 100f,
@@ -99,7 +99,7 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.Trencher
             SetRootScale(newRootScale);
             SetRootExtraRotation(newRootRot);
 
-            controller.CurrentFuel() -= 20f * Time.deltaTime;
+            controller.CurrentFuel() -= StaticValues.trench_FuelConsumptionPerSecond * Time.deltaTime;
 
             if (isAuthority)
             {

@@ -33,9 +33,9 @@ namespace TanksMod.SkillStates.BasicTank._UTILITY.Trencher
                     attack.inflictor = this.gameObject;
                     attack.teamIndex = this.teamComponent.teamIndex;
                     attack.position = this.gameObject.transform.position;
-                    attack.radius = 10f;
+                    attack.radius = StaticValues.trench_BlastRadius;
                     attack.falloffModel = BlastAttack.FalloffModel.Linear;
-                    attack.baseDamage = damageStat * 9f;
+                    attack.baseDamage = damageStat * StaticValues.trench_Damage_Coefficient;
                     attack.damageType = DamageType.Stun1s;
                     attack.baseForce = 4000f;
                     attack.bonusForce = new Vector3(0f, 100f, 0f);

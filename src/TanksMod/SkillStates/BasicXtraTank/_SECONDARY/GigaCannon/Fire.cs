@@ -133,17 +133,17 @@ namespace TanksMod.SkillStates.BasicXtraTank._SECONDARY.GigaCannon {
                 }
             }
             controller.bigBadCannon_newProjectileDamageCoefficient =
-                Mathf.SmoothStep(20f, 110f,
+                Mathf.SmoothStep(StaticValues.bigBadCannon_Min_Damage_Coefficient, StaticValues.bigBadCannon_Max_Damage_Coefficient,
                     Mathf.Abs(currentCharge / maxCharge)
                 );
 
             controller.bigBadCannon_newProjectileBlastRadius =
-                Mathf.SmoothStep(10f, 25f,
+                Mathf.SmoothStep(StaticValues.bigBadCannon_Min_BlastRadius, StaticValues.bigBadCannon_Max_BlastRadius,
                     Mathf.Abs(currentCharge / maxCharge)
                 );
 
             controller.bigBadCannon_newProjectileSpeed =
-                Mathf.SmoothStep(50f, 150f,
+                Mathf.SmoothStep(StaticValues.bigBadCannon_Min_ProjectileSpeed, StaticValues.bigBadCannon_Max_ProjectileSpeed,
                     Mathf.Abs(currentCharge / maxCharge)
                 );
 

@@ -68,14 +68,14 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.Minigun
                 if (fireTime <= 0f)
                 {
                     controller.minigun_BeginCooldown = false;
-                    controller.minigunHeatLevel += (Time.deltaTime * 0.35f) / (1f + base.characterBody.inventory.GetItemCount(RoR2.RoR2Content.Items.SecondarySkillMagazine) * 0.33f);
+                    controller.minigunHeatLevel += (Time.deltaTime * StaticValues.minigun_Heat_BuildUp_PerShot) / (1f + base.characterBody.inventory.GetItemCount(RoR2.RoR2Content.Items.SecondarySkillMagazine) * 0.33f);
 
-                    if (controller.minigunHeatLevel < 0.75f && base.isAuthority)
+                    if (controller.minigunHeatLevel < StaticValues.minigun_HeatPercentage_Trigger_Threshold && base.isAuthority)
                     {
                         Fire(fireDamageCoeficient);
                     }
 
-                    if (controller.minigunHeatLevel >= 0.75f && base.isAuthority)
+                    if (controller.minigunHeatLevel >= StaticValues.minigun_HeatPercentage_Trigger_Threshold && base.isAuthority)
                     {
                         FireDouble(fireDamageCoeficient);
                     }

@@ -46,11 +46,11 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.Projectile
                 attacker = projectileController.owner,
                 inflictor = gameObject,
                 teamIndex = projectileController.teamFilter.teamIndex,
-                baseDamage = projectileDamage.damage * 2.5f,
+                baseDamage = projectileDamage.damage * StaticValues.aaCannon_Blast_Damage_Multiplier,
                 baseForce = projectileDamage.force,
                 falloffModel = BlastAttack.FalloffModel.None,
                 crit = projectileDamage.crit,
-                radius = 5.5f,
+                radius = StaticValues.aaCannon_blastRadius,
                 position = transform.position,
                 damageColorIndex = projectileDamage.damageColorIndex,
             }.Fire();
@@ -59,7 +59,7 @@ namespace TanksMod._DEPENDENCIES.StandaloneAncientScepter.SkillStates.Projectile
             {
                 origin = transform.position,
                 rotation = transform.rotation,
-                scale = 5.5f,
+                scale = StaticValues.aaCannon_blastRadius,
             }, true);
 
             Util.PlaySound("Play_AACannonNearTargetExplodeSound", gameObject);
